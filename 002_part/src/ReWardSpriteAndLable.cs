@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Pairs a sprite with its text label for a reward slot.
+/// </summary>
+[Serializable]
+public class ReWardSpriteAndLable {
+    public UISprite sprite;
+    public UILabel lable;
+
+}

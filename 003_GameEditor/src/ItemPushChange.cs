@@ -1,0 +1,13 @@
+public class ItemPushChange : BaseItem
+{
+		private bool allowHit = true;
+
+		protected override void OnHitByAvatar (Avatar avatar, UnityEngine.Collider collider)
+		{
+				// Fires only for the player in teaching mode with a positive push id.
+				if (avatar.IsPlayer && allowHit && avatar.flags.isTeach && avatar.flags.teachChangePushId > 0) {
+						allowHit = true;
+						PortMgr.portUI.StartPush (avatar.flags.teachChangePushId);
+				}
+		}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Factory for serializing rail points.
+/// </summary>
+public class SegmentItemReferenceRailPointFactory : DefaultDataSerializableFactory<SegmentItemReferenceRailPoint>
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Factory for serializing segment item sets.
+/// </summary>
+public class SegmentItemsSetFactory : DefaultDataSerializableFactory<SegmentItemsSet>
+{
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// None is the zero default; Empty is a separate member, not an alias of None.
+/// </summary>
+public enum TrackMeshGeneratorType
+{
+    None,
+    Default,
+    Empty,
+    Water
+}
