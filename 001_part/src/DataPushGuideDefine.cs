@@ -21,6 +21,22 @@ public enum DataPushGameSite
     结算界面后胜利 = 8,
     结算界面后1星 = 9,
     结算界面后3星 = 10,
+    CITY = 11,
+    LOADING = 12,
+    PVPEND = 13,
+    INSTANCEEND = 14,
+    UPGRADE = 15,
+    DIANHUA = 16,
+    SETMEAL = 17,
+    JOURNEY = 18,
+    HUIGUI = 19,
+    SCROLLCELEBRATE = 20,
+    List_menu_result = 选人界面自动选择,
+    MainMenuGameBefore = 选人界面中,
+    KualhuanjingView = 关卡界面前,
+    Customs_list = 游戏相机后,
+    battleEndOne = 结算界面后1星,
+    battleEndTwo = 结算界面后3星,
 };
 
 /// <summary>
@@ -59,6 +75,13 @@ public enum DataPushPlayTimesType
     不检测 = 0,
     首次 = 1,
     再次 = 2,
+    No_Times = 不检测,
+    First = 首次,
+    Once_Times = 首次,
+    LevelFirstFinish = 首次,
+    AllTime = 再次,
+    Twice_Times = 再次,
+    LevelNotFinish = 再次,
 };
 
 /// <summary>

@@ -12,7 +12,7 @@ public class BaseUIView : MonoBehaviour {
     {
         get
         {
-            return viewId;
+            return (PayPos)viewId;
         }
     }
 

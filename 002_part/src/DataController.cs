@@ -25,6 +25,8 @@ public class DataController : MonoBehaviour
     void Awake()
     {
         instance = this;
+        DataCenter.Init();
+        DataItemCenter.Init();
         DontDestroyOnLoad(this.gameObject);
         GameEventDispatcher.addListener("ItemCountChangeEvent", OnItemCountChanged);
 

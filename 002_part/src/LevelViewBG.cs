@@ -1,7 +1,6 @@
 using UnityEngine;
 using Joyment;
 using Howin;
-using GameEvent;
 
 
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Howin;
 using Joyment;
-using GameEvent;
 
 
 /// <summary>

@@ -1,9 +1,9 @@
 using UnityEngine;
 
-public class PhysicalSystem : MonoBehaviour, join.IHowinTimeCountdownEnergy {
+public class PhysicalSystem : MonoBehaviour, IHowinTimeCountdownEnergy {
 	public static PhysicalSystem instance;
 	
-	private join.HowinTimeCountdown howinTime = new join.HowinTimeCountdown();
+	private HowinTimeCountdown howinTime = new HowinTimeCountdown();
 	
 	void Awake () 
 	{
@@ -11,21 +11,21 @@ public class PhysicalSystem : MonoBehaviour, join.IHowinTimeCountdownEnergy {
 		
 		// Stamina regenerates on a 300-second step with a cap of 100. Item level above 1 is passed
 		// as the unlimited flag.
-		howinTime.Init(300,join.DataItemCenter.GetItemCount(join.ItemID.ITEM_LIFE),100,join.DataItemCenter.GetItemLevel(join.ItemID.ITEM_LIFE) > 1,this);
+		howinTime.Init(300,DataItemCenter.GetItemCount((int)ItemID.ITEM_LIFE),100,DataItemCenter.GetItemLevel((int)ItemID.ITEM_LIFE) > 1,this);
 	}
 	
 	void Update ()
 	{
 		// Resyncs with the stored item count every frame, so outside changes to the count are
 		// picked up.
-		howinTime.SyncEnergy(join.DataItemCenter.GetItemCount(join.ItemID.ITEM_LIFE),join.DataItemCenter.GetItemLevel(join.ItemID.ITEM_LIFE) > 1);
+		howinTime.SyncEnergy(DataItemCenter.GetItemCount((int)ItemID.ITEM_LIFE),DataItemCenter.GetItemLevel((int)ItemID.ITEM_LIFE) > 1);
 		howinTime.Update();
 	}
 	
 	public void RevertEnergy(int revertNum)
 	{
 		// Writes the timer's total energy back to storage rather than adding revertNum.
-		join.DataItemCenter.SetItemCount(join.ItemID.ITEM_LIFE,howinTime.GetEnergy());
+		DataItemCenter.SetItemCount((int)ItemID.ITEM_LIFE,howinTime.GetEnergy());
 	}
 	/**
 	 * 获得体力值
@@ -54,8 +54,8 @@ public class PhysicalSystem : MonoBehaviour, join.IHowinTimeCountdownEnergy {
 	public void SetFull()
 	{
 		// Level 2 makes the level check above 1 true, so stamina is treated as permanently full.
-		join.DataItemCenter.SetItemCount(join.ItemID.ITEM_LIFE, 100);
-		join.DataItemCenter.SetItemLevel(join.ItemID.ITEM_LIFE, 2);
+		DataItemCenter.SetItemCount((int)ItemID.ITEM_LIFE, 100);
+		DataItemCenter.SetItemLevel((int)ItemID.ITEM_LIFE, 2);
 	}
 	
 	/**
@@ -67,7 +67,7 @@ public class PhysicalSystem : MonoBehaviour, join.IHowinTimeCountdownEnergy {
 		if (GetPhysicalEverFull())
 			return true;
 			
-		bool usePhsical = join.DataItemCenter.UseItem(join.ItemID.ITEM_LIFE,value);
+		bool usePhsical = DataItemCenter.UseItem((int)ItemID.ITEM_LIFE,value);
 		
 		if (usePhsical)
 		{

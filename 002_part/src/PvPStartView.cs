@@ -1,5 +1,4 @@
 using GameData;
-using GameEvent;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -54,7 +53,7 @@ public class PvPStartView : BaseTweenView
         this.ResetEveryDayGet();
         this.ShowRanking();
         this.ShowEveryDayGetDiamond();
-        this.SetCurData((object) null, (GameEvent.GameEvent) null);
+        this.SetCurData((object) null, (GameEvent) null);
     }
 
     public void GetName()
@@ -361,7 +360,7 @@ public class PvPStartView : BaseTweenView
         UIManager.OpenView("ShopView", "PvPStartView");
     }
 
-    private void SetCurData(object sender = null, GameEvent.GameEvent evt = null)
+    private void SetCurData(object sender = null, GameEvent evt = null)
     {
         // The displayed item ids are 2 for coins, 1 for diamonds, and 831 for points.
         this.coinNum.SetValue(DataItemCenter.GetItemCount(2));

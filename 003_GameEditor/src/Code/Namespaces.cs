@@ -1,0 +1,5 @@
+// 游戏代码分在这些命名空间下的类都在全局命名空间
+namespace Code.Common { }
+namespace Code.Game { }
+namespace Code.GameData { }
+namespace Code.Data { }

@@ -1,0 +1,76 @@
+// Plain stand-in for the Unity engine (not Unity's code): the few calls that the host program
+// makes where Unity would do the work inside the engine.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class EngineHost
+    {
+        /// <summary>Exceptions thrown by the game's callbacks; Unity logs them and goes on.</summary>
+        public static readonly List<Exception> Errors = new List<Exception>();
+
+        /// <summary>Seconds of game time per frame.</summary>
+        public static float FrameTime = 1f / 30f;
+
+        /// <summary>Frames that an asynchronous scene load takes.</summary>
+        public static int LoadFrames = 30;
+
+        /// <summary>Called when the game asks to quit.</summary>
+        public static Action OnQuit = () => Environment.Exit(0);
+
+        /// <summary>Runs one frame: starts, updates, invokes, coroutines, late updates, destroys, a pending scene load.</summary>
+        public static void Frame() { Engine.Frame(); }
+
+        public static void Frames(int count) { for (int i = 0; i < count; i++) Engine.Frame(); }
+
+        /// <summary>Registers what loading a scene by name builds.</summary>
+        public static void RegisterScene(string name, Action build) { Engine.scenes[name] = build; }
+
+        /// <summary>Loads a scene now, as Application.LoadLevel does at the end of a frame.</summary>
+        public static void LoadScene(string name)
+        {
+            Engine.sceneToLoad = name;
+            Engine.LoadPending();
+        }
+
+        /// <summary>
+        /// Creates a prefab (an asset, outside the scene) holding the given components, with blank
+        /// placeholders in their empty serialized references.
+        /// </summary>
+        public static GameObject CreatePrefab(string name, params Type[] components)
+        {
+            Engine.buildingAsset = true;
+            try
+            {
+                GameObject go = new GameObject(name);
+                foreach (Type t in components) go.AddComponent(t);
+                foreach (Component c in go.GetComponents<Component>())
+                    if (!(c is Transform)) Serializer.Fill(c, 0, new List<Type>());
+                return go;
+            }
+            finally { Engine.buildingAsset = false; }
+        }
+
+        /// <summary>Fills the empty serialized references of a component with blank placeholders.</summary>
+        public static void FillPlaceholders(Component c) { Serializer.Fill(c, 0, new List<Type>()); }
+
+        /// <summary>Destroys every object and forgets invokes, coroutines, scenes and input.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in Engine.objects.ToArray())
+                if (!go.destroyed && go.transform.parent == null) Engine.DestroyNow(go);
+            Engine.objects.Clear();
+            Engine.pendingDestroy.Clear();
+            Engine.scenes.Clear();
+            Engine.sceneToLoad = null;
+            Errors.Clear();
+            Time.timeScale = 1f;
+            Input.Clear();
+        }
+
+        public static void PressKey(KeyCode key) { Input.Press(key); }
+        public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+        public static void Touch(Vector2 position, TouchPhase phase) { Input.AddTouch(position, phase); }
+    }
+}
