@@ -1792,7 +1792,7 @@ public class GameView : BaseTweenView {
 		int _weaponId = GameDataManager.getVali(G_DataType.Game_SelectWeapon);
 		if (_weaponId == 0) return;
 		if (DataItemCenter.GetItemCount(_weaponId) <= 0) return;
-		DataEquipVO _dataWeapon = DataCenter.GetDataWeapon(_weaponId);
+		DataWeaponVO _dataWeapon = DataCenter.GetDataWeapon(_weaponId);
 		// A weapon at level 5 or above with classLevel below 2 offers an evolution. Below level 5
 		// it offers a one-key max. Otherwise the button hides.
 		if (_dataWeapon.classLevel < 2 && DataItemCenter.GetItemLevel(_weaponId) >= 5) {// 满级加进阶按钮
@@ -1819,7 +1819,7 @@ public class GameView : BaseTweenView {
 	public void OnClickUpradeWeaponInGame() {
 		int _weaponId = GameDataManager.getVali(G_DataType.Game_SelectWeapon);
 		if (_weaponId == 0) return;
-		DataEquipVO _dataWeapon = DataCenter.GetDataWeapon(_weaponId);
+		DataWeaponVO _dataWeapon = DataCenter.GetDataWeapon(_weaponId);
 		// Does nothing when the weapon is already fully upgraded and evolved, mirroring the button
 		// rules.
 		if (_dataWeapon.classLevel >= 2 && DataItemCenter.GetItemLevel(_weaponId) >= 5) return;

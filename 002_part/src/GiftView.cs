@@ -151,7 +151,7 @@ public class GiftView : BaseTweenView {
 	}
 
 	private void ChangeGetButtonLableSprite () {
-		UILocalData.SetPayButton(join.ButtonType.立即领取, null, buttonLableSprite);
+		UILocalData.SetPayButton(ButtonType.立即领取, null, buttonLableSprite);
 	}
 
 	private void ShowLittleGift () {
@@ -255,10 +255,10 @@ public class GiftView : BaseTweenView {
 	private void SetPriceTxt() {
 		if(DataItemCenter.GetFirstBuy("freeGift", 0) == 0 && !UILocalData.SkipGiftFreePayment()) {
 			priceTxt = GetData().priceTxtFree;
-			UILocalData.SetButtonAdvanceTxt(buyLable, join.PaymentManager.instance.getChargeItem(26).money, "购买只要{0}元", true);
+			UILocalData.SetButtonAdvanceTxt(buyLable, PaymentManager.instance.getChargeItem(26).money, "购买只要{0}元", true);
 		}
 		else{
-			UILocalData.SetButtonAdvanceTxt(buyLable, join.PaymentManager.instance.getChargeItem(29).money, "购买当前礼包需要{0}元", true);
+			UILocalData.SetButtonAdvanceTxt(buyLable, PaymentManager.instance.getChargeItem(29).money, "购买当前礼包需要{0}元", true);
 			priceTxt = GetData().priceTxt;
 		}
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using join;
 
 public class OilView : BaseTweenView{
 	public static OilView instance;

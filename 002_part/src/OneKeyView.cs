@@ -22,7 +22,7 @@ public class OneKeyView : BaseTweenView
     private int itemId;
     private bool isBuying = false;
 
-    void Awake()
+    protected virtual void Awake()
     {
         instance = this;
         blackGround.SetActive(false);
@@ -63,7 +63,15 @@ public class OneKeyView : BaseTweenView
 
     public void OnClickClose()
     {
-        UIManager.CloseView("OneKeyView");
+        UIManager.CloseView(name);
+        AfterClose();
+    }
+
+    /// <summary>
+    /// 关闭后回到打开它的界面
+    /// </summary>
+    protected virtual void AfterClose()
+    {
         if (PvPEndView.instance != null)
         {
             PvPEndView.instance.CloseOneKeyView();

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
 /// 界面、游戏、声音三个模块之间的接口，由各自的Port在Awake时登记
 /// </summary>
@@ -10,6 +13,25 @@ public static class PortMgr
 
 public interface IPortUI
 {
+    void OpenView(string nameStr, string fromView);
+    void GameViewSetSpeed(float currVal, float toatlVal, float scaleVal);
+    void GameViewSetRound(int currVal,int totalVal);
+    void GameViewSetTime(float currVal);
+    void GameViewSetCollect(LevelCollectVO[] collectList);
+    void GameViewSetEnergy(float val, float totalVal);
+    void GameViewSetAvatarData(AvatarLevelViewVO[] avatarData);
+    void GameViewSetAvatarLife(AvatarLifeViewVO[] lifeViewList);
+    void GameViewSetRoadDirection(RoadDirectionType roadDirection);
+    void GameViewSetAttackTarget(bool isShow, Vector3 val);
+    void GameViewAddScore(ScoreTipType type, int id, int score);
+    void GameViewGameEndBuyView(LevelType endType);
+    void GameViewBuyWeapon(int weaponId);
+    void GameViewRemoveLife(int avatarLifeListInd, int lifeVal, bool isBig);
+    void GameViewPlayerAddLife(int lifeVal);
+    void GameViewRepeatTip(ItemRepeatType repeatType, int count, Vector3 vec);
+    void GameViewShowLastRound();
+    void ShowAlertTip(string s);
+    void StartPush(int levelId);
 }
 
 public interface IPortGame
@@ -38,6 +60,24 @@ public interface IPortGame
     int LevelGetScore();
     int LevelGetGold();
     void SetLevelRoad(int[] _roleId, int[] _snowboardId, int[] _weaponId, float[][,] _speedList, int[] _speedMax, int[] _acceleration, int[] _maxLife, int[] _attackValue, int[] _attackWidth, int[] _attackLength);
+    LevelGameType LevelGetLevelGameType();
+    LevelCollectVO[] LevelEndScore();
+    void LevelEndBuy(bool isBuy, float val = 0);
+    void LevelEndRevive(bool isBuy);
+    List<PropsDateVO> LevelPropsDate_GetLevelProps(int bacthNum, bool isFront, bool isSecond = false);
+    void VersusStartEnd();
+    void CameraVersusStartSetSkip();
+    void PauseManager_SetPause(bool pause);
+
+    // 玩家
+    void WeaponBuy(bool isBuy);
+    void CharhelperSetAttack();
+    void CharHelperFlagsSpeedupItem();
+    void PlayerCallPushSetPause(bool isPause);
+    bool CheckAttackButtonIsOpen();
+    void PlayerAvatar_UpgradeWeapon();
+    void KillReward(ItemRepeatType _rewardType, float _vecY);
+    void ShowKillNpcRewardSprite();
 }
 
 public interface IPortSound

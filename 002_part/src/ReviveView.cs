@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using join;
 
 public class ReviveView : BaseTweenView
 {

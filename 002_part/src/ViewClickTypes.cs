@@ -14,6 +14,7 @@ public enum ActiveEnterViewClickType { NONE, BACK, INGAME }
 public enum GetPhoneMoneyStartClickType { NONE, BACK, INGAME, SHENG_JI, ZHUAN_PAN }
 public enum GetPhoneMoneyEndClickType { NONE, GO_TO_MENU, SHENG_JI, ZHUAN_PAN }
 public enum LevelInfoViewClickType { None, Start }
+public enum EndViewClickType { NONE, GO_ON }
 public enum SelectViewClickType { None, Back, Start, Gold, Diamond, Energy, InActive }
 
 /// <summary>

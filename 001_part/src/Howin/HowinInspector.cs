@@ -1,5 +1,7 @@
 using System;
 
+namespace HowinInspector { }
+
 /// <summary>
 /// 编辑器面板上字段的中文名
 /// </summary>
