@@ -16,6 +16,7 @@ public static class Scenes
         new[] { "HelpView", "MenuChildView" },
         new[] { "ExchangeView", "MenuChildView" },
         new[] { "FirstGiftView", "MenuChildView" },
+        new[] { "GameBuyWeapon", "GameBuyWeaponView" },
     };
 
     /// <summary>Components that the scene's objects hold beside the script's own references.</summary>
@@ -99,7 +100,7 @@ public static class Scenes
     static GameObject[] ViewPrefabs()
     {
         Type[] types = typeof(BaseUIView).Assembly.GetTypes();
-        var prefabs = types.Where(t => typeof(BaseUIView).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(BaseTweenView) && t != typeof(MenuChildView))
+        var prefabs = types.Where(t => typeof(BaseUIView).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(BaseTweenView) && t != typeof(MenuChildView) && t.Name != "GameBuyWeaponView")
             .Select(t => EngineHost.CreatePrefab(t.Name, t, typeof(UIPanel))).ToList();
         foreach (string[] view in namedViews)
             prefabs.Add(EngineHost.CreatePrefab(view[0], types.First(t => t.Name == view[1]), typeof(UIPanel)));

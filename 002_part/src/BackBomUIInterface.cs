@@ -23,6 +23,34 @@ public class BackBomUIInterface
     /// </summary>
     public List<SuperLotteryConfig> lotterySuperConfig;
 
+    /// <summary>
+    /// 收集金币的额外奖励：VIP每级多得1个
+    /// </summary>
+    public float GetCoinAdd()
+    {
+        return DataItemCenter.GetItemCount(DataItemID.vip);
+    }
+
+    /// <summary>
+    /// 能量或时间用完时打开对应的购买界面：限时关卡打开时间界面，话费活动打开活动续玩界面，其它打开石油界面
+    /// </summary>
+    public void ShowEnergyShortPanel(LevelType endType)
+    {
+        switch (endType)
+        {
+            case LevelType.Time:
+            case LevelType.TimeEnd:
+                UIManager.OpenView("TimeView", "GameView");
+                break;
+            case LevelType.PhoneCardOffice:
+                UIManager.OpenView("GetPhoneMoneyActionAdvanceView", "GameView");
+                break;
+            default:
+                UIManager.OpenView("OilView", "GameView");
+                break;
+        }
+    }
+
     private BackBomUIInterface()
     {
         TextAsset asset = Resources.Load("LotteryConcig") as TextAsset;

@@ -13,6 +13,10 @@ public static class PortMgr
 
 public interface IPortUI
 {
+    void CloseView(string nameStr);
+    void GameViewGameEnd();
+    void VersusStartViewTimeStart();
+    void CameraVersusStartView_ShowAvatarPanel(int _index, string _name);
     void OpenView(string nameStr, string fromView);
     void GameViewSetSpeed(float currVal, float toatlVal, float scaleVal);
     void GameViewSetRound(int currVal,int totalVal);

@@ -186,18 +186,18 @@ public class PortUI : MonoBehaviour, IPortUI {
             // Counts as the first attempt only when the recorded level is exactly one past the
             // progress stored in item 1150. Every other case is reported as a repeat.
             int enterTimes = DataItemCenter.GetItemCount(1150) + 1 == UILocalData.preGuanQia ? 1 : 0;//当前闯关进度
-            join.DataPushPlayTimesType t = join.DataPushPlayTimesType.No_Times;
+            DataPushPlayTimesType t = DataPushPlayTimesType.No_Times;
             switch (enterTimes)
             {
                 case 1:
-                    t = join.DataPushPlayTimesType.Once_Times;
+                    t = DataPushPlayTimesType.Once_Times;
                     break;
                 default:
-                    t = join.DataPushPlayTimesType.Twice_Times;
+                    t = DataPushPlayTimesType.Twice_Times;
                     break;
             }
             UnityEngine.Debug.Log("DataPushPlayTimesType = " + t);
-            PushManager.StartPush(UILocalData.preGuanQia, join.DataPushGameSite.Customs_list, t);
+            PushManager.StartPush(UILocalData.preGuanQia, DataPushGameSite.Customs_list, t);
         }
         else
         {
@@ -230,7 +230,7 @@ public class PortUI : MonoBehaviour, IPortUI {
 
     public void StartPushAutoSelect(int levelId)
     {
-        PushManager.StartPush(levelId, join.DataPushGameSite.List_menu_result , join.DataPushPlayTimesType.No_Times);
+        PushManager.StartPush(levelId, DataPushGameSite.List_menu_result , DataPushPlayTimesType.No_Times);
     }
 
     public void CameraVersusStartView_ShowAvatarPanel(int _index,string _name)

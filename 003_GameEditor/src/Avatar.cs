@@ -129,7 +129,7 @@ public class Avatar : MonoBehaviour
     private List<BaseItem> lastDamagingItems = new List<BaseItem>();
     private List<Collider> lastDamagingColliders = new List<Collider>();
 
-    [DortanorInspectorHide]
+    [HowinInspectorHide]
     public bool isReplaceTrap = false;
 
     /// <summary>
@@ -598,7 +598,7 @@ public class Avatar : MonoBehaviour
     /// </summary>
     public void SetVersusEnd()
     {
-        DortanorLog.Log("SetVersusEnd", this.name, flags.versusState);
+        HowinLog.Log("SetVersusEnd", this.name, flags.versusState);
         // The end logic runs once. Later calls only log.
         if (flags.versusState != VersusState.end)
         {
@@ -1632,7 +1632,7 @@ public class Avatar : MonoBehaviour
         }
         else if (flags.hitAvatarIndex >= 200)
         {
-            DortanorLog.Error("程序出错了！不能返回平民障碍物");
+            HowinLog.Error("程序出错了！不能返回平民障碍物");
             return null;
         }
         else if (flags.hitAvatarIndex >= 100)

@@ -34,7 +34,7 @@ public class ItemNPCSpeedChange : BaseItem
 
 		protected override void OnHitByAvatar (Avatar avatar, Collider collider)
 		{
-				DortanorLog.Log ("----", avatar.name, CharHelper.GetAvatarFlags ().levelRoundCount, round, ghostIndStr, speedStr);
+				HowinLog.Log ("----", avatar.name, CharHelper.GetAvatarFlags ().levelRoundCount, round, ghostIndStr, speedStr);
 				// levelRoundCount counts completed laps while round is one-based, so round 1
 				// applies during the first lap.
 				if (CharHelper.GetAvatarFlags ().levelRoundCount + 1 == round) {

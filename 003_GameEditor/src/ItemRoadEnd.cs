@@ -46,7 +46,7 @@ public class ItemRoadEnd : BaseItem
 								return;
 						}
 				}
-				DortanorLog.Log ("ItemRoadEnd", avatar.name, avatar.flags.levelRoundCount, LevelMgr.instance.currLevelVO.levelRoundTotal);
+				HowinLog.Log ("ItemRoadEnd", avatar.name, avatar.flags.levelRoundCount, LevelMgr.instance.currLevelVO.levelRoundTotal);
 				if (avatar.IsPlayer) {
 						avatar.flags.levelRoundCount++;
 				}

@@ -64,6 +64,12 @@ public class LevelScoreFlags
 	}
 
     #region Gold
+    private int goldNum = 0;
+    public void AddGold()
+    {
+        AddGold(++goldNum);
+    }
+
     public void AddGold(int val)
     {
         for (int i = 0; i < goldCombo.Length; i++)
@@ -80,6 +86,12 @@ public class LevelScoreFlags
     #endregion
 
     #region Fruit
+    private int fruitNum = 0;
+    public void AddFruit()
+    {
+        AddFruit(++fruitNum);
+    }
+
     public void AddFruit(int val)
     {
         for (int i = 0; i < fruitCombo.Length; i++)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 // 合并 Mesh 物体
-public class MeshItemPool : MonoBehaviour, IDortanorPoolCreat<MeshItem> {
+public class MeshItemPool : MonoBehaviour, IHowinPoolCreat<MeshItem> {
   public static MeshItemPool self;
   void Awake() {
     self = this;
@@ -19,7 +19,7 @@ public class MeshItemPool : MonoBehaviour, IDortanorPoolCreat<MeshItem> {
   private string currItemName = "";
   private MeshItem currItem;
 
-  private DortanorPoolEasy<MeshItem> meshItemPool = new DortanorPoolEasy<MeshItem>();
+  private HowinPoolEasy<MeshItem> meshItemPool = new HowinPoolEasy<MeshItem>();
 
   public void HideItem(MeshItem item) {
     meshItemPool.HideItem(item);

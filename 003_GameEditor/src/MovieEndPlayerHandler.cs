@@ -3,19 +3,19 @@ using UnityEngine;
 public class MovieEndPlayerHandler : MovieEndHandler {
 
 
-  [DortanorInspectorLabel("停止后角色位置")]
+  [HowinInspectorLabel("停止后角色位置")]
   public Vector3 playerStopPos = new Vector3(7.0f, 1.213622f, -6.949387f);
-  [DortanorInspectorLabel("停止后角色旋转")]
+  [HowinInspectorLabel("停止后角色旋转")]
   public Vector3 playerStopRot = new Vector3(12.35030f, 0f);
 
-  [DortanorInspectorLabel("停止后滑板位置")]
+  [HowinInspectorLabel("停止后滑板位置")]
   public Vector3 snowboardStopPos = new Vector3(0.3714524f, 0.8223118f, -0.8784395f);
-  [DortanorInspectorLabel("停止后滑板旋转")]
+  [HowinInspectorLabel("停止后滑板旋转")]
   public Vector3 snowboardStopRot = new Vector3(-79.02548f, 118.6458f, 132.4628f);
-  [DortanorInspectorLabel("停止后滑板缩放")]
+  [HowinInspectorLabel("停止后滑板缩放")]
   public Vector3 snowboardStopScale = new Vector3(1f, 1f, 1f);
 
-  [DortanorInspectorLabel("下落时间间隔")]
+  [HowinInspectorLabel("下落时间间隔")]
   public float timeGap = 0.8f;
 
 

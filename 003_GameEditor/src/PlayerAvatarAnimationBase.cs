@@ -1,5 +1,4 @@
 using UnityEngine;
-using MathUtils = UnityEngine.Mathf;
 
 public class PlayerAvatarAnimationBase : AvatarAnimation
 {

@@ -1,6 +1,7 @@
 // Stand-in for the game's audio system (not the game's code): nothing is heard; each sound that is
 // played is recorded with its channel, and the volumes are kept.
 using System.Collections.Generic;
+using UnityEngine;
 
 public class SoundManager
 {
@@ -18,6 +19,12 @@ public class SoundManager
         played.Add("Fx:" + sndId);
         playing.Add(sndId);
         return new SoundChannel();
+    }
+
+    /// <summary>A sound that follows an object.</summary>
+    public SoundChannel PlayFx<T>(T sndId, Transform follow)
+    {
+        return PlayFx(sndId);
     }
 
     public void PlayGui<T>(T sndId)
@@ -42,4 +49,9 @@ public class SoundManager
 
 public class SoundChannel
 {
+    public float Pitch = 1f;
+    public bool playing = true;
+    public void FadeIn(float time) { playing = true; }
+    public void FadeOut(float time) { playing = false; }
+    public void Stop() { playing = false; }
 }

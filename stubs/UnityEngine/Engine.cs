@@ -1,5 +1,6 @@
 // Plain stand-in for the Unity engine (not Unity's code): the frame loop, messages, invokes,
-// coroutines, cloning and scene loading that Unity keeps inside the engine.
+// coroutines, cloning and scene loading that Unity keeps inside the engine. The frame's physics
+// step (bodies, triggers, collisions) is in Physics.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -230,6 +231,7 @@ namespace UnityEngine
             Time.Advance();
             Input.BeginFrame();
             RunStarts();
+            PhysicsWorld.Step(Time.deltaTime);
             foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled) Call(b, "Update", null);
             RunInvokes();
             foreach (Coroutine c in coroutines.ToArray())

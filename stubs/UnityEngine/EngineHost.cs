@@ -19,7 +19,7 @@ namespace UnityEngine
         /// <summary>Called when the game asks to quit.</summary>
         public static Action OnQuit = () => Environment.Exit(0);
 
-        /// <summary>Runs one frame: starts, updates, invokes, coroutines, late updates, destroys, a pending scene load.</summary>
+        /// <summary>Runs one frame: starts, physics, updates, invokes, coroutines, late updates, destroys, a pending scene load.</summary>
         public static void Frame() { Engine.Frame(); }
 
         public static void Frames(int count) { for (int i = 0; i < count; i++) Engine.Frame(); }
@@ -64,6 +64,7 @@ namespace UnityEngine
             Engine.pendingDestroy.Clear();
             Engine.scenes.Clear();
             Engine.sceneToLoad = null;
+            PhysicsWorld.Clear();
             Errors.Clear();
             Time.timeScale = 1f;
             Input.Clear();

@@ -1,5 +1,5 @@
-// Plain stand-in for the Unity engine (not Unity's code): renderers, particles, animators and
-// colliders hold their values; nothing is drawn or simulated.
+// Plain stand-in for the Unity engine (not Unity's code): renderers, particles and animators hold
+// their values; nothing is drawn or simulated, and gizmos draw nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,8 +15,13 @@ namespace UnityEngine
         public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
+        public Matrix4x4 localToWorldMatrix { get { return transform.localToWorldMatrix; } }
     }
     public class MeshRenderer : Renderer { }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite;
+    }
 
     public class ParticleSystem : Component
     {
@@ -70,18 +75,17 @@ namespace UnityEngine
         public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int i ? i : 0; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float f ? f : 0f; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { name = state, tag = state, normalizedTime = 1f, length = 1f }; }
+        /// <summary>Nothing blends between states here, so there is never a next state.</summary>
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
     }
 
-    public class Collider : Component
+    /// <summary>Editor drawing aids: nothing is drawn.</summary>
+    public static class Gizmos
     {
-        public bool enabled = true;
-        public bool isTrigger;
-        public virtual Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-    }
-    public class BoxCollider : Collider
-    {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(transform.lossyScale, size)); } }
+        public static Color color = Color.white;
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius) { }
     }
 }

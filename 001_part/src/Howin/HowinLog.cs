@@ -17,6 +17,11 @@ public static class HowinLog
         Debug.Log(Join(args));
     }
 
+    public static void Error(params object[] args)
+    {
+        Debug.LogError(Join(args));
+    }
+
     static string Join(object[] args)
     {
         return string.Join(" ", System.Array.ConvertAll(args, a => a == null ? "null" : a.ToString()));

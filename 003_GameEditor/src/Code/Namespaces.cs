@@ -3,3 +3,7 @@ namespace Code.Common { }
 namespace Code.Game { }
 namespace Code.GameData { }
 namespace Code.Data { }
+namespace Code_Common { }
+namespace Code_Data { }
+namespace HuaXue.GameData { }
+namespace DataBase { }

@@ -2,11 +2,10 @@ using System;
 using System.Drawing.Design;
 using System.Windows.Forms;
 
-namespace Code.GameEditor {
   /// <summary>
-  /// Attribute to serialize properties.
+  /// Attribute to serialize properties and fields.
   /// </summary>
-  [AttributeUsage(AttributeTargets.Property)]
+  [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
   public class DataSerializable : System.Attribute {
     /// <summary>
     /// Factory used on numerical list data serializable.
@@ -53,4 +52,3 @@ namespace Code.GameEditor {
     /// </summary>
     public bool editable = true;
   }
-}
