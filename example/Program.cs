@@ -42,6 +42,8 @@ public static class Program
     /// <summary>Loads the first scene and runs frames until the menu's first view is open.</summary>
     public static void Start()
     {
+        // Played at a desk with a keyboard, as in the editor: the race reads the keys, not touches.
+        EngineHost.Platform = RuntimePlatform.WindowsEditor;
         Scenes.Register();
         EngineHost.LoadScene(Scenes.First);
         for (int i = 0; i < 600 && (UIManager.instance == null || UIManager.GetFirstView() == null); i++)
@@ -63,8 +65,11 @@ public static class Program
                 EngineHost.Frame();
                 break;
             case "key":
-                EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
-                EngineHost.Frame();
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+                EngineHost.PressKey(key);
+                EngineHost.HoldKey(key, true);
+                EngineHost.Frames(words.Length > 2 ? int.Parse(words[2]) : 1);
+                EngineHost.HoldKey(key, false);
                 break;
             case "frames":
                 EngineHost.Frames(int.Parse(words[1]));
@@ -133,6 +138,15 @@ public static class Program
             UILabel label = c.GetComponent<UILabel>();
             if (label != null && label.text.Length > 0)
                 labels.Append("   ").Append(p).Append(": ").Append(label.text.Replace("\n", " / ")).Append('\n');
+            UISprite sprite = c.GetComponent<UISprite>();
+            if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) && c.GetComponentInParent<UINum>() == null)
+                labels.Append("   ").Append(p).Append(": [").Append(sprite.spriteName).Append("]\n");
+            if (c.GetComponent<UINum>() != null)
+            {
+                // A number is one sprite per character, each named by the font and its character.
+                string digits = string.Concat(c.GetComponentsInChildren<UISprite>().Where(d => d.spriteName.Length > 0).Select(d => d.spriteName[d.spriteName.Length - 1]));
+                labels.Append("   ").Append(p).Append(": #").Append(digits).Append('\n');
+            }
             Describe(c, p, labels, active);
         }
     }

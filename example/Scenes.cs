@@ -27,7 +27,90 @@ public static class Scenes
             case "MenuView":
                 prefab.GetComponent<MenuView>().showSettingPanel.AddComponent<TweenPosition>();
                 break;
+            case "GameView":
+                DressGameView(prefab.GetComponent<GameView>());
+                break;
+            case "VersusStartView":
+                Many<UINum>(prefab.GetComponent<VersusStartView>(), "m_conditionsList", 7, (n, i) => n.gameObject.SetActive(false));
+                prefab.GetComponent<VersusStartView>().blackObj.AddComponent<TweenAlpha>();
+                break;
         }
+        // A number is drawn from its first child sprite, which names the font ("num_0").
+        foreach (UINum num in prefab.GetComponentsInChildren<UINum>(true))
+            if (num.transform.childCount == 0) Add<UISprite>(num.transform, "num").spriteName = "num_0";
+    }
+
+    /// <summary>The race screen: digit sprites, one slot per racer, the star marks, the tips' texts.</summary>
+    static void DressGameView(GameView view)
+    {
+        const int racers = 4;
+        Many<UISprite>(view, "speedSprArr", 3, (s, i) => s.spriteName = "speed_0");
+        view.roundCurr.spriteName = "round_1";
+        view.roundTotal.spriteName = "round_1";
+        Many<UISprite>(view, "timeSprArr", 6, (s, i) => s.spriteName = "time-white-num-0");
+        Many<UISprite>(view, "ColonLable", 2, null);
+        Many<UISprite>(view, "m_rankHeroList", racers, null);
+        Many<UISprite>(view, "m_rankBackground", racers, (s, i) => { Add<UISprite>(s.transform, "Name"); s.gameObject.SetActive(false); });
+        Many<UISprite>(view, "pvpRankBackground", racers, null);
+        Many<Transform>(view, "m_stars", 3, null);
+        Many<UINum>(view, "m_starsNum", 3, null);
+        Many<ParticleSystem>(view, "m_starsExplorsion", 3, (p, i) => p.gameObject.SetActive(false));
+        Many<UISprite>(view, "roadMapAvatarList", racers, (s, i) => s.gameObject.SetActive(false));
+        Many<UISprite>(view, "pvpNpcHeadIcon", racers - 1, null);
+        Many<UILabel>(view, "pvpNpcName", racers - 1, null);
+        view.skill_heroTexture = Enumerable.Range(0, 5).Select(i => new Texture2D(1, 1)).ToList();
+        view.collectItemPrefab.AddComponent<GameViewCollectItem>();
+        EngineHost.FillPlaceholders(view.collectItemPrefab.GetComponent<GameViewCollectItem>());
+        Many<UILabel>(view.comboTween, "textList", 3, null);
+        Many<TweenScale>(view.comboTween, "styleTweenList", 3, null);
+        Many<UILabel>(view.scoreTween, "textList", 2, null);
+        Many<TweenScale>(view.scoreTween, "styleTweenList", 1, null);
+        view.scoreStartInd = new[] { 0, 4, 8, 9, 12, 15 };
+        view.scoreTag = new[] { "金币x10", "金币x20", "金币x30", "金币x50", "水果x10", "水果x20", "水果x30", "水果x50", "飞跃",
+            "击倒x1", "击倒x3", "击倒x5", "企鹅x1", "企鹅x5", "企鹅x10", "雪车x1", "雪车x5", "雪车x10" };
+        view.killIconNameList = Enumerable.Range(1, racers).Select(i => "hero" + i).ToArray();
+        view.repeatSprintList = Enum.GetValues(typeof(ItemRepeatType)).Cast<int>().Distinct().Skip(1).Select(v => "repeat" + v).ToArray();
+        view.repeatEndPointList = new[] { Vector3.zero };
+        view.repeatSizeList = new[] { Vector2.one };
+        view.huaFeiTxt = "话费：{0}元";
+        view.killTipTag = "击倒";
+        // The panels that ShowScoreThing switches on for the level's type, with what they hold.
+        Under(view.m_time, view.timeSprArr.Concat(view.ColonLable));
+        Under(view.m_timeglass, new Component[] { view.m_timeglassUI });
+        Under(view.m_road, view.roadMapAvatarList);
+        Under(view.rankObj, new Component[] { view.rankLab, view.rankLabPlayer });
+        Under(view.m_rankName, view.m_rankBackground);
+        Under(view.pvpRankName, view.pvpRankBackground.Concat<Component>(view.pvpNpcHeadIcon).Concat(view.pvpNpcName).Concat(new Component[] { view.pvpPlayerHeadIcon, view.pvpPlayerNameLable }));
+        Under(view.m_starsProgress, view.m_stars.Select(g => g.transform).Concat<Component>(view.m_starsNum).Concat(view.m_starsExplorsion.Select(g => g.transform)).Concat(new Component[] { view.m_progressBar, view.m_light.transform }));
+        Under(view.m_meterGroup, new Component[] { view.m_meterNum });
+        Under(view.gainThing, new Component[] { view.collectItemPrefab.transform, view.m_collectItem });
+        Under(view.energy, new Component[] { view.energySprite, view.m_slideSprite.transform });
+        Under(view.HuaFeiObj, new Component[] { view.HuaFeiLable });
+        Under(view.tryPanelObj, new Component[] { view.tryTimeLable });
+        foreach (GameObject panel in new[] { view.m_time, view.m_timeglass, view.m_road, view.rank, view.m_rankName, view.pvpRankName, view.m_starsProgress,
+            view.energy, view.gainThing, view.m_meterGroup, view.HuaFeiObj, view.lastRoundObj, view.tryPanelObj, view.tryAdvanceObj, view.vLableObj, view.pvpSpeedUpTimesLable.gameObject })
+            panel.SetActive(false);
+        Under(view.rank, new Component[] { view.rankObj.transform });
+    }
+
+    static void Under(GameObject parent, System.Collections.Generic.IEnumerable<Component> children)
+    {
+        foreach (Component c in children) c.transform.SetParent(parent.transform, false);
+    }
+
+    /// <summary>Fills an array or list field of owner with count new children holding a T each.</summary>
+    static void Many<T>(Component owner, string field, int count, Action<T, int> init) where T : Component
+    {
+        System.Reflection.FieldInfo f = owner.GetType().GetField(field);
+        Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+        Array items = Array.CreateInstance(element, count);
+        for (int i = 0; i < count; i++)
+        {
+            T c = Add<T>(owner.transform, field + i);
+            init?.Invoke(c, i);
+            items.SetValue(element == typeof(GameObject) ? (object)c.gameObject : c.GetComponent(element), i);
+        }
+        f.SetValue(owner, f.FieldType.IsArray ? (object)items : Activator.CreateInstance(f.FieldType, items));
     }
 
     static readonly string[] loadingTips =
@@ -42,6 +125,7 @@ public static class Scenes
         EngineHost.RegisterScene(First, () => BuildLoading(true));
         EngineHost.RegisterScene(Loader.LoadingScene, () => BuildLoading(false));
         EngineHost.RegisterScene(Loader.MenuScene, BuildMenu);
+        EngineHost.RegisterScene(Loader.GameScene, BuildGame);
     }
 
     /// <summary>A scene is built inactive and switched on at the end, as Unity wakes a loaded scene.</summary>
@@ -74,6 +158,7 @@ public static class Scenes
         {
             GameObject dataObj = Root("DataController");
             dataObj.AddComponent<DataController>().mSensitiveWords = Resources.Load<TextAsset>("SensitiveWords");
+            dataObj.AddComponent<LevelMgr>();
             dataObj.SetActive(true);
         }
         root.SetActive(true);
@@ -92,9 +177,62 @@ public static class Scenes
         UIStartup startup = root.AddComponent<UIStartup>();
         startup.mgr = mgr;
         Add<PortSound>(root.transform, "PortSound");
+        Add<PortGame>(root.transform, "PortGame");
+        Add<PortUI>(root.transform, "PortUI");
         Add<PhysicalSystem>(root.transform, "PhysicalSystem");
         root.SetActive(true);
     }
+
+    /// <summary>
+    /// The race: the level's road and track, the managers, the player (built by CharHelper), the
+    /// rivals, the cameras, the ports and the race screens with GameView first.
+    /// </summary>
+    static void BuildGame()
+    {
+        GameObject root = Root("UI Root");
+        GameObject level = Root("Level");
+        Add<LevelRoad>(level.transform, "LevelRoad");
+        Add<TrackManager>(level.transform, "TrackManager");
+        Add<PauseManager>(level.transform, "PauseManager");
+        Add<VersusMgr>(level.transform, "VersusMgr");
+        Add<LevelPropsDate>(level.transform, "LevelPropsDate");
+        Add<PlebsManager>(level.transform, "PlebsManager");
+        Add<NpcManager>(level.transform, "NpcManager");
+        Add<NpcPool>(level.transform, "NpcPool");
+        Add<NpcOnCamera>(level.transform, "NpcOnCamera");
+        Add<ParticleSystemManager>(level.transform, "ParticleSystemManager");
+        Add<BorderEffect>(level.transform, "BorderEffect");
+        Add<CameraFollowPlayer>(level.transform, "Main Camera");
+        Add<CameraVersusStartMovie>(level.transform, "CameraVersusStartMovie");
+        Add<CharHelper>(level.transform, "CharHelper");
+        Add<GhostManager>(level.transform, "GhostManager");
+        Add<PortGame>(level.transform, "PortGame");
+        Add<PortSound>(level.transform, "PortSound");
+        Add<GameLogic>(level.transform, "GameLogic");
+        foreach (Type t in typeof(BaseItem).Assembly.GetTypes().Where(t => typeof(BaseItem).IsAssignableFrom(t) && !t.IsAbstract))
+            ItemFactory.Instance.RegisterPrefab(t.Name, ItemPrefab(t));
+
+        UIManager mgr = root.AddComponent<UIManager>();
+        mgr.initView = "GameView";
+        mgr.viewList = ViewPrefabs();
+        mgr.alertObj = EngineHost.CreatePrefab("AlertTip", typeof(AlertTip));
+        mgr.alertPanel = Add<UIPanel>(root.transform, "AlertPanel");
+        Add<PortUI>(root.transform, "PortUI");
+        level.SetActive(true);
+        root.SetActive(true);
+    }
+
+    /// <summary>An item's prefab: the item with its collider, solid for what the player runs into.</summary>
+    static BaseItem ItemPrefab(Type type)
+    {
+        GameObject prefab = EngineHost.CreatePrefab(type.Name, type, typeof(BoxCollider));
+        BaseItem item = (BaseItem)prefab.GetComponent(type);
+        item.colliders = new Collider[] { prefab.GetComponent<BoxCollider>() };
+        item.colliders[0].isTrigger = !solidItems.Contains(type.Name);
+        return item;
+    }
+
+    static readonly string[] solidItems = { "ItemObstacle", "ItemBreakable", "ItemBreakableMove" };
 
     /// <summary>One prefab per screen: every view class, and the views opened by name only.</summary>
     static GameObject[] ViewPrefabs()

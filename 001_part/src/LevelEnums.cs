@@ -5,28 +5,32 @@ namespace GameData { }
 /// </summary>
 public enum LevelType
 {
+    /// <summary>竞速：跑到终点结束，显示名次</summary>
     Race,
+    /// <summary>限时：第一个星级值是时间上限</summary>
     Time,
-    TimeEnd,
     Jump,
+    /// <summary>收集金币或水果，跑到终点结束</summary>
     Graound,
     Air,
+    /// <summary>能量用完结束</summary>
     Energy,
     Flight,
-    StarHunt,
-    PhoneCardOffice,
-    YenOff,
-    MoneyWood,
-    Other,
     PVP,
-    pvp仅建模 = PVP,
-    LEVELTYPE_COMMON,
     LEVELTYPE_HIGHSCORE,
     LEVELTYPE_BOSS,
-    LEVELTYPE_FRUIT,
     LEVELTYPE_KILL,
     LEVELTYPE_MARBLE,
     LEVELTYPE_TOWER,
+    StarHunt = Race,
+    LEVELTYPE_COMMON = Race,
+    TimeEnd = Time,
+    MoneyWood = Graound,
+    LEVELTYPE_FRUIT = Graound,
+    YenOff = Air,
+    PhoneCardOffice = Energy,
+    Other = Flight,
+    pvp仅建模 = PVP,
 }
 
 /// <summary>

@@ -36,18 +36,17 @@ public class BackBomUIInterface
     /// </summary>
     public void ShowEnergyShortPanel(LevelType endType)
     {
-        switch (endType)
+        if (endType == LevelType.Time)
         {
-            case LevelType.Time:
-            case LevelType.TimeEnd:
-                UIManager.OpenView("TimeView", "GameView");
-                break;
-            case LevelType.PhoneCardOffice:
-                UIManager.OpenView("GetPhoneMoneyActionAdvanceView", "GameView");
-                break;
-            default:
-                UIManager.OpenView("OilView", "GameView");
-                break;
+            UIManager.OpenView("TimeView", "GameView");
+        }
+        else if (PortMgr.portGame.LevelGetLevelGameType() == LevelGameType.活动)
+        {
+            UIManager.OpenView("GetPhoneMoneyActionAdvanceView", "GameView");
+        }
+        else
+        {
+            UIManager.OpenView("OilView", "GameView");
         }
     }
 

@@ -129,9 +129,9 @@ public class PlayerAvatar : Avatar
 	{
 		int avatarId = GameDataManager.getVali(G_DataType.FT_DATA_ROLE);
 		DataRoleVO dataRoleVO = DataCenter.GetDataRole(avatarId);
-		// The item level indexes the five per-level ids; it is clamped to 0..4, so a level of 7
-		// uses level5Id and a negative level uses level1Id.
-		int dataId = DataItemCenter.GetItemLevel(avatarId);
+		// The item level (1 to 5) picks one of the five per-level ids; it is clamped, so a level of
+		// 7 uses level5Id and a level below 1 uses level1Id.
+		int dataId = DataItemCenter.GetItemLevel(avatarId) - 1;
 		int[] data = new int[]
 		{
 			dataRoleVO.level1Id,
@@ -154,7 +154,7 @@ public class PlayerAvatar : Avatar
 	{
 		int snowboardId = GameDataManager.getVali(G_DataType.FT_DATA_SNOWBOARD);
 		DataSnowboardVO dataRoleVO = DataCenter.GetDataSnowboard(snowboardId);
-		int dataId = DataItemCenter.GetItemLevel(snowboardId);
+		int dataId = DataItemCenter.GetItemLevel(snowboardId) - 1;
 		int[] data = new int[]
 		{
 			dataRoleVO.level1Id,

@@ -68,6 +68,8 @@ public class PlayerAvatarInput : AvatarInput
             }
         }
 
+        Jump = rightSidePressed && AllowRightPressed();
+
         // Applied after the platform read so that it overrides whatever steering or jump this
         // frame produced.
         if (ignoreMovementInput)

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 暂停：暂停时时间停止，赛手和道具不再更新
+/// 暂停：暂停时赛手、道具和关卡逻辑不再更新（各自检查Pause），界面的计时照常
 /// </summary>
 public class PauseManager : MonoBehaviour
 {
@@ -17,7 +17,6 @@ public class PauseManager : MonoBehaviour
     public void SetPause(bool pause)
     {
         Pause = pause;
-        Time.timeScale = pause ? 0f : 1f;
     }
 }
 

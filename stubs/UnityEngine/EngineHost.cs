@@ -70,7 +70,12 @@ namespace UnityEngine
             Input.Clear();
         }
 
+        /// <summary>The platform the game believes it runs on (a phone unless the host says otherwise).</summary>
+        public static RuntimePlatform Platform = RuntimePlatform.Android;
+
         public static void PressKey(KeyCode key) { Input.Press(key); }
+        /// <summary>Keeps a key held down from the next frame on, until released.</summary>
+        public static void HoldKey(KeyCode key, bool hold) { if (hold) Input.holding.Add(key); else Input.holding.Remove(key); }
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
         public static void Touch(Vector2 position, TouchPhase phase) { Input.AddTouch(position, phase); }
     }

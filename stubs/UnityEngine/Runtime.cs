@@ -50,6 +50,7 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> holding = new HashSet<KeyCode>();
         static readonly List<Touch> queuedTouches = new List<Touch>();
         static Touch[] touchList = new Touch[0];
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -63,11 +64,12 @@ namespace UnityEngine
             queuedTouches.Add(new Touch { position = position, phase = phase, tapCount = 1 });
             mousePosition = position;
         }
-        internal static void Clear() { queued.Clear(); down.Clear(); held.Clear(); up.Clear(); queuedTouches.Clear(); axes.Clear(); touchList = new Touch[0]; }
+        internal static void Clear() { holding.Clear(); queued.Clear(); down.Clear(); held.Clear(); up.Clear(); queuedTouches.Clear(); axes.Clear(); touchList = new Touch[0]; }
 
         internal static void BeginFrame()
         {
             foreach (KeyCode k in queued) { down.Add(k); held.Add(k); }
+            foreach (KeyCode k in holding) held.Add(k);
             queued.Clear();
             touchList = queuedTouches.ToArray();
             queuedTouches.Clear();
@@ -75,7 +77,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             up.Clear();
-            foreach (KeyCode k in held) up.Add(k);
+            foreach (KeyCode k in held) if (!holding.Contains(k)) up.Add(k);
             held.Clear();
             down.Clear();
         }
@@ -154,7 +156,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static RuntimePlatform platform { get { return EngineHost.Platform; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static bool isMobilePlatform { get { return true; } }

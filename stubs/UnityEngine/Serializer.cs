@@ -96,6 +96,7 @@ namespace UnityEngine
             path.Add(c.GetType());
             foreach (FieldInfo f in Fields(c.GetType()))
             {
+                if (f.IsDefined(typeof(HideInInspector), true)) continue; // set by the code, not in the scene
                 object value = f.GetValue(c);
                 if (value != null && !(value is Object o && !o)) { if (SerializableClass(f.FieldType) && !(value is Object)) FillPlain(value, c, depth, path); continue; }
                 object filled = Placeholder(f.FieldType, f.Name, c.transform, depth, path);
