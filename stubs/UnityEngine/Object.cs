@@ -164,6 +164,8 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                foreach (Type t in r.types) if (GetComponent(t) == null) AddComponent(t);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);
