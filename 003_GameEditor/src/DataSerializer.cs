@@ -62,8 +62,8 @@ public class ItemReferenceEditableTransformFactory : DefaultDataSerializableFact
 }
 
 /// <summary>
-/// 关卡数据的xml读写：字段写成节点的属性，数组写成子节点，每个元素一个item节点并记下工厂给的类型号；
-/// 读取时没有的字段保持原值
+/// 关卡数据的xml读写：字段写成节点的属性，数组写成子节点，每个元素一个item节点，
+/// 类型号不是0时记下工厂给的类型名（type="Coins"），等于默认值的字段不写；读取时没有的字段保持原值（字段的默认值）
 /// </summary>
 public class DataSerializer
 {
@@ -221,7 +221,11 @@ public class DataSerializer
             {
                 XmlElement itemElement = node as XmlElement;
                 if (itemElement == null) continue;
-                int type = itemElement.HasAttribute("type") ? int.Parse(itemElement.GetAttribute("type"), CultureInfo.InvariantCulture) : 0;
+                int type = 0;
+                foreach (KeyValuePair<int, string> pair in factory.GetTypes())
+                {
+                    if (pair.Value == itemElement.GetAttribute("type")) type = pair.Key;
+                }
                 T item = (T)factory.GetInstance(type);
                 item.Serialize(new DataSerializer(itemElement, true));
                 result.Add(item);
@@ -235,9 +239,20 @@ public class DataSerializer
             foreach (T item in value)
             {
                 XmlElement itemElement = element.OwnerDocument.CreateElement("item");
-                itemElement.SetAttribute("type", factory.GetSerializableType(item).ToString(CultureInfo.InvariantCulture));
+                int type = factory.GetSerializableType(item);
+                if (type != 0)
+                {
+                    itemElement.SetAttribute("type", factory.GetTypes()[type]);
+                }
                 list.AppendChild(itemElement);
                 item.Serialize(new DataSerializer(itemElement, false));
+                // 与工厂新建的元素相同的值（字段的默认值）不写，读取时保持默认值
+                XmlElement defaults = element.OwnerDocument.CreateElement("item");
+                factory.GetInstance(type).Serialize(new DataSerializer(defaults, false));
+                foreach (XmlAttribute attribute in defaults.Attributes)
+                {
+                    if (itemElement.GetAttribute(attribute.Name) == attribute.Value) itemElement.RemoveAttribute(attribute.Name);
+                }
             }
         }
     }

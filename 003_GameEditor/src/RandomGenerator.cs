@@ -37,7 +37,8 @@ public class RandomGenerator
     /// </summary>
     public int Range(int min, int max)
     {
-        return max <= min ? min : min + (int)(Next() % (uint)(max - min));
+        // 用高位：线性同余的低位周期很短（最低位交替0、1）
+        return max <= min ? min : min + (int)((Next() >> 8) % (uint)(max - min));
     }
 
     /// <summary>
