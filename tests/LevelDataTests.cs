@@ -186,6 +186,10 @@ public class LevelDataTests
         int a = 0;
         for (int seed = 0; seed < 100; seed++) if (random.GenerateItems(chunk, seed)[0].itemId == "a") a++;
         Assert.InRange(a, 25, 75);
+        // Read back from a level file, the generator places the same items.
+        LevelItemsData loaded = new LevelItemsData();
+        DataSerializer.Load(DataSerializer.Save("level", new LevelItemsData { generators = new ItemGenerator[] { random } }), loaded);
+        Assert.Equal(Text(random.GenerateItems(chunk, 5)), Text(loaded.generators[0].GenerateItems(chunk, 5)));
         Assert.Empty(new ItemGeneratorRandom().GenerateItems(chunk, 1));
     }
 
