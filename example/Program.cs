@@ -84,6 +84,10 @@ public static class Program
                     Console.WriteLine(item == null ? id + ": no such item" : string.Format("{0} {1}: count {2}, level {3}", item.itemId, item.name, item.Count, item.Level));
                 }
                 break;
+            case "place":
+                Place(words[1], words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 10f, words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : 0f);
+                EngineHost.Frame();
+                break;
             case "quit":
                 quit = true;
                 break;
@@ -91,6 +95,22 @@ public static class Program
                 Console.WriteLine("unknown command: " + words[0]);
                 break;
         }
+    }
+
+    /// <summary>Places an item of the race ahead metres in front of the player, x metres to its right, on the chunk there.</summary>
+    public static BaseItem Place(string itemId, float ahead, float x)
+    {
+        if (CharHelper.GetAvatar() == null) throw new InvalidOperationException("no race is running");
+        Vector3 position = CharHelper.GetAvatarPosition() + new Vector3(x, 0, ahead);
+        BaseItem item = ItemFactory.Instance.CreateItem(itemId, position, Quaternion.identity, Vector3.one, false);
+        if (item == null) throw new ArgumentException("no item " + itemId);
+        TrackChunk chunk = TrackManager.Instance.CurrentPath.GetChunkBelowInfo(position).chunk;
+        if (chunk != null)
+        {
+            item.trackCount = chunk.index;
+            TrackManager.Instance.CurrentPath.GetChunkBehavior(chunk).AddItem(item);
+        }
+        return item;
     }
 
     /// <summary>Calls a method on the open view (or one of its children) as a button would.</summary>

@@ -209,8 +209,7 @@ public static class Scenes
         Add<PortGame>(level.transform, "PortGame");
         Add<PortSound>(level.transform, "PortSound");
         Add<GameLogic>(level.transform, "GameLogic");
-        foreach (Type t in typeof(BaseItem).Assembly.GetTypes().Where(t => typeof(BaseItem).IsAssignableFrom(t) && !t.IsAbstract))
-            ItemFactory.Instance.RegisterPrefab(t.Name, ItemPrefab(t));
+        RegisterItems();
 
         UIManager mgr = root.AddComponent<UIManager>();
         mgr.initView = "GameView";
@@ -222,14 +221,30 @@ public static class Scenes
         root.SetActive(true);
     }
 
-    /// <summary>An item's prefab: the item with its collider, solid for what the player runs into.</summary>
-    static BaseItem ItemPrefab(Type type)
+    /// <summary>
+    /// The item prefabs a level places by id: one per item class under its own name, and the
+    /// pickups and obstacles of the levels under theirs.
+    /// </summary>
+    static void RegisterItems()
     {
-        GameObject prefab = EngineHost.CreatePrefab(type.Name, type, typeof(BoxCollider));
+        foreach (Type t in typeof(BaseItem).Assembly.GetTypes().Where(t => typeof(BaseItem).IsAssignableFrom(t) && !t.IsAbstract))
+            ItemPrefab(t.Name, t, null);
+        ItemPrefab("coin", typeof(ItemSkully), null);
+        ItemPrefab("banana", typeof(ItemPoints), i => ((ItemPoints)i).pointType = ItemRepeatType.banana);
+        ItemPrefab("pineapple", typeof(ItemPoints), i => ((ItemPoints)i).pointType = ItemRepeatType.pineapple);
+        ItemPrefab("strawberry", typeof(ItemPoints), i => ((ItemPoints)i).pointType = ItemRepeatType.strawberry);
+        ItemPrefab("life", typeof(ItemLife), i => i.hurtLife = 1);
+    }
+
+    /// <summary>An item's prefab: the item with its collider, solid for what the player runs into.</summary>
+    static void ItemPrefab(string id, Type type, Action<BaseItem> init)
+    {
+        GameObject prefab = EngineHost.CreatePrefab(id, type, typeof(BoxCollider));
         BaseItem item = (BaseItem)prefab.GetComponent(type);
         item.colliders = new Collider[] { prefab.GetComponent<BoxCollider>() };
         item.colliders[0].isTrigger = !solidItems.Contains(type.Name);
-        return item;
+        init?.Invoke(item);
+        ItemFactory.Instance.RegisterPrefab(id, item);
     }
 
     static readonly string[] solidItems = { "ItemObstacle", "ItemBreakable", "ItemBreakableMove" };
