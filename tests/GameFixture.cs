@@ -34,6 +34,34 @@ public static class TheGame
         EngineHost.Errors.Clear();
     }
 
+    /// <summary>
+    /// Goes from the menu to a race of the given level with role 100 and board 960, as the level
+    /// info screen's Start does, and runs frames until the race screen is up (before the countdown).
+    /// </summary>
+    public static void Race(int level)
+    {
+        Menu();
+        foreach (G_DataType key in new[] { G_DataType.P_PLAYER_ID, G_DataType.FT_DATA_ROLE, G_DataType.UseRole, G_DataType.Game_SelectAvatar })
+            GameDataManager.setVal(key, 100);
+        foreach (G_DataType key in new[] { G_DataType.P_BOARD_ID, G_DataType.FT_DATA_SNOWBOARD })
+            GameDataManager.setVal(key, 960);
+        UILocalData.preGuanQia = -999;
+        PortMgr.portGame.SetCurrLevel(LevelGameType.关卡, level);
+        Loader.GotoGame();
+        for (int i = 0; i < 200 && (Application.loadedLevelName != Loader.GameScene || UIManager.FindOpenView("GameView") == null); i++)
+            EngineHost.Frame();
+        EngineHost.Frame();
+        EngineHost.Errors.Clear();
+    }
+
+    /// <summary>Skips the opening camera and runs the countdown until the race is on.</summary>
+    public static void Go()
+    {
+        PortMgr.portGame.CameraVersusStartSetSkip();
+        for (int i = 0; i < 300 && VersusMgr.instance.GetState() != VersusState.versus; i++)
+            EngineHost.Frame();
+    }
+
     public static void Server(string settings)
     {
         File.WriteAllText(Path.Combine(DataDir, "server.txt"), settings);
