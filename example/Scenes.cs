@@ -72,6 +72,10 @@ public static class Scenes
         view.repeatSprintList = Enum.GetValues(typeof(ItemRepeatType)).Cast<int>().Distinct().Skip(1).Select(v => "repeat" + v).ToArray();
         view.repeatEndPointList = new[] { Vector3.zero };
         view.repeatSizeList = new[] { Vector2.one };
+        EngineHost.FillPlaceholders(view.repeatTipSrc.AddComponent<RepeatTipItem>());
+        view.repeatTime = 0.5f;
+        view.repeatCurve = AnimationCurve.Linear(0, 0, 1, 1);
+        view.phoneCardSpriteName = new[] { "huafei1", "huafei2", "huafei4", "huafei5", "huafei10" };
         view.huaFeiTxt = "话费：{0}元";
         view.killTipTag = "击倒";
         // The panels that ShowScoreThing switches on for the level's type, with what they hold.
@@ -190,6 +194,7 @@ public static class Scenes
     static void BuildGame()
     {
         GameObject root = Root("UI Root");
+        root.transform.position = new Vector3(0, 10000, 0); // the screens' buttons stay out of the world's way
         GameObject level = Root("Level");
         Add<LevelRoad>(level.transform, "LevelRoad");
         Add<TrackManager>(level.transform, "TrackManager");
@@ -234,6 +239,10 @@ public static class Scenes
         ItemPrefab("pineapple", typeof(ItemPoints), i => ((ItemPoints)i).pointType = ItemRepeatType.pineapple);
         ItemPrefab("strawberry", typeof(ItemPoints), i => ((ItemPoints)i).pointType = ItemRepeatType.strawberry);
         ItemPrefab("life", typeof(ItemLife), i => i.hurtLife = 1);
+        ItemPrefab("phonecost", typeof(ItemPhoneCost), i => ((ItemRepeat)i).repeatType = ItemRepeatType.HUAFEI);
+        ItemPrefab("crater", typeof(ItemCrater), i => i.hurtLife = -1);
+        ItemPrefab("breakable", typeof(ItemBreakable), i => i.hurtLife = -1);
+        ItemPrefab("movingtrap", typeof(ItemBreakableMove), i => i.hurtLife = -1);
     }
 
     /// <summary>An item's prefab: the item with its collider, solid for what the player runs into.</summary>
@@ -241,13 +250,15 @@ public static class Scenes
     {
         GameObject prefab = EngineHost.CreatePrefab(id, type, typeof(BoxCollider));
         BaseItem item = (BaseItem)prefab.GetComponent(type);
+        // Pickups are collected within the player's magnet radius.
+        if (item is ItemPickup) prefab.AddComponent<PlayerCollisionReceiver>().collisionLayer = PlayerCollisionLayer.Pickup;
         item.colliders = new Collider[] { prefab.GetComponent<BoxCollider>() };
         item.colliders[0].isTrigger = !solidItems.Contains(type.Name);
         init?.Invoke(item);
         ItemFactory.Instance.RegisterPrefab(id, item);
     }
 
-    static readonly string[] solidItems = { "ItemObstacle", "ItemBreakable", "ItemBreakableMove" };
+    static readonly string[] solidItems = { "ItemObstacle" };
 
     /// <summary>One prefab per screen: every view class, and the views opened by name only.</summary>
     static GameObject[] ViewPrefabs()

@@ -1,6 +1,6 @@
 // Stand-in for the game's avatar physics (not the game's code): a body that moves forward along
 // the straight track at its engine speed, steers left and right with its input, jumps and falls
-// back to the floor, and reports what is below it. No real collision response.
+// back to the floor, and reports what is below it. Running into something solid stops it there.
 using UnityEngine;
 
 public class AvatarPhysics : MonoBehaviour
@@ -117,7 +117,16 @@ public class AvatarPhysics : MonoBehaviour
             if (p.y <= 0) { p.y = 0; verticalSpeed = 0; }
         }
         Vector3 motion = p - trans.position;
-        if (charController != null) charController.Move(motion);
+        if (charController != null)
+        {
+            charController.Move(motion);
+            // Running into something solid stops the forward run there: the avatar hits a wall.
+            if ((charController.collisionFlags & CollisionFlags.Sides) != 0)
+            {
+                trans.position -= new Vector3(0, 0, motion.z);
+                hitSomething = true;
+            }
+        }
         else trans.position = p;
         UpdateLastChunkBelowInfo();
         avatar.IncreaseTravelledDistance(trans.position.z);

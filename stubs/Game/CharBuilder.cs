@@ -46,10 +46,15 @@ public class CharBuilder
         GameObject prefab = EngineHost.CreatePrefab(name, all);
         T avatar = prefab.GetComponent<T>();
         avatar.shadow.AddComponent<MeshFilter>().sharedMesh = new Mesh();
-        avatar.avatarGameObject.AddComponent<Animator>();
+        AvatarAnimation animation = prefab.GetComponent<AvatarAnimation>();
+        if (animation != null) animation.avatarAnimator = avatar.avatarGameObject.AddComponent<Animator>();
         GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
         go.name = name;
-        return go.GetComponent<T>();
+        T built = go.GetComponent<T>();
+        // The avatar controller's one timed exit that the race waits for: the wall hit slides off.
+        if (built.GetComponent<AvatarAnimation>() != null)
+            EngineHost.AnimatorExit(built.GetComponent<AvatarAnimation>().avatarAnimator, "HitWallStart", 0.5f, "HitWallSliding");
+        return built;
     }
 }
 

@@ -73,6 +73,9 @@ namespace UnityEngine
         /// <summary>The platform the game believes it runs on (a phone unless the host says otherwise).</summary>
         public static RuntimePlatform Platform = RuntimePlatform.Android;
 
+        /// <summary>Gives an animator's controller a timed exit: state plays for length seconds, then next.</summary>
+        public static void AnimatorExit(Animator animator, string state, float length, string next) { animator.exits[state] = new KeyValuePair<float, string>(length, next); }
+
         public static void PressKey(KeyCode key) { Input.Press(key); }
         /// <summary>Keeps a key held down from the next frame on, until released.</summary>
         public static void HoldKey(KeyCode key, bool hold) { if (hold) Input.holding.Add(key); else Input.holding.Remove(key); }

@@ -63,9 +63,18 @@ namespace UnityEngine
         public string currentState { get { return state; } }
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
-        public void CrossFade(string stateName, float duration) { state = stateName; }
-        public void CrossFade(string stateName, float duration, int layer) { state = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; stateTime = Time.time; }
+        public void CrossFade(string stateName, float duration) { Play(stateName); }
+        public void CrossFade(string stateName, float duration, int layer) { Play(stateName); }
+
+        /// <summary>The controller's timed exits: a state moves on to the next after its clip's length.</summary>
+        internal readonly Dictionary<string, KeyValuePair<float, string>> exits = new Dictionary<string, KeyValuePair<float, string>>();
+        float stateTime;
+        void Advance()
+        {
+            KeyValuePair<float, string> exit;
+            while (exits.TryGetValue(state, out exit) && Time.time - stateTime >= exit.Key) { stateTime += exit.Key; state = exit.Value; }
+        }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
@@ -74,7 +83,7 @@ namespace UnityEngine
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool b && b; }
         public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int i ? i : 0; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float f ? f : 0f; }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { name = state, tag = state, normalizedTime = 1f, length = 1f }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { Advance(); return new AnimatorStateInfo { name = state, tag = state, normalizedTime = 1f, length = 1f }; }
         /// <summary>Nothing blends between states here, so there is never a next state.</summary>
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
     }
