@@ -11,8 +11,36 @@ public class PaymentManager
     /// <summary>What a real-money charge answers: false, unless a test's own call sets it.</summary>
     public bool PaySucceeds;
 
-    /// <summary>A real-money charge; there is no billing here, so it is refused.</summary>
+    /// <summary>The game's confirmation of a charge, registered by RegisterCostConfirmImpl.</summary>
+    private OnCostCurrencyListener costListener;
+
+    /// <summary>
+    /// A real-money charge: the game's confirmation (when one is registered and still alive) asks
+    /// the player first; a cancel is a failure, an OK goes to billing, which is not here and refuses.
+    /// </summary>
     public void Pay(int chargeId, int money, CallBack_Void_B onResult)
+    {
+        Object owner = costListener as Object;
+        if (costListener == null || (owner is Object && !owner))
+        {
+            Charge(chargeId, money, onResult);
+            return;
+        }
+        costListener.OnCost(chargeId, 0, money, "本次购买需要支付" + money + "元，是否确认？", (bool ok) =>
+        {
+            if (ok)
+            {
+                Charge(chargeId, money, onResult);
+            }
+            else
+            {
+                Debug.Log("[PaymentSdk] charge " + chargeId + " (" + money + "): cancelled");
+                onResult(false);
+            }
+        });
+    }
+
+    private void Charge(int chargeId, int money, CallBack_Void_B onResult)
     {
         Debug.Log("[PaymentSdk] charge " + chargeId + " (" + money + "): " + (PaySucceeds ? "paid" : "refused"));
         onResult(PaySucceeds);
@@ -26,6 +54,7 @@ public class PaymentManager
     public void RegisterCostCurrencyCallback(OnCostCurrencyListener listener)
     {
         Debug.Log("[PaymentSdk] RegisterCostCurrencyCallback");
+        costListener = listener;
     }
 }
 
