@@ -52,6 +52,12 @@ namespace UnityEngine
             finally { Engine.buildingAsset = false; }
         }
 
+        /// <summary>
+        /// Called with the path and the blank placeholder that Resources.Load makes for a prefab with
+        /// no file, so the host can add the components that the game's prefab carries.
+        /// </summary>
+        public static Action<string, GameObject> DressResource = (path, prefab) => { };
+
         /// <summary>Fills the empty serialized references of a component with blank placeholders.</summary>
         public static void FillPlaceholders(Component c) { Serializer.Fill(c, 0, new List<Type>()); }
 

@@ -332,6 +332,7 @@ namespace UnityEngine
             {
                 // A prefab with no file is a blank placeholder (missing art).
                 o = EngineHost.CreatePrefab(Path.GetFileName(path));
+                EngineHost.DressResource(path, (GameObject)o);
             }
             else if (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
             {
