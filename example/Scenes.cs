@@ -27,6 +27,148 @@ public static class Scenes
             case "MenuView":
                 prefab.GetComponent<MenuView>().showSettingPanel.AddComponent<TweenPosition>();
                 break;
+            case "ShopView":
+                prefab.GetComponent<ShopView>().m_numList = Parts<UINum>(prefab, "num", 3).ToList();
+                break;
+            case "VipView":
+            {
+                VipView vip = prefab.GetComponent<VipView>();
+                vip.v1Text = new[] { "每日领取黄金VIP礼包", "开启幸运夺宝免费抽取功能" };
+                vip.v2Text = new[] { "每日领取白金VIP礼包", "幸运夺宝免费时间缩短" };
+                vip.v3Text = new[] { "每日领取钻石VIP礼包", "无限体力", "幸运夺宝免费时间缩短" };
+                Holder(vip.handSprite, "hand");
+                UnityEngine.Object.DestroyImmediate(vip.viewItemPrefab.gameObject);
+                vip.viewItemPrefab = EngineHost.CreatePrefab("VipViewItem", typeof(VipViewItem)).GetComponent<VipViewItem>();
+                foreach (VipViewItem item in new[] { vip.viewItemObj, vip.viewItemPrefab })
+                {
+                    item.vipLables = Parts<GameObject>(item, "row", 4).Select(row => Parts<UILabel>(row, "vipLable", 1)[0]).ToArray();
+                    item.vipGainSprite = Parts<UISprite>(item, "vipGainSprite", 3);
+                    item.vipGainLable = Parts<UILabel>(item, "vipGainLable", 3);
+                    item.virtualTimeCount = 3 * 24 * 3600;
+                    item.viewItemTwp.AddOnFinished(new EventDelegate(item, "CanDestoryObj"));
+                }
+                break;
+            }
+            case "LotteryView":
+            {
+                LotteryView lottery = prefab.GetComponent<LotteryView>();
+                lottery.vipForGoldFreeTime = 24 * 3600;
+                lottery.vipForWhileGoldFreeTime = 12 * 3600;
+                lottery.vipForDiamondFreeTime = 6 * 3600;
+                lottery.superFreeSpriteName = "duobao_mianfei";
+                lottery.superNormalSpriteName = "duobao_ptdb";
+                Holder(lottery.handSprite, "hand");
+                break;
+            }
+            case "LotteryRewardView":
+                UnityEngine.Object.DestroyImmediate(prefab.GetComponent<LotteryRewardView>().itemPrefab);
+                prefab.GetComponent<LotteryRewardView>().itemPrefab = EngineHost.CreatePrefab("LotteryItem", typeof(LotteryItem));
+                DigitTemplates(prefab.GetComponent<LotteryRewardView>().itemPrefab);
+                break;
+            case "GiftView":
+            {
+                GiftView gift = prefab.GetComponent<GiftView>();
+                gift.giftTrans = Parts<Transform>(prefab, "giftTrans", 4);
+                gift.littlePos = new Vector3[4];
+                UnityEngine.Object.DestroyImmediate(gift.giftItem.giftSelf);
+                gift.giftItem.giftSelf = gift.giftItem.gameObject;
+                gift.giftItem.gameObject.SetActive(false);
+                gift.freeBuyButton.tweenTarget.AddComponent<UISprite>();
+                gift.littleGiftBg.SetActive(false);
+                gift.freePriceObjOnButton.gameObject.SetActive(false);
+                break;
+            }
+            case "LittleGiftView":
+            {
+                LittleGiftView gift = prefab.GetComponent<LittleGiftView>();
+                gift.itemPos = Parts<Transform>(prefab, "itemPos", 4);
+                UnityEngine.Object.DestroyImmediate(gift.giftItem.itemSelf);
+                gift.giftItem.itemSelf = gift.giftItem.gameObject;
+                gift.giftItem.gameObject.SetActive(false);
+                break;
+            }
+            case "GetSpecialFragmentView":
+                prefab.GetComponent<GetSpecialFragmentView>().priceIdForBig = 31;
+                prefab.GetComponent<GetSpecialFragmentView>().priceIdForLittle = 30;
+                break;
+            case "SynthesisMachineView":
+            {
+                SynthesisMachineView machine = prefab.GetComponent<SynthesisMachineView>();
+                machine.rollTime = 2f;
+                machine.rollSpeed = 360f;
+                machine.halfOfCircleLine = 200f;
+                machine.luckyValueLableContent = "万能碎块{0} 幸运值{1}%";
+                machine.luckyValueLableZeroContent = "幸运值0%";
+                machine.recordPrefab.AddComponent<UILabel>();
+                EngineHost.FillPlaceholders(machine.itemSynthesisItemPrefab.AddComponent<SynthesisMachineViewItem>());
+                machine.luckyLablePrefab.transform.SetParent(machine.luckyParent, false);
+                Holder(machine.handSprite, "hand");
+                foreach (GameObject hidden in new[] { machine.luckyLablePrefab.gameObject, machine.recordPrefab, machine.finishItemPrefab.gameObject, machine.itemSynthesisItemPrefab, machine.startRollParticle, machine.endParticle, machine.bar.gameObject })
+                    hidden.SetActive(false);
+                break;
+            }
+            case "FindFragmentView":
+            {
+                FindFragmentView find = prefab.GetComponent<FindFragmentView>();
+                find.pos2 = Parts<Transform>(prefab, "pos2_", 2);
+                find.pos3 = Parts<Transform>(prefab, "pos3_", 3);
+                find.pos4 = Parts<Transform>(prefab, "pos4_", 4);
+                find.pos5 = Parts<Transform>(prefab, "pos5_", 5);
+                find.pos6 = Parts<Transform>(prefab, "pos6_", 6);
+                find.specialFragmentAtlasName = "headIcon";
+                UnityEngine.Object.DestroyImmediate(find.findButtonPrefab.gameObject);
+                find.findButtonPrefab = EngineHost.CreatePrefab("findButton", typeof(FindFragmentButton), typeof(UIButton)).GetComponent<FindFragmentButton>();
+                break;
+            }
+            case "PushPanel":
+            {
+                PushPanel push = prefab.GetComponent<PushPanel>();
+                push.ablityBar1Sprite = Parts<GameObject>(prefab, "ablityBar1_", 5);
+                push.ablityBar2Sprite = Parts<GameObject>(prefab, "ablityBar2_", 5);
+                push.titleLable = Parts<UILabel>(prefab, "titleLable", 1);
+                break;
+            }
+        }
+    }
+
+    /// <summary>Blank children of a prefab part: GameObjects, Transforms or a component each.</summary>
+    static T[] Parts<T>(UnityEngine.Object owner, string name, int count) where T : UnityEngine.Object
+    {
+        Transform parent = owner is GameObject ? ((GameObject)owner).transform : ((Component)owner).transform;
+        bool plain = typeof(T) == typeof(GameObject) || typeof(T) == typeof(Transform);
+        T[] parts = new T[count];
+        for (int i = 0; i < count; i++)
+        {
+            GameObject go = plain ? EngineHost.CreatePrefab(name + i) : EngineHost.CreatePrefab(name + i, typeof(T));
+            go.transform.SetParent(parent, false);
+            parts[i] = typeof(T) == typeof(GameObject) ? go as T : typeof(T) == typeof(Transform) ? go.transform as T : go.GetComponent(typeof(T)) as T;
+        }
+        return parts;
+    }
+
+    /// <summary>Puts a part under an object of its own, for code that shows or hides the part's parent.</summary>
+    static void Holder(Component part, string name)
+    {
+        GameObject holder = EngineHost.CreatePrefab(name);
+        holder.transform.SetParent(part.transform.parent, false);
+        part.transform.SetParent(holder.transform, false);
+    }
+
+    /// <summary>The sprite that a UINum copies for each digit.</summary>
+    static void DigitTemplates(GameObject prefab)
+    {
+        foreach (UINum num in prefab.GetComponentsInChildren<UINum>(true))
+            if (num.transform.childCount == 0)
+                Parts<UISprite>(num, "digit", 1)[0].spriteName = "num_0";
+    }
+
+    /// <summary>The 3D models that screens load from Resources/UI carry their animator.</summary>
+    static void DressResource(string path, GameObject prefab)
+    {
+        if (path.StartsWith("UI/"))
+        {
+            prefab.AddComponent<Animator>();
+            prefab.AddComponent<UIModelAnimator>();
         }
     }
 
@@ -42,6 +184,7 @@ public static class Scenes
         EngineHost.RegisterScene(First, () => BuildLoading(true));
         EngineHost.RegisterScene(Loader.LoadingScene, () => BuildLoading(false));
         EngineHost.RegisterScene(Loader.MenuScene, BuildMenu);
+        EngineHost.DressResource = DressResource;
     }
 
     /// <summary>A scene is built inactive and switched on at the end, as Unity wakes a loaded scene.</summary>
@@ -93,6 +236,8 @@ public static class Scenes
         startup.mgr = mgr;
         Add<PortSound>(root.transform, "PortSound");
         Add<PhysicalSystem>(root.transform, "PhysicalSystem");
+        Add<SecondSure>(root.transform, "SecondSure");
+        Add<RegisterCostConfirmImpl>(root.transform, "RegisterCostConfirmImpl");
         root.SetActive(true);
     }
 
@@ -105,6 +250,7 @@ public static class Scenes
         foreach (string[] view in namedViews)
             prefabs.Add(EngineHost.CreatePrefab(view[0], types.First(t => t.Name == view[1]), typeof(UIPanel)));
         prefabs.ForEach(Dress);
+        prefabs.ForEach(DigitTemplates);
         return prefabs.ToArray();
     }
 }
