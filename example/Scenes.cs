@@ -31,40 +31,152 @@ public static class Scenes
                 DressGameView(prefab.GetComponent<GameView>());
                 break;
             case "VersusStartView":
-                Many<UINum>(prefab.GetComponent<VersusStartView>(), "m_conditionsList", 7, (n, i) => n.gameObject.SetActive(false));
+                prefab.GetComponent<VersusStartView>().m_conditionsList = Parts<GameObject>(prefab, "condition", 7).ToList();
+                foreach (GameObject condition in prefab.GetComponent<VersusStartView>().m_conditionsList)
+                {
+                    Parts<UINum>(condition, "num", 1);
+                    condition.SetActive(false);
+                }
                 prefab.GetComponent<VersusStartView>().blackObj.AddComponent<TweenAlpha>();
                 break;
+            case "ShopView":
+                prefab.GetComponent<ShopView>().m_numList = Parts<UINum>(prefab, "num", 3).ToList();
+                break;
+            case "VipView":
+            {
+                VipView vip = prefab.GetComponent<VipView>();
+                vip.v1Text = new[] { "每日领取黄金VIP礼包", "开启幸运夺宝免费抽取功能" };
+                vip.v2Text = new[] { "每日领取白金VIP礼包", "幸运夺宝免费时间缩短" };
+                vip.v3Text = new[] { "每日领取钻石VIP礼包", "无限体力", "幸运夺宝免费时间缩短" };
+                Holder(vip.handSprite, "hand");
+                UnityEngine.Object.DestroyImmediate(vip.viewItemPrefab.gameObject);
+                vip.viewItemPrefab = EngineHost.CreatePrefab("VipViewItem", typeof(VipViewItem)).GetComponent<VipViewItem>();
+                foreach (VipViewItem item in new[] { vip.viewItemObj, vip.viewItemPrefab })
+                {
+                    item.vipLables = Parts<GameObject>(item, "row", 4).Select(row => Parts<UILabel>(row, "vipLable", 1)[0]).ToArray();
+                    item.vipGainSprite = Parts<UISprite>(item, "vipGainSprite", 3);
+                    item.vipGainLable = Parts<UILabel>(item, "vipGainLable", 3);
+                    item.virtualTimeCount = 3 * 24 * 3600;
+                    item.viewItemTwp.AddOnFinished(new EventDelegate(item, "CanDestoryObj"));
+                }
+                break;
+            }
+            case "LotteryView":
+            {
+                LotteryView lottery = prefab.GetComponent<LotteryView>();
+                lottery.vipForGoldFreeTime = 24 * 3600;
+                lottery.vipForWhileGoldFreeTime = 12 * 3600;
+                lottery.vipForDiamondFreeTime = 6 * 3600;
+                lottery.superFreeSpriteName = "duobao_mianfei";
+                lottery.superNormalSpriteName = "duobao_ptdb";
+                Holder(lottery.handSprite, "hand");
+                break;
+            }
+            case "LotteryRewardView":
+                UnityEngine.Object.DestroyImmediate(prefab.GetComponent<LotteryRewardView>().itemPrefab);
+                prefab.GetComponent<LotteryRewardView>().itemPrefab = EngineHost.CreatePrefab("LotteryItem", typeof(LotteryItem));
+                DigitTemplates(prefab.GetComponent<LotteryRewardView>().itemPrefab);
+                break;
+            case "GiftView":
+            {
+                GiftView gift = prefab.GetComponent<GiftView>();
+                gift.giftTrans = Parts<Transform>(prefab, "giftTrans", 4);
+                gift.littlePos = new Vector3[4];
+                UnityEngine.Object.DestroyImmediate(gift.giftItem.giftSelf);
+                gift.giftItem.giftSelf = gift.giftItem.gameObject;
+                gift.giftItem.gameObject.SetActive(false);
+                gift.freeBuyButton.tweenTarget.AddComponent<UISprite>();
+                gift.littleGiftBg.SetActive(false);
+                gift.freePriceObjOnButton.gameObject.SetActive(false);
+                break;
+            }
+            case "LittleGiftView":
+            {
+                LittleGiftView gift = prefab.GetComponent<LittleGiftView>();
+                gift.itemPos = Parts<Transform>(prefab, "itemPos", 4);
+                UnityEngine.Object.DestroyImmediate(gift.giftItem.itemSelf);
+                gift.giftItem.itemSelf = gift.giftItem.gameObject;
+                gift.giftItem.gameObject.SetActive(false);
+                break;
+            }
+            case "GetSpecialFragmentView":
+                prefab.GetComponent<GetSpecialFragmentView>().priceIdForBig = 31;
+                prefab.GetComponent<GetSpecialFragmentView>().priceIdForLittle = 30;
+                break;
+            case "SynthesisMachineView":
+            {
+                SynthesisMachineView machine = prefab.GetComponent<SynthesisMachineView>();
+                machine.rollTime = 2f;
+                machine.rollSpeed = 360f;
+                machine.halfOfCircleLine = 200f;
+                machine.luckyValueLableContent = "万能碎块{0} 幸运值{1}%";
+                machine.luckyValueLableZeroContent = "幸运值0%";
+                machine.recordPrefab.AddComponent<UILabel>();
+                EngineHost.FillPlaceholders(machine.itemSynthesisItemPrefab.AddComponent<SynthesisMachineViewItem>());
+                machine.luckyLablePrefab.transform.SetParent(machine.luckyParent, false);
+                Holder(machine.handSprite, "hand");
+                foreach (GameObject hidden in new[] { machine.luckyLablePrefab.gameObject, machine.recordPrefab, machine.finishItemPrefab.gameObject, machine.itemSynthesisItemPrefab, machine.startRollParticle, machine.endParticle, machine.bar.gameObject })
+                    hidden.SetActive(false);
+                break;
+            }
+            case "FindFragmentView":
+            {
+                FindFragmentView find = prefab.GetComponent<FindFragmentView>();
+                find.pos2 = Parts<Transform>(prefab, "pos2_", 2);
+                find.pos3 = Parts<Transform>(prefab, "pos3_", 3);
+                find.pos4 = Parts<Transform>(prefab, "pos4_", 4);
+                find.pos5 = Parts<Transform>(prefab, "pos5_", 5);
+                find.pos6 = Parts<Transform>(prefab, "pos6_", 6);
+                find.specialFragmentAtlasName = "headIcon";
+                UnityEngine.Object.DestroyImmediate(find.findButtonPrefab.gameObject);
+                find.findButtonPrefab = EngineHost.CreatePrefab("findButton", typeof(FindFragmentButton), typeof(UIButton)).GetComponent<FindFragmentButton>();
+                break;
+            }
+            case "PushPanel":
+            {
+                PushPanel push = prefab.GetComponent<PushPanel>();
+                push.ablityBar1Sprite = Parts<GameObject>(prefab, "ablityBar1_", 5);
+                push.ablityBar2Sprite = Parts<GameObject>(prefab, "ablityBar2_", 5);
+                push.titleLable = Parts<UILabel>(prefab, "titleLable", 1);
+                break;
+            }
         }
-        // A number is drawn from its first child sprite, which names the font ("num_0").
-        foreach (UINum num in prefab.GetComponentsInChildren<UINum>(true))
-            if (num.transform.childCount == 0) Add<UISprite>(num.transform, "num").spriteName = "num_0";
     }
 
     /// <summary>The race screen: digit sprites, one slot per racer, the star marks, the tips' texts.</summary>
     static void DressGameView(GameView view)
     {
         const int racers = 4;
-        Many<UISprite>(view, "speedSprArr", 3, (s, i) => s.spriteName = "speed_0");
+        view.speedSprArr = Parts<UISprite>(view, "speedSprArr", 3);
         view.roundCurr.spriteName = "round_1";
         view.roundTotal.spriteName = "round_1";
-        Many<UISprite>(view, "timeSprArr", 6, (s, i) => s.spriteName = "time-white-num-0");
-        Many<UISprite>(view, "ColonLable", 2, null);
-        Many<UISprite>(view, "m_rankHeroList", racers, null);
-        Many<UISprite>(view, "m_rankBackground", racers, (s, i) => { Add<UISprite>(s.transform, "Name"); s.gameObject.SetActive(false); });
-        Many<UISprite>(view, "pvpRankBackground", racers, null);
-        Many<Transform>(view, "m_stars", 3, null);
-        Many<UINum>(view, "m_starsNum", 3, null);
-        Many<ParticleSystem>(view, "m_starsExplorsion", 3, (p, i) => p.gameObject.SetActive(false));
-        Many<UISprite>(view, "roadMapAvatarList", racers, (s, i) => s.gameObject.SetActive(false));
-        Many<UISprite>(view, "pvpNpcHeadIcon", racers - 1, null);
-        Many<UILabel>(view, "pvpNpcName", racers - 1, null);
+        view.timeSprArr = Parts<UISprite>(view, "timeSprArr", 6);
+        foreach (UISprite digit in view.speedSprArr) digit.spriteName = "speed_0";
+        foreach (UISprite digit in view.timeSprArr) digit.spriteName = "time-white-num-0";
+        view.ColonLable = Parts<UISprite>(view, "ColonLable", 2);
+        view.m_rankHeroList = Parts<UISprite>(view, "m_rankHeroList", racers).ToList();
+        view.m_rankBackground = Parts<UISprite>(view, "m_rankBackground", racers).ToList();
+        foreach (UISprite rank in view.m_rankBackground)
+        {
+            Parts<UISprite>(rank, "Name", 1)[0].name = "Name";
+            rank.gameObject.SetActive(false);
+        }
+        view.pvpRankBackground = Parts<UISprite>(view, "pvpRankBackground", racers).ToList();
+        view.m_stars = Parts<GameObject>(view, "m_stars", 3).ToList();
+        view.m_starsNum = Parts<UINum>(view, "m_starsNum", 3).ToList();
+        view.m_starsExplorsion = Parts<ParticleSystem>(view, "m_starsExplorsion", 3).Select(p => p.gameObject).ToList();
+        view.m_starsExplorsion.ForEach(p => p.SetActive(false));
+        view.roadMapAvatarList = Parts<UISprite>(view, "roadMapAvatarList", racers).Select(a => a.transform).ToArray();
+        foreach (Transform avatar in view.roadMapAvatarList) avatar.gameObject.SetActive(false);
+        view.pvpNpcHeadIcon = Parts<UISprite>(view, "pvpNpcHeadIcon", racers - 1);
+        view.pvpNpcName = Parts<UILabel>(view, "pvpNpcName", racers - 1);
         view.skill_heroTexture = Enumerable.Range(0, 5).Select(i => new Texture2D(1, 1)).ToList();
         view.collectItemPrefab.AddComponent<GameViewCollectItem>();
         EngineHost.FillPlaceholders(view.collectItemPrefab.GetComponent<GameViewCollectItem>());
-        Many<UILabel>(view.comboTween, "textList", 3, null);
-        Many<TweenScale>(view.comboTween, "styleTweenList", 3, null);
-        Many<UILabel>(view.scoreTween, "textList", 2, null);
-        Many<TweenScale>(view.scoreTween, "styleTweenList", 1, null);
+        view.comboTween.textList = Parts<UILabel>(view.comboTween, "textList", 3);
+        view.comboTween.styleTweenList = Parts<TweenScale>(view.comboTween, "styleTweenList", 3);
+        view.scoreTween.textList = Parts<UILabel>(view.scoreTween, "textList", 2);
+        view.scoreTween.styleTweenList = Parts<TweenScale>(view.scoreTween, "styleTweenList", 1);
         view.scoreStartInd = new[] { 0, 4, 8, 9, 12, 15 };
         view.scoreTag = new[] { "金币x10", "金币x20", "金币x30", "金币x50", "水果x10", "水果x20", "水果x30", "水果x50", "飞跃",
             "击倒x1", "击倒x3", "击倒x5", "企鹅x1", "企鹅x5", "企鹅x10", "雪车x1", "雪车x5", "雪车x10" };
@@ -102,19 +214,45 @@ public static class Scenes
         foreach (Component c in children) c.transform.SetParent(parent.transform, false);
     }
 
-    /// <summary>Fills an array or list field of owner with count new children holding a T each.</summary>
-    static void Many<T>(Component owner, string field, int count, Action<T, int> init) where T : Component
+    /// <summary>Blank children of a prefab part: GameObjects, Transforms or a component each.</summary>
+    static T[] Parts<T>(UnityEngine.Object owner, string name, int count) where T : UnityEngine.Object
     {
-        System.Reflection.FieldInfo f = owner.GetType().GetField(field);
-        Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
-        Array items = Array.CreateInstance(element, count);
+        Transform parent = owner is GameObject ? ((GameObject)owner).transform : ((Component)owner).transform;
+        bool plain = typeof(T) == typeof(GameObject) || typeof(T) == typeof(Transform);
+        T[] parts = new T[count];
         for (int i = 0; i < count; i++)
         {
-            T c = Add<T>(owner.transform, field + i);
-            init?.Invoke(c, i);
-            items.SetValue(element == typeof(GameObject) ? (object)c.gameObject : c.GetComponent(element), i);
+            GameObject go = plain ? EngineHost.CreatePrefab(name + i) : EngineHost.CreatePrefab(name + i, typeof(T));
+            go.transform.SetParent(parent, false);
+            parts[i] = typeof(T) == typeof(GameObject) ? go as T : typeof(T) == typeof(Transform) ? go.transform as T : go.GetComponent(typeof(T)) as T;
         }
-        f.SetValue(owner, f.FieldType.IsArray ? (object)items : Activator.CreateInstance(f.FieldType, items));
+        return parts;
+    }
+
+    /// <summary>Puts a part under an object of its own, for code that shows or hides the part's parent.</summary>
+    static void Holder(Component part, string name)
+    {
+        GameObject holder = EngineHost.CreatePrefab(name);
+        holder.transform.SetParent(part.transform.parent, false);
+        part.transform.SetParent(holder.transform, false);
+    }
+
+    /// <summary>The sprite that a UINum copies for each digit.</summary>
+    static void DigitTemplates(GameObject prefab)
+    {
+        foreach (UINum num in prefab.GetComponentsInChildren<UINum>(true))
+            if (num.transform.childCount == 0)
+                Parts<UISprite>(num, "digit", 1)[0].spriteName = "num_0";
+    }
+
+    /// <summary>The 3D models that screens load from Resources/UI carry their animator.</summary>
+    static void DressResource(string path, GameObject prefab)
+    {
+        if (path.StartsWith("UI/"))
+        {
+            prefab.AddComponent<Animator>();
+            prefab.AddComponent<UIModelAnimator>();
+        }
     }
 
     static readonly string[] loadingTips =
@@ -130,6 +268,7 @@ public static class Scenes
         EngineHost.RegisterScene(Loader.LoadingScene, () => BuildLoading(false));
         EngineHost.RegisterScene(Loader.MenuScene, BuildMenu);
         EngineHost.RegisterScene(Loader.GameScene, BuildGame);
+        EngineHost.DressResource = DressResource;
     }
 
     /// <summary>A scene is built inactive and switched on at the end, as Unity wakes a loaded scene.</summary>
@@ -184,6 +323,8 @@ public static class Scenes
         Add<PortGame>(root.transform, "PortGame");
         Add<PortUI>(root.transform, "PortUI");
         Add<PhysicalSystem>(root.transform, "PhysicalSystem");
+        Add<SecondSure>(root.transform, "SecondSure");
+        Add<RegisterCostConfirmImpl>(root.transform, "RegisterCostConfirmImpl");
         root.SetActive(true);
     }
 
@@ -269,6 +410,7 @@ public static class Scenes
         foreach (string[] view in namedViews)
             prefabs.Add(EngineHost.CreatePrefab(view[0], types.First(t => t.Name == view[1]), typeof(UIPanel)));
         prefabs.ForEach(Dress);
+        prefabs.ForEach(DigitTemplates);
         return prefabs.ToArray();
     }
 }

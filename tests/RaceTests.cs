@@ -15,12 +15,12 @@ public class RaceTests
         PortMgr.portGame.CameraVersusStartSetSkip();
         EngineHost.Frame();
         VersusStartView start = UIManager.FindOpenView("VersusStartView").GetComponent<VersusStartView>();
-        UINum goal = start.m_conditionsList[3].GetComponent<UINum>();
-        Assert.True(goal.gameObject.activeSelf);
-        Assert.Equal("num_1", goal.transform.GetChild(0).GetComponent<UISprite>().spriteName);
+        GameObject goal = start.m_conditionsList[3];
+        Assert.True(goal.activeSelf);
+        Assert.Equal("num_1", goal.GetComponentInChildren<UISprite>().spriteName);
         Assert.Equal("JinBi", start.m_fruit.spriteName);
         EngineHost.Frames(95);
-        Assert.False(goal.gameObject.activeSelf);
+        Assert.False(goal.activeSelf);
         Assert.Equal("n_3", start.timeSpr.spriteName);
         Assert.True(PauseManager.Pause);
         EngineHost.Frames(110);
