@@ -35,9 +35,9 @@ public class ItemFactory
     }
 
     /// <summary>
-    /// 创建道具放在指定位置；未知的id返回null
+    /// 创建道具放在指定位置；未知的id返回null。关卡数据的引用（reference）的参数和可编辑变换在初始化前载入
     /// </summary>
-    public BaseItem CreateItem(string itemId, Vector3 position, Quaternion rotation, Vector3 scale, bool isLowHide)
+    public BaseItem CreateItem(string itemId, Vector3 position, Quaternion rotation, Vector3 scale, bool isLowHide, ItemReference reference = null)
     {
         BaseItem item = ItemPool.Instance.GetInstance(itemId);
         if (item == null)
@@ -54,6 +54,16 @@ public class ItemFactory
         item.transform.rotation = rotation;
         item.transform.localScale = scale;
         item.gameObject.SetActive(true);
+        if (reference != null)
+        {
+            // 池里取出的道具先恢复默认参数
+            item.LoadDefaultParameters();
+            if (!string.IsNullOrEmpty(reference.parameters))
+            {
+                DataSerializer.Load(reference.parameters, item);
+            }
+            item.LoadEditableTransforms(reference.editableTransforms);
+        }
         item.Init();
         return item;
     }

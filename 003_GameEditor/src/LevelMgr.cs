@@ -39,11 +39,12 @@ public class LevelMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// 比赛场景开始时调用：新的一局
+    /// 比赛场景开始时调用：新的一局，关卡的道具放到赛道上
     /// </summary>
     public void StartLevel()
     {
         currLevelVO = DataCenter.GetDataLevel(levelId, levelGameType);
+        LevelItemsData.Load(currLevelVO.prefab).PlaceItems(TrackManager.Instance.CurrentPath, currLevelVO.levelId, currLevelVO.levelRoundTotal);
         levelFlags = new LevelFlags();
         starFlags = new LevelStarFlags();
         comboFlags = new LevelScoreFlags();
