@@ -47,6 +47,7 @@ public static class TheGame
             GameDataManager.setVal(key, 960);
         UILocalData.preGuanQia = -999;
         PortMgr.portGame.SetCurrLevel(LevelGameType.关卡, level);
+        BackBomUIInterface.instance.LevelId = level;
         Loader.GotoGame();
         for (int i = 0; i < 200 && (Application.loadedLevelName != Loader.GameScene || UIManager.FindOpenView("GameView") == null); i++)
             EngineHost.Frame();

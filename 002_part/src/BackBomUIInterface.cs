@@ -11,9 +11,13 @@ public class BackBomUIInterface
     public static readonly BackBomUIInterface instance = new BackBomUIInterface();
 
     /// <summary>
-    /// 当前进入的关卡
+    /// 当前进入的关卡，存为boomLevelId供结算界面读取
     /// </summary>
-    public int LevelId;
+    public int LevelId
+    {
+        get { return GameDataManager.getVali(G_DataType.boomLevelId, false); }
+        set { GameDataManager.setVal(G_DataType.boomLevelId, value); }
+    }
     /// <summary>
     /// 结算时点击宝箱的次数
     /// </summary>

@@ -980,8 +980,8 @@ public class EndVictoryView : BaseTweenView
         }
         isFreshReward = true;
         rewardObj = null;
-        // The rebuild uses BackBomUIInterface's level id, while the first build used the level
-        // from G_DataType.boomLevelId.
+        // The rebuild reads the level through BackBomUIInterface, which keeps it as
+        // G_DataType.boomLevelId like the first build.
         ShowReward(BackBomUIInterface.instance.LevelId, PortMgr.portGame.GetLevelFlags().starCount);
     }
 

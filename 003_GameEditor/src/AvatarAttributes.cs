@@ -134,11 +134,11 @@ public class RoadAvatarAttributeVO
     /// <summary>向上速度最大计算时间，备用</summary>
     public float MaxBounceDurationTime;
     /// <summary>提前竞速加速时间</summary>
-    public float EarlyStartDuration;
+    public float EarlyStartDuration = 1.5f;
     /// <summary>提前竞速加速度值</summary>
-    public float EarlyStartSpeed;
+    public float EarlyStartSpeed = 10f;
     /// <summary>进入结束地图时间设置</summary>
-    public float PortalExitInvulnerabilityTime;
+    public float PortalExitInvulnerabilityTime = 1f;
     /// <summary>复活满时间（撞死后复活）</summary>
     public float RespawnInvulnerabilityTime = 2f;
     /// <summary>复活（击倒 后复活）</summary>
