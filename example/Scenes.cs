@@ -22,8 +22,60 @@ public static class Scenes
     /// <summary>Components that the scene's objects hold beside the script's own references.</summary>
     static void Dress(GameObject prefab)
     {
+        // UINum draws its digits by cloning its first child sprite
+        foreach (UINum num in prefab.GetComponentsInChildren<UINum>(true))
+            if (num.transform.childCount == 0) Add<UISprite>(num.transform, "digit").spriteName = "num_0";
         switch (prefab.name)
         {
+            case "SelectView":
+            {
+                SelectView v = prefab.GetComponent<SelectView>();
+                v.selectTabSelectList = Objects(prefab, "tabSelected", 3);
+                v.selectTabBtnList = Objects(prefab, "tabButton", 3);
+                v.chooseButton = Many<IndexData>(prefab, "tab", 3);
+                v.m_choosePointBackgoundList = Objects(prefab, "point", 1).ToList();
+                v.oneKeyActiveSprite = Objects(v.oneKeyActiveButton, "suitIcon", 2).Select(o => Add<UISprite>(o.transform, "icon")).ToArray();
+                v.allKeySpriteEndPosition = new Vector3[3];
+                v.oneKeyActiveButton.AddComponent<TweenPosition>();
+                SelectShowItem show = v.selectShowItem;
+                foreach (GameObject tweened in new[] { show.gradeMark.gameObject, show.name.gameObject })
+                {
+                    tweened.AddComponent<TweenPosition>();
+                    tweened.AddComponent<TweenAlpha>();
+                }
+                show.starList = Objects(show.gameObject, "star", 5).ToList();
+                show.starGreenList = Objects(show.gameObject, "starGreen", 5).ToList();
+                show.speedUpList = Objects(show.gameObject, "speedUp", 5).ToList();
+                show.speedUpGreenList = Objects(show.gameObject, "speedUpGreen", 5).ToList();
+                Dress(v.selectItemHeroPrefab = EngineHost.CreatePrefab("SelectItemHero", typeof(SelectViewItemHero)));
+                Dress(v.selectItemBoardPrefab = EngineHost.CreatePrefab("SelectItemBoard", typeof(SelectViewItemBoard)));
+                Dress(v.selectItemWeaponPrefab = EngineHost.CreatePrefab("SelectItemWeapon", typeof(SelectViewItemWeapon)));
+                break;
+            }
+            case "LevelView":
+            {
+                LevelView v = prefab.GetComponent<LevelView>();
+                v.levelList = v.scrollView.transform;
+                v.scrollView.gameObject.AddComponent<SpringPanel>();
+                v.addPersent = 1f;
+                v.handSprite.transform.SetParent(Objects(prefab, "hand", 1)[0].transform, false);
+                v.pointPrefab = EngineHost.CreatePrefab("LevelPoint", typeof(UISprite));
+                GameObject item = EngineHost.CreatePrefab("LevelViewItem", typeof(LevelViewItem));
+                LevelViewItem levelItem = item.GetComponent<LevelViewItem>();
+                levelItem.modelList = Objects(item, "sky", 2).Select(o => new LevelViewItemModel { modelList = o, childModelList = new GameObject[0] }).ToArray();
+                levelItem.rotIconList = Objects(item, "rotIcon", 2);
+                levelItem.starList = Many<TweenScale>(item, "star", 3).Select(t => t.gameObject).ToArray();
+                levelItem.starBackList = Objects(item, "starBack", 3);
+                levelItem.starParticle = Objects(item, "starParticle", 3);
+                levelItem.levelObj.AddComponent<UINum>();
+                Dress(v.itemPrefab = item);
+                GameObject cup = EngineHost.CreatePrefab("LevelViewCupItem", typeof(LevelViewCupItem));
+                CupModel cupModel = cup.GetComponent<LevelViewCupItem>().ani.gameObject.AddComponent<CupModel>();
+                EngineHost.FillPlaceholders(cupModel);
+                cupModel.nameBarModel.AddComponent<UISprite>();
+                v.cupItemPrefab = cup;
+                break;
+            }
             case "MenuView":
                 prefab.GetComponent<MenuView>().showSettingPanel.AddComponent<TweenPosition>();
                 break;
@@ -61,6 +113,16 @@ public static class Scenes
         return c;
     }
 
+    static T[] Many<T>(GameObject parent, string name, int count) where T : Component
+    {
+        return Enumerable.Range(0, count).Select(i => Add<T>(parent.transform, name + i)).ToArray();
+    }
+
+    static GameObject[] Objects(GameObject parent, string name, int count)
+    {
+        return Many<UIWidgetContainer>(parent, name, count).Select(c => c.gameObject).ToArray();
+    }
+
     static void BuildLoading(bool first)
     {
         GameObject root = Root("UI Root");
@@ -74,6 +136,7 @@ public static class Scenes
         {
             GameObject dataObj = Root("DataController");
             dataObj.AddComponent<DataController>().mSensitiveWords = Resources.Load<TextAsset>("SensitiveWords");
+            dataObj.AddComponent<LevelMgr>();
             dataObj.SetActive(true);
         }
         root.SetActive(true);
@@ -93,6 +156,9 @@ public static class Scenes
         startup.mgr = mgr;
         Add<PortSound>(root.transform, "PortSound");
         Add<PhysicalSystem>(root.transform, "PhysicalSystem");
+        Add<PortUI>(root.transform, "PortUI");
+        Add<PortGame>(root.transform, "PortGame");
+        Add<MainPlayerSelect>(Add<MainMenuPlayer>(root.transform, "MainMenuPlayer").transform, "MainPlayerSelect");
         root.SetActive(true);
     }
 

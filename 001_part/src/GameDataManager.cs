@@ -9,13 +9,8 @@ public enum G_DataType
     AVATARTOUSE,
     BATTLE_GOLD,
     BI_ZHAN,
-    FT_DATA_ROLE,
-    FT_DATA_SNOWBOARD,
-    FT_DATA_WEAPON,
     GAME_TENCENT_LOGIN_ENABLE,
     Game_Level,
-    Game_SelectAvatar,
-    Game_SelectWeapon,
     LEVEL_NUM,
     LEVEL_SCORE,
     PET_ID,
@@ -23,39 +18,47 @@ public enum G_DataType
     P_BOARD_ID,
     P_PLAYER_ID,
     P_WEAPON_ID,
-    ROLE,
-    ROLE_ID,
     ROTATION_INDEX,
     ReviveViewShow,
     SNOWBOARDTOUSE,
-    SNOWBOARD_ID,
     SelectStageView,
-    UseRole,
     UserCoins,
     WEAPONTOUSE,
-    WEAPON_ID,
     boomLevelId,
-    currentEquipHuman,
-    currentEquipSnow,
-    currentEquipWeapon,
     currentLevelStar,
     currentSoce,
     currentSpeed,
     levelGetGold,
-    自动使用武器,
-    自动使用角色,
-    自动使用雪板选择,
     选中关卡类型,
+
+    // 选人界面保存的装备，比赛、结算、PVP和活动界面用各自的名字读同一个值
+    FT_DATA_ROLE = P_PLAYER_ID,
+    UseRole = P_PLAYER_ID,
+    Game_SelectAvatar = P_PLAYER_ID,
+    ROLE = P_PLAYER_ID,
+    ROLE_ID = P_PLAYER_ID,
+    currentEquipHuman = P_PLAYER_ID,
+    自动使用角色 = P_PLAYER_ID,
+    FT_DATA_SNOWBOARD = P_BOARD_ID,
+    SNOWBOARD_ID = P_BOARD_ID,
+    currentEquipSnow = P_BOARD_ID,
+    自动使用雪板选择 = P_BOARD_ID,
+    FT_DATA_WEAPON = P_WEAPON_ID,
+    Game_SelectWeapon = P_WEAPON_ID,
+    WEAPON_ID = P_WEAPON_ID,
+    currentEquipWeapon = P_WEAPON_ID,
+    自动使用武器 = P_WEAPON_ID,
 }
 
 /// <summary>
-/// 游戏数据：按G_DataType存取的整数（存在加密存档里），以及消耗道具的统计
+/// 游戏数据：按G_DataType的值存取的整数（存在加密存档里，同值的别名读写同一个键），以及消耗道具的统计
 /// </summary>
 public static class GameDataManager
 {
     public static int getVali(G_DataType type, bool isLog = true)
     {
-        int val = HowinEncryptPlayerPrefs.Load("G_" + type, 0);
+        // 没选过时装备初始的角色和滑板（DataItemCenter.Init发的100和960）
+        int val = HowinEncryptPlayerPrefs.Load("G_" + (int)type, type == G_DataType.P_PLAYER_ID ? 100 : type == G_DataType.P_BOARD_ID ? 960 : 0);
         if (isLog)
         {
             HowinLog.Print("getVali", type, val);
@@ -65,7 +68,7 @@ public static class GameDataManager
 
     public static void setVal(G_DataType type, int val)
     {
-        HowinEncryptPlayerPrefs.Save("G_" + type, val);
+        HowinEncryptPlayerPrefs.Save("G_" + (int)type, val);
     }
 
     public static void addVal(G_DataType type, int val)

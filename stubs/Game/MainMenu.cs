@@ -1,6 +1,7 @@
 // Stand-ins for the 3D menu scene (the character on the menu, its camera and animations; not the
 // game's code): nothing is shown. The menu character keeps the role, board, weapon and animation
-// it was told to show, and the selection camera opens the selection screen when it arrives.
+// it was told to show, and the selection camera opens the selection screen when it arrives. A board
+// change ends at once and gives the selection screen its tabs back (PortUI.SetClickable).
 using System.Collections;
 using UnityEngine;
 
@@ -35,7 +36,7 @@ public class MainMenuPlayer : MonoBehaviour
     public void SnowboardMoveForward() { }
     public void SetPlayerAction(int avatarId) { playerId = avatarId; }
     public void SetPlayerAnim(string animName) { anim = animName; }
-    public void ChangeSnowboard(int id) { snowboardId = id; }
+    public void ChangeSnowboard(int id) { snowboardId = id; ((PortUI)PortMgr.portUI).SetClickable(true); }
     public void ChangeSlideBoard(int id) { snowboardId = id; }
     public void ChangePlayer(int id) { playerId = id; }
     public int GetAutoSelectTab() { return DataItemCenter.GetAutoSelectTab(); }
