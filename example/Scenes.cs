@@ -22,9 +22,6 @@ public static class Scenes
     /// <summary>Components that the scene's objects hold beside the script's own references.</summary>
     static void Dress(GameObject prefab)
     {
-        // UINum draws its digits by cloning its first child sprite
-        foreach (UINum num in prefab.GetComponentsInChildren<UINum>(true))
-            if (num.transform.childCount == 0) Add<UISprite>(num.transform, "digit").spriteName = "num_0";
         switch (prefab.name)
         {
             case "SelectView":
@@ -49,6 +46,12 @@ public static class Scenes
                 show.speedUpGreenList = Objects(show.gameObject, "speedUpGreen", 5).ToList();
                 Dress(v.selectItemHeroPrefab = EngineHost.CreatePrefab("SelectItemHero", typeof(SelectViewItemHero)));
                 Dress(v.selectItemBoardPrefab = EngineHost.CreatePrefab("SelectItemBoard", typeof(SelectViewItemBoard)));
+                SelectPush push = new GameObject("SelectPush").AddComponent<SelectPush>();
+                push.transform.SetParent(prefab.transform, false);
+                push.startGameButton = v.startGameButton;
+                EngineHost.FillPlaceholders(push);
+                push.handSprite.transform.SetParent(push.hand.transform, false);
+                push.hand.SetActive(false);
                 Dress(v.selectItemWeaponPrefab = EngineHost.CreatePrefab("SelectItemWeapon", typeof(SelectViewItemWeapon)));
                 break;
             }
@@ -58,7 +61,10 @@ public static class Scenes
                 v.levelList = v.scrollView.transform;
                 v.scrollView.gameObject.AddComponent<SpringPanel>();
                 v.addPersent = 1f;
+                v.showSpeakerLevel = new[] { 1, 3, 5 };
+                v.speaker.SetActive(false);
                 v.handSprite.transform.SetParent(Objects(prefab, "hand", 1)[0].transform, false);
+                v.handSprite.transform.parent.gameObject.SetActive(false);
                 v.pointPrefab = EngineHost.CreatePrefab("LevelPoint", typeof(UISprite));
                 GameObject item = EngineHost.CreatePrefab("LevelViewItem", typeof(LevelViewItem));
                 LevelViewItem levelItem = item.GetComponent<LevelViewItem>();
@@ -67,6 +73,7 @@ public static class Scenes
                 levelItem.starList = Many<TweenScale>(item, "star", 3).Select(t => t.gameObject).ToArray();
                 levelItem.starBackList = Objects(item, "starBack", 3);
                 levelItem.starParticle = Objects(item, "starParticle", 3);
+                foreach (GameObject particle in levelItem.starParticle) particle.SetActive(false);
                 levelItem.levelObj.AddComponent<UINum>();
                 Dress(v.itemPrefab = item);
                 GameObject cup = EngineHost.CreatePrefab("LevelViewCupItem", typeof(LevelViewCupItem));
@@ -76,10 +83,28 @@ public static class Scenes
                 v.cupItemPrefab = cup;
                 break;
             }
+            case "LevelInfoView":
+            {
+                LevelInfoView v = prefab.GetComponent<LevelInfoView>();
+                v.starValueLabels = Many<UILabel>(prefab, "starValue", 3);
+                v.stars = Objects(prefab, "star", 3);
+                break;
+            }
+            case "CupView":
+                foreach (CupItem cupItem in prefab.GetComponent<CupView>().cupItems = Many<CupItem>(prefab, "cupItem", 3))
+                {
+                    cupItem.items = Many<CupItemVO>(cupItem.gameObject, "gift", 3);
+                    foreach (CupItemVO gift in cupItem.items) gift.self = gift.gameObject;
+                    cupItem.getItemSprite.gameObject.SetActive(false);
+                }
+                break;
             case "MenuView":
                 prefab.GetComponent<MenuView>().showSettingPanel.AddComponent<TweenPosition>();
                 break;
         }
+        // UINum draws its digits by cloning its first child sprite
+        foreach (UINum num in prefab.GetComponentsInChildren<UINum>(true))
+            if (num.transform.childCount == 0) Add<UISprite>(num.transform, "digit").spriteName = "num_0";
     }
 
     static readonly string[] loadingTips =

@@ -48,7 +48,7 @@ public class DataTests
     public void PushRowsAreFoundBySiteAndTimesOrById()
     {
         // The 不检测 row of a level and site wins over its 首次 row.
-        Assert.Equal(10, DataCenter.GetPush(1, DataPushGameSite.选人界面中, DataPushPlayTimesType.首次).id);
+        Assert.Equal(10, DataCenter.GetPush(0, DataPushGameSite.选人界面中, DataPushPlayTimesType.首次).id);
         Assert.Equal(20, DataCenter.GetPush(2, DataPushGameSite.结算界面后胜利, DataPushPlayTimesType.首次).id);
         Assert.Equal(30, DataCenter.GetPush(2, DataPushGameSite.结算界面后胜利, DataPushPlayTimesType.再次).id);
         Assert.Null(DataCenter.GetPush(2, DataPushGameSite.结算界面后胜利, DataPushPlayTimesType.不检测));

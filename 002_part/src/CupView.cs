@@ -50,15 +50,28 @@ public class CupView : BaseTweenView
         return count;
     }
 
+    /// <summary>
+    /// 领到后这一档显示为已领取
+    /// </summary>
     public void OnClickGetItem(int index)
     {
-        cupItems[index].GetItem();
+        if (cupItems[index].GetItem())
+        {
+            cupItems[index].HaveBeenGetItem();
+        }
     }
 
+    /// <summary>
+    /// 推送的小手点奖杯时，关闭后推送继续
+    /// </summary>
     public void OnClickClose()
     {
         UIManager.CloseView("CupView");
         LevelView.instance.ClickType = LevelViewClickType.None;
+        if (LevelView.instance.isCupCanTouch)
+        {
+            LevelView.instance.EndHandTouchCup();
+        }
     }
 
     protected override void OnBack()

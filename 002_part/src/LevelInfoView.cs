@@ -25,8 +25,9 @@ public class LevelInfoView : BaseTweenView
     {
         levelVO = DataCenter.GetDataLevel(levelId);
         levelName.text = levelVO.levelName;
-        missionLabel.text = levelVO.starInfo;
         int[] starValue = levelVO.StarValue();
+        // 任务文字里的{0}是一到三星的数值，如"收集100/200/300个金币"
+        missionLabel.text = string.Format(levelVO.starInfo, string.Join("/", System.Array.ConvertAll(starValue, v => v.ToString())));
         for (int i = 0; i < starValueLabels.Length && i < starValue.Length; i++)
         {
             starValueLabels[i].text = starValue[i].ToString();

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -9,7 +11,8 @@ public interface IHowinTimeCountdownEnergy
 }
 
 /// <summary>
-/// 能量倒计时：未满且不是永久满时，每stepTime秒恢复1点，最多恢复到maxEnergy
+/// 能量倒计时：未满且不是永久满时，每stepTime秒恢复1点，最多恢复到maxEnergy；
+/// 计时的起点存在PlayerPrefs里，关掉游戏或切换场景的时间也算
 /// </summary>
 public class HowinTimeCountdown
 {
@@ -19,13 +22,17 @@ public class HowinTimeCountdown
     private bool isFull;
     private float countTime;
     private IHowinTimeCountdownEnergy energyListener;
+    private string saveKey;
 
     public void Init(int stepTimeVal, int energyVal, int maxEnergyVal, bool isFullVal, IHowinTimeCountdownEnergy listener)
     {
         stepTime = stepTimeVal;
         maxEnergy = maxEnergyVal;
         energyListener = listener;
-        countTime = 0;
+        saveKey = "HowinTimeCountdown" + listener.GetType().Name;
+        long startTicks;
+        countTime = long.TryParse(PlayerPrefs.GetString(saveKey, ""), NumberStyles.Integer, CultureInfo.InvariantCulture, out startTicks)
+            ? Mathf.Max(0f, (float)(DateTime.Now - new DateTime(startTicks)).TotalSeconds) : 0f;
         SyncEnergy(energyVal, isFullVal);
     }
 
@@ -40,16 +47,19 @@ public class HowinTimeCountdown
         if (isFull || energy >= maxEnergy)
         {
             countTime = 0;
-            return;
         }
-        countTime += Time.unscaledDeltaTime;
-        if (countTime >= stepTime)
+        else
         {
-            int revertNum = Mathf.Min((int)(countTime / stepTime), maxEnergy - energy);
-            countTime -= revertNum * stepTime;
-            energy += revertNum;
-            energyListener.RevertEnergy(revertNum);
+            countTime += Time.unscaledDeltaTime;
+            if (countTime >= stepTime)
+            {
+                int revertNum = Mathf.Min((int)(countTime / stepTime), maxEnergy - energy);
+                countTime -= revertNum * stepTime;
+                energy += revertNum;
+                energyListener.RevertEnergy(revertNum);
+            }
         }
+        PlayerPrefs.SetString(saveKey, DateTime.Now.AddSeconds(-countTime).Ticks.ToString(CultureInfo.InvariantCulture));
     }
 
     public int GetEnergy()
