@@ -46,6 +46,12 @@ public static class Scenes
                 show.speedUpGreenList = Objects(show.gameObject, "speedUpGreen", 5).ToList();
                 Dress(v.selectItemHeroPrefab = EngineHost.CreatePrefab("SelectItemHero", typeof(SelectViewItemHero)));
                 Dress(v.selectItemBoardPrefab = EngineHost.CreatePrefab("SelectItemBoard", typeof(SelectViewItemBoard)));
+                foreach (IndexData tab in v.chooseButton) { tab.redPointObj.SetActive(false); tab.fragmentObj.SetActive(false); }
+                foreach (SelectViewItemEquip cell in new[] { v.selectItemHeroPrefab, v.selectItemBoardPrefab }.Select(p => p.GetComponent<SelectViewItemEquip>()))
+                {
+                    cell.redPoint.SetActive(false);
+                    cell.fragmentObj.SetActive(false);
+                }
                 SelectPush push = new GameObject("SelectPush").AddComponent<SelectPush>();
                 push.transform.SetParent(prefab.transform, false);
                 push.startGameButton = v.startGameButton;
@@ -53,6 +59,10 @@ public static class Scenes
                 push.handSprite.transform.SetParent(push.hand.transform, false);
                 push.hand.SetActive(false);
                 Dress(v.selectItemWeaponPrefab = EngineHost.CreatePrefab("SelectItemWeapon", typeof(SelectViewItemWeapon)));
+                SelectViewItemWeapon weaponCell = v.selectItemWeaponPrefab.GetComponent<SelectViewItemWeapon>();
+                weaponCell.redPoint.SetActive(false);
+                weaponCell.fragmentObj.SetActive(false);
+                weaponCell.greenEvoParticle.SetActive(false);
                 break;
             }
             case "LevelView":

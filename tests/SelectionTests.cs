@@ -526,4 +526,55 @@ public class SelectionTests
         Assert.Equal("SelectView", UIManager.GetFirstView().name);
         Assert.False(UIManager.CheckOpenView("LevelView"));
     }
+
+    [Fact]
+    public void EquipmentWrittenByTheRaceIsReadBySelectionAndOtherKeysStayApart()
+    {
+        Equip(100, 960, 1100);
+        GameDataManager.setVal(G_DataType.PET_ID, 7);
+        GameDataManager.setVal(G_DataType.AVATARTOUSE, 8);
+        // The race upgrades its weapon under its own name; the selection screen reads it back.
+        GameDataManager.setVal(G_DataType.FT_DATA_WEAPON, 1101);
+        DataItemCenter.SetItemCount(1101, 1);
+        Assert.Equal(1101, OpenSelect(3).GetCurId(3));
+        Assert.Equal("棒球棍2", SelectView.instance.selectShowItem.name.text);
+        Assert.Equal(100, GameDataManager.getVali(G_DataType.自动使用角色));
+        Assert.Equal(960, GameDataManager.getVali(G_DataType.SNOWBOARD_ID));
+        Assert.Equal(7, GameDataManager.getVali(G_DataType.PET_ID));
+        Assert.Equal(8, GameDataManager.getVali(G_DataType.AVATARTOUSE));
+        Assert.Equal(0, GameDataManager.getVali(G_DataType.SNOWBOARDTOUSE));
+    }
+
+    [Fact]
+    public void BuyScreenAndUpgradesTakeCoinsOrFragmentsFromTheItems()
+    {
+        DataItemCenter.SetItemCount(104, 0);
+        DataItemCenter.SetItemCount(DataItemID.coin, 5200);
+        Equip(104, 960, 0);
+        SelectView select = OpenSelect(1);
+        select.OnClickStart();
+        View<GetToBuyView>("GetToBuyView").OnClickBuy();
+        Assert.Equal(1, DataItemCenter.GetItemCount(104));
+        Assert.Equal(200, DataItemCenter.GetItemCount(DataItemID.coin));
+        Assert.Equal("恭喜你获得小头×1", Alert());
+        Assert.Equal(SelectViewClickType.None, select.clickType);
+        select.OnClickStart();
+        Assert.True(UIManager.CheckOpenView("LevelView"));
+
+        // Level 5 of a role is paid with 5 of its fragments.
+        DataItemCenter.SetItemCount(100, 1);
+        DataItemCenter.SetItemLevel(100, 4);
+        DataItemCenter.SetItemCount(1000, 7);
+        UIManager.OpenView("UpgradeView", "SelectView").GetComponent<UpgradeView>().initPanel(1, 100);
+        UpgradeView upgrade = View<UpgradeView>("UpgradeView");
+        Assert.Equal("5", Digits(upgrade.priceNum));
+        upgrade.OnClickUpgrade();
+        Assert.Equal(5, DataItemCenter.GetItemLevel(100));
+        Assert.Equal(2, DataItemCenter.GetItemCount(1000));
+        Assert.False(upgrade.upgradeButton.activeSelf);
+        upgrade.OnClickUpgrade();
+        Assert.Equal(5, DataItemCenter.GetItemLevel(100));
+        Assert.Equal(2, DataItemCenter.GetItemCount(1000));
+        DataItemCenter.SetItemLevel(100, 1);
+    }
 }

@@ -43,7 +43,7 @@ public class UpgradeView : BaseTweenView
         itemName.text = DataItemCenter.GetItem(itemId).name;
         curLevelLabel.text = "Lv." + level;
         DataEquipLevelVO curVo = GetLevel(panelIndex, itemId, level);
-        curAttLabel.text = curVo.viewAtt1Name + curVo.viewAtt1Num;
+        curAttLabel.text = curVo.viewAtt1Name + curVo.viewAtt1CountShort;
         bool isMax = level >= 5;
         upgradeButton.SetActive(!isMax);
         nextLevelLabel.gameObject.SetActive(!isMax);
@@ -54,7 +54,7 @@ public class UpgradeView : BaseTweenView
         {
             DataEquipLevelVO nextVo = GetLevel(panelIndex, itemId, level + 1);
             nextLevelLabel.text = "Lv." + (level + 1);
-            nextAttLabel.text = nextVo.viewAtt1Name + nextVo.viewAtt1Num;
+            nextAttLabel.text = nextVo.viewAtt1Name + nextVo.viewAtt1CountShort;
             PayConfigItem pcf = PayConfigManager.getPayConfig(nextVo.price);
             if (pcf.priceInMoney > 0)
             {
