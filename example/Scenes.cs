@@ -46,23 +46,24 @@ public static class Scenes
                 show.speedUpGreenList = Objects(show.gameObject, "speedUpGreen", 5).ToList();
                 Dress(v.selectItemHeroPrefab = EngineHost.CreatePrefab("SelectItemHero", typeof(SelectViewItemHero)));
                 Dress(v.selectItemBoardPrefab = EngineHost.CreatePrefab("SelectItemBoard", typeof(SelectViewItemBoard)));
-                foreach (IndexData tab in v.chooseButton) { tab.redPointObj.SetActive(false); tab.fragmentObj.SetActive(false); }
+                Dress(v.selectItemWeaponPrefab = EngineHost.CreatePrefab("SelectItemWeapon", typeof(SelectViewItemWeapon)));
                 foreach (SelectViewItemEquip cell in new[] { v.selectItemHeroPrefab, v.selectItemBoardPrefab }.Select(p => p.GetComponent<SelectViewItemEquip>()))
                 {
                     cell.redPoint.SetActive(false);
                     cell.fragmentObj.SetActive(false);
                 }
+                SelectViewItemWeapon weaponCell = v.selectItemWeaponPrefab.GetComponent<SelectViewItemWeapon>();
+                weaponCell.redPoint.SetActive(false);
+                weaponCell.fragmentObj.SetActive(false);
+                weaponCell.greenEvoParticle.SetActive(false);
+                foreach (IndexData tab in v.chooseButton) { tab.redPointObj.SetActive(false); tab.fragmentObj.SetActive(false); }
+                // the selection screen's push script points its hand at the start button
                 SelectPush push = new GameObject("SelectPush").AddComponent<SelectPush>();
                 push.transform.SetParent(prefab.transform, false);
                 push.startGameButton = v.startGameButton;
                 EngineHost.FillPlaceholders(push);
                 push.handSprite.transform.SetParent(push.hand.transform, false);
                 push.hand.SetActive(false);
-                Dress(v.selectItemWeaponPrefab = EngineHost.CreatePrefab("SelectItemWeapon", typeof(SelectViewItemWeapon)));
-                SelectViewItemWeapon weaponCell = v.selectItemWeaponPrefab.GetComponent<SelectViewItemWeapon>();
-                weaponCell.redPoint.SetActive(false);
-                weaponCell.fragmentObj.SetActive(false);
-                weaponCell.greenEvoParticle.SetActive(false);
                 break;
             }
             case "LevelView":
@@ -155,7 +156,12 @@ public static class Scenes
 
     static GameObject[] Objects(GameObject parent, string name, int count)
     {
-        return Many<UIWidgetContainer>(parent, name, count).Select(c => c.gameObject).ToArray();
+        return Enumerable.Range(0, count).Select(i =>
+        {
+            GameObject go = new GameObject(name + i);
+            go.transform.SetParent(parent.transform, false);
+            return go;
+        }).ToArray();
     }
 
     static void BuildLoading(bool first)
