@@ -24,6 +24,91 @@ public static class Scenes
     {
         switch (prefab.name)
         {
+            case "SelectView":
+            {
+                SelectView v = prefab.GetComponent<SelectView>();
+                v.selectTabSelectList = Parts<GameObject>(prefab, "tabSelected", 3);
+                v.selectTabBtnList = Parts<GameObject>(prefab, "tabButton", 3);
+                v.chooseButton = Parts<IndexData>(prefab, "tab", 3);
+                v.m_choosePointBackgoundList = Parts<GameObject>(prefab, "point", 1).ToList();
+                v.oneKeyActiveSprite = Parts<GameObject>(v.oneKeyActiveButton, "suitIcon", 2).Select(o => Add<UISprite>(o.transform, "icon")).ToArray();
+                v.allKeySpriteEndPosition = new Vector3[3];
+                v.oneKeyActiveButton.AddComponent<TweenPosition>();
+                SelectShowItem show = v.selectShowItem;
+                foreach (GameObject tweened in new[] { show.gradeMark.gameObject, show.name.gameObject })
+                {
+                    tweened.AddComponent<TweenPosition>();
+                    tweened.AddComponent<TweenAlpha>();
+                }
+                show.starList = Parts<GameObject>(show.gameObject, "star", 5).ToList();
+                show.starGreenList = Parts<GameObject>(show.gameObject, "starGreen", 5).ToList();
+                show.speedUpList = Parts<GameObject>(show.gameObject, "speedUp", 5).ToList();
+                show.speedUpGreenList = Parts<GameObject>(show.gameObject, "speedUpGreen", 5).ToList();
+                Dress(v.selectItemHeroPrefab = EngineHost.CreatePrefab("SelectItemHero", typeof(SelectViewItemHero)));
+                Dress(v.selectItemBoardPrefab = EngineHost.CreatePrefab("SelectItemBoard", typeof(SelectViewItemBoard)));
+                Dress(v.selectItemWeaponPrefab = EngineHost.CreatePrefab("SelectItemWeapon", typeof(SelectViewItemWeapon)));
+                foreach (SelectViewItemEquip cell in new[] { v.selectItemHeroPrefab, v.selectItemBoardPrefab }.Select(p => p.GetComponent<SelectViewItemEquip>()))
+                {
+                    cell.redPoint.SetActive(false);
+                    cell.fragmentObj.SetActive(false);
+                }
+                SelectViewItemWeapon weaponCell = v.selectItemWeaponPrefab.GetComponent<SelectViewItemWeapon>();
+                weaponCell.redPoint.SetActive(false);
+                weaponCell.fragmentObj.SetActive(false);
+                weaponCell.greenEvoParticle.SetActive(false);
+                foreach (IndexData tab in v.chooseButton) { tab.redPointObj.SetActive(false); tab.fragmentObj.SetActive(false); }
+                // the selection screen's push script points its hand at the start button
+                SelectPush push = new GameObject("SelectPush").AddComponent<SelectPush>();
+                push.transform.SetParent(prefab.transform, false);
+                push.startGameButton = v.startGameButton;
+                EngineHost.FillPlaceholders(push);
+                push.handSprite.transform.SetParent(push.hand.transform, false);
+                push.hand.SetActive(false);
+                break;
+            }
+            case "LevelView":
+            {
+                LevelView v = prefab.GetComponent<LevelView>();
+                v.levelList = v.scrollView.transform;
+                v.scrollView.gameObject.AddComponent<SpringPanel>();
+                v.addPersent = 1f;
+                v.showSpeakerLevel = new[] { 1, 3, 5 };
+                v.speaker.SetActive(false);
+                v.handSprite.transform.SetParent(Parts<GameObject>(prefab, "hand", 1)[0].transform, false);
+                v.handSprite.transform.parent.gameObject.SetActive(false);
+                v.pointPrefab = EngineHost.CreatePrefab("LevelPoint", typeof(UISprite));
+                GameObject item = EngineHost.CreatePrefab("LevelViewItem", typeof(LevelViewItem));
+                LevelViewItem levelItem = item.GetComponent<LevelViewItem>();
+                levelItem.modelList = Parts<GameObject>(item, "sky", 2).Select(o => new LevelViewItemModel { modelList = o, childModelList = new GameObject[0] }).ToArray();
+                levelItem.rotIconList = Parts<GameObject>(item, "rotIcon", 2);
+                levelItem.starList = Parts<TweenScale>(item, "star", 3).Select(t => t.gameObject).ToArray();
+                levelItem.starBackList = Parts<GameObject>(item, "starBack", 3);
+                levelItem.starParticle = Parts<GameObject>(item, "starParticle", 3);
+                foreach (GameObject particle in levelItem.starParticle) particle.SetActive(false);
+                levelItem.levelObj.AddComponent<UINum>();
+                Dress(v.itemPrefab = item);
+                GameObject cup = EngineHost.CreatePrefab("LevelViewCupItem", typeof(LevelViewCupItem));
+                CupModel cupModel = cup.GetComponent<LevelViewCupItem>().ani.gameObject.AddComponent<CupModel>();
+                EngineHost.FillPlaceholders(cupModel);
+                cupModel.nameBarModel.AddComponent<UISprite>();
+                v.cupItemPrefab = cup;
+                break;
+            }
+            case "LevelInfoView":
+            {
+                LevelInfoView v = prefab.GetComponent<LevelInfoView>();
+                v.starValueLabels = Parts<UILabel>(prefab, "starValue", 3);
+                v.stars = Parts<GameObject>(prefab, "star", 3);
+                break;
+            }
+            case "CupView":
+                foreach (CupItem cupItem in prefab.GetComponent<CupView>().cupItems = Parts<CupItem>(prefab, "cupItem", 3))
+                {
+                    cupItem.items = Parts<CupItemVO>(cupItem.gameObject, "gift", 3);
+                    foreach (CupItemVO gift in cupItem.items) gift.self = gift.gameObject;
+                    cupItem.getItemSprite.gameObject.SetActive(false);
+                }
+                break;
             case "MenuView":
                 prefab.GetComponent<MenuView>().showSettingPanel.AddComponent<TweenPosition>();
                 break;
@@ -141,6 +226,7 @@ public static class Scenes
                 break;
             }
         }
+        DigitTemplates(prefab);
     }
 
     /// <summary>The race screen: digit sprites, one slot per racer, the star marks, the tips' texts.</summary>
@@ -325,6 +411,7 @@ public static class Scenes
         Add<PhysicalSystem>(root.transform, "PhysicalSystem");
         Add<SecondSure>(root.transform, "SecondSure");
         Add<RegisterCostConfirmImpl>(root.transform, "RegisterCostConfirmImpl");
+        Add<MainPlayerSelect>(Add<MainMenuPlayer>(root.transform, "MainMenuPlayer").transform, "MainPlayerSelect");
         root.SetActive(true);
     }
 
@@ -410,7 +497,6 @@ public static class Scenes
         foreach (string[] view in namedViews)
             prefabs.Add(EngineHost.CreatePrefab(view[0], types.First(t => t.Name == view[1]), typeof(UIPanel)));
         prefabs.ForEach(Dress);
-        prefabs.ForEach(DigitTemplates);
         return prefabs.ToArray();
     }
 }

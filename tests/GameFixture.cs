@@ -41,10 +41,9 @@ public static class TheGame
     public static void Race(int level)
     {
         Menu();
-        foreach (G_DataType key in new[] { G_DataType.P_PLAYER_ID, G_DataType.FT_DATA_ROLE, G_DataType.UseRole, G_DataType.Game_SelectAvatar })
-            GameDataManager.setVal(key, 100);
-        foreach (G_DataType key in new[] { G_DataType.P_BOARD_ID, G_DataType.FT_DATA_SNOWBOARD })
-            GameDataManager.setVal(key, 960);
+        GameDataManager.setVal(G_DataType.P_PLAYER_ID, 100);
+        GameDataManager.setVal(G_DataType.P_BOARD_ID, 960);
+        GameDataManager.setVal(G_DataType.P_WEAPON_ID, 0);
         UILocalData.preGuanQia = -999;
         PortMgr.portGame.SetCurrLevel(LevelGameType.关卡, level);
         BackBomUIInterface.instance.LevelId = level;

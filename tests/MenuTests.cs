@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Screens;
 
 /// <summary>The menu scene: the first view, alerts, loading bar, settings, back, activity.</summary>
 public class MenuTests
@@ -10,11 +11,6 @@ public class MenuTests
         TheGame.Menu();
     }
 
-    static T View<T>(string name) where T : Component
-    {
-        GameObject obj = UIManager.FindOpenView(name);
-        return obj == null ? null : obj.GetComponent<T>();
-    }
 
     [Fact]
     public void MenuComesUpWithTheUidFromTheSdk()

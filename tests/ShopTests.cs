@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Screens;
 
 /// <summary>Shop, VIP, lottery, gifts, fragments, crafting, upsell pushes and the charge confirmation.</summary>
 public class ShopTests
@@ -12,25 +13,10 @@ public class ShopTests
         PaymentManager.instance.PaySucceeds = false;
     }
 
-    static T View<T>(string name) where T : Component
-    {
-        GameObject obj = UIManager.FindOpenView(name);
-        return obj == null ? null : obj.GetComponent<T>();
-    }
 
     static int Count(int itemId)
     {
         return DataItemCenter.GetItemCount(itemId);
-    }
-
-    /// <summary>Answers the charge confirmation that a real-money price opens.</summary>
-    static void Answer(bool ok)
-    {
-        SecondSurePanel panel = View<SecondSurePanel>("SecondSurePanel");
-        Assert.NotNull(panel);
-        if (ok) panel.OnOKButton();
-        else panel.OnCancelButton();
-        Assert.False(UIManager.CheckOpenView("SecondSurePanel"));
     }
 
     /// <summary>Pays with billing answering success, as only a test may.</summary>
@@ -262,17 +248,18 @@ public class ShopTests
         Assert.True(UIManager.CheckOpenView("LittleGiftView"));
         Assert.Equal(0, Count(1));
 
-        PushManager.StartPush(20);
         Paid(little.OnClickToBuy);
         Assert.False(UIManager.CheckOpenView("LittleGiftView"));
         Assert.Equal(100, Count(1));
         Assert.Equal(gold + 10000, Count(2));
         Assert.Equal(2, UILocalData.GetNewFragment(1090));
-        Assert.Null(PushManager.CurPush);
 
-        UIManager.OpenView("LittleGiftView", "None").GetComponent<LittleGiftView>().ShowGift(DataCenter.GetGiftList(BigGift.LITTLE_GIFT), true);
+        // A push opens the little pack; its gold came once already, and buying it lets the push end.
+        PushManager.StartPush(20);
         EngineHost.Frame();
         Assert.Equal(gold + 10000, Count(2));
+        Paid(View<LittleGiftView>("LittleGiftView").OnClickToBuy);
+        Assert.Null(PushManager.CurPush);
     }
 
     [Fact]
