@@ -124,6 +124,27 @@ public static class Scenes
                 }
                 prefab.GetComponent<VersusStartView>().blackObj.AddComponent<TweenAlpha>();
                 break;
+            case "EndVictoryView":
+            {
+                EndVictoryView end = prefab.GetComponent<EndVictoryView>();
+                end.stars = Parts<TweenScale>(prefab, "star", 3).Select(t => t.gameObject).ToArray();
+                foreach (GameObject star in end.stars) star.SetActive(false);
+                end.starParticle = Parts<ParticleSystem>(prefab, "starParticle", 3).Select(p => p.gameObject).ToArray();
+                end.gameTime = Parts<UINum>(prefab, "gameTime", 6);
+                end.missionLab = Parts<GameObject>(prefab, "missionLab", 3);
+                // The reward rows are copied from templates kept under a hidden holder.
+                GameObject templates = Parts<GameObject>(prefab, "templates", 1)[0];
+                foreach (GameObject template in new[] { end.rewardLable, end.vipRewardLable, end.missionTxtLab })
+                    template.AddComponent<UILabel>().transform.SetParent(templates.transform, false);
+                foreach (GameObject template in new[] { end.rewardSprite, end.vipRewardSprite })
+                    template.AddComponent<UISprite>().transform.SetParent(templates.transform, false);
+                EngineHost.FillPlaceholders(end.missionSpritelab.AddComponent<LevelInfoViewMissionLabItem>());
+                end.missionSpritelab.transform.SetParent(templates.transform, false);
+                templates.SetActive(false);
+                foreach (GameObject hidden in new[] { end.shiJianSai, end.jingSuSai, end.shouJiSai, end.nengLiangSai, end.jiShaSai, end.datas, end.chest, end.chestZHE_ZHAO, end.cardSystem, end.weaponModelObj, end.BoomParticle })
+                    hidden.SetActive(false);
+                break;
+            }
             case "ShopView":
                 prefab.GetComponent<ShopView>().m_numList = Parts<UINum>(prefab, "num", 3).ToList();
                 break;

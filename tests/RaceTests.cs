@@ -1,5 +1,7 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Screens;
 
 /// <summary>The race: countdown, driving, HUD, pickups, obstacles, triggers, end.</summary>
 public class RaceTests
@@ -34,8 +36,10 @@ public class RaceTests
     [Fact]
     public void KeysSteerAndJumpWhileTheBoardSpeedsUpToItsMaximum()
     {
+        DataItemCenter.SetRoadRotationSpeedIndex(0);
         TheGame.Race(2);
         TheGame.Go();
+        Assert.False(Player.flags.isAutoRoadRot);
         EngineHost.Frames(150);
         Assert.Equal(Player.physics.GetEngineSpeedMax(), Player.physics.GetEngineSpeed(), 2);
         Assert.Equal(ActionCode.Running, Player.avatarStateMachine.GetCurrentState());
@@ -51,5 +55,180 @@ public class RaceTests
         EngineHost.Frames(60);
         Assert.Equal(ActionCode.Running, Player.avatarStateMachine.GetCurrentState());
         Assert.True(Player.flags.travelledDistance > 100);
+    }
+
+    [Fact]
+    public void AutomaticSteeringFromTheSelectionTurnsTheKeysDown()
+    {
+        float[] drift = new float[2];
+        for (int mode = 0; mode < 2; mode++)
+        {
+            DataItemCenter.SetRoadRotationSpeedIndex(mode);
+            TheGame.Race(2);
+            TheGame.Go();
+            EngineHost.HoldKey(KeyCode.D, true);
+            EngineHost.Frames(6);
+            EngineHost.HoldKey(KeyCode.D, false);
+            drift[mode] = Player.trans.position.x;
+        }
+        Assert.True(drift[0] > 0);
+        Assert.Equal(drift[0] * Player.attributes.ShiftSpeedControlMul, drift[1], 3);
+    }
+
+    static string Sprites(System.Collections.Generic.IEnumerable<UISprite> digits)
+    {
+        return string.Concat(digits.Select(d => d.spriteName.Last()));
+    }
+
+    [Fact]
+    public void TheHudFollowsTheRace()
+    {
+        TheGame.Race(1);
+        TheGame.Go();
+        GameView view = GameView.instance;
+        EngineHost.Frames(150);
+        Assert.NotEqual("000", Sprites(view.speedSprArr));
+        int seconds = Mathf.FloorToInt(LevelMgr.instance.levelFlags.gameTimeCurr);
+        Assert.Equal(seconds.ToString("D2"), Sprites(view.timeSprArr.Skip(2).Take(2)));
+        Assert.Equal("round_1", view.roundCurr.spriteName);
+        Assert.Equal("6/6", view.lifeLab.text);
+        int gold = LevelMgr.instance.starFlags.goldCount;
+        Assert.True(gold >= 10);
+        Assert.Equal(gold.ToString(), Digits(view.collectItemPrefab.GetComponent<GameViewCollectItem>().countLab));
+        Assert.Equal("金币x10", view.scoreTween.textList[0].text);
+        Program.Place("crater", 8, 0);
+        EngineHost.Frames(15);
+        Assert.Equal("5/6", view.lifeLab.text);
+        Assert.True(view.m_progressBar.fillAmount > 0);
+    }
+
+    [Fact]
+    public void PickupsAddToWhatTheyName()
+    {
+        TheGame.Race(2);
+        TheGame.Go();
+        EngineHost.Frames(60);
+        AvatarFlags flags = Player.flags;
+        BaseItem near = Program.Place("coin", 10, 2.5f), far = Program.Place("coin", 14, 4f);
+        Program.Place("banana", 20, 0);
+        Program.Place("ItemNitro", 30, 0);
+        Program.Place("ItemShield", 40, 0);
+        EngineHost.Frames(60);
+        // The first coin is within the magnet's reach beside the board, the second is not.
+        Assert.False(near.gameObject.activeSelf);
+        Assert.True(far.gameObject.activeSelf);
+        Assert.Equal(1, LevelMgr.instance.starFlags.bananaCount);
+        Assert.Equal(25, flags.nitroFuel);
+        Assert.Equal(1, flags.collectedShields);
+        int coins = flags.collectedCoins;
+        Program.Place("ItemTreasure", 10, 0);
+        EngineHost.Frames(15);
+        Assert.True(flags.collectedCoins >= coins + 10);
+
+        Program.Place("crater", 8, 0);
+        EngineHost.Frames(15);
+        Assert.Equal(5, flags.life);
+        Program.Place("life", 10, 0);
+        EngineHost.Frames(15);
+        Assert.Equal(6, flags.life);
+
+        coins = flags.collectedCoins;
+        Program.Place("ItemSpawnerSkully", 8, 0);
+        EngineHost.Frames(90);
+        Assert.True(flags.collectedCoins > coins + 5);
+
+        Program.Place("phonecost", 8, 0);
+        EngineHost.Frames(15);
+        Assert.Equal(4, flags.phoneCost);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ObstaclesHurtOrStopThePlayerUntilItsLivesRunOut()
+    {
+        TheGame.Race(2);
+        TheGame.Go();
+        EngineHost.Frames(60);
+        AvatarFlags flags = Player.flags;
+        Program.Place("ItemObstacle", 6, 0);
+        EngineHost.Frames(10);
+        Assert.Equal(ActionCode.HitWall, Player.avatarStateMachine.GetCurrentState());
+        float stopped = Player.trans.position.z;
+        EngineHost.Frames(5);
+        Assert.Equal(stopped, Player.trans.position.z, 1);
+        // Steering away from the wall lets the run go on.
+        EngineHost.PressKey(KeyCode.A);
+        EngineHost.HoldKey(KeyCode.A, true);
+        EngineHost.Frames(20);
+        EngineHost.HoldKey(KeyCode.A, false);
+        EngineHost.Frames(30);
+        Assert.Equal(ActionCode.Running, Player.avatarStateMachine.GetCurrentState());
+        Assert.True(Player.trans.position.z > stopped + 5);
+        Assert.Equal(6, flags.life);
+        BaseItem breakable = Program.Place("breakable", 8, 0);
+        EngineHost.Frames(15);
+        Assert.Equal(5, flags.life);
+        Assert.Null(breakable.attachedChunk);
+
+        flags.SetDamageInvulnerabilityTime(1f);
+        Program.Place("crater", 6, 0);
+        EngineHost.Frames(10);
+        Assert.Equal(5, flags.life);
+
+        EngineHost.Frames(30);
+        for (int i = 0; i < 5; i++) Program.Place("movingtrap", 6 + 8 * i, 0);
+        for (int i = 0; i < 5; i++) Program.Place("crater", 10 + 8 * i, 0);
+        EngineHost.Frames(60);
+        Assert.Equal(0, flags.life);
+        Assert.False(Player.Alive);
+        Assert.Equal(ActionCode.Respawning, Player.avatarStateMachine.GetCurrentState());
+        EngineHost.Frames(70);
+        Assert.True(UIManager.CheckOpenView("ReviveView"));
+        Assert.True(PauseManager.Pause);
+    }
+
+    [Fact]
+    public void TrackTriggersSpeedUpWarpCarryThroughPortalsAndCountTheLaps()
+    {
+        TheGame.Race(2);
+        TheGame.Go();
+        EngineHost.Frames(60);
+        AvatarFlags flags = Player.flags;
+        Program.Place("ItemAccelerator", 6, 0);
+        EngineHost.Frames(8);
+        Assert.Equal(2f, flags.acceleratorVelocityMultiplier);
+        Assert.True(Player.physics.GetEngineSpeedMax() > 60);
+        EngineHost.Frames(160);
+        Assert.Equal(1f, flags.acceleratorVelocityMultiplier);
+
+        Program.Place("ItemWarp", 6, 0);
+        EngineHost.Frames(6);
+        Assert.True(flags.isWarp);
+        Assert.True(flags.speedUpTime > 0);
+
+        Program.Place("ItemPortalIntro", 6, 0);
+        EngineHost.Frames(6);
+        Assert.True(TrackManager.Instance.InsidePortal);
+        Program.Place("ItemPortalExit", 6, 0);
+        EngineHost.Frames(6);
+        Assert.False(TrackManager.Instance.InsidePortal);
+        Assert.True(flags.damageInvulnerabilityTime > 0);
+
+        PortMgr.portGame.PlayerCallPushSetTeach(true);
+        PortMgr.portGame.PlayerCallPushSetHitPush(100);
+        Program.Place("ItemPushChange", 6, 0);
+        EngineHost.Frames(6);
+        Assert.Null(PushManager.CurPush);
+
+        Program.Place("ItemRoadEnd", 6, 0);
+        EngineHost.Frames(6);
+        Assert.Equal(1, flags.levelRoundCount);
+        Assert.True(GameView.instance.lastRoundObj.activeSelf);
+        Assert.Equal("round_2", GameView.instance.roundCurr.spriteName);
+        Program.Place("ItemRoadEnd", 6, 0);
+        EngineHost.Frames(6);
+        Assert.True(LevelMgr.instance.levelFlags.isLevelRoadEnd);
+        Assert.Equal(VersusState.end, flags.versusState);
+        Assert.Empty(EngineHost.Errors);
     }
 }

@@ -78,6 +78,9 @@ public interface IPortGame
     void CharhelperSetAttack();
     void CharHelperFlagsSpeedupItem();
     void PlayerCallPushSetPause(bool isPause);
+    void PlayerCallPushSetTeach(bool isTeach);
+    void PlayerCallPushSetHitPush(int hitPushId);
+    void PlayerCallPushTryWeapon(int weaponId);
     bool CheckAttackButtonIsOpen();
     void PlayerAvatar_UpgradeWeapon();
     void KillReward(ItemRepeatType _rewardType, float _vecY);

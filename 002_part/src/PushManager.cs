@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// 推送引导：按关卡、位置和进入次数(或推送id)找到推送表的一行，从它开始按id顺序一步步执行，
 /// 直到“结束”；要等界面的步骤(对话框、移动地图、库拉卡、奖杯、小手点奖杯、自动寻路弹框、推送礼包)由界面完成后调用NextPush，
-/// 其它步骤做完直接执行下一步，不属于这些界面的步骤跳过。关卡界面前的推送结束时关卡界面才可以点击
+/// 其它步骤做完直接执行下一步，不属于这些界面的步骤跳过。关卡界面前的推送结束时关卡界面才可以点击，
+/// 开场镜头后的推送结束时比赛显示目标并开始倒计时
 /// </summary>
 public static class PushManager
 {
@@ -47,6 +48,12 @@ public static class PushManager
             if (PushSystem.instance.gameSite == DataPushGameSite.关卡界面前 && LevelView.instance != null)
             {
                 LevelView.instance.EndLevelViewPush();
+            }
+            // 开场镜头后的推送结束才显示关卡目标和倒计时
+            if (PushSystem.instance.gameSite == DataPushGameSite.游戏相机后 && VersusStartView.instance != null)
+            {
+                PushSystem.instance.gameSite = DataPushGameSite.空的;
+                VersusStartView.instance.ShowLevelTip();
             }
             return;
         }
@@ -99,6 +106,15 @@ public static class PushManager
             case DataPushActionType.小手点奖杯:
                 LevelView.instance.HandTouchCup();
                 return;
+            case DataPushActionType.新手教学:
+                PortMgr.portGame.PlayerCallPushSetTeach(bool.Parse(push.action1));
+                break;
+            case DataPushActionType.游戏碰撞:
+                PortMgr.portGame.PlayerCallPushSetHitPush(int.Parse(push.action1));
+                break;
+            case DataPushActionType.试用武器:
+                PortMgr.portGame.PlayerCallPushTryWeapon(int.Parse(push.action1));
+                break;
             case DataPushActionType.推送礼包事件:
                 UIManager.OpenView("LittleGiftView", "None").GetComponent<LittleGiftView>().ShowGift(DataCenter.GetGiftList(int.Parse(push.action1)), true);
                 return;

@@ -42,7 +42,7 @@ public class RoadAvatarAttributeVO
     public float ShiftSpeedResetMul;
     public float ShiftSpeedResetMax;
     /// <summary>shift连续使用控制的系数1:直线加速,0:回复原速度</summary>
-    public float ShiftSpeedControlMul;
+    public float ShiftSpeedControlMul = 0.5f;
     /// <summary>Shift固定额外速度</summary>
     public float SpeedShiftAdd;
     /// <summary>Shift降低或增加速度的时间</summary>

@@ -80,7 +80,7 @@ public class LevelMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// 比赛结束：停止所有赛手，保存星级，过一会儿打开结算界面
+    /// 比赛结束：停止所有赛手，保存星级和总星数，过一会儿打开结算界面
     /// </summary>
     public void GameEnd()
     {
@@ -97,8 +97,11 @@ public class LevelMgr : MonoBehaviour
         PortMgr.portUI.GameViewGameEnd();
         if (levelGameType == LevelGameType.关卡)
         {
-            if (levelFlags.starCount > DataItemCenter.GetLevelStar(levelId))
+            int oldStar = DataItemCenter.GetLevelStar(levelId);
+            if (levelFlags.starCount > oldStar)
             {
+                // 总星数（奖杯、关卡界面用）加上新得的星
+                DataItemCenter.AddItemCount(DataItemID.level_Star, levelFlags.starCount - oldStar);
                 DataItemCenter.SetLevelStar(levelId, levelFlags.starCount);
             }
             if (levelFlags.starCount > 0 && DataItemCenter.GetItemCount(DataItemID.level_Max) < levelId)

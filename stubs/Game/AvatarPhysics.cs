@@ -107,7 +107,13 @@ public class AvatarPhysics : MonoBehaviour
         Vector3 p = trans.position;
         p.z += engineSpeed * Time.deltaTime;
         if (moving && avatarInput != null)
-            p.x += avatarInput.HorizontalRotation * attributes.InputRotationSpeed * Time.deltaTime * 2f;
+        {
+            // The avatar turns the input into its steering (the player's steering mode scales it).
+            float hor = avatarInput.HorizontalRotation;
+            Vector3 forward = trans.forward;
+            avatar.GetAvatarInputTargetRotation(ref hor, ref forward);
+            p.x += hor * attributes.InputRotationSpeed * Time.deltaTime * 2f;
+        }
         float halfWidth = lastChunkBelowHitInfo.waypoint != null ? lastChunkBelowHitInfo.waypoint.halfWidth : 6f;
         p.x = Mathf.Clamp(p.x, -halfWidth, halfWidth);
         if (verticalSpeed != 0 || p.y > 0)

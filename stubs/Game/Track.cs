@@ -163,6 +163,7 @@ public class TrackChunkBehavior : MonoBehaviour
     public void RemoveItem(BaseItem item)
     {
         items.Remove(item);
+        if (item.attachedChunk == this) item.attachedChunk = null;
     }
 
     public TrackPoint[] GetTrackPoints()
