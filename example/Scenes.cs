@@ -68,12 +68,15 @@ public static class Scenes
         view.scoreStartInd = new[] { 0, 4, 8, 9, 12, 15 };
         view.scoreTag = new[] { "金币x10", "金币x20", "金币x30", "金币x50", "水果x10", "水果x20", "水果x30", "水果x50", "飞跃",
             "击倒x1", "击倒x3", "击倒x5", "企鹅x1", "企鹅x5", "企鹅x10", "雪车x1", "雪车x5", "雪车x10" };
-        view.killIconNameList = Enumerable.Range(1, racers).Select(i => "hero" + i).ToArray();
+        view.killIconNameList = Enumerable.Range(0, 5).Select(i => "hero" + i).ToArray();
         view.repeatSprintList = Enum.GetValues(typeof(ItemRepeatType)).Cast<int>().Distinct().Skip(1).Select(v => "repeat" + v).ToArray();
         view.repeatEndPointList = new[] { Vector3.zero };
         view.repeatSizeList = new[] { Vector2.one };
         view.huaFeiTxt = "话费：{0}元";
         view.killTipTag = "击倒";
+        view.killTitleSprite.gameObject.AddComponent<TweenAlpha>();
+        view.killItemSprite.gameObject.SetActive(false);
+        view.spriteFlyDelayTime = 1f;
         // The panels that ShowScoreThing switches on for the level's type, with what they hold.
         Under(view.m_time, view.timeSprArr.Concat(view.ColonLable));
         Under(view.m_timeglass, new Component[] { view.m_timeglassUI });
@@ -191,7 +194,7 @@ public static class Scenes
     {
         GameObject root = Root("UI Root");
         GameObject level = Root("Level");
-        Add<LevelRoad>(level.transform, "LevelRoad");
+        Road(Add<LevelRoad>(level.transform, "LevelRoad"));
         Add<TrackManager>(level.transform, "TrackManager");
         Add<PauseManager>(level.transform, "PauseManager");
         Add<VersusMgr>(level.transform, "VersusMgr");
@@ -219,6 +222,31 @@ public static class Scenes
         Add<PortUI>(root.transform, "PortUI");
         level.SetActive(true);
         root.SetActive(true);
+    }
+
+    /// <summary>
+    /// The level's road data. Three rivals (role, else the second role when it is the player's;
+    /// board, weapon, start place beside and behind the player) race the player. The first speed
+    /// table speeds a rival up when it is 20 m behind the player and eases it off 20 m ahead; the
+    /// second is a spurt. The first rival keeps to its schedule (table 0 for 8 s, then table 1 for
+    /// 4 s, then table 0), the second picks a table at random every 3 to 6 s, the third keeps table 0.
+    /// Plebs ride at half the player's speed. The rank icon over a rival shows its rank.
+    /// </summary>
+    static void Road(LevelRoad road)
+    {
+        int[,] rivals = { { 101, 104, 965, 1109 }, { 102, 104, 967, 1112 }, { 103, 104, 966, 1106 } };
+        string[] schedules = { "0,8,1,4,0,-2", "0,1", "0" };
+        road.ghostBuildData = new RoadGhostBuildVO[rivals.GetLength(0)];
+        for (int i = 0; i < road.ghostBuildData.Length; i++)
+        {
+            RoadGhostBuildVO ghost = road.ghostBuildData[i] = new RoadGhostBuildVO { avatarId1 = rivals[i, 0], avatarId2 = rivals[i, 1], snowboardId = rivals[i, 2], weaponId = rivals[i, 3], speedItemStr = schedules[i] };
+            ghost.attributes.initSite = new Vector3(i == 2 ? 0 : 6 * i - 3, 0, i == 2 ? -8 : -4);
+        }
+        road.ghostSpeed = new[] { new RoadGhostSpeedItem(), new RoadGhostSpeedItem() };
+        road.ghostSpeed[0].ghostSpeedItem = new[] { new RoadGhostSpeedVO { distance = -20, speedMul = 1.2f }, new RoadGhostSpeedVO { distance = 20, speedMul = 1f }, new RoadGhostSpeedVO { distance = 20, speedMul = 0.9f } };
+        road.ghostSpeed[1].ghostSpeedItem = new[] { new RoadGhostSpeedVO { speedMul = 1.3f } };
+        road.plebsBuildData[0].attributes.engineList[0].speedMax = 20;
+        road.rankGhostIcon.rankSpiteList = Enumerable.Range(1, rivals.GetLength(0) + 1).Select(i => new Sprite { name = "rank" + i }).ToArray();
     }
 
     /// <summary>

@@ -33,6 +33,9 @@ public interface IPortUI
     void GameViewRemoveLife(int avatarLifeListInd, int lifeVal, bool isBig);
     void GameViewPlayerAddLife(int lifeVal);
     void GameViewRepeatTip(ItemRepeatType repeatType, int count, Vector3 vec);
+    void GameViewGhostReset(int ghostIconInd, string ghostName);
+    void GameViewKillGhost(int ghostIconInd, int killCount, string ghostName);
+    void GameViewKillPlebs(int killCount);
     void GameViewShowLastRound();
     void ShowAlertTip(string s);
     void StartPush(int levelId);

@@ -9,7 +9,7 @@ public class ActSliding : AvatarAction
 }
 
 /// <summary>
-/// 攻击冲撞：攻击由IAttack播放，这里显示武器
+/// 攻击冲撞：拿出武器冲到锁定的对手面前出手，由IAttack播放准备动作、连击和命中，打完后IAttack调用AttackEnd
 /// </summary>
 public class ActAttack : AvatarAction
 {
@@ -18,6 +18,9 @@ public class ActAttack : AvatarAction
     public override void OnEnter()
     {
         avatar.SetWeapon(true);
+        avatar.flags.hitType = AvatarHitType.Hit;
+        avatar.attackAction.AttackReady();
+        avatar.attackAction.AttackStart();
     }
 }
 
@@ -135,6 +138,17 @@ public class ActTripFly : AvatarAction
         avatar.SetHrip();
     }
 
+    /// <summary>
+    /// 击倒的持续时间过后站起来
+    /// </summary>
+    public override void OnUpdate()
+    {
+        if (avatar.avatarStateMachine.GetCurrentActionTime() > avatar.attributes.attackTripTime)
+        {
+            avatar.flags.hitType = AvatarHitType.None;
+        }
+    }
+
     public override void OnExit()
     {
         avatar.SetHripEnd();
@@ -142,7 +156,7 @@ public class ActTripFly : AvatarAction
 }
 
 /// <summary>
-/// NPC死亡
+/// NPC死亡：被打倒时记一次击倒，界面显示击倒（对手还显示奖励）；对手复位时提示已复活
 /// </summary>
 public class ActGhostDead : AvatarAction
 {
@@ -151,10 +165,25 @@ public class ActGhostDead : AvatarAction
     public override void OnEnter()
     {
         avatar.avatarAnimation.EnterDeadState();
+        if (avatar.flags.life > 0) return;
+        LevelScoreFlags comboFlags = LevelMgr.instance.comboFlags;
+        comboFlags.AddKillNPC();
+        if (avatar.IsGhost)
+        {
+            PortMgr.portUI.GameViewKillGhost(avatar.dataRoleVO.id - 100, comboFlags.killNPCNum, avatar.dataRoleVO.name);
+        }
+        else
+        {
+            PortMgr.portUI.GameViewKillPlebs(comboFlags.killNPCNum);
+        }
     }
 
     public override void OnExit()
     {
         avatar.avatarAnimation.ExitDeadState();
+        if (avatar.IsGhost)
+        {
+            PortMgr.portUI.GameViewGhostReset(avatar.dataRoleVO.id - 100, avatar.dataRoleVO.name);
+        }
     }
 }

@@ -1,11 +1,10 @@
 /// <summary>
 /// 角色状态。状态机里用到的是真正的状态，其它写法是同一状态的别名；
-/// Destroyed之前的状态都算活着（见Avatar.Alive）
+/// Destroyed之前的状态都算活着（见Avatar.Alive）。平常滑行的状态就是None（玩家只锁定处于None的对手）
 /// </summary>
 public enum ActionCode
 {
     None,
-    Running,
     Sliding,
     Speed,
     Jumping,
@@ -30,6 +29,7 @@ public enum ActionCode
     GhostDead,
 
     EmptyAction = None,
+    Running = None,
     Run = Running,
     FSM_RUN = Running,
     Start = Running,

@@ -109,10 +109,12 @@ public class AvatarFlags : MonoBehaviour
     public int teachGhostPushId;
 
     /// <summary>
-    /// 新的一局清空所有记录；重新开始一条命只清空这条命的记录
+    /// 新的一局清空所有记录（比赛阶段取当前的，中途出场的平民直接参赛）；重新开始一条命只清空这条命的记录；
+    /// 每次复位都满血（死了的对手复位后接着比赛）
     /// </summary>
     public void Reset(bool newGame, bool newLife)
     {
+        life = attributes.lifeMax;
         if (newGame)
         {
             score = 0;
@@ -126,14 +128,12 @@ public class AvatarFlags : MonoBehaviour
             adrenaline = adrenalineTime = adrenalineTimePartial = 0;
             levelRoundCount = 0;
             phoneCost = 0;
-            versusState = VersusState.start;
+            versusState = VersusMgr.instance ? VersusMgr.instance.GetState() : VersusState.start;
             energy = attributes.energyMax;
-            life = attributes.lifeMax;
             ResetRoadRotation();
         }
         if (newLife)
         {
-            life = attributes.lifeMax;
             travelledDistanceInCurrentLife = 0;
             usedShieldsSinceLastDead = usedLuckyBreaksSinceLastDead = usedSafetySpringsSinceLastDead = 0;
         }

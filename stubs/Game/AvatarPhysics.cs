@@ -1,6 +1,7 @@
 // Stand-in for the game's avatar physics (not the game's code): a body that moves forward along
-// the straight track at its engine speed, steers left and right with its input, jumps and falls
-// back to the floor, and reports what is below it. No real collision response.
+// the straight track at its engine speed (its trip speed while tripped), steers left and right with
+// its input, jumps and falls back to the floor, and reports what is below it. No real collision
+// response.
 using UnityEngine;
 
 public class AvatarPhysics : MonoBehaviour
@@ -92,7 +93,7 @@ public class AvatarPhysics : MonoBehaviour
     {
         if (avatar == null || !controllerEnabled || PauseManager.Pause) return;
         ActionCode state = avatarStateMachine.GetCurrentState();
-        bool moving = avatar.Alive && state != ActionCode.None && state != ActionCode.VersusStart;
+        bool moving = avatar.Alive && state != ActionCode.VersusStart;
         if (state == ActionCode.Jumping && lastState != ActionCode.Jumping && IsOnFloor())
             verticalSpeed = Mathf.Clamp(engineSpeed * attributes.JumpSpeedMul, attributes.JumpSpeedMin, attributes.JumpSpeedMax);
         if (state == ActionCode.HitWall && lastState != ActionCode.HitWall)
@@ -100,7 +101,7 @@ public class AvatarPhysics : MonoBehaviour
         lastState = state;
         hitSomething = false;
 
-        float target = moving ? GetEngineSpeedMax() : 0;
+        float target = !moving ? 0 : flags.hitType == AvatarHitType.Trip ? attributes.attackTripSpeed : GetEngineSpeedMax();
         float acc = Mathf.Max(1f, attributes.engineList.Length > 0 ? attributes.engineList[0].speedAcc : attributes.Acceleration) * attributes.engineAccMul;
         engineSpeed = Mathf.MoveTowards(engineSpeed, target, acc * Time.deltaTime);
 

@@ -1,6 +1,7 @@
 // Stand-in for the game's character and vehicle building (models, skins, bones; not the game's
 // code): an avatar is an object with the game's avatar components and blank placeholders for its
-// model, shadow and bones; a weapon or vehicle is an empty object of the right kind.
+// model, shadow and bones; a weapon (with the animator its attack plays), board or vehicle is an
+// empty object of the right kind, named by its id.
 using System;
 using UnityEngine;
 
@@ -14,12 +15,23 @@ public class CharBuilder
         if (existing != null) return existing;
         PlayerAvatar player = Build<PlayerAvatar>("Player", typeof(PlayerStateMachine), typeof(PlayerAvatarInput), typeof(PlayerAvatarAnimation), typeof(PlayerCollisionBroadcaster), typeof(PlayerAvatarMagnet));
         player.Initialize();
+        // The equipped weapon in the hand and its attack.
+        player.InitWeapon();
+        player.InitAttackAction();
         return player;
     }
 
+    /// <summary>A rival: its role's model, board and weapon, its road data and speed tables, and the rank icon over its head.</summary>
     public GhostAvatar BuildGhost(RoadGhostBuildVO vo, RoadGhostSpeedItem[] speedGroup, int roleId, int snowboardId, int weaponId)
     {
-        GhostAvatar ghost = Build<GhostAvatar>("Ghost", typeof(PlayerStateMachine), typeof(NpcAvatarInput), typeof(GhostAvatarAnimation));
+        GameObject prefab = Prefab<GhostAvatar>("Ghost", typeof(GhostStateMachine), typeof(NpcAvatarInput), typeof(GhostAvatarAnimation));
+        EngineHost.CreatePrefab("GhostIcon", typeof(GhostIcon)).transform.SetParent(prefab.transform, false);
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        go.name = prefab.name;
+        GhostAvatar ghost = go.GetComponent<GhostAvatar>();
+        ghost.avatarGameObject.name = "Role" + roleId;
+        ghost.avatarSnowboardTransform.name = "Board" + snowboardId;
+        ghost.weapon = BuildWeapon(weaponId, ghost.weaponRightParent);
         ghost.InitRoadGhostBuildVO(vo);
         ghost.InitSpeedGroup(speedGroup);
         ghost.Initialize();
@@ -30,11 +42,20 @@ public class CharBuilder
     {
         GameObject weapon = new GameObject("Weapon_" + weaponId);
         weapon.transform.SetParent(parent, false);
+        EngineHost.FillPlaceholders(weapon.AddComponent<WeaponAttack>());
         return weapon.transform;
     }
 
     /// <summary>A prefab of an avatar of type T with the common avatar components, then its instance.</summary>
     public static T Build<T>(string name, params Type[] components) where T : Avatar
+    {
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(Prefab<T>(name, components));
+        go.name = name;
+        return go.GetComponent<T>();
+    }
+
+    /// <summary>A prefab of an avatar of type T with the common avatar components and blank placeholders for its model.</summary>
+    public static GameObject Prefab<T>(string name, params Type[] components) where T : Avatar
     {
         Type[] all = new Type[components.Length + 5];
         all[0] = typeof(T);
@@ -47,9 +68,7 @@ public class CharBuilder
         T avatar = prefab.GetComponent<T>();
         avatar.shadow.AddComponent<MeshFilter>().sharedMesh = new Mesh();
         avatar.avatarGameObject.AddComponent<Animator>();
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-        go.name = name;
-        return go.GetComponent<T>();
+        return prefab;
     }
 }
 

@@ -1,0 +1,134 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The race's rivals and weapons: ghosts, ranking, plebs, NPCs, attacks, bombs, weapon purchases, kill rewards.</summary>
+public class RivalTests
+{
+    static PlayerAvatar Player { get { return CharHelper.GetAvatar(); } }
+    static GhostAvatar Rival(int i) { return GhostManager.Instance.GetAvatar(i); }
+    static GameView View { get { return GameView.instance; } }
+
+    static string Digits(UINum num)
+    {
+        return string.Concat(num.GetComponentsInChildren<UISprite>().Select(s => s.spriteName[s.spriteName.Length - 1]));
+    }
+
+    /// <summary>Equips and owns a weapon, as the selection screen leaves it, then goes to a race of the level.</summary>
+    static void RaceWithWeapon(int level, int weaponId)
+    {
+        TheGame.Menu();
+        GameDataManager.setVal(G_DataType.FT_DATA_WEAPON, weaponId);
+        GameDataManager.setVal(G_DataType.Game_SelectWeapon, weaponId);
+        DataItemCenter.SetItemCount(weaponId, 1);
+        TheGame.Race(level);
+        TheGame.Go();
+        // The start's sprint locks no one.
+        for (int i = 0; i < 300 && Player.avatarStateMachine.GetCurrentState() != ActionCode.Running; i++)
+            EngineHost.Frame();
+    }
+
+    /// <summary>Puts a rival ahead of the player in its lane, as it would be when the player catches up.</summary>
+    static GhostAvatar RivalAhead(int i, float ahead)
+    {
+        GhostAvatar rival = Rival(i);
+        rival.trans.position = Player.trans.position + new Vector3(0, 0, ahead);
+        rival.RestRoadSite(0);
+        return rival;
+    }
+
+    [Fact]
+    public void RivalsComeFromTheRoadDataRaceOnTheirScheduleAndComeBackAfterDying()
+    {
+        TheGame.Race(2);
+        Assert.Equal(3, GhostManager.Instance.GetGhostCount());
+        GhostAvatar first = Rival(0);
+        Assert.True(first.gameObject.activeSelf);
+        Assert.Equal(101, first.dataRoleVO.id);
+        Assert.Equal("Role101", first.avatarGameObject.name);
+        Assert.Equal("Board965", first.avatarSnowboardTransform.name);
+        Assert.Equal("Weapon_1109", first.weapon.name);
+        Assert.Equal(new Vector3(-3, 0, -4), first.trans.position);
+        Assert.Equal(ActionCode.VersusStart, first.avatarStateMachine.GetCurrentState());
+
+        TheGame.Go();
+        // Table 0 for 8 s (never 1.3), then the spurt table for 4 s, then table 0 again.
+        EngineHost.Frames(30 * 7);
+        Assert.NotEqual(1.3f, first.flags.ghostSpeedMultiplier);
+        EngineHost.Frames(30 * 2);
+        Assert.Equal(1.3f, first.flags.ghostSpeedMultiplier);
+        EngineHost.Frames(30 * 4);
+        Assert.NotEqual(1.3f, first.flags.ghostSpeedMultiplier);
+        Assert.True(first.flags.travelledDistance > 400);
+
+        first.flags.AddLife(-first.flags.life, LifeAddType.Remove_Hurt);
+        EngineHost.Frame();
+        Assert.Equal(ActionCode.本帧死亡, first.avatarStateMachine.GetCurrentState());
+        Assert.False(first.Alive);
+        float deadAt = first.trans.position.z;
+        EngineHost.Frames(30 * 2 + 5);
+        Assert.True(first.Alive);
+        Assert.Equal(first.attributes.lifeMax, first.flags.life);
+        Assert.Equal(ActionCode.Running, first.avatarStateMachine.GetCurrentState());
+        // Back at the start of the chunk it had reached, a few metres on.
+        Assert.InRange(first.trans.position.z - first.flags.lastChunkCount * 100f, 0.4f, 10f);
+        Assert.True(first.trans.position.z < deadAt + 80);
+        Assert.Equal(new[] { "夏维依", "hero1", "已复活" }, View.comboTween.textList.Select(l => l.text));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void TheHudRanksTheRacersByDistanceAndTheRankingStarTakesTheFinalRank()
+    {
+        TheGame.Race(10);
+        TheGame.Go();
+        EngineHost.Frames(30);
+        Assert.Equal(1, Player.flags.rankingCurr);
+        Assert.Equal(4, Player.flags.rankingTotal);
+        RivalAhead(1, 40);
+        EngineHost.Frames(40);
+        Assert.Equal(1, Rival(1).flags.rankingCurr);
+        Assert.Equal(2, Player.flags.rankingCurr);
+        Assert.Equal("2", Digits(View.rankLabPlayer));
+        Assert.Equal("4", Digits(View.rankLab));
+        Assert.Equal("rank2", View.m_rankBackground[0].spriteName);
+        Assert.Equal("rank1", View.m_rankBackground[2].spriteName);
+
+        Program.Place("ItemRoadEnd", 10, 0);
+        EngineHost.Frames(30);
+        Assert.True(LevelMgr.instance.isGameEnd);
+        // Second place earns the stars for third and second, not the one for first.
+        Assert.Equal(2, LevelMgr.instance.levelFlags.starCount);
+        Assert.Equal(2, DataItemCenter.GetLevelStar(10));
+    }
+
+    [Fact]
+    public void AnAttackLocksARivalInRangeHitsItWithTheWeaponAndTripsIt()
+    {
+        RaceWithWeapon(2, 1100);
+        Assert.IsType<AttackStick>(Player.attackAction);
+        GhostAvatar rival = RivalAhead(0, 6);
+        EngineHost.Frame();
+        Assert.Equal(AvatarHitType.Allow, Player.flags.hitType);
+        Assert.Equal(0, Player.flags.hitAvatarIndex);
+        Assert.True(View.attackTarget.gameObject.activeSelf);
+        int life = rival.flags.life;
+
+        Program.Click("GameView", "OnClickAttack", new string[0]);
+        EngineHost.Frame();
+        Assert.Equal(ActionCode.Attack, Player.avatarStateMachine.GetCurrentState());
+        Assert.True(Player.weapon.gameObject.activeSelf);
+        EngineHost.Frames(10);
+        Assert.Equal(life - Player.attributes.attackForce, rival.flags.life);
+        Assert.Equal(ActionCode.TripFly, rival.avatarStateMachine.GetCurrentState());
+        Assert.Equal(ActionCode.Running, Player.avatarStateMachine.GetCurrentState());
+        float speed = rival.physics.GetEngineSpeed();
+        EngineHost.Frames(15);
+        // Tripped, it slows down towards its trip speed.
+        Assert.True(rival.physics.GetEngineSpeed() < speed - 3);
+        EngineHost.Frames(20);
+        Assert.Equal(AvatarHitType.None, rival.flags.hitType);
+        Assert.Equal(ActionCode.Running, rival.avatarStateMachine.GetCurrentState());
+        Assert.Empty(EngineHost.Errors);
+    }
+}
