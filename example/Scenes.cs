@@ -199,7 +199,8 @@ public static class Scenes
         Add<PauseManager>(level.transform, "PauseManager");
         Add<VersusMgr>(level.transform, "VersusMgr");
         Add<LevelPropsDate>(level.transform, "LevelPropsDate");
-        Add<PlebsManager>(level.transform, "PlebsManager");
+        Add<PlebsManager>(level.transform, "PlebsManager").prefabList = new[] { new PlebsPrefabVO { name = "Plebs0", id = 0,
+            prefab = CharBuilder.Prefab<PlebsAvatar>("Plebs0", typeof(PlebsStateMachine), typeof(NpcAvatarInput), typeof(PlebsAvatarAnimation)) } };
         Add<NpcManager>(level.transform, "NpcManager");
         Add<NpcPool>(level.transform, "NpcPool");
         Add<NpcOnCamera>(level.transform, "NpcOnCamera");
@@ -262,6 +263,38 @@ public static class Scenes
         ItemPrefab("pineapple", typeof(ItemPoints), i => ((ItemPoints)i).pointType = ItemRepeatType.pineapple);
         ItemPrefab("strawberry", typeof(ItemPoints), i => ((ItemPoints)i).pointType = ItemRepeatType.strawberry);
         ItemPrefab("life", typeof(ItemLife), i => i.hurtLife = 1);
+        ItemPrefab("plebs", typeof(ItemTrapPlebsPoint), PlebsPoint);
+        ItemPrefab("trapPlebs", typeof(ItemTrapPlebsJump), TrapPlebs);
+    }
+
+    /// <summary>Where a pleb rides out: the player passing 20 m before the point shows it there.</summary>
+    static void PlebsPoint(BaseItem item)
+    {
+        ((ItemTrapPlebsPoint)item).plebsIds = "0";
+        BoxCollider box = (BoxCollider)item.colliders[0];
+        box.center = new Vector3(0, 0, -20);
+        box.size = new Vector3(12, 2, 2);
+    }
+
+    /// <summary>
+    /// A pleb standing by the track (hurts the player who runs into it): the player passing its
+    /// MoveBox, 15 m before it, sets it walking 8 m across at a tenth of the player's speed; its
+    /// body is the hit box.
+    /// </summary>
+    static void TrapPlebs(BaseItem item)
+    {
+        ItemTrapPlebsJump trap = (ItemTrapPlebsJump)item;
+        trap.plebsIds = "0";
+        trap.hurtLife = -1;
+        trap.moveSpeedCurve = AnimationCurve.Linear(0f, 0f, 1f, 0.1f);
+        trap.endPoint.localPosition = new Vector3(8, 0, 0);
+        trap.colliders[0].enabled = false;
+        trap.colliders = new Collider[] { trap.model.gameObject.AddComponent<BoxCollider>() };
+        trap.colliders[0].isTrigger = true;
+        BoxCollider moveBox = Add<BoxCollider>(trap.transform, "MoveBox");
+        moveBox.isTrigger = true;
+        moveBox.center = new Vector3(0, 0, -15);
+        moveBox.size = new Vector3(12, 2, 2);
     }
 
     /// <summary>An item's prefab: the item with its collider, solid for what the player runs into.</summary>

@@ -131,4 +131,68 @@ public class RivalTests
         Assert.Equal(ActionCode.Running, rival.avatarStateMachine.GetCurrentState());
         Assert.Empty(EngineHost.Errors);
     }
+
+    /// <summary>Runs frames until the condition holds (at most five seconds).</summary>
+    static void Until(System.Func<bool> condition)
+    {
+        for (int i = 0; i < 150 && !condition(); i++)
+            EngineHost.Frame();
+        Assert.True(condition());
+    }
+
+    [Fact]
+    public void PlebsShowAtTheirPointRideAreHitAndKnockedDownAndGoBackToThePool()
+    {
+        RaceWithWeapon(1, 1100);
+        float point = Program.Place("plebs", 40, 0).trans.position.z;
+        Until(() => PlebsManager.instance.GetActiveList().Count == 1);
+        PlebsAvatar pleb = PlebsManager.instance.GetActiveList()[0];
+        Assert.Equal(VersusState.versus, pleb.flags.versusState);
+        Assert.Equal(point, pleb.trans.position.z, 0);
+        Until(() => Player.flags.hitType == AvatarHitType.Allow);
+        Assert.True(pleb.trans.position.z > point);
+        Assert.Equal(pleb.avatarInd, Player.flags.hitAvatarIndex);
+
+        // Two presses make a two-hit combo, and the second hit knocks it down.
+        Program.Click("GameView", "OnClickAttack", new string[0]);
+        EngineHost.Frame();
+        Program.Click("GameView", "OnClickAttack", new string[0]);
+        Assert.Equal(2, Player.flags.hitCount);
+        EngineHost.Frames(5);
+        Assert.Equal(3 - Player.attributes.attackForce, pleb.flags.life);
+        EngineHost.Frames(10);
+        Assert.Equal(ActionCode.本帧死亡, pleb.avatarStateMachine.GetCurrentState());
+        Assert.Equal(ActionCode.Running, Player.avatarStateMachine.GetCurrentState());
+        EngineHost.Frames(30 * 2 + 5);
+        Assert.Empty(PlebsManager.instance.GetActiveList());
+        Assert.False(pleb.gameObject.activeSelf);
+
+        // The next pleb of that kind is the same one, alive again.
+        Program.Place("plebs", 40, 0);
+        Until(() => PlebsManager.instance.GetActiveList().Count == 1);
+        Assert.Same(pleb, PlebsManager.instance.GetActiveList().Single());
+        Assert.Equal(3, pleb.flags.life);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ATrapPlebWalksWhenThePlayerComesAndAnAttackSwapsItForAPlebWhoTakesTheHit()
+    {
+        RaceWithWeapon(1, 1100);
+        ItemTrapPlebsBase trap = (ItemTrapPlebsBase)Program.Place("trapPlebs", 40, -3);
+        Until(() => trap.model.localPosition.x > 0);
+        Until(() => Player.flags.hitType == AvatarHitType.Allow);
+        Assert.Equal(trap.avatarInd, Player.flags.hitAvatarIndex);
+        Vector3 at = trap.model.position;
+
+        Program.Click("GameView", "OnClickAttack", new string[0]);
+        Assert.False(trap.gameObject.activeSelf);
+        PlebsAvatar pleb = PlebsManager.instance.GetActiveList().Single();
+        Assert.True(pleb.isReplaceTrap);
+        Assert.Equal(pleb.avatarInd, Player.flags.hitAvatarIndex);
+        Assert.Equal(at.z, pleb.trans.position.z, 1);
+        EngineHost.Frames(10);
+        Assert.Equal(pleb.attributes.lifeMax - Player.attributes.attackForce, pleb.flags.life);
+        Assert.Empty(EngineHost.Errors);
+    }
 }
