@@ -91,7 +91,7 @@ public static class Scenes
         Under(view.HuaFeiObj, new Component[] { view.HuaFeiLable });
         Under(view.tryPanelObj, new Component[] { view.tryTimeLable });
         foreach (GameObject panel in new[] { view.m_time, view.m_timeglass, view.m_road, view.rank, view.m_rankName, view.pvpRankName, view.m_starsProgress,
-            view.energy, view.gainThing, view.m_meterGroup, view.HuaFeiObj, view.lastRoundObj, view.tryPanelObj, view.tryAdvanceObj, view.vLableObj, view.pvpSpeedUpTimesLable.gameObject })
+            view.energy, view.gainThing, view.m_meterGroup, view.HuaFeiObj, view.lastRoundObj, view.tryPanelObj, view.tryAdvanceObj, view.vLableObj, view.pvpSpeedUpTimesLable.gameObject, view.weaponUpgradeButton })
             panel.SetActive(false);
         Under(view.rank, new Component[] { view.rankObj.transform });
     }
@@ -205,6 +205,7 @@ public static class Scenes
         Add<NpcPool>(level.transform, "NpcPool");
         Add<NpcOnCamera>(level.transform, "NpcOnCamera");
         Add<ParticleSystemManager>(level.transform, "ParticleSystemManager");
+        Add<PlayerBombPool>(level.transform, "PlayerBombPool").prefabObj = EngineHost.CreatePrefab("PlayerItemBomb", typeof(PlayerItemBomb));
         Add<BorderEffect>(level.transform, "BorderEffect");
         Add<CameraFollowPlayer>(level.transform, "Main Camera");
         Add<CameraVersusStartMovie>(level.transform, "CameraVersusStartMovie");
@@ -223,6 +224,12 @@ public static class Scenes
         Add<PortUI>(root.transform, "PortUI");
         level.SetActive(true);
         root.SetActive(true);
+        // The NPCs by the track, from 400 m on: penguins and eskimos with spears in turn, beside the middle.
+        for (int i = 0; i < 8; i++)
+        {
+            NpcAvatar npc = CharBuilder.Instance.BuildNpc(i % 2 == 1);
+            npc.trans.position = new Vector3(i % 4 < 2 ? 4 : -4, 0, 400 + 200 * i);
+        }
     }
 
     /// <summary>

@@ -93,6 +93,7 @@ public class RivalTests
         Assert.Equal("4", Digits(View.rankLab));
         Assert.Equal("rank2", View.m_rankBackground[0].spriteName);
         Assert.Equal("rank1", View.m_rankBackground[2].spriteName);
+        Assert.Equal("rank1", Rival(1).GetComponentInChildren<GhostIcon>().iconRenderer.sprite.name);
 
         Program.Place("ItemRoadEnd", 10, 0);
         EngineHost.Frames(30);
@@ -112,6 +113,8 @@ public class RivalTests
         Assert.Equal(AvatarHitType.Allow, Player.flags.hitType);
         Assert.Equal(0, Player.flags.hitAvatarIndex);
         Assert.True(View.attackTarget.gameObject.activeSelf);
+        // The icon over the locked rival says it can be hit.
+        Assert.Same(LevelRoad.instance.rankGhostIcon.allowHitSprite, rival.GetComponentInChildren<GhostIcon>().iconRenderer.sprite);
         int life = rival.flags.life;
 
         Program.Click("GameView", "OnClickAttack", new string[0]);
@@ -193,6 +196,146 @@ public class RivalTests
         Assert.Equal(at.z, pleb.trans.position.z, 1);
         EngineHost.Frames(10);
         Assert.Equal(pleb.attributes.lifeMax - Player.attributes.attackForce, pleb.flags.life);
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    static T Npc<T>() where T : Component
+    {
+        return NpcManager.Instance.activeNpcs.Select(n => n.GetComponentInChildren<T>()).First(c => c != null);
+    }
+
+    [Fact]
+    public void ThePlayerBumpsAPenguinAwayForACoinAndAnEskimosSpearsHurtHimOnceHisShieldIsSpent()
+    {
+        TheGame.Race(1);
+        TheGame.Go();
+        Until(() => Player.avatarStateMachine.GetCurrentState() == ActionCode.Running);
+        NpcAvatar penguin = Npc<PenguinAnimation>().GetComponentInParent<NpcAvatar>();
+        penguin.trans.position = Player.trans.position + new Vector3(0, 0, 30);
+        Until(() => !penguin.gameObject.activeSelf);
+        Assert.Equal(1, Player.flags.collectedCoins);
+        Assert.DoesNotContain(penguin, NpcManager.Instance.activeNpcs);
+        Assert.Equal(new[] { "企鹅x1", "+1000" }, View.scoreTween.textList.Select(l => l.text));
+
+        DifficultyVOConstant.GetInstance().trapShootPrecision = 100;
+        try
+        {
+            EskimoDoubleWithSpear eskimo = Npc<EskimoDoubleWithSpear>();
+            Spear spear = eskimo.spearController.spear;
+            int life = Player.flags.life;
+            eskimo.npc.trans.position = Player.trans.position + new Vector3(-3, 0, 80);
+            Until(() => spear.rb.velocity != Vector3.zero);
+            Until(() => spear.rb.velocity == Vector3.zero);
+            // The first spear of a life is taken by the shield.
+            Assert.Equal(life, Player.flags.life);
+            Assert.True(Player.flags.damageInvulnerabilityTime > 0);
+
+            // Reloaded after three seconds, the next spear hurts.
+            EngineHost.Frames(100);
+            eskimo.npc.trans.position = Player.trans.position + new Vector3(-3, 0, 80);
+            Until(() => spear.rb.velocity != Vector3.zero);
+            Until(() => Player.flags.life < life);
+            Assert.Equal(life - 1, Player.flags.life);
+            EngineHost.Frame();
+            Assert.Equal((life - 1) + "/" + Player.attributes.lifeMax, View.lifeLab.text);
+        }
+        finally
+        {
+            DifficultyVOConstant.GetInstance().trapShootPrecision = 70;
+        }
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void ABombFliesOnItsArcBlastsTheNpcsWhereItLandsAndGoesBackToItsPoolOnce()
+    {
+        TheGame.Race(1);
+        TheGame.Go();
+        PlayerItemBomb prefab = PlayerBombPool.Instance.prefabObj.GetComponent<PlayerItemBomb>();
+        prefab.farDistanceMin = prefab.farDistanceMax = 100;
+        NpcAvatar near = NpcManager.Instance.activeNpcs[0], far = NpcManager.Instance.activeNpcs[1];
+        near.trans.position = Player.trans.position + new Vector3(0, 0, 101);
+        far.trans.position = Player.trans.position + new Vector3(4, 0, 100);
+        Vector3 start = Player.trans.position;
+        PlayerItemBomb bomb = PlayerBombPool.Instance.CreatBomb(Player.trans);
+        EngineHost.Frames(30);
+        Assert.True(bomb.transform.position.y > 1);
+        Assert.InRange(bomb.transform.position.z - start.z, 30, 70);
+        EngineHost.Frames(31);
+        Assert.False(bomb.gameObject.activeSelf);
+        Assert.NotEqual(Vector3.zero, near.flags.ragdollImpactForce);
+        Assert.Equal(Vector3.zero, far.flags.ragdollImpactForce);
+        Assert.Same(bomb, PlayerBombPool.Instance.CreatBomb(Player.trans));
+        Assert.NotSame(bomb, PlayerBombPool.Instance.CreatBomb(Player.trans));
+
+        // A thrown track bomb goes back to the item pool when its time is up, and only once.
+        ItemBomb item = (ItemBomb)Program.Place("ItemBomb", 30, 0);
+        item.Throw(Vector3.forward * 10, Vector3.zero, 1);
+        EngineHost.Frames(35);
+        Assert.False(item.gameObject.activeSelf);
+        Assert.True(item.inPool);
+        Assert.Same(item, Program.Place("ItemBomb", 30, 0));
+        Assert.NotSame(item, Program.Place("ItemBomb", 30, 0));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void BuyingTheTrialWeaponOrAnUpgradeInTheRaceIsRefusedWithoutTheMoneyAndTheRaceGoesOn()
+    {
+        TheGame.Menu();
+        GameDataManager.setVal(G_DataType.FT_DATA_WEAPON, 1103);
+        GameDataManager.setVal(G_DataType.Game_SelectWeapon, 1103);
+        DataItemCenter.SetItemCount(1103, 0);
+        DataItemCenter.SetItemCount(DataItemID.coin, 0);
+        TheGame.Race(1);
+        TheGame.Go();
+        Assert.True(View.tryPanelObj.activeSelf);
+
+        Program.Click("GameView", "BuyTryWeapon", new string[0]);
+        EngineHost.Frame();
+        Assert.False(PauseManager.Pause);
+        Assert.Equal(0, DataItemCenter.GetItemCount(1103));
+        Assert.True(View.tryPanelObj.activeSelf);
+        Assert.False(View.weaponUpgradeButton.activeSelf);
+
+        // With the coins of its price the trial weapon becomes the player's, and it can be upgraded.
+        DataItemCenter.SetItemCount(DataItemID.coin, 4000);
+        Program.Click("GameView", "BuyTryWeapon", new string[0]);
+        EngineHost.Frame();
+        Assert.True(DataItemCenter.GetItemCount(1103) > 0);
+        Assert.Equal(0, DataItemCenter.GetItemCount(DataItemID.coin));
+        Assert.False(View.tryPanelObj.activeSelf);
+        Assert.True(View.weaponUpgradeButton.activeSelf);
+
+        int level = DataItemCenter.GetItemLevel(1103);
+        DataItemCenter.SetItemCount(DataItemID.diamond, 0);
+        Program.Click("GameView", "OnClickUpradeWeaponInGame", new string[0]);
+        EngineHost.Frame();
+        Assert.False(PauseManager.Pause);
+        Assert.Equal(level, DataItemCenter.GetItemLevel(1103));
+        Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void KnockingDownARivalShowsTheKillTipTheKillIconTheScoreAndTheLevelsKillReward()
+    {
+        RaceWithWeapon(1, 1100);
+        GhostAvatar rival = RivalAhead(0, 6);
+        Until(() => Player.flags.hitType == AvatarHitType.Allow);
+        Program.Click("GameView", "OnClickAttack", new string[0]);
+        EngineHost.Frame();
+        Program.Click("GameView", "OnClickAttack", new string[0]);
+        Until(() => !rival.Alive);
+        EngineHost.Frame();
+        Assert.Equal(new[] { "击倒", "hero1", "夏维依" }, View.comboTween.textList.Select(l => l.text));
+        Assert.Equal(new[] { "击倒x1", "+1000" }, View.scoreTween.textList.Select(l => l.text));
+        Assert.Equal(1000, LevelMgr.instance.GetLevelScore());
+        Assert.Equal(1f / View.killCountMax, View.killIocn.fillAmount, 3);
+        // A gold level's kill reward: its sprite shows, then flies away.
+        Assert.True(View.killItemSprite.gameObject.activeSelf);
+        Assert.Equal("repeat" + (int)ItemRepeatType.GOLD, View.killItemSprite.spriteName);
+        EngineHost.Frames(35);
+        Assert.False(View.killItemSprite.gameObject.activeSelf);
         Assert.Empty(EngineHost.Errors);
     }
 }

@@ -932,6 +932,13 @@ public class Avatar : MonoBehaviour
                 {
                     flags.VehicleHit(v);
                 }
+            // 被扔来的矛扎中（护盾或无敌时挡住）：掉一点生命
+            if (other.GetComponent<Spear>() != null && !OnAvatarHitItem(null, other, true))
+            {
+                flags.AddLife(-1, LifeAddType.Remove_Hurt);
+                if (IsPlayer) PortMgr.portUI.GameViewPlayerAddLife(-1);
+                OnAvatarHitDamager(other);
+            }
         }
     }
 

@@ -2,11 +2,16 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// 赛道上的交通NPC
+/// 赛道上的交通NPC：出场时登记到NpcManager
 /// </summary>
 public class NpcAvatar : Avatar
 {
     public NpcType npcType = NpcType.NORMAL;
+
+    void OnEnable()
+    {
+        NpcManager.Instance.activeNpcs.Add(this);
+    }
 
     /// <summary>
     /// 是否在玩家身后超过distance
@@ -54,7 +59,7 @@ public class NpcManager : MonoBehaviour
 }
 
 /// <summary>
-/// 交通NPC的池：撞开的NPC收回池中
+/// 交通NPC的池：撞开的NPC收回池中，记一次撞开企鹅（别的NPC记一次击倒）
 /// </summary>
 public class NpcPool : MonoBehaviour
 {
@@ -69,6 +74,14 @@ public class NpcPool : MonoBehaviour
 
     public void ReturnNpc(NpcAvatar npc)
     {
+        if (npc.GetComponentInChildren<PenguinAnimation>() != null)
+        {
+            LevelMgr.instance.comboFlags.AddKillPenguin();
+        }
+        else
+        {
+            LevelMgr.instance.comboFlags.AddKillNPC();
+        }
         NpcManager.Instance.activeNpcs.Remove(npc);
         npc.gameObject.SetActive(false);
         pool.Push(npc);

@@ -38,6 +38,51 @@ public class CharBuilder
         return ghost;
     }
 
+    /// <summary>
+    /// An NPC standing by the track, one life, bumped away by the player: a penguin, or an eskimo
+    /// who throws his spear (a trigger body with its trail) at the player.
+    /// </summary>
+    public NpcAvatar BuildNpc(bool eskimo)
+    {
+        GameObject prefab = Prefab<NpcAvatar>(eskimo ? "Eskimo" : "Penguin", typeof(AvatarStateMachine), typeof(AvatarInput), eskimo ? typeof(EskimoAvatarAnimation) : typeof(AvatarAnimation), typeof(PlayerCollisionReceiver));
+        prefab.GetComponent<PlayerCollisionReceiver>().collisionLayer = PlayerCollisionLayer.NPC;
+        AvatarAttributes attributes = prefab.GetComponent<AvatarAttributes>();
+        attributes.engineList = new[] { new RoadEngineVO { speedMax = 0 } };
+        attributes.lifeMax = 1;
+        NpcAvatar npc = prefab.GetComponent<NpcAvatar>();
+        if (eskimo)
+        {
+            EskimoDoubleWithSpear thrower = Child<EskimoDoubleWithSpear>(prefab.transform, "EskimoDoubleWithSpear");
+            thrower.npc = npc;
+            thrower.spearController = Child<SpearController>(thrower.transform, "SpearController");
+            Spear spear = thrower.spearController.spear = Child<Spear>(thrower.spearController.transform, "Spear");
+            spear.transform.localPosition = new Vector3(0, 1.5f, 0);
+            spear.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            spear.rb = thrower.spearController.spearRigidBody = spear.gameObject.AddComponent<Rigidbody>();
+            EngineHost.FillPlaceholders(spear);
+            EngineHost.FillPlaceholders(thrower);
+        }
+        else
+        {
+            npc.avatarGameObject.AddComponent<PenguinAnimation>();
+        }
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        go.name = prefab.name;
+        // On the rivals' layer, which a flying spear passes through.
+        LayerUtils.SetLayerRecursively(go.transform, 16);
+        npc = go.GetComponent<NpcAvatar>();
+        npc.Initialize();
+        npc.Reset(true, true);
+        return npc;
+    }
+
+    static T Child<T>(Transform parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
     public Transform BuildWeapon(int weaponId, Transform parent)
     {
         GameObject weapon = new GameObject("Weapon_" + weaponId);
