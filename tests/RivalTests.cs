@@ -144,6 +144,26 @@ public class RivalTests
     }
 
     [Fact]
+    public void TheShieldReachesNoFartherThanItsRangeAndPlaysItsOwnAnimations()
+    {
+        RaceWithWeapon(2, 1112);
+        Assert.IsType<AttackShield>(Player.attackAction);
+        GhostAvatar rival = RivalAhead(0, Player.attributes.attackHeight + 3);
+        EngineHost.Frame();
+        Assert.Equal(AvatarHitType.None, Player.flags.hitType);
+        RivalAhead(0, 6);
+        EngineHost.Frame();
+        Assert.Equal(AvatarHitType.Allow, Player.flags.hitType);
+        Animator shield = Player.weapon.GetComponent<WeaponAttack>().anim;
+        Program.Click("GameView", "OnClickAttack", new string[0]);
+        EngineHost.Frame();
+        Assert.Equal("Hit", shield.currentState);
+        Until(() => Player.flags.hitType != AvatarHitType.Hit);
+        Assert.Equal("Stop", shield.currentState);
+        Assert.Equal(Mathf.Max(0, rival.attributes.lifeMax - Player.attributes.attackForce), rival.flags.life);
+    }
+
+    [Fact]
     public void PlebsShowAtTheirPointRideAreHitAndKnockedDownAndGoBackToThePool()
     {
         RaceWithWeapon(1, 1100);

@@ -87,7 +87,11 @@ public class CharBuilder
     {
         GameObject weapon = new GameObject("Weapon_" + weaponId);
         weapon.transform.SetParent(parent, false);
-        EngineHost.FillPlaceholders(weapon.AddComponent<WeaponAttack>());
+        WeaponAttack attack = weapon.AddComponent<WeaponAttack>();
+        attack.animStart = "Start";
+        attack.animHit = "Hit";
+        attack.animStop = "Stop";
+        EngineHost.FillPlaceholders(attack);
         return weapon.transform;
     }
 
