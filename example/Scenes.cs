@@ -68,7 +68,7 @@ public static class Scenes
         view.scoreStartInd = new[] { 0, 4, 8, 9, 12, 15 };
         view.scoreTag = new[] { "金币x10", "金币x20", "金币x30", "金币x50", "水果x10", "水果x20", "水果x30", "水果x50", "飞跃",
             "击倒x1", "击倒x3", "击倒x5", "企鹅x1", "企鹅x5", "企鹅x10", "雪车x1", "雪车x5", "雪车x10" };
-        view.killIconNameList = Enumerable.Range(0, 5).Select(i => "hero" + i).ToArray();
+        view.killIconNameList = Enumerable.Range(0, 5).Select(i => "hero" + i).ToArray(); // one per role, 100 to 104
         view.repeatSprintList = Enum.GetValues(typeof(ItemRepeatType)).Cast<int>().Distinct().Skip(1).Select(v => "repeat" + v).ToArray();
         view.repeatEndPointList = new[] { Vector3.zero };
         view.repeatSizeList = new[] { Vector2.one };
@@ -251,7 +251,7 @@ public static class Scenes
             ghost.attributes.initSite = new Vector3(i == 2 ? 0 : 6 * i - 3, 0, i == 2 ? -8 : -4);
         }
         road.ghostSpeed = new[] { new RoadGhostSpeedItem(), new RoadGhostSpeedItem() };
-        road.ghostSpeed[0].ghostSpeedItem = new[] { new RoadGhostSpeedVO { distance = -20, speedMul = 1.2f }, new RoadGhostSpeedVO { distance = 20, speedMul = 1f }, new RoadGhostSpeedVO { distance = 20, speedMul = 0.9f } };
+        road.ghostSpeed[0].ghostSpeedItem = new[] { new RoadGhostSpeedVO { distance = -20, speedMul = 1.2f }, new RoadGhostSpeedVO { distance = 20, speedMul = 1f }, new RoadGhostSpeedVO { distance = 1000, speedMul = 0.9f } };
         road.ghostSpeed[1].ghostSpeedItem = new[] { new RoadGhostSpeedVO { speedMul = 1.3f } };
         road.plebsBuildData[0].attributes.engineList[0].speedMax = 20;
         road.rankGhostIcon.rankSpiteList = Enumerable.Range(1, rivals.GetLength(0) + 1).Select(i => new Sprite { name = "rank" + i }).ToArray();

@@ -9,7 +9,7 @@ public class ActSliding : AvatarAction
 }
 
 /// <summary>
-/// 攻击冲撞：拿出武器冲到锁定的对手面前出手，由IAttack播放准备动作、连击和命中，打完后IAttack调用AttackEnd
+/// 攻击冲撞：拿出武器对锁定的对手出手，由IAttack播放准备动作、连击和命中，打完后IAttack调用AttackEnd
 /// </summary>
 public class ActAttack : AvatarAction
 {
