@@ -287,7 +287,7 @@ public static class Scenes
         view.scoreStartInd = new[] { 0, 4, 8, 9, 12, 15 };
         view.scoreTag = new[] { "金币x10", "金币x20", "金币x30", "金币x50", "水果x10", "水果x20", "水果x30", "水果x50", "飞跃",
             "击倒x1", "击倒x3", "击倒x5", "企鹅x1", "企鹅x5", "企鹅x10", "雪车x1", "雪车x5", "雪车x10" };
-        view.killIconNameList = Enumerable.Range(1, racers).Select(i => "hero" + i).ToArray();
+        view.killIconNameList = Enumerable.Range(0, 5).Select(i => "hero" + i).ToArray(); // one per role, 100 to 104
         view.repeatSprintList = Enum.GetValues(typeof(ItemRepeatType)).Cast<int>().Distinct().Skip(1).Select(v => "repeat" + v).ToArray();
         view.repeatEndPointList = new[] { Vector3.zero };
         view.repeatSizeList = new[] { Vector2.one };
@@ -297,6 +297,9 @@ public static class Scenes
         view.phoneCardSpriteName = new[] { "huafei1", "huafei2", "huafei4", "huafei5", "huafei10" };
         view.huaFeiTxt = "话费：{0}元";
         view.killTipTag = "击倒";
+        view.killTitleSprite.gameObject.AddComponent<TweenAlpha>();
+        view.killItemSprite.gameObject.SetActive(false);
+        view.spriteFlyDelayTime = 1f;
         // The panels that ShowScoreThing switches on for the level's type, with what they hold.
         Under(view.m_time, view.timeSprArr.Concat(view.ColonLable));
         Under(view.m_timeglass, new Component[] { view.m_timeglassUI });
@@ -311,7 +314,7 @@ public static class Scenes
         Under(view.HuaFeiObj, new Component[] { view.HuaFeiLable });
         Under(view.tryPanelObj, new Component[] { view.tryTimeLable });
         foreach (GameObject panel in new[] { view.m_time, view.m_timeglass, view.m_road, view.rank, view.m_rankName, view.pvpRankName, view.m_starsProgress,
-            view.energy, view.gainThing, view.m_meterGroup, view.HuaFeiObj, view.lastRoundObj, view.tryPanelObj, view.tryAdvanceObj, view.vLableObj, view.pvpSpeedUpTimesLable.gameObject })
+            view.energy, view.gainThing, view.m_meterGroup, view.HuaFeiObj, view.lastRoundObj, view.tryPanelObj, view.tryAdvanceObj, view.vLableObj, view.pvpSpeedUpTimesLable.gameObject, view.weaponUpgradeButton })
             panel.SetActive(false);
         Under(view.rank, new Component[] { view.rankObj.transform });
     }
@@ -445,16 +448,18 @@ public static class Scenes
         GameObject root = Root("UI Root");
         root.transform.position = new Vector3(0, 10000, 0); // the screens' buttons stay out of the world's way
         GameObject level = Root("Level");
-        Add<LevelRoad>(level.transform, "LevelRoad");
+        Road(Add<LevelRoad>(level.transform, "LevelRoad"));
         Add<TrackManager>(level.transform, "TrackManager");
         Add<PauseManager>(level.transform, "PauseManager");
         Add<VersusMgr>(level.transform, "VersusMgr");
         Add<LevelPropsDate>(level.transform, "LevelPropsDate");
-        Add<PlebsManager>(level.transform, "PlebsManager");
+        Add<PlebsManager>(level.transform, "PlebsManager").prefabList = new[] { new PlebsPrefabVO { name = "Plebs0", id = 0,
+            prefab = CharBuilder.Prefab<PlebsAvatar>("Plebs0", typeof(PlebsStateMachine), typeof(NpcAvatarInput), typeof(PlebsAvatarAnimation)) } };
         Add<NpcManager>(level.transform, "NpcManager");
         Add<NpcPool>(level.transform, "NpcPool");
         Add<NpcOnCamera>(level.transform, "NpcOnCamera");
         Add<ParticleSystemManager>(level.transform, "ParticleSystemManager");
+        Add<PlayerBombPool>(level.transform, "PlayerBombPool").prefabObj = EngineHost.CreatePrefab("PlayerItemBomb", typeof(PlayerItemBomb));
         Add<BorderEffect>(level.transform, "BorderEffect");
         Add<CameraFollowPlayer>(level.transform, "Main Camera");
         Add<CameraVersusStartMovie>(level.transform, "CameraVersusStartMovie");
@@ -473,6 +478,37 @@ public static class Scenes
         Add<PortUI>(root.transform, "PortUI");
         level.SetActive(true);
         root.SetActive(true);
+        // The NPCs by the track, from 400 m on: penguins and eskimos with spears in turn, beside the middle.
+        for (int i = 0; i < 8; i++)
+        {
+            NpcAvatar npc = CharBuilder.Instance.BuildNpc(i % 2 == 1);
+            npc.trans.position = new Vector3(i % 4 < 2 ? 4 : -4, 0, 400 + 200 * i);
+        }
+    }
+
+    /// <summary>
+    /// The level's road data. Three rivals (role, else the second role when it is the player's;
+    /// board, weapon, start place beside and behind the player) race the player. The first speed
+    /// table speeds a rival up when it is 20 m behind the player and eases it off 20 m ahead; the
+    /// second is a spurt. The first rival keeps to its schedule (table 0 for 8 s, then table 1 for
+    /// 4 s, then table 0), the second picks a table at random every 3 to 6 s, the third keeps table 0.
+    /// Plebs ride at half the player's speed. The rank icon over a rival shows its rank.
+    /// </summary>
+    static void Road(LevelRoad road)
+    {
+        int[,] rivals = { { 101, 104, 965, 1109 }, { 102, 104, 967, 1112 }, { 103, 104, 966, 1106 } };
+        string[] schedules = { "0,8,1,4,0,-2", "0,1", "0" };
+        road.ghostBuildData = new RoadGhostBuildVO[rivals.GetLength(0)];
+        for (int i = 0; i < road.ghostBuildData.Length; i++)
+        {
+            RoadGhostBuildVO ghost = road.ghostBuildData[i] = new RoadGhostBuildVO { avatarId1 = rivals[i, 0], avatarId2 = rivals[i, 1], snowboardId = rivals[i, 2], weaponId = rivals[i, 3], speedItemStr = schedules[i] };
+            ghost.attributes.initSite = new Vector3(i == 2 ? 0 : 6 * i - 3, 0, i == 2 ? -8 : -4);
+        }
+        road.ghostSpeed = new[] { new RoadGhostSpeedItem(), new RoadGhostSpeedItem() };
+        road.ghostSpeed[0].ghostSpeedItem = new[] { new RoadGhostSpeedVO { distance = -20, speedMul = 1.2f }, new RoadGhostSpeedVO { distance = 20, speedMul = 1f }, new RoadGhostSpeedVO { distance = 1000, speedMul = 0.9f } };
+        road.ghostSpeed[1].ghostSpeedItem = new[] { new RoadGhostSpeedVO { speedMul = 1.3f } };
+        road.plebsBuildData[0].attributes.engineList[0].speedMax = 20;
+        road.rankGhostIcon.rankSpiteList = Enumerable.Range(1, rivals.GetLength(0) + 1).Select(i => new Sprite { name = "rank" + i }).ToArray();
     }
 
     /// <summary>
@@ -492,6 +528,38 @@ public static class Scenes
         ItemPrefab("crater", typeof(ItemCrater), i => i.hurtLife = -1);
         ItemPrefab("breakable", typeof(ItemBreakable), i => i.hurtLife = -1);
         ItemPrefab("movingtrap", typeof(ItemBreakableMove), i => i.hurtLife = -1);
+        ItemPrefab("plebs", typeof(ItemTrapPlebsPoint), PlebsPoint);
+        ItemPrefab("trapPlebs", typeof(ItemTrapPlebsJump), TrapPlebs);
+    }
+
+    /// <summary>Where a pleb rides out: the player passing 20 m before the point shows it there.</summary>
+    static void PlebsPoint(BaseItem item)
+    {
+        ((ItemTrapPlebsPoint)item).plebsIds = "0";
+        BoxCollider box = (BoxCollider)item.colliders[0];
+        box.center = new Vector3(0, 0, -20);
+        box.size = new Vector3(12, 2, 2);
+    }
+
+    /// <summary>
+    /// A pleb standing by the track (hurts the player who runs into it): the player passing its
+    /// MoveBox, 15 m before it, sets it walking 8 m across at a tenth of the player's speed; its
+    /// body is the hit box.
+    /// </summary>
+    static void TrapPlebs(BaseItem item)
+    {
+        ItemTrapPlebsJump trap = (ItemTrapPlebsJump)item;
+        trap.plebsIds = "0";
+        trap.hurtLife = -1;
+        trap.moveSpeedCurve = AnimationCurve.Linear(0f, 0f, 1f, 0.1f);
+        trap.endPoint.localPosition = new Vector3(8, 0, 0);
+        trap.colliders[0].enabled = false;
+        trap.colliders = new Collider[] { trap.model.gameObject.AddComponent<BoxCollider>() };
+        trap.colliders[0].isTrigger = true;
+        BoxCollider moveBox = Add<BoxCollider>(trap.transform, "MoveBox");
+        moveBox.isTrigger = true;
+        moveBox.center = new Vector3(0, 0, -15);
+        moveBox.size = new Vector3(12, 2, 2);
     }
 
     /// <summary>An item's prefab: the item with its collider, solid for what the player runs into.</summary>

@@ -29,6 +29,8 @@ public static class TheGame
     public static void Menu()
     {
         Start();
+        // The same draws in every run, so that a test sees the same race each time.
+        UnityEngine.Random.InitState(1);
         EngineHost.LoadScene(Loader.MenuScene);
         EngineHost.Frames(5);
         EngineHost.Errors.Clear();
@@ -43,7 +45,6 @@ public static class TheGame
         Menu();
         GameDataManager.setVal(G_DataType.P_PLAYER_ID, 100);
         GameDataManager.setVal(G_DataType.P_BOARD_ID, 960);
-        GameDataManager.setVal(G_DataType.P_WEAPON_ID, 0);
         UILocalData.preGuanQia = -999;
         PortMgr.portGame.SetCurrLevel(LevelGameType.关卡, level);
         BackBomUIInterface.instance.LevelId = level;

@@ -35,6 +35,8 @@ public class LevelContentTests
         Assert.Equal(100, items.Count(i => i.itemId == "coin"));
         Assert.All(items, i => Assert.InRange(i.transform.position.z, i.trackCount * 100, i.trackCount * 100 + 100));
 
+        // Without the rivals, who would pick up coins too.
+        GhostManager.Instance.SetGhostActive(false);
         TheGame.Go();
         GameView view = UIManager.FindOpenView("GameView").GetComponent<GameView>();
         Assert.False(view.lastRoundObj.activeSelf);

@@ -1,6 +1,7 @@
 // Stand-in for the game's avatar physics (not the game's code): a body that moves forward along
-// the straight track at its engine speed, steers left and right with its input, jumps and falls
-// back to the floor, and reports what is below it. Running into something solid stops it there.
+// the straight track at its engine speed (its trip speed while tripped), steers left and right with
+// its input, jumps and falls back to the floor, and reports what is below it. The player running
+// into something solid stops there.
 using UnityEngine;
 
 public class AvatarPhysics : MonoBehaviour
@@ -88,11 +89,20 @@ public class AvatarPhysics : MonoBehaviour
         if (lastChunkBelowHitInfo.chunk != null) flags.lastChunkCount = lastChunkBelowHitInfo.chunk.index;
     }
 
+    bool hitItem;
+
+    /// <summary>Only the track's items are walls; other riders are bumped, not stopped at.</summary>
+    void OnControllerColliderHit(ControllerColliderHit hit)
+    {
+        if (avatar != null && avatar.IsPlayer && Mathf.Abs(hit.normal.y) < 0.7f && hit.collider.GetComponentInParent<BaseItem>() != null)
+            hitItem = true;
+    }
+
     void Update()
     {
         if (avatar == null || !controllerEnabled || PauseManager.Pause) return;
         ActionCode state = avatarStateMachine.GetCurrentState();
-        bool moving = avatar.Alive && state != ActionCode.None && state != ActionCode.VersusStart;
+        bool moving = avatar.Alive && state != ActionCode.VersusStart;
         if (state == ActionCode.Jumping && lastState != ActionCode.Jumping && IsOnFloor())
             verticalSpeed = Mathf.Clamp(engineSpeed * attributes.JumpSpeedMul, attributes.JumpSpeedMin, attributes.JumpSpeedMax);
         if (state == ActionCode.HitWall && lastState != ActionCode.HitWall)
@@ -100,7 +110,7 @@ public class AvatarPhysics : MonoBehaviour
         lastState = state;
         hitSomething = false;
 
-        float target = moving ? GetEngineSpeedMax() : 0;
+        float target = !moving ? 0 : flags.hitType == AvatarHitType.Trip ? attributes.attackTripSpeed : GetEngineSpeedMax();
         float acc = Mathf.Max(1f, attributes.engineList.Length > 0 ? attributes.engineList[0].speedAcc : attributes.Acceleration) * attributes.engineAccMul;
         engineSpeed = Mathf.MoveTowards(engineSpeed, target, acc * Time.deltaTime);
 
@@ -125,9 +135,10 @@ public class AvatarPhysics : MonoBehaviour
         Vector3 motion = p - trans.position;
         if (charController != null)
         {
+            hitItem = false;
             charController.Move(motion);
-            // Running into something solid stops the forward run there: the avatar hits a wall.
-            if ((charController.collisionFlags & CollisionFlags.Sides) != 0)
+            // The player running into a solid item stops its forward run there: it hits a wall.
+            if (hitItem)
             {
                 trans.position -= new Vector3(0, 0, motion.z);
                 hitSomething = true;

@@ -39,7 +39,7 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> Live()
         {
             foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && !go.transform.root.gameObject.isAsset) yield return go;
+                if (!go.destroyed && !go.isAsset && !go.transform.root.gameObject.isAsset) yield return go;
         }
 
         // ---- messages ----

@@ -334,16 +334,21 @@ namespace UnityEngine
             return !c.destroyed && c.enabled && c.gameObject != null && c.gameObject.activeInHierarchy;
         }
 
+        static List<Collider> frameColliders = new List<Collider>();
+        static int collidersFrame = -1;
+
+        /// <summary>The live colliders; the scene's colliders are gathered once a frame.</summary>
         internal static List<Collider> Colliders()
         {
-            List<Collider> list = new List<Collider>();
-            foreach (GameObject go in Engine.Live())
+            if (collidersFrame != Time.frameCount)
             {
-                if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.components)
-                    if (c is Collider col && !col.destroyed && col.enabled) list.Add(col);
+                collidersFrame = Time.frameCount;
+                frameColliders = new List<Collider>();
+                foreach (GameObject go in Engine.Live())
+                    foreach (Component c in go.components)
+                        if (c is Collider col) frameColliders.Add(col);
             }
-            return list;
+            return frameColliders.FindAll(Live);
         }
 
         internal static void SetIgnored(Collider a, Collider b, bool ignore)
