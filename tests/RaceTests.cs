@@ -235,4 +235,181 @@ public class RaceTests
         Assert.Equal(VersusState.end, flags.versusState);
         Assert.Empty(EngineHost.Errors);
     }
+
+    [Fact]
+    public void TheSpeedUpButtonUsesItsItemWithACooldownElseOffersTheGift()
+    {
+        TheGame.Race(2);
+        TheGame.Go();
+        EngineHost.Frames(60);
+        GameView view = GameView.instance;
+        DataItemCenter.SetItemCount(811, 1);
+        view.ShowSpeedupItem();
+        Assert.Equal("×1", view.speedupItemLab.text);
+        view.OnSpeedupClick();
+        Assert.Equal(0, DataItemCenter.GetItemCount(811));
+        Assert.True(Player.flags.speedUpTime > 0);
+        Assert.Equal("×0", view.speedupItemLab.text);
+        // During the cooldown the button does nothing.
+        view.OnSpeedupClick();
+        Assert.False(UIManager.CheckOpenView("GiftView"));
+        EngineHost.Frames(100);
+        view.OnSpeedupClick();
+        GiftView gift = View<GiftView>("GiftView");
+        Assert.True(PauseManager.Pause);
+        gift.OnClickSure();
+        Assert.True(UIManager.CheckOpenView("GiftView"));
+        Assert.Equal(0, DataItemCenter.GetItemCount(811));
+        gift.OnClickReturn();
+        Assert.False(UIManager.CheckOpenView("GiftView"));
+        Assert.False(PauseManager.Pause);
+    }
+
+    [Fact]
+    public void PauseRestartAndSteeringInTheRace()
+    {
+        TheGame.Race(2);
+        TheGame.Go();
+        EngineHost.Frames(60);
+        GameView.instance.OnClickPause();
+        Assert.True(PauseManager.Pause);
+        float z = Player.trans.position.z;
+        EngineHost.Frames(10);
+        Assert.Equal(z, Player.trans.position.z);
+        View<PauseView>("PauseView").OnClickContinue();
+        Assert.False(PauseManager.Pause);
+        EngineHost.Frames(10);
+        Assert.True(Player.trans.position.z > z);
+
+        UIManager.OpenView("ControlDifficultyInGameView", "GameView");
+        View<ControlDifficultyInGameView>("ControlDifficultyInGameView").OnSetRotationClick();
+        Assert.False(UIManager.CheckOpenView("ControlDifficultyInGameView"));
+
+        GameView.instance.OnClickPause();
+        View<PauseView>("PauseView").OnClickRestart();
+        EngineHost.Frames(70);
+        Assert.Equal(Loader.GameScene, Application.loadedLevelName);
+        Assert.True(UIManager.CheckOpenView("CameraVersusStartView"));
+        Assert.Equal(0, Player.flags.travelledDistance);
+    }
+
+    [Fact]
+    public void WhenTheTimeRunsOutTimeItemsAreUsedInTurnThenTheGiftThenTheLevelEnds()
+    {
+        DataItemCenter.SetItemCount(DataItemID.time2, 0);
+        DataItemCenter.SetItemCount(DataItemID.time, 1);
+        DataItemCenter.SetItemCount(DataItemID.time1, 0);
+        TheGame.Race(4);
+        TheGame.Go();
+        LevelFlags level = LevelMgr.instance.levelFlags;
+        level.gameTimeCurr = 59.9f;
+        EngineHost.Frames(5);
+        TimeView time = View<TimeView>("TimeView");
+        Assert.True(PauseManager.Pause);
+        Assert.Equal("当前拥有1个", time.countLable.text);
+        time.OnClickGoOn();
+        Assert.Equal(0, DataItemCenter.GetItemCount(DataItemID.time));
+        Assert.False(PauseManager.Pause);
+        Assert.InRange(level.gameTimeCurr, 29f, 31f);
+
+        level.gameTimeCurr = 59.9f;
+        EngineHost.Frames(5);
+        View<TimeView>("TimeView").OnClickGoOn();
+        GiftView gift = View<GiftView>("GiftView");
+        gift.OnClickSure();
+        gift.OnClickReturn();
+        Assert.True(UIManager.CheckOpenView("TimeView"));
+        EngineHost.Frames(90);
+        Assert.False(UIManager.CheckOpenView("TimeView"));
+        Assert.True(LevelMgr.instance.isGameEnd);
+    }
+
+    [Fact]
+    public void WhenTheFuelRunsOutFuelItemsAreUsedInTheirOrderThenTheGiftThenTheLevelEnds()
+    {
+        DataItemCenter.SetItemCount(820, 1);
+        DataItemCenter.SetItemCount(821, 1);
+        DataItemCenter.SetItemCount(822, 0);
+        TheGame.Race(8);
+        TheGame.Go();
+        Player.flags.energy = 0.01f;
+        EngineHost.Frames(5);
+        OilView oil = View<OilView>("OilView");
+        Assert.True(PauseManager.Pause);
+        oil.OnClickGoOn();
+        // Blue goes first.
+        Assert.Equal(0, DataItemCenter.GetItemCount(821));
+        Assert.Equal(1, DataItemCenter.GetItemCount(820));
+        Assert.InRange(Player.flags.energy, 19f, 21f);
+        Assert.False(PauseManager.Pause);
+
+        Player.flags.energy = 0.01f;
+        EngineHost.Frames(5);
+        View<OilView>("OilView").OnClickGoOn();
+        Assert.Equal(0, DataItemCenter.GetItemCount(820));
+
+        Player.flags.energy = 0.01f;
+        EngineHost.Frames(5);
+        View<OilView>("OilView").OnClickGoOn();
+        GiftView gift = View<GiftView>("GiftView");
+        gift.OnClickSure();
+        gift.OnClickReturn();
+        View<OilView>("OilView").OnClickReturn();
+        EngineHost.Frames(5);
+        Assert.True(LevelMgr.instance.isGameEnd);
+    }
+
+    [Fact]
+    public void ReviveIsRefusedByBillingAndReturnEndsTheLevelWithoutStars()
+    {
+        TheGame.Race(1);
+        TheGame.Go();
+        EngineHost.Frames(30);
+        Player.flags.AddLife(-Player.flags.life, LifeAddType.Remove_Item);
+        EngineHost.Frames(80);
+        ReviveView revive = View<ReviveView>("ReviveView");
+        revive.OnClickGoOn();
+        Assert.True(UIManager.CheckOpenView("ReviveView"));
+        Assert.False(Player.Alive);
+        revive.OnClickReturn();
+        EngineHost.Frames(120);
+        Assert.True(LevelMgr.instance.isGameEnd);
+        Assert.Equal(0, LevelMgr.instance.levelFlags.starCount);
+        Assert.True(UIManager.CheckOpenView("EndVictoryView"));
+    }
+
+    [Fact]
+    public void TheEndGivesStarsByTheLevelsRuleAndTheRewardsThenTheMapShowsThem()
+    {
+        DataItemCenter.SetLevelStar(1, 0);
+        DataItemCenter.SetItemCount(DataItemID.level_Max, 0);
+        DataItemCenter.SetItemCount(DataItemID.level_Star, 0);
+        DataItemCenter.SetItemCount(DataItemID.coin, 0);
+        DataItemCenter.SetItemCount(DataItemID.vip, 0);
+        TheGame.Race(1);
+        GhostManager.Instance.SetGhostActive(false);
+        TheGame.Go();
+        for (int i = 0; i < 3000 && !UIManager.CheckOpenView("EndVictoryView"); i++)
+            EngineHost.Frame();
+        int gold = LevelMgr.instance.starFlags.goldCount;
+        int stars = gold >= 300 ? 3 : gold >= 200 ? 2 : gold >= 100 ? 1 : 0;
+        Assert.Equal(stars, LevelMgr.instance.levelFlags.starCount);
+        Assert.True(stars > 0);
+        Assert.Equal(stars, DataItemCenter.GetLevelStar(1));
+        Assert.Equal(stars, DataItemCenter.GetItemCount(DataItemID.level_Star));
+        Assert.Equal(1, DataItemCenter.GetItemCount(DataItemID.level_Max));
+        EngineHost.Frames(150);
+        EndVictoryView end = View<EndVictoryView>("EndVictoryView");
+        Assert.Equal(gold.ToString(), Digits(end.shouJiCount));
+        UILabel reward = end.normolLableTrans.GetComponentInChildren<UILabel>();
+        int dropped = int.Parse(reward.text.Substring(1));
+        end.OnGoOnClick();
+        Assert.Equal(gold + dropped, DataItemCenter.GetItemCount(DataItemID.coin));
+        EngineHost.Frames(80);
+        Assert.Equal(Loader.MenuScene, Application.loadedLevelName);
+        LevelView map = OpenLevelMap(DataItemCenter.GetItemCount(DataItemID.level_Max));
+        LevelViewItem first = map.scrollView.GetComponentsInChildren<LevelViewItem>().First(i => i.levelInd == 1);
+        Assert.Equal(stars, first.starList.Count(o => o.activeSelf));
+        Assert.Equal(stars.ToString(), Digits(map.star));
+    }
 }
