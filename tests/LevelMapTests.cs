@@ -23,6 +23,7 @@ public class LevelMapTests
         DataItemCenter.SetItemCount(240, 80);
         DataItemCenter.SetItemLevel(240, 1);
         DataItemCenter.SetItemCount(803, 1);
+        DataItemCenter.SetVipFreeTime("");
         LevelView map = OpenLevelMap(2);
         Assert.Equal(LevelViewClickType.None, map.ClickType);
         LevelViewItem[] items = map.scrollView.GetComponentsInChildren<LevelViewItem>();
@@ -168,7 +169,7 @@ public class LevelMapTests
     [Fact]
     public void CupGiftsAreClaimedOnceWhenTheStarsReachTheirCount()
     {
-        for (int level = 1; level <= 5; level++) DataItemCenter.SetLevelStar(level, level == 1 ? 2 : 1);
+        for (int level = 1; level <= 10; level++) DataItemCenter.SetLevelStar(level, level == 1 ? 2 : level <= 5 ? 1 : 0);
         for (int cupLevel = 1; cupLevel <= 2; cupLevel++) HowinEncryptPlayerPrefs.Save("CupLevelState" + cupLevel, 0);
         DataItemCenter.SetItemCount(DataItemID.coin, 0);
         DataItemCenter.SetItemCount(DataItemID.diamond, 0);

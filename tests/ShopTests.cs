@@ -410,7 +410,8 @@ public class ShopTests
         DataItemCenter.SetItemCount(2, 6000);
         PhysicPackageView.instance.OnclickBuy();
         Assert.Equal(0, Count(2));
-        Assert.True(Count(965) > 0);
+        // A coin price is paid by the purchase front and the board given once, by the screen.
+        Assert.Equal(1, Count(965));
         Assert.Equal(965, GameDataManager.getVali(G_DataType.自动使用雪板选择));
         EngineHost.Frames(60);
         Assert.Equal("Menu", Application.loadedLevelName);

@@ -41,6 +41,10 @@ public class GameBuyWeaponView : BaseTweenView
     {
         if (isSucceed)
         {
+            if (PayConfigManager.getPayConfig(priceId).priceInMoney <= 0)
+            {
+                DataItemCenter.AddItemCount(weaponId, 1);
+            }
             GameDataManager.setVal(G_DataType.Game_SelectWeapon, weaponId);
         }
         Close(isSucceed);

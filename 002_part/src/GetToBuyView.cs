@@ -57,6 +57,10 @@ public class GetToBuyView : BaseTweenView
     {
         if (isSucceed)
         {
+            if (PayConfigManager.getPayConfig(priceId).priceInMoney <= 0)
+            {
+                DataItemCenter.AddItemCount(itemId, 1);
+            }
             UIManager.instance.ShowAlertTip("恭喜你获得" + DataItemCenter.GetItem(itemId).name + "×1");
             SelectView.EquipChooseItem(itemId, true);
         }

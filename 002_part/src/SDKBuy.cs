@@ -40,13 +40,13 @@ public class SDKBuy
     public static readonly SDKBuy instance = new SDKBuy();
 
     /// <summary>
-    /// 购买count个道具，成功后发放
+    /// 购买count个道具：用钱买的成功后由这里发放，用金币、钻石或碎片买的由调用方发放
     /// </summary>
     public void ItemBuy(int itemId, int count, int priceId, SDKBuyHandle handle, PayPos payPos)
     {
         Pay(priceId, payPos, (bool isSucceed) =>
         {
-            if (isSucceed)
+            if (isSucceed && PayConfigManager.getPayConfig(priceId).priceInMoney > 0)
             {
                 DataItemCenter.AddItemCount(itemId, count);
             }
