@@ -301,11 +301,12 @@ public partial class DataCenter
     /// <returns></returns>
     public static DataLevelVO GetDataLevel(int levelIdVal, LevelGameType levelGameType = LevelGameType.关卡)
     {
-        // Any LevelGameType other than 关卡 or 活动 is looked up in the main level list.
+        // PvP levels are activity rows too (PvPChooseNpcView picks them there).
         switch (levelGameType)
         {
             case LevelGameType.关卡:
                 return GetDataLevelLevel(levelIdVal);
+            case LevelGameType.运动竞技:
             case LevelGameType.活动:
                 return GetDataLevelActivity(levelIdVal);
 

@@ -16,7 +16,6 @@ public enum LevelType
     /// <summary>能量用完结束</summary>
     Energy,
     Flight,
-    PVP,
     LEVELTYPE_HIGHSCORE,
     LEVELTYPE_BOSS,
     LEVELTYPE_KILL,
@@ -30,6 +29,8 @@ public enum LevelType
     YenOff = Air,
     PhoneCardOffice = Energy,
     Other = Flight,
+    /// <summary>PVP：跑到终点结束（LevelGameLogic的Jump），GameView显示PVP排名</summary>
+    PVP = Jump,
     pvp仅建模 = PVP,
 }
 
@@ -81,9 +82,10 @@ public enum LevelGameType
     关卡,
     活动,
     运动竞技,
-    Other,
     normal = 关卡,
     Normal = 关卡,
     Prop = 活动,
+    /// <summary>话费活动：GameView记话费的玩法，即GetPhoneMoneyStartView开始的活动关卡</summary>
+    Other = 活动,
     Pvp = 运动竞技,
 }

@@ -46,7 +46,9 @@ public class BackBomUIInterface
         }
         else if (PortMgr.portGame.LevelGetLevelGameType() == LevelGameType.活动)
         {
-            UIManager.OpenView("GetPhoneMoneyActionAdvanceView", "GameView");
+            // 续玩界面显示剩余续玩次数和本局已得的话费
+            UIManager.OpenView("GetPhoneMoneyActionAdvanceView", "GameView").GetComponent<GetPhoneMoneyActionAdvanceView>()
+                .Init(GameView.instance.GetHuaFeiFuHuoTimes(), GameView.instance.GetHuaFeiCount());
         }
         else
         {

@@ -68,7 +68,7 @@ public class OneKeyView : BaseTweenView
     }
 
     /// <summary>
-    /// 关闭后回到打开它的界面
+    /// 关闭后回到打开它的界面，并放开它的按钮
     /// </summary>
     protected virtual void AfterClose()
     {
@@ -78,10 +78,12 @@ public class OneKeyView : BaseTweenView
         }
         else if (isActiveView && GetPhoneMoneyEndView.instance != null)
         {
+            GetPhoneMoneyEndView.instance.ResetClickType();
             GetPhoneMoneyEndView.instance.ShowView();
         }
         else if (isActiveView && GetPhoneMoneyStartView.instance != null)
         {
+            GetPhoneMoneyStartView.instance.ResetClickType();
             GetPhoneMoneyStartView.instance.ShowView();
         }
     }

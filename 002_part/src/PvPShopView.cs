@@ -287,7 +287,8 @@ public class PvPShopView : BaseTweenView
         int count = data.GetItems()[lotteryResult].count;
         // Example: a count of 3 gives "×3".
         string countText = '×' + count.ToString();
-        //打开对话框(该对话框中有向数据中添加东西的方法)
+        DataItemCenter.AddItemCount(id, count);
+        //打开对话框(显示抽中的奖励)
         GameObject temp = UIManager.OpenView("PvPRewardView", "PvPShopView");
         PvPRewardView tempScript = temp.GetComponent<PvPRewardView>();
         tempScript.rewardCountLable.text = countText;
