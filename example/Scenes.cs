@@ -246,6 +246,92 @@ public static class Scenes
                 push.titleLable = Parts<UILabel>(prefab, "titleLable", 1);
                 break;
             }
+            case "SetPlayerNameAndSpriteView":
+            {
+                SetPlayerNameAndSpriteView name = prefab.GetComponent<SetPlayerNameAndSpriteView>();
+                name.playName = DataCenter.dataNameList.Select(n => n.firstName + n.secondName).ToArray();
+                name.headSpriteName = Enumerable.Range(1, 4).Select(i => "pvphead" + i).ToArray();
+                name.headSprite.spriteName = name.pvpSpriteName = name.headSpriteName[0];
+                break;
+            }
+            case "SetPlayerHeadSpriteView":
+                prefab.GetComponent<SetPlayerHeadSpriteView>().headSpriteList = Parts<PlayHeadSpriteItem>(prefab, "head", 4);
+                break;
+            case "PvPStartView":
+            {
+                PvPStartView start = prefab.GetComponent<PvPStartView>();
+                start.nameLableList = Parts<UILabel>(prefab, "rankName", 5);
+                start.diamondLableList = Parts<UINum>(prefab, "rankDiamond", 5);
+                start.coinGameTicketPrice = 40;
+                start.diamondGameTicketPrice = 41;
+                break;
+            }
+            case "PvPChooseNpcView":
+            {
+                PvPChooseNpcView match = prefab.GetComponent<PvPChooseNpcView>();
+                match.npc = Parts<PvPChooseNpcViewItem>(prefab, "npc", 3);
+                for (int i = 0; i < match.npc.Length; i++) match.npc[i].viewItemId = i;
+                foreach (PvPChooseNpcViewItem slot in match.npc.Concat(new[] { match.player }))
+                {
+                    slot.itemsSprite = Parts<UISprite>(slot, "item", 3);
+                    slot.itemsLevelSprite = Parts<UISprite>(slot, "itemLevel", 3);
+                    slot.levelSpriteName = Enumerable.Range(1, 5).Select(i => "pvp_level" + i).ToArray();
+                    slot.notObjLable.text = match.notGameWord;
+                    foreach (GameObject hidden in new[] { slot.getInfoObj, slot.findingInfoObj, slot.vipObj }) hidden.SetActive(false);
+                }
+                Holder(match.handSprite, "hand");
+                match.changeHandTime = 0.5f;
+                match.upHand = "hand_up";
+                match.downHand = "hand_down";
+                match.connectedSucceedObj.SetActive(false);
+                match.gameCancelButton.SetActive(false);
+                break;
+            }
+            case "PvPEndView":
+            {
+                PvPEndView end = prefab.GetComponent<PvPEndView>();
+                end.items = Parts<PvPEndViewItem>(prefab, "row", 4);
+                foreach (PvPEndViewItem row in end.items)
+                {
+                    row.itemSpriteList = Parts<UISprite>(row, "item", 3);
+                    row.itemLevelList = Parts<UISprite>(row, "itemLevel", 3);
+                }
+                end.itemLevelSpriteNameList = Enumerable.Range(1, 5).Select(i => "pvp_level" + i).ToArray();
+                end.getCoin = new[] { 1000, 600, 300, 100 };
+                end.coinIntegral = new[] { 30, 20, 10, 5 };
+                end.getDiamond = new[] { 50, 30, 10, 5 };
+                end.diamondIntegral = new[] { 100, 60, 30, 10 };
+                end.playerBgSpriteName = "pvp_player_bg";
+                end.npcBgSpriteName = "pvp_npc_bg";
+                end.pushTitle = "我要买";
+                end.pushIconSpriteName = "woyaomai";
+                break;
+            }
+            case "PvPShopView":
+            {
+                PvPShopView shop = prefab.GetComponent<PvPShopView>();
+                shop.items = Parts<PvPShopViewItem>(prefab, "item", DataCenter.dataIntegralExchangeList.Count);
+                shop.lotteryId = 1;
+                shop.showItemPrefab.AddComponent<UISprite>();
+                shop.showItemPrefab.SetActive(false);
+                shop.showItemGap = 80;
+                shop.speedForShowItem = 40;
+                shop.transFinalForShowItem.localPosition = new Vector3(0, -160, 0);
+                shop.VTxt = "恭喜玩家{0}抽中了{1}";
+                shop.vLableObj.SetActive(false);
+                break;
+            }
+            case "GetPhoneMoneyEndView":
+            {
+                GetPhoneMoneyEndView end = prefab.GetComponent<GetPhoneMoneyEndView>();
+                end.phoneMoneyLableTxt = "本次获得话费{0}元";
+                // The chest falls in, drops, opens and shows the credit won.
+                end.chestTWP.AddOnFinished(new EventDelegate(end, "ChestDown"));
+                end.chestItem.downTween.AddOnFinished(new EventDelegate(end, "OpenChest"));
+                end.chestItem.downTween.AddOnFinished(new EventDelegate(end, "ShowPhoneMoneyObj"));
+                foreach (GameObject hidden in new[] { end.chest, end.chestZHE_ZHAO, end.phoneMoneyObj }) hidden.SetActive(false);
+                break;
+            }
         }
         DigitTemplates(prefab);
     }
@@ -436,19 +522,29 @@ public static class Scenes
         Add<SecondSure>(root.transform, "SecondSure");
         Add<RegisterCostConfirmImpl>(root.transform, "RegisterCostConfirmImpl");
         Add<MainPlayerSelect>(Add<MainMenuPlayer>(root.transform, "MainMenuPlayer").transform, "MainPlayerSelect");
+        // The road that the PvP matchmaking sets its opponents on (PortGame.SetLevelRoad); the PvP race takes them.
+        Road(Add<LevelRoad>(root.transform, "LevelRoad"));
         root.SetActive(true);
     }
 
     /// <summary>
     /// The race: the level's road and track, the managers, the player (built by CharHelper), the
-    /// rivals, the cameras, the ports and the race screens with GameView first.
+    /// rivals (in a PvP race the opponents the matchmaking set on the menu's road), the cameras, the
+    /// ports and the race screens with GameView first.
     /// </summary>
     static void BuildGame()
     {
         GameObject root = Root("UI Root");
         root.transform.position = new Vector3(0, 10000, 0); // the screens' buttons stay out of the world's way
         GameObject level = Root("Level");
-        Road(Add<LevelRoad>(level.transform, "LevelRoad"));
+        LevelRoad lobby = LevelRoad.instance;
+        LevelRoad road = Add<LevelRoad>(level.transform, "LevelRoad");
+        Road(road);
+        if (LevelMgr.instance.GetLevelGameType() == LevelGameType.Pvp)
+        {
+            road.ghostBuildData = lobby.ghostBuildData;
+            road.ghostSpeed = lobby.ghostSpeed;
+        }
         Add<TrackManager>(level.transform, "TrackManager");
         Add<PauseManager>(level.transform, "PauseManager");
         Add<VersusMgr>(level.transform, "VersusMgr");
