@@ -239,6 +239,8 @@ public class PvPTests
     [Fact]
     public void ResultPaysCoinsAndPointsByRankAndOffersTheWinnersGear()
     {
+        // Racing with no weapon, as a new player does.
+        Equip(100, 960, 0);
         DataItemCenter.SetItemCount(DataItemID.coin, 0);
         DataItemCenter.SetItemCount(831, 0);
         DataItemCenter.SetItemCount(104, 0);
@@ -256,6 +258,7 @@ public class PvPTests
         Assert.Equal(600, DataItemCenter.GetItemCount(DataItemID.coin));
         Assert.Equal(20, DataItemCenter.GetItemCount(831));
         Assert.Equal("雪地飞侠", end.items[1].nameLable.text);
+        Assert.Equal(new[] { "role100", "board960" }, end.items[1].itemSpriteList.Where(i => i.gameObject.activeSelf).Select(i => i.spriteName));
         Assert.Equal(UILocalData.pvpNpcList[0].name, end.items[0].nameLable.text);
         Assert.True(end.wantToBuyButton.activeSelf);
 

@@ -326,11 +326,10 @@ public class PvPEndViewItem : MonoBehaviour
             this.headIcon.spriteName = DataItemCenter.GetPvPHeadSprite("");
             this.nameLable.text = DataItemCenter.GetPvPName("None");
 
-            // The player's slots are filled as character, weapon, board, while NPC slots are
-            // filled as character, board, weapon.
+            // The player's slots are filled as character, board, weapon, as the NPC slots are.
             int id = GameDataManager.getVali(G_DataType.ROLE_ID, false);
             int level = DataItemCenter.GetItemLevel(id);
-            int id1 = GameDataManager.getVali(G_DataType.WEAPON_ID, false);
+            int id1 = GameDataManager.getVali(G_DataType.SNOWBOARD_ID, false);
             int level1 = DataItemCenter.GetItemLevel(id1);
 
             this.itemSpriteList[0].spriteName = DataItemCenter.GetItem(id).spriteName;
@@ -341,8 +340,8 @@ public class PvPEndViewItem : MonoBehaviour
             this.itemSpriteList[1].spriteName = DataItemCenter.GetItem(id1).spriteName;
             this.itemLevelList[1].spriteName = PvPEndView.instance.itemLevelSpriteNameList[level1 - 1];
 
-            int id2 = GameDataManager.getVali(G_DataType.SNOWBOARD_ID, false);
-            // A board id of 0 means no board is equipped, so the third slot is hidden instead of
+            int id2 = GameDataManager.getVali(G_DataType.WEAPON_ID, false);
+            // A weapon id of 0 means no weapon is equipped, so the third slot is hidden instead of
             // being filled.
             if (id2 == 0)
             {
