@@ -174,8 +174,8 @@ public class LevelMapTests
         DataItemCenter.SetItemCount(DataItemID.coin, 0);
         DataItemCenter.SetItemCount(DataItemID.diamond, 0);
         LevelView map = OpenLevelMap(4);
-        LevelViewCupItem cupItem = map.scrollView.GetComponentsInChildren<LevelViewCupItem>().Single();
-        Assert.Equal(5, cupItem.GetLevelId());
+        // The cup after level 5 is on the map around level 4.
+        LevelViewCupItem cupItem = map.scrollView.GetComponentsInChildren<LevelViewCupItem>().Single(c => c.GetLevelId() == 5);
         cupItem.OnClickCup();
         CupView cup = View<CupView>("CupView");
         Assert.Equal("铜杯", cup.cupName.text);
