@@ -161,13 +161,16 @@ public static class Program
             UISprite sprite = c.GetComponent<UISprite>();
             if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) && c.GetComponentInParent<UINum>() == null)
                 labels.Append("   ").Append(p).Append(": [").Append(sprite.spriteName).Append("]\n");
-            if (c.GetComponent<UINum>() != null)
-            {
-                // A number is one sprite per character, each named by the font and its character.
-                string digits = string.Concat(c.GetComponentsInChildren<UISprite>().Where(d => d.spriteName.Length > 0).Select(d => d.spriteName[d.spriteName.Length - 1]));
-                labels.Append("   ").Append(p).Append(": #").Append(digits).Append('\n');
-            }
+            UINum num = c.GetComponent<UINum>();
+            if (num != null)
+                labels.Append("   ").Append(p).Append(": #").Append(Digits(num)).Append('\n');
             Describe(c, p, labels, active);
         }
+    }
+
+    /// <summary>The number a UINum draws: one sprite per character, each named by the font and its character.</summary>
+    public static string Digits(UINum num)
+    {
+        return string.Concat(num.GetComponentsInChildren<UISprite>().Where(d => d.spriteName.Length > 0).Select(d => d.spriteName[d.spriteName.Length - 1]));
     }
 }

@@ -33,10 +33,10 @@ public class LevelMapTests
         Assert.Equal(0, level(3).starList.Count(o => o.activeSelf));
         Assert.Same(level(3).diZuoUnLockMat, level(3).modelList[0].modelList.GetComponent<Renderer>().material);
         Assert.Same(level(4).diZuoLockMat, level(4).modelList[0].modelList.GetComponent<Renderer>().material);
-        Assert.Equal("4500", Digits(map.money));
-        Assert.Equal("75", Digits(map.diamond));
-        Assert.Equal("4", Digits(map.star));
-        Assert.Equal("80", Digits(map.tili));
+        Assert.Equal("4500", Program.Digits(map.money));
+        Assert.Equal("75", Program.Digits(map.diamond));
+        Assert.Equal("4", Program.Digits(map.star));
+        Assert.Equal("80", Program.Digits(map.tili));
         Assert.True(map.timeObj.activeSelf);
         Assert.Equal("2", map.vipNum.text);
         Assert.Equal("2", map.numLable.text);
@@ -179,7 +179,7 @@ public class LevelMapTests
         cupItem.OnClickCup();
         CupView cup = View<CupView>("CupView");
         Assert.Equal("铜杯", cup.cupName.text);
-        Assert.Equal("6", Digits(cup.curStarNum));
+        Assert.Equal("6", Program.Digits(cup.curStarNum));
         Assert.Equal("1000", cup.cupItems[0].items[0].itemCountLable.text);
 
         cup.OnClickGetItem(0);

@@ -137,7 +137,7 @@ public class PvPTests
         Assert.Equal(1500, DataItemCenter.GetLastDayPvPReward());
         Assert.Equal("今日获得0钻石", lobby.everyDayGetDiamondLable.text);
         string[] names = lobby.nameLableList.Select(l => l.text).ToArray();
-        string[] scores = lobby.diamondLableList.Select(Digits).ToArray();
+        string[] scores = lobby.diamondLableList.Select(Program.Digits).ToArray();
         Assert.Contains("雪地飞侠", names);
         Assert.Equal("1500", scores[System.Array.IndexOf(names, "雪地飞侠")]);
         Assert.Equal(scores.OrderByDescending(int.Parse), scores);
@@ -149,7 +149,7 @@ public class PvPTests
         EngineHost.Frame();
         lobby = View<PvPStartView>("PvPStartView");
         Assert.Equal(names, lobby.nameLableList.Select(l => l.text));
-        Assert.Equal(scores, lobby.diamondLableList.Select(Digits));
+        Assert.Equal(scores, lobby.diamondLableList.Select(Program.Digits));
 
         // No ticket: the ticket (500 coins) is bought first; 400 coins are not enough.
         lobby.OnClickEnterCoinGame();
@@ -196,7 +196,7 @@ public class PvPTests
         Assert.False(match.gameStartButton.activeSelf);
         EngineHost.Frames(30 * 5 + 5);
         Assert.True(match.connectedSucceedObj.activeSelf);
-        Assert.Equal("430", Digits(match.player.fightValueNum));
+        Assert.Equal("430", Program.Digits(match.player.fightValueNum));
         Assert.Equal("雪地飞侠", match.player.playerNameLable.text);
         Assert.Equal(0, DataItemCenter.GetItemCount(816));
         Assert.Equal(3, UILocalData.pvpNpcList.Count);
@@ -321,7 +321,7 @@ public class PvPTests
         OpenLobby().OnClickPvPShop();
         EngineHost.Frame();
         PvPShopView shop = View<PvPShopView>("PvPShopView");
-        Assert.Equal("300", Digits(shop.integralNum));
+        Assert.Equal("300", Program.Digits(shop.integralNum));
 
         int[] before = shop.data.GetItems().Select(i => DataItemCenter.GetItemCount(i.itemId)).ToArray();
         shop.OnClickLottery();

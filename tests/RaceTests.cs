@@ -96,7 +96,7 @@ public class RaceTests
         int gold = LevelMgr.instance.starFlags.goldCount;
         Assert.True(gold >= 10);
         // The count shown is the one the race logic saw at the start of this frame.
-        Assert.InRange(int.Parse(Digits(view.collectItemPrefab.GetComponent<GameViewCollectItem>().countLab)), gold - 2, gold);
+        Assert.InRange(int.Parse(Program.Digits(view.collectItemPrefab.GetComponent<GameViewCollectItem>().countLab)), gold - 2, gold);
         Assert.Equal("金币x10", view.scoreTween.textList[0].text);
         Program.Place("crater", 8, 0);
         EngineHost.Frames(15);
@@ -400,7 +400,7 @@ public class RaceTests
         Assert.Equal(1, DataItemCenter.GetItemCount(DataItemID.level_Max));
         EngineHost.Frames(150);
         EndVictoryView end = View<EndVictoryView>("EndVictoryView");
-        Assert.Equal(gold.ToString(), Digits(end.shouJiCount));
+        Assert.Equal(gold.ToString(), Program.Digits(end.shouJiCount));
         UILabel reward = end.normolLableTrans.GetComponentInChildren<UILabel>();
         int dropped = int.Parse(reward.text.Substring(1));
         end.OnGoOnClick();
@@ -410,6 +410,6 @@ public class RaceTests
         LevelView map = OpenLevelMap(DataItemCenter.GetItemCount(DataItemID.level_Max));
         LevelViewItem first = map.scrollView.GetComponentsInChildren<LevelViewItem>().First(i => i.levelInd == 1);
         Assert.Equal(stars, first.starList.Count(o => o.activeSelf));
-        Assert.Equal(stars.ToString(), Digits(map.star));
+        Assert.Equal(stars.ToString(), Program.Digits(map.star));
     }
 }

@@ -9,11 +9,6 @@ public class RivalTests
     static GhostAvatar Rival(int i) { return GhostManager.Instance.GetAvatar(i); }
     static GameView View { get { return GameView.instance; } }
 
-    static string Digits(UINum num)
-    {
-        return string.Concat(num.GetComponentsInChildren<UISprite>().Select(s => s.spriteName[s.spriteName.Length - 1]));
-    }
-
     /// <summary>Equips and owns a weapon, as the selection screen leaves it, then goes to a race of the level.</summary>
     static void RaceWithWeapon(int level, int weaponId)
     {
@@ -89,8 +84,8 @@ public class RivalTests
         EngineHost.Frames(40);
         Assert.Equal(1, Rival(1).flags.rankingCurr);
         Assert.Equal(2, Player.flags.rankingCurr);
-        Assert.Equal("2", Digits(View.rankLabPlayer));
-        Assert.Equal("4", Digits(View.rankLab));
+        Assert.Equal("2", Program.Digits(View.rankLabPlayer));
+        Assert.Equal("4", Program.Digits(View.rankLab));
         Assert.Equal("rank2", View.m_rankBackground[0].spriteName);
         Assert.Equal("rank1", View.m_rankBackground[2].spriteName);
         Assert.Equal("rank1", Rival(1).GetComponentInChildren<GhostIcon>().iconRenderer.sprite.name);

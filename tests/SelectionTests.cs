@@ -35,12 +35,6 @@ static class Screens
         Assert.False(UIManager.CheckOpenView("SecondSurePanel"));
     }
 
-    /// <summary>The number a UINum draws, read from its digit sprites.</summary>
-    public static string Digits(UINum num)
-    {
-        return string.Concat(num.GetComponentsInChildren<UISprite>().Select(s => s.spriteName.Substring(s.spriteName.Length - 1)));
-    }
-
     public static string Alert()
     {
         return UIManager.instance.GetComponentsInChildren<AlertTip>().Last().tipLab.text;
@@ -131,7 +125,7 @@ public class SelectionTests
 
         // An unowned role shows its price from the price table: level row 31, price 101, 5000 coins.
         select.OnClickRightButton();
-        Assert.Equal("5000", Digits(select.m_CoinAndDiamondNum));
+        Assert.Equal("5000", Program.Digits(select.m_CoinAndDiamondNum));
         Assert.Equal("coin", select.m_CoinAndDiamond.spriteName);
 
         select.OnClickSelectTab(2);
@@ -172,7 +166,7 @@ public class SelectionTests
         select.onClickupdate();
         UpgradeView upgrade = View<UpgradeView>("UpgradeView");
         Assert.Equal("夏维依", upgrade.itemName.text);
-        Assert.Equal("1000", Digits(upgrade.priceNum));
+        Assert.Equal("1000", Program.Digits(upgrade.priceNum));
         upgrade.OnClickUpgrade();
         Assert.Equal(2, DataItemCenter.GetItemLevel(101));
         Assert.Equal(500, DataItemCenter.GetItemCount(DataItemID.coin));
@@ -207,7 +201,7 @@ public class SelectionTests
         DataItemCenter.SetItemLevel(1103, 1);
         UIManager.OpenView("OneKeyView", "PvPEndView").GetComponent<OneKeyView>().initView(1103, false);
         OneKeyView oneKey = View<OneKeyView>("OneKeyView");
-        Assert.Equal("100", Digits(oneKey.priceNum));
+        Assert.Equal("100", Program.Digits(oneKey.priceNum));
         oneKey.OnClickBuy();
         Assert.Equal(5, DataItemCenter.GetItemLevel(1103));
         Assert.Equal(20, DataItemCenter.GetItemCount(DataItemID.diamond));
@@ -231,7 +225,7 @@ public class SelectionTests
         select.OnClickStart();
         GetToBuyView buy = View<GetToBuyView>("GetToBuyView");
         Assert.Equal("队长", buy.itemName.text);
-        Assert.Equal("5000", Digits(buy.priceNum));
+        Assert.Equal("5000", Program.Digits(buy.priceNum));
         buy.OnClickClose();
         Assert.Equal(SelectViewClickType.None, select.clickType);
         Assert.False(UIManager.CheckOpenView("LevelView"));
@@ -344,7 +338,7 @@ public class SelectionTests
         DataItemCenter.SetItemCount(1000, 7);
         UIManager.OpenView("UpgradeView", "SelectView").GetComponent<UpgradeView>().initPanel(1, 100);
         UpgradeView upgrade = View<UpgradeView>("UpgradeView");
-        Assert.Equal("5", Digits(upgrade.priceNum));
+        Assert.Equal("5", Program.Digits(upgrade.priceNum));
         upgrade.OnClickUpgrade();
         Assert.Equal(5, DataItemCenter.GetItemLevel(100));
         Assert.Equal(2, DataItemCenter.GetItemCount(1000));
