@@ -18,16 +18,7 @@ public class GameBuyWeaponView : BaseTweenView
         weaponId = weaponIdVal;
         weaponName.text = DataItemCenter.GetItem(weaponId).name;
         priceId = DataCenter.GetDataWeaponLevel(weaponId, 1).price;
-        PayConfigItem pcf = PayConfigManager.getPayConfig(priceId);
-        if (pcf.priceInMoney > 0)
-        {
-            UILocalData.ShowPayKind(pcf, paySprite, rmbLabel, UILocalData.rmbDscTxt, priceNum);
-        }
-        else
-        {
-            rmbLabel.gameObject.SetActive(false);
-            UILocalData.ShowPayKind(pcf, paySprite, priceNum);
-        }
+        UILocalData.ShowPayKind(PayConfigManager.getPayConfig(priceId), paySprite, rmbLabel, priceNum);
         PortMgr.portGame.PauseManager_SetPause(true);
         ShowTweenInvoke();
     }

@@ -35,16 +35,7 @@ public class GetToBuyView : BaseTweenView
             case 2: priceId = DataCenter.GetDataSnowboardLevel(itemId, 1).price; break;
             default: priceId = DataCenter.GetDataWeaponLevel(itemId, 1).price; break;
         }
-        PayConfigItem pcf = PayConfigManager.getPayConfig(priceId);
-        if (pcf.priceInMoney > 0)
-        {
-            UILocalData.ShowPayKind(pcf, paySprite, rmbLabel, UILocalData.rmbDscTxt, priceNum);
-        }
-        else
-        {
-            rmbLabel.gameObject.SetActive(false);
-            UILocalData.ShowPayKind(pcf, paySprite, priceNum);
-        }
+        UILocalData.ShowPayKind(PayConfigManager.getPayConfig(priceId), paySprite, rmbLabel, priceNum);
         ShowTweenInvoke();
     }
 

@@ -178,6 +178,22 @@ public static class UILocalData
     }
 
     /// <summary>
+    /// 显示价格：人民币价格显示在rmbLabel，否则隐藏rmbLabel，显示货币图标和数量
+    /// </summary>
+    public static void ShowPayKind(PayConfigItem pcf, UISprite kindSprite, UILabel rmbLabel, UINum num)
+    {
+        if (pcf.priceInMoney > 0)
+        {
+            ShowPayKind(pcf, kindSprite, rmbLabel, rmbDscTxt, num);
+        }
+        else
+        {
+            rmbLabel.gameObject.SetActive(false);
+            ShowPayKind(pcf, kindSprite, num);
+        }
+    }
+
+    /// <summary>
     /// 隐藏价格相关的控件
     /// </summary>
     public static void ClosePayKind(params Component[] list)
