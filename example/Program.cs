@@ -152,7 +152,7 @@ public static class Program
     {
         foreach (Transform c in t)
         {
-            if (!c.gameObject.activeInHierarchy) continue;
+            if (!c.gameObject.activeInHierarchy || !c.parent.GetComponentInParent<UIPanel>().IsVisible(c.position)) continue;
             string p = path.Length == 0 ? c.name : path + "/" + c.name;
             active.Append(c.name).Append(' ');
             UILabel label = c.GetComponent<UILabel>();

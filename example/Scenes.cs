@@ -84,6 +84,15 @@ public static class Scenes
                 levelItem.starList = Parts<TweenScale>(item, "star", 3).Select(t => t.gameObject).ToArray();
                 levelItem.starBackList = Parts<GameObject>(item, "starBack", 3);
                 levelItem.starParticle = Parts<GameObject>(item, "starParticle", 3);
+                // A star's pop ends by showing the next star and its particle (curStarNum2, then curStarNum3).
+                foreach (GameObject star in levelItem.starList) star.GetComponent<TweenScale>().enabled = false;
+                for (int i = 0; i < 2; i++)
+                    foreach (string show in new[] { "ShowParticleStar", "ShowStarParticle" })
+                    {
+                        EventDelegate next = new EventDelegate(levelItem, show);
+                        next.parameters[0] = new EventDelegate.Parameter(levelItem, i == 0 ? "curStarNum2" : "curStarNum3");
+                        levelItem.starList[i].GetComponent<TweenScale>().AddOnFinished(next);
+                    }
                 foreach (GameObject particle in levelItem.starParticle) particle.SetActive(false);
                 levelItem.levelObj.AddComponent<UINum>();
                 Dress(v.itemPrefab = item);
@@ -110,8 +119,23 @@ public static class Scenes
                 }
                 break;
             case "MenuView":
-                prefab.GetComponent<MenuView>().showSettingPanel.AddComponent<TweenPosition>();
+            {
+                // The settings buttons slide down out of a clipped strip under the settings button and back up out of sight.
+                MenuView menu = prefab.GetComponent<MenuView>();
+                UIPanel strip = Add<UIPanel>(prefab.transform, "settingStrip");
+                strip.clipping = true;
+                strip.baseClipRegion = new Vector4(0, 0, 200, 400);
+                Under(strip.gameObject, new Component[] { menu.showSettingPanel.transform });
+                Under(menu.showSettingPanel, new Component[] { menu.aboutButton.transform, menu.helpButton.transform, menu.inputButton.transform, menu.soundButton.transform });
+                Under(menu.soundButton, new Component[] { menu.soundOpen.transform, menu.soundClose.transform });
+                Under(menu.inputButton, new Component[] { menu.inputGravity.transform, menu.inputScene.transform });
+                TweenPosition slide = menu.showSettingPanel.AddComponent<TweenPosition>();
+                slide.from = menu.showSettingPanel.transform.localPosition = new Vector3(0, 400, 0);
+                slide.enabled = false;
+                menu.showSettingPanel.SetActive(false);
+                menu.settingButtonTw.to = new Vector3(0, 0, -180);
                 break;
+            }
             case "GameView":
                 DressGameView(prefab.GetComponent<GameView>());
                 break;
@@ -141,8 +165,57 @@ public static class Scenes
                 EngineHost.FillPlaceholders(end.missionSpritelab.AddComponent<LevelInfoViewMissionLabItem>());
                 end.missionSpritelab.transform.SetParent(templates.transform, false);
                 templates.SetActive(false);
-                foreach (GameObject hidden in new[] { end.shiJianSai, end.jingSuSai, end.shouJiSai, end.nengLiangSai, end.jiShaSai, end.datas, end.chest, end.chestZHE_ZHAO, end.cardSystem, end.weaponModelObj, end.BoomParticle })
+                foreach (GameObject hidden in new[] { end.shiJianSai, end.jingSuSai, end.shouJiSai, end.nengLiangSai, end.jiShaSai, end.datas, end.chest, end.chestZHE_ZHAO, end.cardSystem, end.weaponModelObj, end.BoomParticle, end.starsBackGround })
                     hidden.SetActive(false);
+                // The frame spins in as the screen shows, then the star background and the stars one by one:
+                // each star's pop plays its particle (num1..num3) and shows the next.
+                TweenRotation spin = end.backGroundKuang.AddComponent<TweenRotation>();
+                spin.from = new Vector3(0, 0, 180);
+                spin.enabled = false;
+                spin.AddOnFinished(new EventDelegate(end, "StartToShowBackGround"));
+                spin.AddOnFinished(new EventDelegate(end, "StartToShowStars"));
+                end.showTweenList = new[] { new BaseTweenTweenVO { uiTween = spin, duration = 0.5f } };
+                for (int i = 0; i < end.stars.Length; i++)
+                {
+                    TweenScale pop = end.stars[i].GetComponent<TweenScale>();
+                    pop.duration = 0.3f;
+                    pop.enabled = false;
+                    EventDelegate particle = new EventDelegate(end, "ShowStarParticle");
+                    particle.parameters[0] = new EventDelegate.Parameter(end, "num" + (i + 1));
+                    pop.AddOnFinished(particle);
+                    pop.AddOnFinished(new EventDelegate(end, "ShowAllStars"));
+                }
+                // The chest falls in, drops, opens, and the after-win pushes follow.
+                foreach (UITweener chestTween in new UITweener[] { end.chestTWP, end.chestItem.downTween }) chestTween.enabled = false;
+                end.chestItem.openSpriteName = "chest_open";
+                end.chestTWP.AddOnFinished(new EventDelegate(end, "ChestDown"));
+                end.chestItem.downTween.AddOnFinished(new EventDelegate(end, "OpenChest"));
+                end.chestItem.downTween.AddOnFinished(new EventDelegate(end, "ShowPush"));
+                break;
+            }
+            case "CoinClickView":
+            {
+                CoinClickView coin = prefab.GetComponent<CoinClickView>();
+                coin.barDelyTime = 1f;
+                coin.barDurationTime = 3f;
+                coin.boxRotateTime = 0.5f;
+                coin.coinAniTime = 2f;
+                TweenRotation box = Parts<TweenRotation>(prefab, "boxRota", 1)[0];
+                box.to = new Vector3(0, 0, 360);
+                box.style = UITweener.Style.Loop;
+                box.enabled = false;
+                coin.boxRota = box;
+                // The reward: coins that roll out, then pop up.
+                UnityEngine.Object.DestroyImmediate(coin.coinReward);
+                CoinRewardItem reward = EngineHost.CreatePrefab("coinReward", typeof(CoinRewardItem)).GetComponent<CoinRewardItem>();
+                reward.moveTime = 0.5f;
+                reward.coins = Parts<TweenPosition>(reward, "coin", 5).Select(t => t.gameObject).ToList();
+                foreach (GameObject rewardCoin in reward.coins)
+                {
+                    rewardCoin.GetComponent<TweenPosition>().enabled = false;
+                    rewardCoin.AddComponent<TweenScale>().enabled = false;
+                }
+                coin.coinReward = reward.gameObject;
                 break;
             }
             case "ShopView":
@@ -385,6 +458,10 @@ public static class Scenes
         view.killTipTag = "击倒";
         view.killTitleSprite.gameObject.AddComponent<TweenAlpha>();
         view.killItemSprite.gameObject.SetActive(false);
+        view.killIocn.fillAmount = 0f;
+        // The hourglass pulses from the half-way second.
+        view.m_timeglassUI.gameObject.AddComponent<TweenAlpha>().enabled = false;
+        view.m_timeglassUI.gameObject.AddComponent<TweenScale>().enabled = false;
         view.spriteFlyDelayTime = 1f;
         // The panels that ShowScoreThing switches on for the level's type, with what they hold.
         Under(view.m_time, view.timeSprArr.Concat(view.ColonLable));
@@ -398,7 +475,7 @@ public static class Scenes
         Under(view.gainThing, new Component[] { view.collectItemPrefab.transform, view.m_collectItem });
         Under(view.energy, new Component[] { view.energySprite, view.m_slideSprite.transform });
         Under(view.HuaFeiObj, new Component[] { view.HuaFeiLable });
-        Under(view.tryPanelObj, new Component[] { view.tryTimeLable });
+        Under(view.tryPanelObj, new Component[] { view.tryTimeLable, view.buyTryWeaponLable, view.buyTryLableWord, view.buyTryCollider });
         foreach (GameObject panel in new[] { view.m_time, view.m_timeglass, view.m_road, view.rank, view.m_rankName, view.pvpRankName, view.m_starsProgress,
             view.energy, view.gainThing, view.m_meterGroup, view.HuaFeiObj, view.lastRoundObj, view.tryPanelObj, view.tryAdvanceObj, view.vLableObj, view.pvpSpeedUpTimesLable.gameObject, view.weaponUpgradeButton })
             panel.SetActive(false);
@@ -572,6 +649,8 @@ public static class Scenes
         mgr.alertObj = EngineHost.CreatePrefab("AlertTip", typeof(AlertTip));
         mgr.alertPanel = Add<UIPanel>(root.transform, "AlertPanel");
         Add<PortUI>(root.transform, "PortUI");
+        Add<SecondSure>(level.transform, "SecondSure");
+        Add<RegisterCostConfirmImpl>(level.transform, "RegisterCostConfirmImpl");
         level.SetActive(true);
         root.SetActive(true);
         // The NPCs by the track, from 400 m on: penguins and eskimos with spears in turn, beside the middle.
@@ -650,9 +729,9 @@ public static class Scenes
         trap.moveSpeedCurve = AnimationCurve.Linear(0f, 0f, 1f, 0.1f);
         trap.endPoint.localPosition = new Vector3(8, 0, 0);
         trap.colliders[0].enabled = false;
-        trap.colliders = new Collider[] { trap.model.gameObject.AddComponent<BoxCollider>() };
-        trap.colliders[0].isTrigger = true;
         BoxCollider moveBox = Add<BoxCollider>(trap.transform, "MoveBox");
+        trap.colliders = new Collider[] { trap.model.gameObject.AddComponent<BoxCollider>(), moveBox };
+        trap.colliders[0].isTrigger = true;
         moveBox.isTrigger = true;
         moveBox.center = new Vector3(0, 0, -15);
         moveBox.size = new Vector3(12, 2, 2);

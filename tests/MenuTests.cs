@@ -56,9 +56,11 @@ public class MenuTests
     public void SettingsToggleSoundAndInput()
     {
         MenuView menu = View<MenuView>("MenuView");
+        Assert.DoesNotContain("soundButton", Program.State());
         menu.OnSettingClick();
+        EngineHost.Frames(40);
         Assert.True(menu.isSettingOpen);
-        Assert.True(menu.showSettingPanel.activeSelf);
+        Assert.Contains("soundButton", Program.State());
         float volume = PortMgr.portSound.GetMusicVolume();
         menu.OnClickSound();
         Assert.Equal(1 - volume, PortMgr.portSound.GetMusicVolume());
@@ -70,7 +72,9 @@ public class MenuTests
         menu.OnClickInput();
         Assert.Equal(!gravity, menu.inputGravity.activeSelf);
         menu.OnSettingClick();
+        EngineHost.Frames(40);
         Assert.False(menu.isSettingOpen);
+        Assert.DoesNotContain("soundButton", Program.State());
     }
 
     [Fact]
@@ -115,7 +119,7 @@ public class MenuTests
         string first = TheGame.Run(dir, "click MenuView OnClickSound", "key Escape", "state");
         Assert.Contains("bye", first);
         Assert.DoesNotContain("scene Menu", first);
-        string second = TheGame.Run(dir, "state", "quit");
+        string second = TheGame.Run(dir, "click MenuView OnSettingClick", "frames 40", "state", "quit");
         Assert.Contains("soundClose", second);
         Assert.DoesNotContain("soundOpen", second);
     }

@@ -102,6 +102,8 @@ public class RaceTests
         EngineHost.Frames(15);
         Assert.Equal("5/6", view.lifeLab.text);
         Assert.True(view.m_progressBar.fillAmount > 0);
+        Assert.Equal(0f, view.killIocn.fillAmount);
+        Assert.DoesNotContain("buyTry", Program.State());
     }
 
     [Fact]
@@ -258,6 +260,7 @@ public class RaceTests
         GiftView gift = View<GiftView>("GiftView");
         Assert.True(PauseManager.Pause);
         gift.OnClickSure();
+        Answer(false);
         Assert.True(UIManager.CheckOpenView("GiftView"));
         Assert.Equal(0, DataItemCenter.GetItemCount(811));
         gift.OnClickReturn();
@@ -317,11 +320,13 @@ public class RaceTests
         View<TimeView>("TimeView").OnClickGoOn();
         GiftView gift = View<GiftView>("GiftView");
         gift.OnClickSure();
+        Answer(false);
         gift.OnClickReturn();
         Assert.True(UIManager.CheckOpenView("TimeView"));
         EngineHost.Frames(90);
         Assert.False(UIManager.CheckOpenView("TimeView"));
         Assert.True(LevelMgr.instance.isGameEnd);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]
@@ -386,7 +391,12 @@ public class RaceTests
         DataItemCenter.SetItemCount(DataItemID.level_Star, 0);
         DataItemCenter.SetItemCount(DataItemID.coin, 0);
         DataItemCenter.SetItemCount(DataItemID.vip, 0);
+        DataItemCenter.SetFirstPlayGetWeapon();
         TheGame.Race(1);
+        // What the map's visit and level click set: the map last saw no level won, level 1 had no stars.
+        UILocalData.levelViewStarId = 0;
+        UILocalData.preStars = 0;
+        UILocalData.preGuanQia = 1;
         GhostManager.Instance.SetGhostActive(false);
         TheGame.Go();
         for (int i = 0; i < 3000 && !UIManager.CheckOpenView("EndVictoryView"); i++)
@@ -401,14 +411,26 @@ public class RaceTests
         EngineHost.Frames(150);
         EndVictoryView end = View<EndVictoryView>("EndVictoryView");
         Assert.Equal(gold.ToString(), Program.Digits(end.shouJiCount));
+        Assert.Equal(stars, end.stars.Count(s => s.activeSelf));
+        Assert.Equal("chest_open", end.chestItem.chestSprite.spriteName);
+        // Level 1's after-win push offers a gift pack.
+        Assert.True(UIManager.CheckOpenView("LittleGiftView"));
+        CoinClickView box = UIManager.OpenView("CoinClickView", "None").GetComponent<CoinClickView>();
+        box.BoxClick();
+        box.BoxClick();
+        EngineHost.Frames(200);
+        Assert.False(UIManager.CheckOpenView("CoinClickView"));
+        Assert.Equal(2, BackBomUIInterface.instance.ClickCount);
         UILabel reward = end.normolLableTrans.GetComponentInChildren<UILabel>();
         int dropped = int.Parse(reward.text.Substring(1));
+        int coins = DataItemCenter.GetItemCount(DataItemID.coin); // the gift pack's first gold award
         end.OnGoOnClick();
-        Assert.Equal(gold + dropped, DataItemCenter.GetItemCount(DataItemID.coin));
+        Assert.Equal(coins + gold + dropped, DataItemCenter.GetItemCount(DataItemID.coin));
         EngineHost.Frames(80);
         Assert.Equal(Loader.MenuScene, Application.loadedLevelName);
         LevelView map = OpenLevelMap(DataItemCenter.GetItemCount(DataItemID.level_Max));
         LevelViewItem first = map.scrollView.GetComponentsInChildren<LevelViewItem>().First(i => i.levelInd == 1);
+        EngineHost.Frames(60);
         Assert.Equal(stars, first.starList.Count(o => o.activeSelf));
         Assert.Equal(stars.ToString(), Program.Digits(map.star));
     }

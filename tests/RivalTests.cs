@@ -211,6 +211,9 @@ public class RivalTests
         Assert.Equal(at.z, pleb.trans.position.z, 1);
         EngineHost.Frames(10);
         Assert.Equal(pleb.attributes.lifeMax - Player.attributes.attackForce, pleb.flags.life);
+        // Taken again from the pool, it walks again.
+        Assert.Same(trap, Program.Place("trapPlebs", 40, -3));
+        Until(() => trap.model.localPosition.x > 0);
         Assert.Empty(EngineHost.Errors);
     }
 

@@ -79,7 +79,8 @@ public class ItemTrapPlebsBase : BaseItem
 
     /// <summary>
     /// Init and reset share this path, so a pooled civilian always returns to its initial animation
-    /// and pose with every motion flag cleared.
+    /// and pose with every motion flag cleared and every collider on, the MoveBox that a walk
+    /// switched off included.
     /// </summary>
     protected virtual void OnNPCInit()
     {
@@ -88,7 +89,7 @@ public class ItemTrapPlebsBase : BaseItem
         isMove = false;
         isFly = false;
         isHit = false;
-        EnableColliders(false);
+        EnableColliders(true);
     }
 
     protected override void OnHitByAvatar(Avatar avatar, Collider collider)

@@ -65,6 +65,15 @@ public class UIPanel : UIRect
     [SerializeField] float mAlpha = 1f;
     public int depth { get { return mDepth; } set { mDepth = value; } }
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
+    /// <summary>A clipping panel shows only what lies in its clip region (centre x, y, width, height in its own space).</summary>
+    public bool clipping;
+    public Vector4 baseClipRegion;
+
+    public bool IsVisible(Vector3 worldPos)
+    {
+        Vector3 p = transform.InverseTransformPoint(worldPos);
+        return !clipping || (Mathf.Abs(p.x - baseClipRegion.x) <= baseClipRegion.z / 2f && Mathf.Abs(p.y - baseClipRegion.y) <= baseClipRegion.w / 2f);
+    }
 }
 
 public class UIButton : MonoBehaviour
