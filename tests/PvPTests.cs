@@ -392,6 +392,7 @@ public class PvPTests
         Assert.Equal("2", advance.surplusTimesLable.text);
         Assert.True(PauseManager.Pause);
         advance.OnClickGoOnGame();
+        Answer(true);
         EngineHost.Frames(2);
         Assert.True(UIManager.CheckOpenView("GetPhoneMoneyActionAdvanceView"));
         Assert.Equal(0f, flags.energy);
