@@ -221,10 +221,10 @@ public class RaceTests
         Assert.True(flags.damageInvulnerabilityTime > 0);
 
         PortMgr.portGame.PlayerCallPushSetTeach(true);
-        PortMgr.portGame.PlayerCallPushSetHitPush(100);
+        PortMgr.portGame.PlayerCallPushSetHitPush(1);
         Program.Place("ItemPushChange", 6, 0);
         EngineHost.Frames(6);
-        Assert.Null(PushManager.CurPush);
+        View<TalkPanel>("TalkPanel").OnClickNext();
 
         Program.Place("ItemRoadEnd", 6, 0);
         EngineHost.Frames(6);

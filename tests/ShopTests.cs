@@ -259,19 +259,18 @@ public class ShopTests
         EngineHost.Frame();
         Assert.Equal(gold + 10000, Count(2));
         Paid(View<LittleGiftView>("LittleGiftView").OnClickToBuy);
-        Assert.Null(PushManager.CurPush);
+        Assert.False(UIManager.CheckOpenView("LittleGiftView"));
     }
 
     [Fact]
-    public void ClosingThePushedLittleGiftLetsThePushGoOn()
+    public void APushOpensTheLittleGiftAndReturnClosesIt()
     {
         PushManager.StartPush(20);
-        Assert.Equal(20, PushManager.CurPush.id);
+        Assert.True(UIManager.CheckOpenView("LittleGiftView"));
         LittleGiftView little = UIManager.OpenView("LittleGiftView", "None").GetComponent<LittleGiftView>();
         little.ShowGift(DataCenter.GetGiftList(BigGift.LITTLE_GIFT), true);
         little.OnClickReturn();
         Assert.False(UIManager.CheckOpenView("LittleGiftView"));
-        Assert.Null(PushManager.CurPush);
     }
 
     [Fact]

@@ -11,11 +11,6 @@ public static class PushManager
 {
     private static DataPushVO curPush;
 
-    public static DataPushVO CurPush
-    {
-        get { return curPush; }
-    }
-
     public static void StartPush(int levelId, DataPushGameSite gameSite, DataPushPlayTimesType playTimesType = DataPushPlayTimesType.不检测)
     {
         PushSystem.instance.gameSite = gameSite;

@@ -76,11 +76,6 @@ public class DataSerializer
         isLoading = isLoadingVal;
     }
 
-    public bool IsLoading
-    {
-        get { return isLoading; }
-    }
-
     /// <summary>
     /// 把数据写成xml文本
     /// </summary>

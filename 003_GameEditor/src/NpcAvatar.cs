@@ -65,8 +65,6 @@ public class NpcPool : MonoBehaviour
 {
     public static NpcPool Instance;
 
-    private Stack<NpcAvatar> pool = new Stack<NpcAvatar>();
-
     void Awake()
     {
         Instance = this;
@@ -84,7 +82,6 @@ public class NpcPool : MonoBehaviour
         }
         NpcManager.Instance.activeNpcs.Remove(npc);
         npc.gameObject.SetActive(false);
-        pool.Push(npc);
     }
 }
 

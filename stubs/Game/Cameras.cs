@@ -1,5 +1,5 @@
 // Stand-ins for the game's cameras (not the game's code): nothing is rendered. The follow camera
-// stays behind the player, shakes are counted, UI points are the world points above a target, and
+// stays behind the player, shakes do nothing, UI points are the world points above a target, and
 // the race's opening camera shows each racer's panel for a moment, then hands over to the
 // countdown.
 using UnityEngine;
@@ -9,7 +9,6 @@ public class CameraFollowPlayer : MonoBehaviour
     public static CameraFollowPlayer Instance;
 
     public Vector3 offset = new Vector3(0, 4, -8);
-    public int shakeCount;
     public bool versusEnd;
 
     void Awake()
@@ -26,8 +25,8 @@ public class CameraFollowPlayer : MonoBehaviour
     public Transform GetCameraTrans() { return transform; }
     public Vector3 GetUIPoint(Transform target, float gap) { return target.position + Vector3.up * gap; }
     public Vector3 GetUIPoint(Vector3 point) { return point; }
-    public void AttackShake() { shakeCount++; }
-    public void MediumCameraShake(float duration) { shakeCount++; }
+    public void AttackShake() { }
+    public void MediumCameraShake(float duration) { }
     public void SetCameraVersusEnd() { versusEnd = true; }
     public void SetJumpHit(Vector3 delta, float deltaTime, Vector3 rotate, float rotateTime) { }
 }

@@ -1,6 +1,6 @@
 // Stand-ins for the 3D menu scene (the character on the menu, its camera and animations; not the
-// game's code): nothing is shown. The menu character keeps the role, board, weapon and animation
-// it was told to show, and the selection camera opens the selection screen when it arrives. A board
+// game's code): nothing is shown. The menu character keeps the role, board and weapon it was told
+// to show, and the selection camera opens the selection screen when it arrives. A board
 // change ends at once and gives the selection screen its tabs back (PortUI.SetClickable).
 using System.Collections;
 using UnityEngine;
@@ -15,10 +15,6 @@ public class MainMenuPlayer : MonoBehaviour
     public int playerId;
     public int snowboardId;
     public int weaponIndex = -1;
-    public int animPanelIndex;
-    public string anim = "";
-    public bool duiZhangShown;
-    public string randomPlayerTab = "";
 
     void Awake()
     {
@@ -26,39 +22,37 @@ public class MainMenuPlayer : MonoBehaviour
         if (snowboard == null) snowboard = transform;
     }
 
-    public void ShowPlayerDuiZhang(bool bl) { duiZhangShown = bl; }
-    public void SetPlayAnimPanelIndex(int index) { animPanelIndex = index; }
+    public void ShowPlayerDuiZhang(bool bl) { }
+    public void SetPlayAnimPanelIndex(int index) { }
     public void DestroyWeapon(FromType from) { weaponIndex = -1; }
     public void ResetWeapon(int index) { weaponIndex = index; }
-    public IEnumerator MoveFront(int step) { anim = "MoveFront"; yield break; }
-    public void MoveBack() { anim = "MoveBack"; }
+    public IEnumerator MoveFront(int step) { yield break; }
+    public void MoveBack() { }
     public void SnowboardMoveBackward() { }
     public void SnowboardMoveForward() { }
     public void SetPlayerAction(int avatarId) { playerId = avatarId; }
-    public void SetPlayerAnim(string animName) { anim = animName; }
+    public void SetPlayerAnim(string animName) { }
     public void ChangeSnowboard(int id) { snowboardId = id; ((PortUI)PortMgr.portUI).SetClickable(true); }
     public void ChangeSlideBoard(int id) { snowboardId = id; }
     public void ChangePlayer(int id) { playerId = id; }
     public int GetAutoSelectTab() { return DataItemCenter.GetAutoSelectTab(); }
-    public void SetRandomPlayerTab(string tabIndName) { randomPlayerTab = tabIndName; }
-    public void MovieStop() { anim = ""; }
-    public void PlayeDown() { anim = "Down"; }
-    public void GotoStop() { anim = "Stop"; }
+    public void SetRandomPlayerTab(string tabIndName) { }
+    public void MovieStop() { }
+    public void PlayeDown() { }
+    public void GotoStop() { }
 }
 
 public class MainMenuPlayerMove : MonoBehaviour
 {
     public static MainMenuPlayerMove instance;
-    public bool moving = true;
 
     void Awake() { instance = this; }
-    public void StopMove() { moving = false; }
+    public void StopMove() { }
 }
 
 public class MainPlayerSelect : MonoBehaviour
 {
     public static MainPlayerSelect instance;
-    public bool upgradeCamera;
 
     void Awake() { instance = this; }
 
@@ -72,6 +66,6 @@ public class MainPlayerSelect : MonoBehaviour
         UIManager.OpenView("MenuView", "SelectView");
     }
 
-    public void CameraUpgradeEnter() { upgradeCamera = true; }
-    public void CameraUpgradeOut() { upgradeCamera = false; }
+    public void CameraUpgradeEnter() { }
+    public void CameraUpgradeOut() { }
 }

@@ -50,8 +50,7 @@ public class SoundManager
 public class SoundChannel
 {
     public float Pitch = 1f;
-    public bool playing = true;
-    public void FadeIn(float time) { playing = true; }
-    public void FadeOut(float time) { playing = false; }
-    public void Stop() { playing = false; }
+    public void FadeIn(float time) { }
+    public void FadeOut(float time) { }
+    public void Stop() { }
 }

@@ -1,8 +1,5 @@
 // Small working replacement for the NGUI widgets that the screens call (not NGUI's code).
-using System.Collections.Generic;
 using UnityEngine;
-
-public enum UIWidgetPivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
 
 public class UIRect : MonoBehaviour
 {
@@ -14,29 +11,22 @@ public class UIWidget : UIRect
     [SerializeField] protected Color mColor = Color.white;
     [SerializeField] protected int mDepth;
     [SerializeField] protected int mWidth = 100;
-    [SerializeField] protected int mHeight = 100;
-    public UIWidgetPivot pivot = UIWidgetPivot.Center;
 
     public Color color { get { return mColor; } set { mColor = value; } }
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
     public int depth { get { return mDepth; } set { mDepth = value; } }
     public int width { get { return mWidth; } set { mWidth = value; } }
-    public int height { get { return mHeight; } set { mHeight = value; } }
-    public UIPanel panel { get { return GetComponentInParent<UIPanel>(); } }
     public virtual void MakePixelPerfect() { }
 }
 
 public class UILabel : UIWidget
 {
     [SerializeField] string mText = "";
-    public int fontSize = 20;
-    public Color effectColor = Color.black;
     public string text { get { return mText; } set { mText = value ?? ""; } }
 }
 
 public class UIAtlas : MonoBehaviour
 {
-    public List<string> spriteList = new List<string>();
 }
 
 public class UIBasicSprite : UIWidget
@@ -83,20 +73,12 @@ public class UIButton : MonoBehaviour
     public string hoverSprite = "";
     public string pressedSprite = "";
     public string disabledSprite = "";
-    public List<EventDelegate> onClick = new List<EventDelegate>();
-    public bool isEnabled { get { return enabled; } set { enabled = value; } }
-
-    void OnClick()
-    {
-        if (enabled) EventDelegate.Execute(onClick);
-    }
 }
 
 public class UIProgressBar : UIWidgetContainer
 {
     [SerializeField] protected float mValue = 1f;
     public int numberOfSteps;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     public float value
     {
@@ -104,9 +86,7 @@ public class UIProgressBar : UIWidgetContainer
         set
         {
             float v = Mathf.Clamp01(value);
-            if (mValue == v) return;
             mValue = v;
-            EventDelegate.Execute(onChange);
         }
     }
 }
@@ -124,7 +104,6 @@ public class UIInput : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public void ResetPosition() { }
 }
 
 /// <summary>Moves its object's local position towards the target a little each frame.</summary>
@@ -147,13 +126,4 @@ public class SpringPanel : MonoBehaviour
         transform.localPosition = after;
     }
 
-    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-    {
-        SpringPanel sp = go.GetComponent<SpringPanel>() ?? go.AddComponent<SpringPanel>();
-        sp.target = pos;
-        sp.strength = strength;
-        sp.onFinished = null;
-        sp.enabled = true;
-        return sp;
-    }
 }

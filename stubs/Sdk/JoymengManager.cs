@@ -9,11 +9,9 @@ public class JoymengManager
 
     public JoymengSDK joymengSDK = new JoymengSDK();
     public LogSender logSender = new LogSender();
-    public UIInf uiInf;
 
     public void RegisterUIInf(UIInf inf)
     {
-        uiInf = inf;
     }
 }
 

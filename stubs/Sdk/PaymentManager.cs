@@ -48,7 +48,7 @@ public class PaymentManager
 
     public ChargeItem getChargeItem(int chargeId)
     {
-        return new ChargeItem { id = chargeId, money = ServerData.GetIntParam("chargeMoney" + chargeId, 0) };
+        return new ChargeItem { money = ServerData.GetIntParam("chargeMoney" + chargeId, 0) };
     }
 
     public void RegisterCostCurrencyCallback(OnCostCurrencyListener listener)
@@ -60,7 +60,6 @@ public class PaymentManager
 
 public class ChargeItem
 {
-    public int id;
     public int money;
 }
 

@@ -7,40 +7,21 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0; outTangent = 0; }
         public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
     }
-
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     [Serializable]
     public class AnimationCurve
     {
         public Keyframe[] keys;
-        public WrapMode preWrapMode, postWrapMode;
         public AnimationCurve() { keys = new Keyframe[0]; }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
         public int length { get { return keys.Length; } }
         public Keyframe this[int index] { get { return keys[index]; } }
-        public int AddKey(float time, float value)
-        {
-            Keyframe[] k = new Keyframe[keys.Length + 1];
-            int i = 0, j = 0;
-            for (; i < keys.Length && keys[i].time < time; i++) k[j++] = keys[i];
-            int at = j;
-            k[j++] = new Keyframe(time, value);
-            for (; i < keys.Length; i++) k[j++] = keys[i];
-            keys = k;
-            return at;
-        }
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float t = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, t), new Keyframe(timeEnd, valueEnd, t, 0));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, 0), new Keyframe(timeEnd, valueEnd, 0, 0));
         }
         public float Evaluate(float time)
         {

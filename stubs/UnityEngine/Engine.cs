@@ -162,11 +162,6 @@ namespace UnityEngine
         {
             invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
         }
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
         {
             Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = name };

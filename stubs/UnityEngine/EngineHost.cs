@@ -61,20 +61,6 @@ namespace UnityEngine
         /// <summary>Fills the empty serialized references of a component with blank placeholders.</summary>
         public static void FillPlaceholders(Component c) { Serializer.Fill(c, 0, new List<Type>()); }
 
-        /// <summary>Destroys every object and forgets invokes, coroutines, scenes and input.</summary>
-        public static void Reset()
-        {
-            foreach (GameObject go in Engine.objects.ToArray())
-                if (!go.destroyed && go.transform.parent == null) Engine.DestroyNow(go);
-            Engine.objects.Clear();
-            Engine.pendingDestroy.Clear();
-            Engine.scenes.Clear();
-            Engine.sceneToLoad = null;
-            PhysicsWorld.Clear();
-            Errors.Clear();
-            Time.timeScale = 1f;
-            Input.Clear();
-        }
 
         /// <summary>The platform the game believes it runs on (a phone unless the host says otherwise).</summary>
         public static RuntimePlatform Platform = RuntimePlatform.Android;
@@ -85,7 +71,6 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { Input.Press(key); }
         /// <summary>Keeps a key held down from the next frame on, until released.</summary>
         public static void HoldKey(KeyCode key, bool hold) { if (hold) Input.holding.Add(key); else Input.holding.Remove(key); }
-        public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
         public static void Touch(Vector2 position, TouchPhase phase) { Input.AddTouch(position, phase); }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         List<int[]> subMeshes = new List<int[]> { new int[0] };
 
         public int vertexCount { get { return vertexList.Length; } }
-        public int subMeshCount { get { return subMeshes.Count; } }
         public Bounds bounds { get; private set; }
 
         /// <summary>Setting the positions keeps the other channels only when their length still fits, as Unity does.</summary>
@@ -29,8 +28,6 @@ namespace UnityEngine
                 RecalculateBounds();
             }
         }
-        public Vector3[] normals { get { return (Vector3[])normalList.Clone(); } set { normalList = Channel(value, normalList, "normals"); } }
-        public Vector2[] uv { get { return (Vector2[])uvList.Clone(); } set { uvList = Channel(value, uvList, "uv"); } }
         public Color32[] colors32 { get { return (Color32[])colorList.Clone(); } set { colorList = Channel(value, colorList, "colors32"); } }
 
         /// <summary>A channel must have one value per vertex (or none); otherwise it is refused, as Unity does.</summary>
@@ -56,7 +53,6 @@ namespace UnityEngine
             }
             set { subMeshes = new List<int[]> { value == null ? new int[0] : (int[])value.Clone() }; }
         }
-        public int[] GetTriangles(int submesh) { return (int[])subMeshes[submesh].Clone(); }
 
         public void Clear()
         {
@@ -77,7 +73,6 @@ namespace UnityEngine
         }
 
         public void CombineMeshes(CombineInstance[] combine) { CombineMeshes(combine, true, true); }
-        public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes) { CombineMeshes(combine, mergeSubMeshes, true); }
         /// <summary>
         /// Replaces this mesh with the given ones one after another: each instance's vertices (and
         /// normals) are taken through its matrix when useMatrices, its sub-mesh's triangles are

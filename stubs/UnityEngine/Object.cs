@@ -21,7 +21,6 @@ namespace UnityEngine
             set { objName = value; }
         }
 
-        public int GetInstanceID() { return instanceId; }
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
@@ -47,7 +46,6 @@ namespace UnityEngine
             else Engine.pendingDestroy.Add(obj);
         }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-        public static void DestroyObject(Object obj) { Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -65,10 +63,6 @@ namespace UnityEngine
             Transform t = (o as GameObject)?.transform ?? (o as Component)?.transform;
             if (t != null) { t.position = position; t.rotation = rotation; }
             return o;
-        }
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Engine.Clone(original, parent);
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
@@ -128,7 +122,6 @@ namespace UnityEngine
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get { return tagValue; } set { tagValue = value; } }
-        public bool CompareTag(string t) { return tagValue == t; }
 
         // Unity 4's shortcuts; a component that the missing art would have held is added blank.
         public Renderer renderer { get { return GetComponent<Renderer>() ?? AddComponent<MeshRenderer>(); } }
@@ -136,7 +129,6 @@ namespace UnityEngine
         public Collider collider { get { return GetComponent<Collider>(); } }
 
         public bool activeSelf { get { return activeSelfValue; } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public bool activeInHierarchy
         {
             get
@@ -155,11 +147,6 @@ namespace UnityEngine
             bool now = activeInHierarchy;
             if (!was && now) Engine.Activate(this);
             else if (was && !now) Engine.Deactivate(this);
-        }
-        public void SetActiveRecursively(bool value)
-        {
-            foreach (Transform t in transform) t.gameObject.SetActiveRecursively(value);
-            SetActive(value);
         }
 
         public Component AddComponent(Type type)
@@ -186,12 +173,6 @@ namespace UnityEngine
                 if (!c.destroyed && c is T t) return t;
             return default(T);
         }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -199,59 +180,18 @@ namespace UnityEngine
                 if (!c.destroyed && c is T t) list.Add(t);
             return list.ToArray();
         }
-        public Component[] GetComponents(Type type)
-        {
-            return components.FindAll(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-        }
         public T GetComponentInChildren<T>() { return transform.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return transform.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return transform.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour) Engine.Call(c, methodName, value);
         }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!activeInHierarchy) return;
-            SendMessage(methodName, value, options);
-            foreach (Transform t in transform) t.gameObject.BroadcastMessage(methodName, value, options);
-        }
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains("/"))
-            {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                GameObject root = Find(parts[0]);
-                Transform t = root == null ? null : root.transform.Find(parts[1]);
-                return t == null ? null : t.gameObject;
-            }
-            foreach (GameObject go in Engine.Live())
-                if (go.name == name && go.activeInHierarchy) return go;
-            return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.Live())
-                if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
     }
 
     public class Component : Object
@@ -261,16 +201,12 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.CompareTag(t); }
         public Renderer renderer { get { return go.renderer; } }
-        public ParticleSystem particleSystem { get { return go.particleSystem; } }
         public Collider collider { get { return go.collider; } }
 
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(string type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public Component[] GetComponents(Type type) { return go.GetComponents(type); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
         {
@@ -306,16 +242,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, options);
-        }
-        public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
-        public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -336,21 +262,15 @@ namespace UnityEngine
             }
         }
         internal void SetEnabledSilently(bool value) { enabledValue = value; }
-        public bool isActiveAndEnabled { get { return enabledValue && go != null && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout = true;
 
         public static void print(object message) { Debug.Log(message); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -360,9 +280,6 @@ namespace UnityEngine
             object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
             return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
         }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
     }
 
@@ -385,5 +302,4 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 }

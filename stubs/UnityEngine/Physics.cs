@@ -21,7 +21,7 @@
 // - CharacterController.Move moves the transform by the motion. Solid colliders (not triggers)
 //   that its path touches are reported to OnControllerColliderHit and in the returned flags; the
 //   only blocking is vertical: moving down from above onto a solid collider stops on its top,
-//   which sets CollisionFlags.Below and isGrounded. Sideways motion is never blocked.
+//   which sets CollisionFlags.Below. Sideways motion is never blocked.
 // - Physics.Raycast tests the ray against those bounds; a ray that starts inside a collider does
 //   not hit that collider.
 using System;
@@ -77,12 +77,9 @@ namespace UnityEngine
     /// <summary>What CharacterController.Move sends to OnControllerColliderHit.</summary>
     public class ControllerColliderHit
     {
-        public CharacterController controller { get; internal set; }
         public Collider collider { get; internal set; }
-        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public Vector3 moveDirection { get; internal set; }
     }
 
     /// <summary>A capsule that moves only when told to (see the top of this file).</summary>
@@ -92,8 +89,6 @@ namespace UnityEngine
         public Vector3 center;
         public float height = 2f;
         public float radius = 0.5f;
-        public bool isGrounded { get; private set; }
-        public CollisionFlags collisionFlags { get; private set; }
 
         public override Bounds bounds
         {
@@ -139,12 +134,10 @@ namespace UnityEngine
                     if (normal == Vector3.zero) normal = motion == Vector3.zero ? Vector3.up : -motion.normalized;
                 }
                 flags |= normal.y > 0.7f ? CollisionFlags.Below : normal.y < -0.7f ? CollisionFlags.Above : CollisionFlags.Sides;
-                hits.Add(new ControllerColliderHit { controller = this, collider = c, point = point, normal = normal, moveDirection = motion.normalized });
+                hits.Add(new ControllerColliderHit { collider = c, point = point, normal = normal });
             }
             path.Encapsulate(end);
             PhysicsWorld.Sweep(this, path);
-            collisionFlags = flags;
-            isGrounded = (flags & CollisionFlags.Below) != 0;
             foreach (ControllerColliderHit hit in hits)
                 if (!destroyed && gameObject != null) gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
             return flags;
@@ -205,50 +198,18 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
         public Vector3 normal;
-        public float distance;
-        public Collider collider;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
         public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-        public static bool queriesHitTriggers = true;
 
-        public static bool Raycast(Vector3 origin, Vector3 direction)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, DefaultRaycastLayers);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, maxDistance, layerMask);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-        {
-            return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-        {
-            return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
         /// <summary>The nearest collider bounds on the ray within maxDistance, in the layers of the mask.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
@@ -259,7 +220,7 @@ namespace UnityEngine
             float best = maxDistance;
             foreach (Collider c in PhysicsWorld.Colliders())
             {
-                if ((layerMask & (1 << (c.gameObject.layer & 31))) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
+                if ((layerMask & (1 << (c.gameObject.layer & 31))) == 0) continue;
                 Bounds b = c.bounds;
                 if (b.Contains(origin)) continue;
                 float t;
@@ -267,7 +228,7 @@ namespace UnityEngine
                 if (!RayBox(origin, dir, b, out t, out n) || t > best) continue;
                 best = t;
                 found = true;
-                hitInfo = new RaycastHit { point = origin + dir * t, normal = n, distance = t, collider = c };
+                hitInfo = new RaycastHit { point = origin + dir * t, normal = n };
             }
             return found;
         }
@@ -306,10 +267,6 @@ namespace UnityEngine
         {
             if (collider1 == null || collider2 == null) return;
             PhysicsWorld.SetIgnored(collider1, collider2, ignore);
-        }
-        public static bool GetIgnoreCollision(Collider collider1, Collider collider2)
-        {
-            return collider1 != null && collider2 != null && PhysicsWorld.Ignored(collider1, collider2);
         }
     }
 

@@ -16,10 +16,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time; } }
-        public static float fixedDeltaTime = 0.02f;
-        public static float fixedTime { get { return time; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static int frameCount { get; private set; }
 
         internal static void Advance()
@@ -37,9 +33,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
         public int tapCount;
     }
@@ -55,8 +49,6 @@ namespace UnityEngine
         static Touch[] touchList = new Touch[0];
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition;
-        public static Vector3 acceleration;
-        public static bool multiTouchEnabled = true;
 
         internal static void Press(KeyCode key) { queued.Add(key); }
         internal static void AddTouch(Vector2 position, TouchPhase phase)
@@ -84,28 +76,14 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKeyDown(string key) { return GetKeyDown(Parse(key)); }
-        public static bool GetKey(string key) { return GetKey(Parse(key)); }
-        public static bool GetKeyUp(string key) { return GetKeyUp(Parse(key)); }
         static KeyCode Parse(string key)
         {
             KeyCode k;
             return Enum.TryParse(key, true, out k) ? k : KeyCode.None;
         }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
-        public static bool GetButtonDown(string name) { return GetKeyDown(name); }
-        public static bool GetButton(string name) { return GetKey(name); }
-        public static bool GetButtonUp(string name) { return GetKeyUp(name); }
         public static int touchCount { get { return touchList.Length; } }
         public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
         public static Touch GetTouch(int index) { return touchList[index]; }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
-        public static bool anyKey { get { return held.Count > 0; } }
     }
 
     public enum KeyCode
@@ -128,42 +106,23 @@ namespace UnityEngine
     {
         /// <summary>Where logs go; the host may redirect them.</summary>
         public static Action<LogType, string> Sink = (type, text) => Console.WriteLine(type == LogType.Log ? text : "[" + type + "] " + text);
-        public static bool isDebugBuild = true;
 
         public static void Log(object message) { Sink(LogType.Log, Text(message)); }
-        public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Sink(LogType.Warning, Text(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Sink(LogType.Error, Text(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception ex) { Sink(LogType.Exception, ex.ToString()); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
-        public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
         public static void Break() { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
         static string Text(object message) { return message == null ? "Null" : message.ToString(); }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-    public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, Unknown = 42 }
 
     public static class Application
     {
         public static RuntimePlatform platform { get { return EngineHost.Platform; } }
         public static bool isEditor { get { return false; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static int targetFrameRate = 30;
-        public static bool runInBackground;
-        public static string version = "1.0";
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
         public static string loadedLevelName { get { return Engine.loadedScene; } }
 
         /// <summary>The folder searched for Resources folders: beside the program.</summary>
@@ -181,7 +140,6 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string temporaryCachePath { get { return persistentDataPath; } }
 
         public static void LoadLevel(string name) { Engine.sceneToLoad = name; }
         public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadAsync(name); }
@@ -190,7 +148,6 @@ namespace UnityEngine
             PlayerPrefs.Save();
             EngineHost.OnQuit();
         }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     /// <summary>A scene load that takes EngineHost.LoadFrames frames.</summary>
@@ -199,16 +156,12 @@ namespace UnityEngine
         internal string scene;
         internal int framesLeft;
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1f : 1f - framesLeft / (float)System.Math.Max(1, EngineHost.LoadFrames); } }
-        public bool allowSceneActivation = true;
     }
 
     public static class Screen
     {
         public static int width = 1280;
         public static int height = 720;
-        public static float dpi = 160;
-        public static int sleepTimeout;
     }
 
     /// <summary>A real store of preferences, saved to a file in Application.persistentDataPath.</summary>
@@ -272,17 +225,10 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
     }
 
     /// <summary>Reads files under every folder named Resources below Application.dataPath.</summary>
@@ -345,8 +291,6 @@ namespace UnityEngine
             return o;
         }
         public static T[] LoadAll<T>(string path) where T : Object { T o = Load<T>(path); return o == null ? new T[0] : new[] { o }; }
-        public static void UnloadUnusedAssets() { }
-        public static void UnloadAsset(Object o) { }
     }
 
     public class TextAsset : Object
@@ -355,19 +299,17 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { content = text; }
         public string text { get { return content; } }
-        public byte[] bytes { get { return Encoding.UTF8.GetBytes(content); } }
         public override string ToString() { return content; }
     }
 
     public class Texture : Object
     {
-        public int width, height;
         public int GetNativeTextureID() { return instanceId; }
     }
     public class Texture2D : Texture
     {
         public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height) { }
     }
     public class Sprite : Object { }
     public class Shader : Object
@@ -376,15 +318,8 @@ namespace UnityEngine
     }
     public class Material : Object
     {
-        public Shader shader;
-        public Color color = Color.white;
         public Texture mainTexture;
         public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; }
-    }
-    public class AudioClip : Object
-    {
-        public float length;
+        public Material(Shader shader) { }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == this) return;
@@ -45,17 +44,7 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-        public int GetSiblingIndex() { return parentValue == null ? 0 : parentValue.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (parentValue == null) return;
-            parentValue.children.Remove(this);
-            parentValue.children.Insert(Mathf.Clamp(index, 0, parentValue.children.Count), this);
-        }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentValue) if (t == p) return true; return false; }
-        public void DetachChildren() { foreach (Transform c in children.ToArray()) c.parent = null; }
 
         public Transform Find(string n)
         {
@@ -86,8 +75,6 @@ namespace UnityEngine
         {
             get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
@@ -98,16 +85,12 @@ namespace UnityEngine
             Vector3 v = localRotation * Vector3.Scale(localScale, p) + localPosition;
             return parentValue == null ? v : parentValue.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = parentValue == null ? p : parentValue.InverseTransformPoint(p);
             v = Quaternion.Inverse(localRotation) * (v - localPosition);
             return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-        public Vector3 TransformVector(Vector3 v) { return TransformPoint(v) - TransformPoint(Vector3.zero); }
 
         public Matrix4x4 localToWorldMatrix
         {
@@ -117,15 +100,8 @@ namespace UnityEngine
                 return parentValue == null ? m : parentValue.localToWorldMatrix * m;
             }
         }
-        public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
 
-        public void Translate(Vector3 v) { Translate(v, Space.Self); }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-        public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
-        public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo == null ? v : relativeTo.rotation * v; }
         public void Rotate(Vector3 euler) { Rotate(euler, Space.Self); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-        public void Rotate(float x, float y, float z, Space space) { Rotate(new Vector3(x, y, z), space); }
         public void Rotate(Vector3 euler, Space space)
         {
             Quaternion q = Quaternion.Euler(euler);
