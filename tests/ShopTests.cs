@@ -45,13 +45,22 @@ public class ShopTests
     public void ShopPacksAreRefusedAndReturnFreesTheScreenThatOpenedIt()
     {
         DataItemCenter.SetItemCount(2, 0);
+        // The SDK's charge items 13 to 18, whose money the shop's pack labels show.
+        TheGame.Server("chargeMoney13=4\nchargeMoney14=10\nchargeMoney15=2\nchargeMoney16=6\nchargeMoney17=15\nchargeMoney18=30\n");
         UIManager.OpenView("PvPStartView", "None");
         PvPStartView.instance.OnClickOpenShop();
         EngineHost.Frame();
+        TheGame.Server("");
         Assert.False(PvPStartView.instance.isButtonCanClick);
         ShopView shop = View<ShopView>("ShopView");
-        shop.BuyCoin(2000);
-        Answer(true);
+        UILabel[] labels = { shop.buyCoin5000Lable, shop.buyCoin20000Lable, shop.diamond20Lable, shop.diamond70Lable, shop.diamond180Lable, shop.diamond600Lable };
+        int[] packs = { 5000, 20000, 20, 70, 180, 600 };
+        for (int i = 0; i < packs.Length; i++)
+        {
+            if (i < 2) shop.BuyCoin(packs[i]); else shop.BuyDiamond(packs[i]);
+            Assert.Equal("本次购买需要支付" + labels[i].text + "，是否确认？", View<SecondSurePanel>("SecondSurePanel").informationLab.text);
+            Answer(true);
+        }
         Assert.Equal(0, Count(2));
 
         shop.OnClickReturn();
@@ -73,18 +82,18 @@ public class ShopTests
         PaymentManager.instance.PaySucceeds = true;
         try
         {
-            shop.BuyCoin(2000);
+            shop.BuyCoin(5000);
             SecondSurePanel panel = View<SecondSurePanel>("SecondSurePanel");
             Assert.Equal("提  示", panel.titleLab.text);
-            Assert.Contains("2元", panel.informationLab.text);
+            Assert.Contains("4元", panel.informationLab.text);
             Assert.True(panel.sure1Button.activeSelf && panel.cancel1Button.activeSelf);
             Assert.False(panel.sure2Button.activeSelf || panel.sure3Button.activeSelf);
             Answer(false);
             Assert.Equal(0, Count(2));
 
-            shop.BuyCoin(2000);
+            shop.BuyCoin(5000);
             Answer(true);
-            Assert.Equal(2000, Count(2));
+            Assert.Equal(5000, Count(2));
         }
         finally { PaymentManager.instance.PaySucceeds = false; }
     }
