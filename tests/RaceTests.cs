@@ -296,9 +296,9 @@ public class RaceTests
     [Fact]
     public void WhenTheTimeRunsOutTimeItemsAreUsedInTurnThenTheGiftThenTheLevelEnds()
     {
-        DataItemCenter.SetItemCount(DataItemID.time2, 0);
-        DataItemCenter.SetItemCount(DataItemID.time, 1);
-        DataItemCenter.SetItemCount(DataItemID.time1, 0);
+        DataItemCenter.SetItemCount(DataItemID.time2, 1);
+        DataItemCenter.SetItemCount(DataItemID.time, 0);
+        DataItemCenter.SetItemCount(DataItemID.time1, 1);
         TheGame.Race(4);
         TheGame.Go();
         LevelFlags level = LevelMgr.instance.levelFlags;
@@ -308,9 +308,16 @@ public class RaceTests
         Assert.True(PauseManager.Pause);
         Assert.Equal("当前拥有1个", time.countLable.text);
         time.OnClickGoOn();
-        Assert.Equal(0, DataItemCenter.GetItemCount(DataItemID.time));
+        Assert.Equal(0, DataItemCenter.GetItemCount(DataItemID.time2));
         Assert.False(PauseManager.Pause);
         Assert.InRange(level.gameTimeCurr, 29f, 31f);
+
+        // The accumulated time winds the clock back a minute.
+        level.gameTimeCurr = 59.9f;
+        EngineHost.Frames(5);
+        View<TimeView>("TimeView").OnClickGoOn();
+        Assert.Equal(0, DataItemCenter.GetItemCount(DataItemID.time1));
+        Assert.InRange(level.gameTimeCurr, 0f, 1f);
 
         level.gameTimeCurr = 59.9f;
         EngineHost.Frames(5);
