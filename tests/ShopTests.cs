@@ -160,6 +160,10 @@ public class ShopTests
         Assert.Equal(1, drawn.itemId);
         Assert.InRange(drawn.count, 5, 20);
         Assert.Equal(drawn.count, Count(1));
+        // The icon is the item's sprite in an atlas the lottery item knows.
+        LotteryItem shown = reward.GetComponentInChildren<LotteryItem>();
+        Assert.Equal(DataItemCenter.GetItem(1).spriteName, shown.itemSprite.spriteName);
+        Assert.Same(shown.menuCommonAtlas, shown.itemSprite.atlas);
 
         EngineHost.Frames(20);
         reward.Retry();
@@ -170,6 +174,7 @@ public class ShopTests
         lottery.OnSuperClick();
         reward = View<LotteryRewardView>("LotteryRewardView");
         Assert.Equal(10, reward.rewardItems.Count);
+        Assert.All(reward.rewardItems, r => Assert.Equal(DataItemCenter.GetItem(r.itemId).spriteName, r.spriteName));
         string[] ranges = BackBomUIInterface.instance.lotterySuperConfig[0].Content.Split(',');
         foreach (ItemUI item in reward.rewardItems)
         {
