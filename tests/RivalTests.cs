@@ -161,8 +161,8 @@ public class RivalTests
     [Fact]
     public void PlebsShowAtTheirPointRideAreHitAndKnockedDownAndGoBackToThePool()
     {
-        RaceWithWeapon(1, 1100);
-        float point = Program.Place("plebs", 40, 0).trans.position.z;
+        RaceWithWeapon(3, 1100);
+        float point = Object.FindObjectsOfType<ItemTrapPlebsPoint>().Min(p => p.trans.position.z);
         Until(() => PlebsManager.instance.GetActiveList().Count == 1);
         PlebsAvatar pleb = PlebsManager.instance.GetActiveList()[0];
         Assert.Equal(VersusState.versus, pleb.flags.versusState);
@@ -196,8 +196,8 @@ public class RivalTests
     [Fact]
     public void ATrapPlebWalksWhenThePlayerComesAndAnAttackSwapsItForAPlebWhoTakesTheHit()
     {
-        RaceWithWeapon(1, 1100);
-        ItemTrapPlebsBase trap = (ItemTrapPlebsBase)Program.Place("trapPlebs", 40, -3);
+        RaceWithWeapon(3, 1100);
+        ItemTrapPlebsBase trap = PlebsManager.instance.GetTrapPlebsList()[0];
         Until(() => trap.model.localPosition.x > 0);
         Until(() => Player.flags.hitType == AvatarHitType.Allow);
         Assert.Equal(trap.avatarInd, Player.flags.hitAvatarIndex);
