@@ -383,6 +383,7 @@ public class PvPTests
         EngineHost.Frames(10);
         Assert.Equal(credit + 4, flags.phoneCost);
         Assert.Equal("话费：" + flags.phoneCost + "元", GameView.instance.HuaFeiLable.text);
+        Assert.True(GameView.instance.HuaFeiObj.activeSelf);
 
         // Out of energy: continuing is a paid charge, which billing refuses.
         flags.energy = 0;
@@ -395,9 +396,16 @@ public class PvPTests
         EngineHost.Frames(2);
         Assert.True(UIManager.CheckOpenView("GetPhoneMoneyActionAdvanceView"));
         Assert.Equal(0f, flags.energy);
+        // A paid continue refills the energy.
+        PaymentManager.instance.PaySucceeds = true;
+        advance.OnClickGoOnGame();
+        PaymentManager.instance.PaySucceeds = false;
+        Assert.Equal(CharHelper.GetAvatar().attributes.energyMax, flags.energy);
 
         // Ending banks the credit and shows the event's end screen.
-        advance.OnClickEndGame();
+        flags.energy = 0;
+        EngineHost.Frames(2);
+        View<GetPhoneMoneyActionAdvanceView>("GetPhoneMoneyActionAdvanceView").OnClickEndGame();
         EngineHost.Frames(180);
         Assert.Equal(flags.phoneCost, DataItemCenter.GetItemCount(815));
         GetPhoneMoneyEndView end = View<GetPhoneMoneyEndView>("GetPhoneMoneyEndView");
