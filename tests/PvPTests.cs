@@ -400,6 +400,7 @@ public class PvPTests
         // A paid continue refills the energy.
         PaymentManager.instance.PaySucceeds = true;
         advance.OnClickGoOnGame();
+        Answer(true);
         PaymentManager.instance.PaySucceeds = false;
         Assert.Equal(CharHelper.GetAvatar().attributes.energyMax, flags.energy);
 
