@@ -45,7 +45,6 @@ public static class TheGame
         Menu();
         GameDataManager.setVal(G_DataType.P_PLAYER_ID, 100);
         GameDataManager.setVal(G_DataType.P_BOARD_ID, 960);
-        UILocalData.preGuanQia = -999;
         PortMgr.portGame.SetCurrLevel(LevelGameType.关卡, level);
         BackBomUIInterface.instance.LevelId = level;
         Loader.GotoGame();

@@ -14,7 +14,6 @@ static class Screens
         TheGame.Menu();
         PaymentManager.instance.PaySucceeds = false;
         SelectView.isChangeClickable = true;
-        UILocalData.preGuanQia = -999;
         UILocalData.isTryFree = false;
         TrySystem.instance.StopTry();
     }

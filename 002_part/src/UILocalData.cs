@@ -7,9 +7,9 @@ using UnityEngine;
 public static class UILocalData
 {
     /// <summary>
-    /// 上次进入的关卡
+    /// 上次进入的关卡，-999为还没选过关卡
     /// </summary>
-    public static int preGuanQia;
+    public static int preGuanQia = -999;
     /// <summary>
     /// 进入关卡前该关的星级，用于结算后播放新星动画
     /// </summary>
