@@ -250,8 +250,13 @@ public class SelectionTests
         TheGame.Menu();
         select = OpenSelect(1);
         Assert.False(UIManager.CheckOpenView("TryAdvanceView"));
+        // Started from the board tab, the role bought goes into its own slot and the screen closes.
+        DataItemCenter.SetItemCount(DataItemID.coin, 5000);
+        select.OnClickSelectTab(2);
         select.OnClickStart();
-        Assert.True(UIManager.CheckOpenView("GetToBuyView"));
+        View<GetToBuyView>("GetToBuyView").OnClickBuy();
+        Assert.Equal(961, GameDataManager.getVali(G_DataType.P_BOARD_ID));
+        Assert.False(UIManager.CheckOpenView("GetToBuyView"));
     }
 
     [Fact]

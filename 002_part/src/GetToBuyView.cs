@@ -53,7 +53,7 @@ public class GetToBuyView : BaseTweenView
                 DataItemCenter.AddItemCount(itemId, 1);
             }
             UIManager.instance.ShowAlertTip("恭喜你获得" + DataItemCenter.GetItem(itemId).name + "×1");
-            SelectView.EquipChooseItem(itemId, true);
+            SelectView.EquipChooseItemWhichChooseById(panelIndex, itemId);
         }
         OnClickClose();
     }
