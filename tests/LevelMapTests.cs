@@ -62,6 +62,11 @@ public class LevelMapTests
             UIManager.CloseView(button[1]);
             map.ClickType = LevelViewClickType.None;
         }
+        // The first-gift screen closes back to the map, which takes clicks again.
+        map.OnClickFirstGiftView();
+        View<MenuChildView>("FirstGiftView").OnClickBack();
+        Assert.Equal("LevelView", UIManager.GetFirstView().name);
+        Assert.Equal(LevelViewClickType.None, map.ClickType);
 
         map.OnClickBack();
         EngineHost.Frames(40);
