@@ -62,11 +62,15 @@ public class LevelMapTests
             UIManager.CloseView(button[1]);
             map.ClickType = LevelViewClickType.None;
         }
-        // The first-gift screen closes back to the map, which takes clicks again.
+        // The first-gift and VIP screens close back to the map, which takes clicks again.
         map.OnClickFirstGiftView();
         View<MenuChildView>("FirstGiftView").OnClickBack();
         Assert.Equal("LevelView", UIManager.GetFirstView().name);
         Assert.Equal(LevelViewClickType.None, map.ClickType);
+        map.OnClickVipButton();
+        View<VipView>("VipView").OnClickClose();
+        EngineHost.Frames(40);
+        Assert.Equal("LevelView", UIManager.GetFirstView().name);
 
         map.OnClickBack();
         EngineHost.Frames(40);

@@ -10,4 +10,12 @@ public static class DailyLogin
     {
         return PlayerPrefs.GetString("DailyLoginDate", "") == DateTime.Now.ToString("yyyy-MM-dd");
     }
+
+    /// <summary>
+    /// 玩家当天进入游戏时记下今天已登录
+    /// </summary>
+    public static void Receive()
+    {
+        PlayerPrefs.SetString("DailyLoginDate", DateTime.Now.ToString("yyyy-MM-dd"));
+    }
 }

@@ -27,6 +27,7 @@ public class DataController : MonoBehaviour
         instance = this;
         DataCenter.Init();
         DataItemCenter.Init();
+        DailyLogin.Receive();
         DontDestroyOnLoad(this.gameObject);
         GameEventDispatcher.addListener("ItemCountChangeEvent", OnItemCountChanged);
 
