@@ -266,9 +266,11 @@ public class SelectionTests
         DataItemCenter.SetItemCount(104, 0);
         Equip(101, 960, 0);
         OpenSelect(1).onClickupdate();
-        EngineHost.Frames(40);
+        EngineHost.Frames(5);
         Assert.Equal("UpgradeView", UIManager.GetFirstView().name);
+        // Back before the selection screen's hide tween has ended still returns to it.
         Back();
+        EngineHost.Frames(40);
         Assert.Equal("SelectView", UIManager.GetFirstView().name);
         Assert.False(UIManager.CheckOpenView("UpgradeView"));
 

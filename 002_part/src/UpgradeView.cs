@@ -90,6 +90,8 @@ public class UpgradeView : BaseTweenView
     public void OnClickClose()
     {
         UIManager.CloseView("UpgradeView");
+        // 选人界面的隐藏动画还没播完时先关掉它，否则动画结束会关掉重新打开的选人界面
+        UIManager.CloseView("SelectView");
         UIManager.OpenView("SelectView", "UpgradeView");
     }
 
