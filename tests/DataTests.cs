@@ -119,6 +119,7 @@ public class DataTests
             Assert.Equal(0, DataItemCenter.GetSelectViewDiscount());
             Assert.Equal(0, DataItemCenter.GetPriceShow());
             Assert.Equal(1103, DataItemCenter.GetTrialWeaponId());
+            Assert.Equal(12, DataItemCenter.GetTrialWeaponTime());
             Assert.Equal(2, DataItemCenter.GetAutoSelectTab());
             Assert.Equal(3, DataItemCenter.GetAutoSelectPlayer());
             Assert.False(DataItemCenter.GetPushOpend(DataPushGameSite.结算界面后失败));

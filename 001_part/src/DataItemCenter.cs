@@ -180,9 +180,7 @@ public class DataItemCenter
     /// </summary>
     public static int GetTrialWeaponTime()
     {
-        // This reads the "trialWeaponId" key, the same one GetTrialWeaponId reads, with a
-        // different default. If the server sets it, both return that value.
-        return ServerData.GetIntParam("trialWeaponId", 12);
+        return ServerData.GetIntParam("trialWeaponTime", 12);
     }
 
     /// <summary>

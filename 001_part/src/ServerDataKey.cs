@@ -50,11 +50,7 @@ public class ServerDataKey
     public const int trialWeaponIdDef = 1100;
 
     //货架试用武器时长
-    public const string trialWeaponTime = "trialWeaponId";
-    /// <summary>
-    /// The key string is "trialWeaponId", the same as trialWeaponId above, so both settings read
-    /// the same server entry. This default of 12 applies only when that entry is missing.
-    /// </summary>
+    public const string trialWeaponTime = "trialWeaponTime";
     public const int trialWeaponTimeDef = 12;
 
 }
