@@ -50,6 +50,8 @@ public class ShopTests
         EngineHost.Frame();
         Assert.False(PvPStartView.instance.isButtonCanClick);
         ShopView shop = View<ShopView>("ShopView");
+        // A pack with no price row is refused too and leaves the shop free for the next one.
+        shop.BuyCoin(5000);
         shop.BuyCoin(2000);
         Answer(true);
         Assert.Equal(0, Count(2));

@@ -81,7 +81,12 @@ public class SDKBuy
     {
         PayConfigItem price = PayConfigManager.getPayConfig(priceId);
         HowinLog.Log("SDKBuy", priceId, payPos);
-        if (price.priceInMoney > 0)
+        // 价格表里没有的价格id按购买失败回复
+        if (price == null)
+        {
+            onResult(false);
+        }
+        else if (price.priceInMoney > 0)
         {
             PaymentManager.instance.Pay(priceId, price.priceInMoney, onResult);
         }
