@@ -49,6 +49,8 @@ public class PvPTests
         EngineHost.Frame();
         Assert.True(UIManager.CheckOpenView("GetPhoneMoneyStartView"));
         Assert.False(entrance.self.gameObject.activeSelf);
+        // The prize wheel closes at once and gives the screen its buttons back.
+        View<GetPhoneMoneyStartView>("GetPhoneMoneyStartView").OnClick_ZhuanPan();
         View<GetPhoneMoneyStartView>("GetPhoneMoneyStartView").OnClickEnd();
         EngineHost.Frame();
         Assert.True(entrance.self.gameObject.activeSelf);
@@ -413,6 +415,7 @@ public class PvPTests
         oneKey.OnClickClose();
         EngineHost.Frame();
         Assert.True(end.selfTrans.gameObject.activeSelf);
+        end.OnClick_ZhuanPan();
         end.OnClickEnd();
         EngineHost.Frames(60);
         Assert.True(UIManager.CheckOpenView("MenuView"));

@@ -43,7 +43,11 @@ public class AldeniaSDK
     }
 }
 
-/// <summary>The operator's prize wheel; the operator's server is not here, so nothing opens.</summary>
+/// <summary>
+/// The operator's prize wheel; the operator's server is not here, so it shows nothing and closes at
+/// once: the phone-credit screen that opened it comes back and takes clicks again, as
+/// OneKeyView.AfterClose does.
+/// </summary>
 public static class UIBigWheelMainPanel
 {
     public enum CompetitionType { HuaFeiSai }
@@ -51,5 +55,15 @@ public static class UIBigWheelMainPanel
     public static void Show(CompetitionType type, int value)
     {
         Debug.Log("[Sdk] UIBigWheelMainPanel.Show " + type + " " + value);
+        if (GetPhoneMoneyEndView.instance != null)
+        {
+            GetPhoneMoneyEndView.instance.ResetClickType();
+            GetPhoneMoneyEndView.instance.ShowView();
+        }
+        else if (GetPhoneMoneyStartView.instance != null)
+        {
+            GetPhoneMoneyStartView.instance.ResetClickType();
+            GetPhoneMoneyStartView.instance.ShowView();
+        }
     }
 }
