@@ -14,7 +14,6 @@ static class Screens
         TheGame.Menu();
         PaymentManager.instance.PaySucceeds = false;
         SelectView.isChangeClickable = true;
-        UILocalData.preGuanQia = -999;
         UILocalData.isTryFree = false;
         TrySystem.instance.StopTry();
     }
@@ -251,8 +250,13 @@ public class SelectionTests
         TheGame.Menu();
         select = OpenSelect(1);
         Assert.False(UIManager.CheckOpenView("TryAdvanceView"));
+        // Started from the board tab, the role bought goes into its own slot and the screen closes.
+        DataItemCenter.SetItemCount(DataItemID.coin, 5000);
+        select.OnClickSelectTab(2);
         select.OnClickStart();
-        Assert.True(UIManager.CheckOpenView("GetToBuyView"));
+        View<GetToBuyView>("GetToBuyView").OnClickBuy();
+        Assert.Equal(961, GameDataManager.getVali(G_DataType.P_BOARD_ID));
+        Assert.False(UIManager.CheckOpenView("GetToBuyView"));
     }
 
     [Fact]
@@ -262,9 +266,11 @@ public class SelectionTests
         DataItemCenter.SetItemCount(104, 0);
         Equip(101, 960, 0);
         OpenSelect(1).onClickupdate();
-        EngineHost.Frames(40);
+        EngineHost.Frames(5);
         Assert.Equal("UpgradeView", UIManager.GetFirstView().name);
+        // Back before the selection screen's hide tween has ended still returns to it.
         Back();
+        EngineHost.Frames(40);
         Assert.Equal("SelectView", UIManager.GetFirstView().name);
         Assert.False(UIManager.CheckOpenView("UpgradeView"));
 

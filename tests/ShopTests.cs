@@ -53,6 +53,8 @@ public class ShopTests
         TheGame.Server("");
         Assert.False(PvPStartView.instance.isButtonCanClick);
         ShopView shop = View<ShopView>("ShopView");
+        // A pack with no price row is refused and leaves the shop free for the next one.
+        shop.BuyCoin(2000);
         UILabel[] labels = { shop.buyCoin5000Lable, shop.buyCoin20000Lable, shop.diamond20Lable, shop.diamond70Lable, shop.diamond180Lable, shop.diamond600Lable };
         int[] packs = { 5000, 20000, 20, 70, 180, 600 };
         for (int i = 0; i < packs.Length; i++)
