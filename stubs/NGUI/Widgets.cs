@@ -61,8 +61,9 @@ public class UIPanel : UIRect
 
     public bool IsVisible(Vector3 worldPos)
     {
+        if (!clipping) return true;
         Vector3 p = transform.InverseTransformPoint(worldPos);
-        return !clipping || (Mathf.Abs(p.x - baseClipRegion.x) <= baseClipRegion.z / 2f && Mathf.Abs(p.y - baseClipRegion.y) <= baseClipRegion.w / 2f);
+        return Mathf.Abs(p.x - baseClipRegion.x) <= baseClipRegion.z / 2f && Mathf.Abs(p.y - baseClipRegion.y) <= baseClipRegion.w / 2f;
     }
 }
 

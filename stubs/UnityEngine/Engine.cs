@@ -31,7 +31,7 @@ namespace UnityEngine
         class Invocation
         {
             public MonoBehaviour owner; public string method; public Action action;
-            public float due; public float repeat;
+            public float due;
         }
 
         internal static void Register(GameObject go) { objects.Add(go); }
@@ -150,13 +150,13 @@ namespace UnityEngine
         }
 
         // ---- invokes and coroutines ----
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeat });
+            invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time });
         }
         internal static void Later(float time, Action action)
         {
-            invokes.Add(new Invocation { action = action, due = Time.time + time, repeat = -1f });
+            invokes.Add(new Invocation { action = action, due = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
@@ -261,7 +261,7 @@ namespace UnityEngine
             foreach (Invocation i in invokes.ToArray())
             {
                 if (!invokes.Contains(i) || Time.time < i.due) continue;
-                if (i.repeat > 0f) i.due += i.repeat; else invokes.Remove(i);
+                invokes.Remove(i);
                 if (i.action != null) { try { i.action(); } catch (Exception ex) { Report(ex); } continue; }
                 if (i.owner == null || i.owner.destroyed) { invokes.Remove(i); continue; }
                 Call(i.owner, i.method, null);

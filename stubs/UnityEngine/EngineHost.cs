@@ -61,7 +61,6 @@ namespace UnityEngine
         /// <summary>Fills the empty serialized references of a component with blank placeholders.</summary>
         public static void FillPlaceholders(Component c) { Serializer.Fill(c, 0, new List<Type>()); }
 
-
         /// <summary>The platform the game believes it runs on (a phone unless the host says otherwise).</summary>
         public static RuntimePlatform Platform = RuntimePlatform.Android;
 

@@ -21,7 +21,6 @@ namespace UnityEngine
             set { objName = value; }
         }
 
-
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
         public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
@@ -269,7 +268,7 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
 
-        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }

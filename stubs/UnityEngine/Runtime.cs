@@ -117,7 +117,6 @@ namespace UnityEngine
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-
     public static class Application
     {
         public static RuntimePlatform platform { get { return EngineHost.Platform; } }
