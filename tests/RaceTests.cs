@@ -302,27 +302,30 @@ public class RaceTests
         DataItemCenter.SetItemCount(DataItemID.time2, 1);
         DataItemCenter.SetItemCount(DataItemID.time, 0);
         DataItemCenter.SetItemCount(DataItemID.time1, 1);
-        TheGame.Race(4);
+        TheGame.Race(7);
         TheGame.Go();
         LevelFlags level = LevelMgr.instance.levelFlags;
-        level.gameTimeCurr = 59.9f;
-        EngineHost.Frames(5);
+        int limit = LevelMgr.instance.currLevelVO.StarValue()[0];
+        // Riding on, the player meets the time limit before the road's end.
+        for (int i = 0; i < 30 * limit + 30 && !UIManager.CheckOpenView("TimeView"); i++)
+            EngineHost.Frame();
+        EngineHost.Frame();
         TimeView time = View<TimeView>("TimeView");
         Assert.True(PauseManager.Pause);
         Assert.Equal("当前拥有1个", time.countLable.text);
         time.OnClickGoOn();
         Assert.Equal(0, DataItemCenter.GetItemCount(DataItemID.time2));
         Assert.False(PauseManager.Pause);
-        Assert.InRange(level.gameTimeCurr, 29f, 31f);
+        Assert.InRange(level.gameTimeCurr, limit - 31f, limit - 29f);
 
         // The accumulated time winds the clock back a minute.
-        level.gameTimeCurr = 59.9f;
+        level.gameTimeCurr = limit - 0.1f;
         EngineHost.Frames(5);
         View<TimeView>("TimeView").OnClickGoOn();
         Assert.Equal(0, DataItemCenter.GetItemCount(DataItemID.time1));
         Assert.InRange(level.gameTimeCurr, 0f, 1f);
 
-        level.gameTimeCurr = 59.9f;
+        level.gameTimeCurr = limit - 0.1f;
         EngineHost.Frames(5);
         View<TimeView>("TimeView").OnClickGoOn();
         GiftView gift = View<GiftView>("GiftView");
