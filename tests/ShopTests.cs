@@ -222,10 +222,11 @@ public class ShopTests
         UIManager.OpenView("GiftView", "OilView");
         GiftView.instance.InitDataSprite(BigGift.OIL_GIFT_FREE, GiftType.OIL);
         GiftView gift = GiftView.instance;
-        Assert.Equal("仅需0.1元", gift.priceLable.text);
+        Assert.Equal("仅需1元", gift.priceLable.text);
         Assert.True(gift.littleGiftBg.activeSelf && gift.freePriceObjOnButton.gameObject.activeSelf);
         Assert.Equal("×1", gift.giftTrans[0].GetComponentInChildren<GiftViewItem>().giftCountLable.text);
         gift.OnClickSure();
+        Assert.Contains("支付1元", View<SecondSurePanel>("SecondSurePanel").informationLab.text);
         Answer(true);
         Assert.Equal(0, DataItemCenter.GetFirstBuy("freeGift", 0));
         Assert.Equal(0, Count(820));
