@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,21 @@ public class DataTests
         Assert.NotNull(DataCenter.GetPvpNpcEquipItem(npc.euqipId));
         Assert.NotNull(DataCenter.GetPvpNpcAttributeItem(npc.attributeId));
         Assert.Equal(int.Parse(DataCenter.dataItemDataList[0].data), DataCenter.GetDataItemInt(DataCenter.dataItemDataList[0].id));
+    }
+
+    [Fact]
+    public void OpponentSpeedsReadTheTablesDecimalPointOnADeviceWithADecimalComma()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            // Row 2: "0_1.2,50_1,100_0.9"; a fresh row, as the speed list is read once per row.
+            DataPvpNpcAttribute row = new DataPvpNpcAttribute { speedList = DataCenter.GetPvpNpcAttributeItem(2).speedList };
+            Assert.Equal(1.2f, row.GetSpeedList()[0].speedTimes);
+            Assert.Equal(100f, row.GetSpeedList()[2].distanceFromPlayer);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using UnityEngine;
 
@@ -46,9 +47,8 @@ public class DataPvpNpcAttribute
         for(int i = 0;i < itemCount;i++)
         { 
            DataPvpNpcAttributeItem item = new DataPvpNpcAttributeItem();
-           // float.Parse uses the current culture, so the decimal separator in the data has to
-           // match it.
-           item.CreatItem(float.Parse(parameter[i * splitCount]), float.Parse(parameter[i * splitCount+1]));
+           // The table writes decimals with '.', whatever the device's culture.
+           item.CreatItem(float.Parse(parameter[i * splitCount], CultureInfo.InvariantCulture), float.Parse(parameter[i * splitCount+1], CultureInfo.InvariantCulture));
            npcAttList[i] = item;
         }
 
