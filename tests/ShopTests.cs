@@ -337,6 +337,25 @@ public class ShopTests
     }
 
     [Fact]
+    public void CraftingRewardsNeverRepeatThePreviousOneAndEachIsScoredByItsOwnOdds()
+    {
+        SynthesisMachineView machine = OpenMachine();
+        int coinsAfterDiamonds = 0;
+        UnityEngine.Random.InitState(23);
+        for (int n = 0; n < 1000; n++)
+        {
+            // Coins (entry 1, odds 40) after coins: never again. After diamonds (entry 0, skipped)
+            // coins are the first one scored and, at 40 against stamina's 30, win more than half.
+            UILocalData.synthesisLastItem = n % 2 == 0 ? 2 : 1;
+            machine.EndFunc();
+            if (n % 2 == 0) Assert.NotEqual(2, UILocalData.synthesisLastItem);
+            else if (UILocalData.synthesisLastItem == 2) coinsAfterDiamonds++;
+        }
+        Assert.True(coinsAfterDiamonds > 250, coinsAfterDiamonds + " of 500");
+        View<SynthesisRewardView>("SynthesisRewardView").OnClickSure();
+    }
+
+    [Fact]
     public void MissingFragmentsAreListedWithTheirLevelAndLeadToTheUniversalPacks()
     {
         DataItemCenter.SetItemCount(1090, 0);

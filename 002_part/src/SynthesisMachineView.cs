@@ -805,9 +805,7 @@ public class SynthesisMachineView : BaseTweenView
             else if (isFirstSearch)
             {
                 isFirstSearch = false;
-                // The first score always uses entry 0's probability, even when a different entry
-                // is the first one checked.
-                maxProbability = GetLotteryId(dataSVO.GetFinishItems()[0].probability);
+                maxProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
                 index = i;
                 continue;
             }
@@ -819,16 +817,18 @@ public class SynthesisMachineView : BaseTweenView
             }
         }
 
-        // A result of 0 triggers a second pass over every entry. With isFirstSearch already false,
-        // that pass goes on from the current maximum.
+        // A result of 0 triggers a second pass over every entry but the previous reward. With
+        // isFirstSearch already false, that pass goes on from the current maximum.
         if (index == 0)
         {
             for (int i = 0; i < dataSVO.GetFinishItems().Length; i++)
             {
-                if (isFirstSearch)
+                if (dataSVO.GetFinishItems()[i].itemId == UILocalData.synthesisLastItem && dataSVO.GetFinishItems().Length > 1)
+                    continue;
+                else if (isFirstSearch)
                 {
                     isFirstSearch = false;
-                    maxProbability = GetLotteryId(dataSVO.GetFinishItems()[0].probability);
+                    maxProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
                     index = i;
                     continue;
                 }
@@ -869,10 +869,10 @@ public class SynthesisMachineView : BaseTweenView
                 else if (isFirstSearch)
                 {
                     isFirstSearch = false;
-                    maxProbability = GetLotteryId(dataSVO.GetFinishItems()[0].probability);
-                    if (dataSVO.GetFinishItems()[0].itemId == 2)
+                    maxProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                    if (dataSVO.GetFinishItems()[i].itemId == 2)
                     {
-                        Debug.LogWarning(dataSVO.GetFinishItems()[0].count + "____" + maxProbability + "____" + dataSVO.GetFinishItems()[0].probability+"____" + maxProbability / dataSVO.GetFinishItems()[0].probability);
+                        Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + maxProbability + "____" + dataSVO.GetFinishItems()[i].probability+"____" + maxProbability / dataSVO.GetFinishItems()[i].probability);
                     }
                     finishIndex = i;
                     continue;
@@ -893,12 +893,13 @@ public class SynthesisMachineView : BaseTweenView
             {
                 for (int i = 0; i < dataSVO.GetFinishItems().Length; i++)
                 {
-
-                    if (isFirstSearch)
+                    if (dataSVO.GetFinishItems()[i].itemId == UILocalData.synthesisLastItem && dataSVO.GetFinishItems().Length > 1)
+                        continue;
+                    else if (isFirstSearch)
                     {
                         isFirstSearch = false;
-                        maxProbability = GetLotteryId(dataSVO.GetFinishItems()[0].probability);
-                        if (dataSVO.GetFinishItems()[0].itemId == 2)
+                        maxProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                        if (dataSVO.GetFinishItems()[i].itemId == 2)
                         {
                             Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + maxProbability + "____" + dataSVO.GetFinishItems()[i].probability + "____" + maxProbability / dataSVO.GetFinishItems()[i].probability);
                         }
