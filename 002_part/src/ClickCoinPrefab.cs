@@ -33,9 +33,7 @@ public class ClickCoinPrefab : MonoBehaviour {
             // zero direction and never moves.
             Vector3 dir = Vector3.Normalize(coins[i].transform.localPosition);
             coins[i].transform.localPosition += dir*Time.deltaTime*Speed;
-            // Speed grows once per active coin each frame, so more visible coins accelerate
-            // faster.
-            Speed += acc * Time.deltaTime;
         }
+        Speed += acc * Time.deltaTime;
 	}
 }

@@ -397,10 +397,8 @@ public class EndVictoryView : BaseTweenView
             GameObject tempLableGO = (GameObject) Instantiate(rewardLable, normolLableTrans.position + new Vector3(rewardNormolDistance*i, 0, 0), Quaternion.identity);
             tempLableGO.transform.parent = normolLableTrans;
             tempLableGO.transform.localScale = Vector3.one;
-            // localPosition replaces the world position given to Instantiate. The offset uses
-            // rewardVipDistance, not rewardNormolDistance, so the world offset above has no
-            // lasting effect.
-            tempLableGO.transform.localPosition = new Vector3(rewardVipDistance*i, 0, 0);
+            // localPosition replaces the world position given to Instantiate.
+            tempLableGO.transform.localPosition = new Vector3(rewardNormolDistance*i, 0, 0);
             // Normal amounts are shown scaled by goldMulAdd. AddReward grants the same scaled
             // amount, so the label matches what is added.
             tempLableGO.GetComponent<UILabel>().text = "x" + (int)(tempPs.curCount*goldMulAdd);
@@ -408,7 +406,7 @@ public class EndVictoryView : BaseTweenView
             GameObject tempSpriteGO = (GameObject) Instantiate(rewardSprite, normolTrans.position + new Vector3(rewardNormolDistance*i, 0, 0), Quaternion.identity);
             tempSpriteGO.transform.parent = normolTrans;
             tempSpriteGO.transform.localScale = Vector3.one;
-            tempSpriteGO.transform.localPosition = new Vector3(rewardVipDistance * i, 0, 0);
+            tempSpriteGO.transform.localPosition = new Vector3(rewardNormolDistance * i, 0, 0);
             tempSpriteGO.GetComponent<UISprite>().spriteName = tempPs.spriteName;
             tempSpriteGO.GetComponent<UISprite>().atlas = GetAtlas(tempPs.atlasName);
             rewardObj.Add(tempSpriteGO);
@@ -422,15 +420,13 @@ public class EndVictoryView : BaseTweenView
             GameObject tempLableGO = (GameObject) Instantiate(vipRewardLable, vipLableTrans.position + new Vector3(rewardVipDistance*i, 0, 0), Quaternion.identity);
             tempLableGO.transform.parent = vipLableTrans;
             tempLableGO.transform.localScale = Vector3.one;
-            // Unlike the normal row, the local offset here adds vipLableTrans.position, which is a
-            // world position. The result therefore depends on where the anchor sits in the world.
-            tempLableGO.transform.localPosition = vipLableTrans.position + new Vector3(rewardVipDistance * i, 0, 0);
+            tempLableGO.transform.localPosition = new Vector3(rewardVipDistance * i, 0, 0);
             tempLableGO.GetComponent<UILabel>().text = "x" + tempPs.curCount;
             rewardObj.Add(tempLableGO);
             GameObject tempSpriteGO = (GameObject) Instantiate(vipRewardSprite, vipTrans.position + new Vector3(rewardVipDistance*i, 0, 0), Quaternion.identity);
             tempSpriteGO.transform.parent = vipTrans;
             tempSpriteGO.transform.localScale = Vector3.one;
-            tempSpriteGO.transform.localPosition = vipTrans.position + new Vector3(rewardVipDistance * i, 0, 0); ;
+            tempSpriteGO.transform.localPosition = new Vector3(rewardVipDistance * i, 0, 0);
             tempSpriteGO.GetComponent<UISprite>().spriteName = tempPs.spriteName;
             tempSpriteGO.GetComponent<UISprite>().atlas = GetAtlas(tempPs.atlasName);
             // Reparenting to vipParent after placing the item keeps the world position through

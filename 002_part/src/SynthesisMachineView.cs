@@ -526,9 +526,7 @@ public class SynthesisMachineView : BaseTweenView
         }
 
         int itemCount = synthesisItem.Length;
-        // Integer division: e.g. 7 items gives 51 degrees, not 51.4, so the ring leaves a small
-        // gap. Zero items would throw.
-        float eachAngle = 360 / itemCount;
+        float eachAngle = 360f / itemCount;
         // Speed that pulls each item from radius halfOfCircleLine to the center in exactly
         // rollTime seconds.
         speedToMiddle = halfOfCircleLine / rollTime;
@@ -627,7 +625,7 @@ public class SynthesisMachineView : BaseTweenView
             // Orbits around the center while moving inward, so items spiral to the middle over
             // rollTime.
             synthesisItemList[i].transform.RotateAround(rollParent.position, Vector3.forward, rollSpeed * UnityEngine.Time.deltaTime);
-            Vector3 heading = Vector3.Normalize(synthesisItemList[i].transform.localPosition - rollParent.localPosition);
+            Vector3 heading = Vector3.Normalize(synthesisItemList[i].transform.localPosition);
             synthesisItemList[i].transform.localPosition -= heading * speedToMiddle *UnityEngine.Time.deltaTime;
         }
 
