@@ -215,6 +215,17 @@ public class ShopTests
     }
 
     [Fact]
+    public void SuperDrawIsNotShownFreeToAVipWithNoFreeTimeRecorded()
+    {
+        DataItemCenter.SetItemCount(803, 1);
+        DataItemCenter.SetVipFreeTime("");
+        LotteryView lottery = UIManager.OpenView("LotteryView", "MenuView").GetComponent<LotteryView>();
+        EngineHost.Frames(2);
+        Assert.Equal(lottery.superNormalSpriteName, lottery.superButtonSprite.spriteName);
+        Assert.False(lottery.timeLable.gameObject.activeSelf);
+    }
+
+    [Fact]
     public void GiftViewOffersTheFreePackUntilOneIsTakenThenThePaidOneAndBillingRefusesBoth()
     {
         DataItemCenter.SetFirstBuy("freeGift", 0);

@@ -36,8 +36,8 @@ public class LotteryView : BaseTweenView
     public const string vipLotteryCointkey = "can_vip_lottery_today";
     private System.DateTime nowTime;
     /// <summary>
-    /// Guards against double taps: set on the first click and cleared only when a purchase result
-    /// comes back.
+    /// Guards against double taps: set on the first click and cleared when a purchase result
+    /// comes back or the view is enabled again.
     /// </summary>
     LevelInfoViewClickType clickType = LevelInfoViewClickType.None;
 
@@ -73,7 +73,9 @@ public class LotteryView : BaseTweenView
     void OnEnable()
     {
         // Runs each time the view is enabled, so the daily VIP draw allowance is rechecked on
-        // every opening, not only the first.
+        // every opening, not only the first; the close button's claim on the click guard is
+        // released here too.
+        clickType = LevelInfoViewClickType.None;
         VipLotteryToday();
     }
 
@@ -500,6 +502,13 @@ public class LotteryView : BaseTweenView
 
     private void CheckSurplusTime(int _needTime)
     {
+        // 没有记录过免费时间：与GetSuperTimesFree一样不算免费，也没有倒计时
+        if (DataItemCenter.GetVipFreeTime("") == "")
+        {
+            timeLable.gameObject.SetActive(false);
+            return;
+        }
+
         // Seconds left = required wait minus seconds elapsed since lastRecordTime, which
         // GetSuperTimesFree updates. For example, a 3600 wait with 600 elapsed gives 3000, shown
         // as 0 days, 0 hours, 50 minutes, 0 seconds.
