@@ -368,7 +368,13 @@ public class RaceTests
         View<OilView>("OilView").OnClickGoOn();
         GiftView gift = View<GiftView>("GiftView");
         gift.OnClickSure();
+        Answer(false);
+        // The time spent in the gift popup does not count against the fuel screen's countdown.
+        EngineHost.Frames(90);
         gift.OnClickReturn();
+        EngineHost.Frame();
+        Assert.True(UIManager.CheckOpenView("OilView"));
+        Assert.False(LevelMgr.instance.isGameEnd);
         View<OilView>("OilView").OnClickReturn();
         EngineHost.Frames(5);
         Assert.True(LevelMgr.instance.isGameEnd);

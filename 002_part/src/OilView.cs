@@ -134,6 +134,8 @@ public class OilView : BaseTweenView{
 	
 	public void StartCountDown() {
 		stopCountTime = false;
+		// 隐藏期间没有Update，从现在重新计时
+		lastTime = Time.realtimeSinceStartup;
 	}
 	
 	private void StopCountDown() {
