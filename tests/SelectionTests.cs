@@ -147,6 +147,24 @@ public class SelectionTests
     }
 
     [Fact]
+    public void EquipItemPutsTheStoredChoiceOfEachTabOnTheMenuCharacter()
+    {
+        Equip(100, 960, 1100);
+        SelectView select = OpenSelect(1);
+        Equip(101, 961, 1101);
+        select.EquipItem(0);
+        Assert.Equal(101, MainMenuPlayer.instance.playerId);
+        select.OnClickSelectTab(2);
+        Equip(101, 960, 1101);
+        select.EquipItem(0);
+        Assert.Equal(960, MainMenuPlayer.instance.snowboardId);
+        select.OnClickSelectTab(3);
+        Equip(101, 960, 1102);
+        select.EquipItem(0);
+        Assert.Equal(1102, MainMenuPlayer.instance.weaponIndex);
+    }
+
+    [Fact]
     public void SelectionBuysWithCoinsThenOpensTheUpgradeScreen()
     {
         DataItemCenter.SetItemCount(101, 0);

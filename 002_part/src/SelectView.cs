@@ -1112,15 +1112,15 @@ public class SelectView : BaseTweenView
     {
         if (panelIndex == 1)
         {
-            PortMgr.portGame.MenuChangePlayer(DataCenter.dataRoleList[GetCurId(1)].id);
+            PortMgr.portGame.MenuChangePlayer(DataCenter.GetDataRole(GetCurId(1)).id);
         }
         else if (panelIndex == 2)
         {
-            PortMgr.portGame.MenuChangeSnowboard(DataCenter.dataSnowboardList[GetCurId(2)].id);
+            PortMgr.portGame.MenuChangeSnowboard(DataCenter.GetDataSnowboard(GetCurId(2)).id);
         }
         else if (panelIndex == 3)
         {
-            PortMgr.portGame.ResetWeapon(DataCenter.dataWeaponList[GetCurId(3)].id);
+            PortMgr.portGame.ResetWeapon(DataCenter.GetDataWeapon(GetCurId(3)).id);
         }
     }
 
@@ -1683,7 +1683,7 @@ public class SelectView : BaseTweenView
     public void BuyOneKeyBuy()
     {
         // isPressOneKeyBuy and the click lock block repeated taps until OnBuyOneKeyBuy runs. An
-        // unknown gift tag releases only isPressOneKeyBuy.
+        // unknown gift tag releases both at once.
         if (isPressOneKeyBuy)
             return;
 
@@ -1708,6 +1708,7 @@ public class SelectView : BaseTweenView
                 break;
             default:
                 isPressOneKeyBuy = false;
+                clickType = SelectViewClickType.None;
                 break;
         }
     }
