@@ -159,7 +159,7 @@ public class FindFragmentView : BaseTweenView
     public void OnClickReturn()
     {
         if (!isButtonCanClick) return;
-        isButtonCanClick = true;
+        isButtonCanClick = false;
 
         SynthesisMachineView.instance.isOpenGiftViewFromRoll = false;
         SynthesisMachineView.instance.IsButtonCanClick = true;

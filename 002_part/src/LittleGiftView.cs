@@ -219,8 +219,8 @@ public class LittleGiftView : BaseTweenView {
 		}
 		int leftMin = (int)(curTime / 60);
 		int leftSecond = (int)(curTime - leftMin * 60);
-		// This sub-second value is fractional seconds × 60, so 2.5s left shows 2 and 30.
-		int centiSecond = (int)((curTime - leftMin * 60 - leftSecond) * 60);
+		// The sub-second value is in milliseconds, as the label says, so 2.5s left shows 2 and 500.
+		int centiSecond = (int)((curTime - leftMin * 60 - leftSecond) * 1000);
 		timeLable.text = string.Format (timeTxt, leftMin, leftSecond, centiSecond);
 	}
 
