@@ -420,9 +420,8 @@ public class GiftView : BaseTweenView {
 		}
 		int mm = (int)(curTime/60);
 		int ss = (int)(curTime - mm * 60);
-		// The third field scales the fraction of a second by 60, not 1000. For example, a
-		// remaining 0.5 s shows as 30.
-		int ms= (int)((curTime - mm * 60 - ss) * 60);
+		// The third field is the fraction of a second in milliseconds: a remaining 0.5 s shows as 500.
+		int ms= (int)((curTime - mm * 60 - ss) * 1000);
 		timeLable.text = string.Format(timeTxt, mm, ss, ms);
 	}
 
