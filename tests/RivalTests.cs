@@ -73,6 +73,23 @@ public class RivalTests
     }
 
     [Fact]
+    public void WithoutThePlayerARivalRacesAtItsOwnSpeed()
+    {
+        TheGame.Race(2);
+        TheGame.Go();
+        EngineHost.Frames(30);
+        Object.Destroy(CharHelper.Instance);
+        EngineHost.Frame();
+        Assert.Null(CharHelper.GetAvatar());
+        float z = Rival(0).trans.position.z;
+        EngineHost.Frames(5);
+        Assert.Equal(1f, Rival(0).flags.ghostSpeedMultiplier);
+        Assert.True(Rival(0).trans.position.z > z);
+        // The rest of the race needs the player; the rivals themselves do not.
+        Assert.DoesNotContain(EngineHost.Errors, e => e.StackTrace.Contains("NPCAvatarBase"));
+    }
+
+    [Fact]
     public void TheHudRanksTheRacersByDistanceAndTheRankingStarTakesTheFinalRank()
     {
         TheGame.Race(10);

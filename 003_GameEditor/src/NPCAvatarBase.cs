@@ -134,8 +134,8 @@ public class NPCAvatarBase : Avatar {
 	protected void UpdateMaxSpeedMultiplier()
 	{
 		var playerAvatar = CharHelper.GetAvatar();
-		// Positive when this rival is ahead of the player.
-		var travelledDistance = flags.travelledDistance - playerAvatar.flags.travelledDistance;
+		// Positive when this rival is ahead of the player; without a player the gap is not read.
+		var travelledDistance = playerAvatar ? flags.travelledDistance - playerAvatar.flags.travelledDistance : 0f;
 
 		if (flags.hitType == AvatarHitType.Hurt || flags.hitType == AvatarHitType.Trip)
 		{
