@@ -354,6 +354,25 @@ public class RivalTests
     }
 
     [Fact]
+    public void UpgradingTheWeaponInTheRaceSwapsItsBonusForTheNewLevels()
+    {
+        RaceWithWeapon(1, 1100);
+        int level = DataItemCenter.GetItemLevel(1100);
+        DataWeaponLevelVO old = DataCenter.GetDataWeaponLevel(1100, level);
+        int force = Player.attributes.attackForce - old.attack;
+        float width = Player.attributes.attackWidth - old.rangeW;
+        DataItemCenter.SetItemCount(DataItemID.diamond, 100);
+        Program.Click("GameView", "OnClickUpradeWeaponInGame", new string[0]);
+        EngineHost.Frame();
+        Assert.Equal(5, DataItemCenter.GetItemLevel(1100));
+        DataWeaponLevelVO top = DataCenter.GetDataWeaponLevel(1100, 5);
+        Assert.Equal(force + top.attack, Player.attributes.attackForce);
+        Assert.Equal(width + top.rangeW, Player.attributes.attackWidth, 3);
+        Assert.Empty(EngineHost.Errors);
+        DataItemCenter.SetItemLevel(1100, level);
+    }
+
+    [Fact]
     public void KnockingDownARivalShowsTheKillTipTheKillIconTheScoreAndTheLevelsKillReward()
     {
         RaceWithWeapon(1, 1100);

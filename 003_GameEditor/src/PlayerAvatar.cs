@@ -800,8 +800,9 @@ public class PlayerAvatar : Avatar
 	{
 		InitWeapon();
 		InitAttackAction();
-		// Adds the weapon bonuses again on top of the current attributes.
-		CopyWeapon();
+		// The attributes are copied again from the road's set, so the new weapon's bonuses replace
+		// the old ones instead of adding onto them.
+		CopyRoadAvatarVO(LevelRoad.instance.GetAvataraVO(lastRoadAvatarInd));
 	}
 
 	bool waitUpgradeWeapon = false;
