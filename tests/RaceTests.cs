@@ -55,6 +55,11 @@ public class RaceTests
         EngineHost.Frames(60);
         Assert.Equal(ActionCode.Running, Player.avatarStateMachine.GetCurrentState());
         Assert.True(Player.flags.travelledDistance > 100);
+        // Space is no key of the race outside the editor.
+        EngineHost.PressKey(KeyCode.Space);
+        EngineHost.Frames(3);
+        Assert.Equal(Player.attributes.lifeMax, Player.flags.life);
+        Assert.True(Player.Alive);
         DataItemCenter.SetRoadRotationSpeedIndex(1);
     }
 

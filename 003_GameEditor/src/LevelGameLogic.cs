@@ -56,7 +56,8 @@ public class LevelGameLogic
 	/// </summary>
 	public void Update()
 	{
-		if (Input.GetKeyDown(KeyCode.Space)) {
+		// A debug key of the editor only: space drains the player's life, but not while paused.
+		if (Application.isEditor && !PauseManager.Pause && Input.GetKeyDown(KeyCode.Space)) {
 			playerAvatar.flags.AddLife(-11111, LifeAddType.Remove_Item);
 		}
 		// Once the level has ended or the game is paused, nothing below runs, so the timer, stars
