@@ -26,10 +26,11 @@ public class LevelPropsDate :MonoBehaviour{
 		#region 关卡道具
 		int _vipLv = DataItemCenter.GetItemCount(803);
 		// A second call keeps the normal items from the first roll and cuts off everything from
-		// the first VIP entry onward, so VIP items are appended again below.
+		// the first VIP entry onward, so VIP items are appended again below; with no VIP entry all
+		// are kept.
 		if(isSecond)
 		{
-			int secondIndex = 0;
+			int secondIndex = curProps.Count;
 			for(int i=0;i<curProps.Count;i++)
 			{
 				if(curProps[i].vip)
