@@ -294,6 +294,8 @@ public class PortGame : MonoBehaviour, IPortGame {
 
   private ItemRepeatType rewardType;
   private float vecY;
+  // When the fruit collect sound last played; it plays at most once a tenth of a second.
+  private float acc_CurrTime = 0f;
 
   public void SelectPlayer(bool _chooseEquipOrNot) {
     AutoSelectEquipUtil.instance.SelectPlayer(_chooseEquipOrNot);
@@ -344,9 +346,6 @@ public class PortGame : MonoBehaviour, IPortGame {
   public void ShowKillNpcRewardSprite() {
     PlayerAvatar player = CharHelper.GetAvatar();
     int val = 20;
-    // acc_CurrTime is a local that starts at 0, so the check below passes once Time.time is above
-    // 0.1 and the sound plays on every call.
-    var acc_CurrTime = 0f;
     var acc_DelayTime = 0.1f;
 
 
