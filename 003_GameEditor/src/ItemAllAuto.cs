@@ -69,11 +69,10 @@ public class ItemAllAuto : BaseItem
             return;
         }
 
-        // Angles are read back from the quaternion each frame, so rotateVec is degrees per second,
-        // e.g. (0,90,0) turns a quarter per second.
-        Vector3 rotateVector = rotateModel.localRotation.eulerAngles;
-        rotateVector += rotateVec * dt;
-        rotateModel.localRotation = Quaternion.Euler(rotateVector);
+        // Each frame's turn is applied onto the current rotation, so rotateVec is degrees per
+        // second, e.g. (0,90,0) turns a quarter per second, and a pitch turns on past ninety degrees.
+        Vector3 rotateVector = rotateVec * dt;
+        rotateModel.localRotation *= Quaternion.Euler(rotateVector);
     }
 
     void OnHitHitWall(Avatar avatar, Collider collider)
