@@ -73,6 +73,23 @@ public class RivalTests
     }
 
     [Fact]
+    public void WithoutThePlayerARivalRacesAtItsOwnSpeed()
+    {
+        TheGame.Race(2);
+        TheGame.Go();
+        EngineHost.Frames(30);
+        Object.Destroy(CharHelper.Instance);
+        EngineHost.Frame();
+        Assert.Null(CharHelper.GetAvatar());
+        float z = Rival(0).trans.position.z;
+        EngineHost.Frames(5);
+        Assert.Equal(1f, Rival(0).flags.ghostSpeedMultiplier);
+        Assert.True(Rival(0).trans.position.z > z);
+        // The rest of the race needs the player; the rivals themselves do not.
+        Assert.DoesNotContain(EngineHost.Errors, e => e.StackTrace.Contains("NPCAvatarBase"));
+    }
+
+    [Fact]
     public void TheHudRanksTheRacersByDistanceAndTheRankingStarTakesTheFinalRank()
     {
         TheGame.Race(10);
@@ -334,6 +351,25 @@ public class RivalTests
         Assert.False(PauseManager.Pause);
         Assert.Equal(level, DataItemCenter.GetItemLevel(1103));
         Assert.Empty(EngineHost.Errors);
+    }
+
+    [Fact]
+    public void UpgradingTheWeaponInTheRaceSwapsItsBonusForTheNewLevels()
+    {
+        RaceWithWeapon(1, 1100);
+        int level = DataItemCenter.GetItemLevel(1100);
+        DataWeaponLevelVO old = DataCenter.GetDataWeaponLevel(1100, level);
+        int force = Player.attributes.attackForce - old.attack;
+        float width = Player.attributes.attackWidth - old.rangeW;
+        DataItemCenter.SetItemCount(DataItemID.diamond, 100);
+        Program.Click("GameView", "OnClickUpradeWeaponInGame", new string[0]);
+        EngineHost.Frame();
+        Assert.Equal(5, DataItemCenter.GetItemLevel(1100));
+        DataWeaponLevelVO top = DataCenter.GetDataWeaponLevel(1100, 5);
+        Assert.Equal(force + top.attack, Player.attributes.attackForce);
+        Assert.Equal(width + top.rangeW, Player.attributes.attackWidth, 3);
+        Assert.Empty(EngineHost.Errors);
+        DataItemCenter.SetItemLevel(1100, level);
     }
 
     [Fact]
