@@ -239,6 +239,23 @@ public class PvPTests
     }
 
     [Fact]
+    public void AMatchRestartedAfterACancelShowsTheLevelOfANewlyEquippedWeapon()
+    {
+        // Matched with no weapon, the weapon slot hides its level.
+        Equip(100, 960, 0);
+        PvPChooseNpcView match = Match();
+        EngineHost.Frames(30 * 5 + 5);
+        UISprite weaponLevel = match.player.itemsLevelSprite[2];
+        Assert.False(weaponLevel.gameObject.activeSelf);
+        match.OnClickCancel();
+        Equip(100, 960, 1100);
+        match.OnClickStart();
+        EngineHost.Frames(30 * 5 + 5);
+        Assert.True(weaponLevel.gameObject.activeSelf);
+        Assert.Equal("pvp_level1", weaponLevel.spriteName);
+    }
+
+    [Fact]
     public void ResultPaysCoinsAndPointsByRankAndOffersTheWinnersGear()
     {
         // Racing with no weapon, as a new player does.

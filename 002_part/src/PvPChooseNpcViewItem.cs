@@ -173,6 +173,7 @@ public class PvPChooseNpcViewItem : MonoBehaviour
             else
             {
                 itemsSprite[i].spriteName = DataItemCenter.GetItem(itemEquipId[i]).spriteName;
+                itemsLevelSprite[i].gameObject.SetActive(true);
                 switch (itemEquipLevel[i])
                 {
                     case 1:
