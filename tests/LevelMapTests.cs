@@ -263,6 +263,12 @@ public class LevelMapTests
             Assert.True(SelectPush.instance.hand.activeSelf);
             Assert.Equal(SelectView.instance.startGameButton.transform.position, SelectPush.instance.hand.transform.position);
         }
+        // Pointed at another target, the hand follows that one.
+        GameObject other = new GameObject("other");
+        other.transform.position = new Vector3(3, 2, 0);
+        SelectPush.instance.StartTouch(other);
+        EngineHost.Frame();
+        Assert.Equal(other.transform.position, SelectPush.instance.hand.transform.position);
         DataItemCenter.SetItemCount(1150, 1);
         TheGame.Menu();
         OpenSelect(1);

@@ -49,14 +49,12 @@ public class SelectPush : MonoBehaviour
 
     }
     /// <summary>
-    /// The hand is drawn at the start button's position, placed after MainHandTouch, so that
-    /// position wins each frame. This needs startGameButton to be set, or the frame throws.
+    /// The hand follows its target in MainHandTouch; StartPushGameStartButtonOnHand makes the
+    /// start button that target.
     /// </summary>
     private void Update()
     {
         MainHandTouch();
-
-        hand.transform.position = GetGameStartButtonPos();
     }
 
     #region 选择游戏开始按钮
