@@ -260,6 +260,21 @@ public class SelectionTests
     }
 
     [Fact]
+    public void AdvancePromptShowsTheTextsOfEachCallAndHidesTheLastOnes()
+    {
+        AdvanceSystem prompt = new GameObject("AdvanceSystem").AddComponent<AdvanceSystem>();
+        prompt.advanceLableTextSprite = Enumerable.Range(0, 2).Select(i => new GameObject("text" + i).AddComponent<UISprite>()).ToArray();
+        prompt.advanceButtonTxtSprite = Enumerable.Range(0, 2).Select(i => new GameObject("button" + i).AddComponent<UISprite>()).ToArray();
+        foreach (UISprite sprite in prompt.advanceLableTextSprite.Concat(prompt.advanceButtonTxtSprite)) sprite.gameObject.SetActive(false);
+        prompt.ShowTxtLab((AdvanceTxtType)0, (AdvanceButtonType)0, null);
+        Assert.True(prompt.advanceLableTextSprite[0].gameObject.activeSelf);
+        Assert.True(prompt.advanceButtonTxtSprite[0].gameObject.activeSelf);
+        prompt.ShowTxtLab((AdvanceTxtType)1, (AdvanceButtonType)0, null);
+        Assert.Equal(new[] { false, true }, prompt.advanceLableTextSprite.Select(s => s.gameObject.activeSelf));
+        Assert.True(prompt.advanceButtonTxtSprite[0].gameObject.activeSelf);
+    }
+
+    [Fact]
     public void BackOnEachScreenGoesWhereItsOnBackSays()
     {
         DataItemCenter.SetItemCount(101, 1);

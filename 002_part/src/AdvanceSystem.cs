@@ -40,9 +40,15 @@ public class AdvanceSystem : MonoBehaviour
         // The enum value is used directly as the array index, so each non-NONE value must stay
         // below the length of its sprite array.
         if (advTxtType != AdvanceTxtType.NONE)
+        {
             showTxtSprite = advanceLableTextSprite[(int)advTxtType];
+            showTxtSprite.gameObject.SetActive(true);
+        }
         if (advButtonTxtType != AdvanceButtonType.NONE)
+        {
             showButtonTxtSprite = advanceButtonTxtSprite[(int)advButtonTxtType];
+            showButtonTxtSprite.gameObject.SetActive(true);
+        }
     }
     /// <summary>
     /// 打开进阶包界面
