@@ -284,9 +284,17 @@ public class RaceTests
         EngineHost.Frames(10);
         Assert.True(Player.trans.position.z > z);
 
-        UIManager.OpenView("ControlDifficultyInGameView", "GameView");
-        View<ControlDifficultyInGameView>("ControlDifficultyInGameView").OnSetRotationClick();
-        Assert.False(UIManager.CheckOpenView("ControlDifficultyInGameView"));
+        // The steering toggle switches to the other mode, stores it and the race takes it at once.
+        bool auto = Player.flags.isAutoRoadRot;
+        for (int i = 1; i <= 2; i++)
+        {
+            UIManager.OpenView("ControlDifficultyInGameView", "GameView");
+            View<ControlDifficultyInGameView>("ControlDifficultyInGameView").OnSetRotationClick();
+            Assert.False(UIManager.CheckOpenView("ControlDifficultyInGameView"));
+            bool nowAuto = auto ^ (i == 1);
+            Assert.Equal(nowAuto, Player.flags.isAutoRoadRot);
+            Assert.Equal(nowAuto ? 1 : 0, DataItemCenter.GetRoadRotationSpeedIndex());
+        }
 
         GameView.instance.OnClickPause();
         View<PauseView>("PauseView").OnClickRestart();

@@ -24,10 +24,12 @@ public class ControlDifficultyInGameView : BaseTweenView {
 
     void SetRoadRotationFree()
     {
+        DataItemCenter.SetRoadRotationSpeedIndex(0);
         SetFreeUI();
     }
     void SetRoadRotationAuto()
     {
+        DataItemCenter.SetRoadRotationSpeedIndex(1);
         SetAutoUI();
     }
 
@@ -37,24 +39,24 @@ public class ControlDifficultyInGameView : BaseTweenView {
         // this instance.
         if (!isButtonCanPress) return;
 
-        // Only the UI is switched here; the stored index is not changed.
-        if (GetRoadRotation())
-        {
-            SetRoadRotationFree();
-        }
-        else//当前选择Auto
+        // Switches to the other mode, stores it and applies it to the running race.
+        if (GetRoadRotation())//当前是FREE
         {
             SetRoadRotationAuto();
         }
+        else//当前选择Auto
+        {
+            SetRoadRotationFree();
+        }
+        PortMgr.portGame.CharhelperFlagsRoadRotation();
         GoPush();
         UIManager.CloseView("ControlDifficultyInGameView");
     }
 
     private bool GetRoadRotation()
     {
-        // Index 1 is read as the free setting by these checks and the UI, while
-        // ControlDifficultyView writes 1 in its Auto setter.
-        return DataItemCenter.GetRoadRotationSpeedIndex() == 1;
+        // 0自由，1自动, as ControlDifficultyView and AvatarFlags read it.
+        return DataItemCenter.GetRoadRotationSpeedIndex() == 0;
     }
 
     public void OnClickReturn()

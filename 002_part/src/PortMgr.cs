@@ -80,6 +80,7 @@ public interface IPortGame
     void WeaponBuy(bool isBuy);
     void CharhelperSetAttack();
     void CharHelperFlagsSpeedupItem();
+    void CharhelperFlagsRoadRotation();
     void PlayerCallPushSetPause(bool isPause);
     void PlayerCallPushSetTeach(bool isTeach);
     void PlayerCallPushSetHitPush(int hitPushId);
