@@ -909,11 +909,11 @@ public class LevelView: BaseTweenView
 		// level already celebrated.
 		if (UILocalData.levelViewStarId >= levelMax)
 			return;
-		UILocalData.levelViewStarId = levelMax;
 		for (int i = 0; i < itemSiteList.Length; i++) {
-			// Matches on levelId rather than index, and only if that item is currently shown;
-			// otherwise the animation is not played.
-			if (itemSiteList[i].levelId == levelMax) {
+			// Matches on levelId rather than index, and only once that item is shown; until then
+			// the animation waits for a later frame.
+			if (itemSiteList[i].levelId == levelMax && itemSiteList[i].isShow) {
+				UILocalData.levelViewStarId = levelMax;
 				itemSiteList[i].item.SetStarMovie();
 				starMoviePlay = true;
 				break;
