@@ -160,15 +160,15 @@ public class PvPEndView : BaseTweenView
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.roleId) > tempNpc.roleLevel))
+            if (!(DataItemCenter.GetItemLevel(tempNpc.roleId) >= tempNpc.roleLevel))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.snowboardId) > tempNpc.snowboardLevel))
+            if (!(DataItemCenter.GetItemLevel(tempNpc.snowboardId) >= tempNpc.snowboardLevel))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.weaponId) > tempNpc.weaponLevel))
+            if (!(DataItemCenter.GetItemLevel(tempNpc.weaponId) >= tempNpc.weaponLevel))
             {
                 return;
             }
@@ -225,8 +225,7 @@ public class PvPEndView : BaseTweenView
             PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataWeapon(tempNpc.weaponId)).UIAniDefault, tempNpc.weaponId);
             return;
         }
-        // Here an equal level counts as enough, while SetItems requires a strictly higher level
-        // before hiding the button.
+        // An equal level counts as enough, here as in SetItems and CheckWantToBuyBtn.
         if (DataItemCenter.GetItemLevel(tempNpc.roleId) < tempNpc.roleLevel)
         {
             UIManager.OpenView("OneKeyView", "PvPEndView");
