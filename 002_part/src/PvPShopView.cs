@@ -113,8 +113,6 @@ public class PvPShopView : BaseTweenView
 
         for (int i = 0; i < curShowItemNum; i++)
         {
-            showData[i] = new GameObject();
-
             DataIntegralLotteryShowItem tempShowItemData = new DataIntegralLotteryShowItem();
             tempShowItemData = data.GetShowItem()[i];
 
@@ -165,7 +163,7 @@ public class PvPShopView : BaseTweenView
                     showData[j - 1] = showData[j];
                 }
                 //移动到最后，并做下一个集合
-                temp.transform.localPosition = showData[showData.Length - 2].transform.localPosition + Vector3.up * showItemGap;
+                temp.transform.localPosition = showData[showData.Length - 1].transform.localPosition + Vector3.up * showItemGap;
                 showData[(showData.Length - 1)] = temp;
                 // After the rotation, the same slot holds a new icon, so it is checked again.
                 i--;
