@@ -113,6 +113,8 @@ public class PvPShopView : BaseTweenView
 
         for (int i = 0; i < curShowItemNum; i++)
         {
+            showData[i] = new GameObject();
+
             DataIntegralLotteryShowItem tempShowItemData = new DataIntegralLotteryShowItem();
             tempShowItemData = data.GetShowItem()[i];
 
@@ -120,6 +122,8 @@ public class PvPShopView : BaseTweenView
             GameObject tempShowItem = (GameObject)Instantiate(showItemPrefab);
             //Icon改变
             GetItemSpriteName(tempShowItem.GetComponent<UISprite>(), tempShowItemData.spriteName, tempShowItemData.atlas);
+            // 替换前先销毁占位的空物体
+            Destroy(showData[i]);
             showData[i] = tempShowItem;
 
             tempShowItem.transform.parent = showItemParent;

@@ -49,12 +49,15 @@ public class SelectPush : MonoBehaviour
 
     }
     /// <summary>
-    /// The hand follows its target in MainHandTouch; StartPushGameStartButtonOnHand makes the
-    /// start button that target.
+    /// The hand follows its target in MainHandTouch; while that target is the start button set by
+    /// StartPushGameStartButtonOnHand, it is drawn at the button's position.
     /// </summary>
     private void Update()
     {
         MainHandTouch();
+
+        if (startGameButton != null && handFollowGameObject == startGameButton)
+            hand.transform.position = GetGameStartButtonPos();
     }
 
     #region 选择游戏开始按钮
