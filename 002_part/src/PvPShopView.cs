@@ -122,6 +122,8 @@ public class PvPShopView : BaseTweenView
             GameObject tempShowItem = (GameObject)Instantiate(showItemPrefab);
             //Icon改变
             GetItemSpriteName(tempShowItem.GetComponent<UISprite>(), tempShowItemData.spriteName, tempShowItemData.atlas);
+            // 替换前先销毁占位的空物体
+            Destroy(showData[i]);
             showData[i] = tempShowItem;
 
             tempShowItem.transform.parent = showItemParent;
@@ -165,7 +167,7 @@ public class PvPShopView : BaseTweenView
                     showData[j - 1] = showData[j];
                 }
                 //移动到最后，并做下一个集合
-                temp.transform.localPosition = showData[showData.Length - 2].transform.localPosition + Vector3.up * showItemGap;
+                temp.transform.localPosition = showData[showData.Length - 1].transform.localPosition + Vector3.up * showItemGap;
                 showData[(showData.Length - 1)] = temp;
                 // After the rotation, the same slot holds a new icon, so it is checked again.
                 i--;

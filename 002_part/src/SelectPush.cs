@@ -49,14 +49,15 @@ public class SelectPush : MonoBehaviour
 
     }
     /// <summary>
-    /// The hand is drawn at the start button's position, placed after MainHandTouch, so that
-    /// position wins each frame. This needs startGameButton to be set, or the frame throws.
+    /// The hand follows its target in MainHandTouch; while that target is the start button set by
+    /// StartPushGameStartButtonOnHand, it is drawn at the button's position.
     /// </summary>
     private void Update()
     {
         MainHandTouch();
 
-        hand.transform.position = GetGameStartButtonPos();
+        if (startGameButton != null && handFollowGameObject == startGameButton)
+            hand.transform.position = GetGameStartButtonPos();
     }
 
     #region 选择游戏开始按钮
