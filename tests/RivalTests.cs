@@ -116,10 +116,12 @@ public class RivalTests
         EngineHost.Frame();
         Assert.Equal(ActionCode.Attack, Player.avatarStateMachine.GetCurrentState());
         Assert.True(Player.weapon.gameObject.activeSelf);
+        Assert.False(Player.attackAction.AttackEnd());
         EngineHost.Frames(10);
         Assert.Equal(life - Player.attributes.attackForce, rival.flags.life);
         Assert.Equal(ActionCode.TripFly, rival.avatarStateMachine.GetCurrentState());
         Assert.Equal(ActionCode.Running, Player.avatarStateMachine.GetCurrentState());
+        Assert.True(Player.attackAction.AttackEnd());
         float speed = rival.physics.GetEngineSpeed();
         EngineHost.Frames(15);
         // Tripped, it slows down towards its trip speed.
@@ -263,6 +265,16 @@ public class RivalTests
         {
             DifficultyVOConstant.GetInstance().trapShootPrecision = 70;
         }
+
+        // A dead eskimo flies off his npc, and is back on it when the npc is ready again.
+        EskimoDoubleWithSpear thrower = Npc<EskimoDoubleWithSpear>();
+        thrower.npc.flags.AddLife(-thrower.npc.flags.life, LifeAddType.Remove_Hurt);
+        EngineHost.Frames(5);
+        Assert.Null(thrower.transform.parent);
+        thrower.npc.Reset(true, true);
+        EngineHost.Frame();
+        Assert.Same(thrower.npc.trans, thrower.transform.parent);
+        Assert.Same(thrower.transform, thrower.eskimoTransform.parent);
         Assert.Empty(EngineHost.Errors);
     }
 
@@ -296,6 +308,11 @@ public class RivalTests
         Assert.True(item.inPool);
         Assert.Same(item, Program.Place("ItemBomb", 30, 0));
         Assert.NotSame(item, Program.Place("ItemBomb", 30, 0));
+
+        // Reset takes back each bomb once: the reused one is not handed out twice.
+        PlayerBombPool.Instance.Reset();
+        PlayerItemBomb[] bombs = { PlayerBombPool.Instance.CreatBomb(), PlayerBombPool.Instance.CreatBomb(), PlayerBombPool.Instance.CreatBomb() };
+        Assert.Equal(3, bombs.Distinct().Count());
         Assert.Empty(EngineHost.Errors);
     }
 

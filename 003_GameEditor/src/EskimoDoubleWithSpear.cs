@@ -189,7 +189,7 @@ public class EskimoDoubleWithSpear : MonoBehaviour
 		if (!npc.Alive && state != EskimoState.Dead) {
 			// Detached so the ragdoll flies free of the npc. Launch speed is 1.5 times the npc
 			// velocity plus 10 upward, and collision with the player is ignored.
-			eskimoTransform.parent = null;
+			trans.parent = null;
 			EnableRagdoll();
 			
 			npcRigidBody.velocity = npc.physics.GetSpeedVec() * 1.5f +  Vector3.up * THROWING_DISTANCE_NOISE;

@@ -117,6 +117,7 @@ public class IAttack
 	private void EndAttack()
 	{
 		attackInd = -1;
+		attackEnd=true;
 
 		Avatar hitAvatar = avatar.GetHitAvatar();
 		// hitInd above zero means at least one hit has landed on the target.

@@ -177,7 +177,7 @@ public class PlayerBombPool : MonoBehaviour
 	public void ReturnBomb(PlayerItemBomb item)
 	{
 		item.transform.parent=transform;
-		// Only Reset removes the bomb from the active list.
+		bombActiveList.Remove(item);
 		bombBackupList.Add(item.gameObject);
 		item.gameObject.SetActive(false);
 		
@@ -190,7 +190,6 @@ public class PlayerBombPool : MonoBehaviour
 		{
 			PlayerItemBomb item=bombActiveList[bombActiveList.Count-1];
 			ReturnBomb(item);
-			bombActiveList.RemoveAt(bombActiveList.Count-1);
 		}
 	}
 	
