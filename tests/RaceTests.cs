@@ -222,9 +222,13 @@ public class RaceTests
 
         PortMgr.portGame.PlayerCallPushSetTeach(true);
         PortMgr.portGame.PlayerCallPushSetHitPush(1);
-        Program.Place("ItemPushChange", 6, 0);
+        BaseItem push = Program.Place("ItemPushChange", 6, 0);
         EngineHost.Frames(6);
         View<TalkPanel>("TalkPanel").OnClickNext();
+        // Touched again, it pushes no more.
+        push.transform.position = Player.trans.position + new Vector3(0, 0, 6);
+        EngineHost.Frames(6);
+        Assert.False(UIManager.CheckOpenView("TalkPanel"));
 
         Program.Place("ItemRoadEnd", 6, 0);
         EngineHost.Frames(6);

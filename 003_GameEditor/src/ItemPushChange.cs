@@ -6,8 +6,14 @@ public class ItemPushChange : BaseItem
 		{
 				// Fires only for the player in teaching mode with a positive push id.
 				if (avatar.IsPlayer && allowHit && avatar.flags.isTeach && avatar.flags.teachChangePushId > 0) {
-						allowHit = true;
+						allowHit = false;
 						PortMgr.portUI.StartPush (avatar.flags.teachChangePushId);
 				}
+		}
+
+		protected override void OnReset ()
+		{
+				base.OnReset ();
+				allowHit = true;
 		}
 }
