@@ -111,8 +111,11 @@ public class LevelContentTests
         {
             new ItemReference { itemId = "life", trackDistance = ahead, parameters = "<parameters hurtLifeAddScene='-3' />" },
             new ItemReference { itemId = "ItemObstacle", trackDistance = ahead, positionOffset = new Vector3(4, 0, 0), disableColliders = true },
+            new ItemReference { itemId = "trapPlebs", trackDistance = ahead, positionOffset = new Vector3(-20, 0, 0), parameters = "<parameters attributeSceneInd='2' />" },
         } } } }.PlaceItems(path, 1, 1);
         BaseItem obstacle = Items(path).Single(i => i.itemId == "ItemObstacle" && Mathf.Abs(i.transform.position.z - z) < 0.01f);
+        // The level's attribute for the civilian, over its prefab's.
+        Assert.Equal(2, ((ItemTrapPlebsBase)Items(path).Single(i => i.itemId == "trapPlebs" && Mathf.Abs(i.transform.position.z - z) < 0.01f)).GetAttributeInd());
         Assert.False(obstacle.CollidersEnabled);
         Assert.False(obstacle.colliders[0].enabled);
         EngineHost.Frames(120);
