@@ -33,7 +33,7 @@ public class ScarfMove : MonoBehaviour {
             {
                 targetNum = Random.Range(-maxDis, maxDis);
             }
-        }else if(currNum < targetNum)
+        }else
         {
             currNum += speed * Time.deltaTime;
             if (currNum > targetNum)
