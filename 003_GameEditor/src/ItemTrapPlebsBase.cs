@@ -74,6 +74,7 @@ public class ItemTrapPlebsBase : BaseItem
     {
         base.Serialize(dataSerializer);
 
+        dataSerializer.Serialize("attributeInd", ref attributeInd);
         dataSerializer.Serialize("attributeSceneInd", ref attributeSceneInd);
     }
 

@@ -189,6 +189,7 @@ public class PlayerBombPool : MonoBehaviour
 		while(bombActiveList.Count>0)
 		{
 			PlayerItemBomb item=bombActiveList[bombActiveList.Count-1];
+			bombActiveList.RemoveAt(bombActiveList.Count-1);
 			ReturnBomb(item);
 		}
 	}
