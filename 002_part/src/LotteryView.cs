@@ -502,8 +502,8 @@ public class LotteryView : BaseTweenView
 
     private void CheckSurplusTime(int _needTime)
     {
-        // 没有记录过免费时间：与GetSuperTimesFree一样不算免费，也没有倒计时
-        if (DataItemCenter.GetVipFreeTime("") == "")
+        // GetSuperTimesFree还没读到记录的免费时间：与它一样不算免费，也没有倒计时
+        if (lastRecordTime == default(DateTime))
         {
             timeLable.gameObject.SetActive(false);
             return;
