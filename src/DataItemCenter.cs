@@ -274,7 +274,7 @@ public class DataItemCenter
     /// <param name="levelId">关卡Id</param>
     public static void SetFirstLevelView(int levelId)
     {
-        SetInt("FirstLevelView" + levelId, (int)(1));
+        SetInt("FirstLevelView" + levelId, 1);
     }
 
     /// <summary>
@@ -288,7 +288,7 @@ public class DataItemCenter
     //设置解锁对应奖杯
     public static void SetCupOpen(int levelInd)
     {
-        SetInt("CupOpen" + levelInd, (int)(1));
+        SetInt("CupOpen" + levelInd, 1);
     }
     //获取解锁奖杯的对应状态
     public static bool GetCupLevelState(int cupLevelId)
@@ -298,7 +298,7 @@ public class DataItemCenter
     //设置解锁奖杯的对应状态
     public static void SetCupLevelState(int cupLevelId)
     {
-        SetInt("CupLevelState" + cupLevelId, (int)(1));
+        SetInt("CupLevelState" + cupLevelId, 1);
     }
     /// <summary>
     /// 除妖师昵称
@@ -324,7 +324,7 @@ public class DataItemCenter
     //设置挑战的关卡
     public static void SetRivalLevel(int levelInd)
     {
-        SetInt("RivalLevel", (int)(levelInd));
+        SetInt("RivalLevel", levelInd);
     }
     /// <summary>
     /// 第一次小礼包领取状态
@@ -337,7 +337,7 @@ public class DataItemCenter
     //设置第一次小礼包领取状态
     public static void SetFirstLittleGiftAward(int levelId)
     {
-        SetInt("FirstLittleGiftAward" + levelId, (int)(1));
+        SetInt("FirstLittleGiftAward" + levelId, 1);
     }
     /// <summary>
     /// 首次进入游戏
@@ -349,7 +349,7 @@ public class DataItemCenter
     //设置首次进入游戏
     public static void SetFirstGame(int val)
     {
-        SetInt("FirstGame", (int)(val));
+        SetInt("FirstGame", val);
     }
     //设置限时礼包倒计时时间
     public static void SetTempTime(string tempTime)
@@ -404,12 +404,12 @@ public class DataItemCenter
     //获得游戏音量
     public static int GetGameVolume()
     {
-        return (int)GetInt("GameVolume", 1);
+        return GetInt("GameVolume", 1);
     }
     //设置游戏音量
     public static void SetGameVolume(int volume)
     {
-        SetInt("GameVolume", (int)(volume));
+        SetInt("GameVolume", volume);
     }
     /// <summary>
     /// The gift item id string is used directly as the prefs key, so it must not clash with the
