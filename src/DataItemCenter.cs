@@ -72,8 +72,6 @@ public class DataItemCenter
     /// <param name="count">数目</param>
     public Item CloneItem(int itemId, int count)
     {
-        Item item = ItemManager.instance.GetItem(itemId);
-
         return ItemManager.instance.CloneItem(itemId, count);
     }
 
@@ -85,7 +83,6 @@ public class DataItemCenter
     /// <param name="count">数目</param>
     public Item CloneItem(int itemId, int level, int count)
     {
-        Item item = ItemManager.instance.GetItem(itemId);
         return ItemManager.instance.CloneItem(itemId, level, count);
     }
 
@@ -133,7 +130,6 @@ public class DataItemCenter
 
     public static int GetItemLevel(int itemId)
     {
-        ItemManager im = ItemManager.instance;
         Item item = ItemManager.instance.GetItem(itemId);
 		return item.Level;
     }
