@@ -463,9 +463,9 @@ public class DataItemCenter
     {
         // Grants 100 of item 240 only once, guarded by the FirstGame flag. Items 100 and 960 are
         // topped up to 1 whenever their count is 0.
-        if (GetFirstGame() == 0) { AddItemCount(240, 100); SetFirstGame(1); }
-        if (GetItemCount(100) == 0) AddItemCount(100, 1);
-        if (GetItemCount(960) == 0) AddItemCount(960, 1);
+        if (GetFirstGame() == 0) { AddItemCount(DataItemID.physical, 100); SetFirstGame(1); }
+        if (GetItemCount(DataItemID.avatar_1_JiChu) == 0) AddItemCount(DataItemID.avatar_1_JiChu, 1);
+        if (GetItemCount(DataItemID.snowboard_1) == 0) AddItemCount(DataItemID.snowboard_1, 1);
     }
     //设置记录上次时间
     public static void SetLastTimeRecord(string _time)

@@ -58,7 +58,7 @@ public static class GameDataManager
     public static int getVali(G_DataType type, bool isLog = true)
     {
         // 没选过时装备初始的角色和滑板（DataItemCenter.Init发的100和960）
-        int val = HowinEncryptPlayerPrefs.Load("G_" + (int)type, type == G_DataType.P_PLAYER_ID ? 100 : type == G_DataType.P_BOARD_ID ? 960 : 0);
+        int val = HowinEncryptPlayerPrefs.Load("G_" + (int)type, type == G_DataType.P_PLAYER_ID ? DataItemID.avatar_1_JiChu : type == G_DataType.P_BOARD_ID ? DataItemID.snowboard_1 : 0);
         if (isLog)
         {
             HowinLog.Print("getVali", type, val);
