@@ -184,7 +184,7 @@ public class DataItemCenter
     /// </summary>
     public static int GetAutoSelectTab()
     {
-        return ServerData.GetIntParam("autoSelectTab", 70);
+        return ServerData.GetIntParam(ServerDataKey.autoSelectTab, ServerDataKey.autoSelectDef);
     }
 
     /// <summary>
@@ -192,7 +192,7 @@ public class DataItemCenter
     /// </summary>
     public static int GetAutoSelectPlayer()
     {
-        return ServerData.GetIntParam("autoSelectPlayer", 70);
+        return ServerData.GetIntParam(ServerDataKey.autoSelectPlayer, ServerDataKey.autoSelectDef);
     }
 
     /// <summary>
