@@ -560,17 +560,17 @@ public class DataItemCenter
     /// <summary>
     /// 获取PVPIsShow
     /// </summary>
-    public static int GetPvPIsShow(int _name = 0)
+    public static int GetPvPIsShow(int _isShow = 0)
     {
-        return GetInt("PvPIsShow", _name);
+        return GetInt("PvPIsShow", _isShow);
     }
 
     /// <summary>
     /// 设置PVPIsShow
     /// </summary>
-    public static void SetPvPIsShow(int _name)
+    public static void SetPvPIsShow(int _isShow)
     {
-        SetInt("PvPIsShow", _name);
+        SetInt("PvPIsShow", _isShow);
     }
 
     /// <summary>
