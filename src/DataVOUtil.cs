@@ -11,12 +11,12 @@ public class DataVOUtil
     /// </summary>
     public static int[] GetIntArr(string str)
     {
-        string[] cs = str.Split(',');
-        int[] cN = new int[cs.Length];
-        for (int i = 0; i < cs.Length; i++)
+        string[] strArr = str.Split(',');
+        int[] intArr = new int[strArr.Length];
+        for (int i = 0; i < strArr.Length; i++)
         {
-            cN[i] = int.Parse(cs[i]);
+            intArr[i] = int.Parse(strArr[i]);
         }
-        return cN;
+        return intArr;
     }
 }
