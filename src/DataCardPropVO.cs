@@ -69,11 +69,11 @@ public class DataCardPropVO
 
         string[] itemStrArr = str.Split(charArr);
         int len = itemStrArr.Length / length;
-        DataCardPropItem[] tempItem = new DataCardPropItem[len];
+        DataCardPropItem[] itemArr = new DataCardPropItem[len];
         for (int i = 0; i < len; i++)
         {
-            tempItem[i] = new DataCardPropItem().CreatItem(int.Parse(itemStrArr[i * length]), int.Parse(itemStrArr[(i * length) + 1]), int.Parse(itemStrArr[(i * length) + 2]), itemStrArr[(i * length) + 3], itemStrArr[(i * length) + 4]);
+            itemArr[i] = new DataCardPropItem().CreatItem(int.Parse(itemStrArr[i * length]), int.Parse(itemStrArr[(i * length) + 1]), int.Parse(itemStrArr[(i * length) + 2]), itemStrArr[(i * length) + 3], itemStrArr[(i * length) + 4]);
         }
-        return tempItem;
+        return itemArr;
     }
 }

@@ -34,12 +34,12 @@ public class DataCupLevelVO
 		// ignored.
 		string[] itemStrArr = items.Split(new char[]{'_',',',';'});
 		int len = itemStrArr.Length / length;
-		DataCupLevelItemVO[] tempItem = new DataCupLevelItemVO[len];
+		DataCupLevelItemVO[] itemArr = new DataCupLevelItemVO[len];
 		for(int i = 0; i < len; i++)
 		{
-			tempItem[i] = new DataCupLevelItemVO().CreatItem(int.Parse(itemStrArr[i * length]),int.Parse(itemStrArr[(i * length) + 1]),itemStrArr[(i * length) + 2],itemStrArr[(i * length) + 3]);
+			itemArr[i] = new DataCupLevelItemVO().CreatItem(int.Parse(itemStrArr[i * length]),int.Parse(itemStrArr[(i * length) + 1]),itemStrArr[(i * length) + 2],itemStrArr[(i * length) + 3]);
 		}
-		itemList = tempItem;
+		itemList = itemArr;
 		return itemList;
 	}
 	

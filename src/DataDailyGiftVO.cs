@@ -68,11 +68,11 @@ public class DataDailyGiftVO
 
 			string[] itemStrArr = str.Split(charArr);
 			int len = itemStrArr.Length / length;
-			DataDailyGiftItem[] tempItem = new DataDailyGiftItem[len];
+			DataDailyGiftItem[] itemArr = new DataDailyGiftItem[len];
 			for (int i = 0; i < len; i++)
 			{
-			tempItem[i] = new DataDailyGiftItem().CreatItem(int.Parse(itemStrArr[i * length]), int.Parse(itemStrArr[(i * length) + 1]), itemStrArr[(i * length) + 2],itemStrArr[(i * length) + 3]);
+			itemArr[i] = new DataDailyGiftItem().CreatItem(int.Parse(itemStrArr[i * length]), int.Parse(itemStrArr[(i * length) + 1]), itemStrArr[(i * length) + 2],itemStrArr[(i * length) + 3]);
 			}
-			return tempItem;
+			return itemArr;
 		}
 	}

@@ -85,11 +85,11 @@ public class DataDropPropVO
 
         string[] itemStrArr = str.Split(charArr);
         int len = itemStrArr.Length / length;
-        DataDropPropItem[] tempItem = new DataDropPropItem[len];
+        DataDropPropItem[] itemArr = new DataDropPropItem[len];
         for (int i = 0; i < len; i++)
         {
-            tempItem[i] = new DataDropPropItem().CreatItem(int.Parse(itemStrArr[i * length]), int.Parse(itemStrArr[(i * length) + 1]), int.Parse(itemStrArr[(i * length) + 2]), int.Parse(itemStrArr[(i * length) + 3]), int.Parse(itemStrArr[(i * length) + 4]), int.Parse(itemStrArr[(i * length) + 5]), int.Parse(itemStrArr[(i * length) + 6]), int.Parse(itemStrArr[(i * length) + 7]), itemStrArr[(i * length) + 8], itemStrArr[(i * length) + 9]);
+            itemArr[i] = new DataDropPropItem().CreatItem(int.Parse(itemStrArr[i * length]), int.Parse(itemStrArr[(i * length) + 1]), int.Parse(itemStrArr[(i * length) + 2]), int.Parse(itemStrArr[(i * length) + 3]), int.Parse(itemStrArr[(i * length) + 4]), int.Parse(itemStrArr[(i * length) + 5]), int.Parse(itemStrArr[(i * length) + 6]), int.Parse(itemStrArr[(i * length) + 7]), itemStrArr[(i * length) + 8], itemStrArr[(i * length) + 9]);
         }
-        return tempItem;
+        return itemArr;
     }
 }

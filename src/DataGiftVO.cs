@@ -48,11 +48,11 @@ public class DataGiftVO
 			
 			string[] itemStrArr = str.Split(charArr);
 			int len = itemStrArr.Length / length;
-			DataGiftItem[] tempItem = new DataGiftItem[len];
+			DataGiftItem[] itemArr = new DataGiftItem[len];
 			for(int i = 0;i < len; i++)
 			{
-			tempItem[i] = new DataGiftItem().CreatItem(int.Parse(itemStrArr[i * length]),int.Parse(itemStrArr[(i * length) + 1]),itemStrArr[(i * length) + 2],itemStrArr[(i * length) + 3]);
+			itemArr[i] = new DataGiftItem().CreatItem(int.Parse(itemStrArr[i * length]),int.Parse(itemStrArr[(i * length) + 1]),itemStrArr[(i * length) + 2],itemStrArr[(i * length) + 3]);
 			}
-			return tempItem;
+			return itemArr;
 		}
 	}

@@ -24,14 +24,14 @@ public class DataIntegralLottery
 		int len = tempStrList.Length / length;
 		for (int i = 0; i < len; i++) 
 		{
-			DataIntegralLotteryItem temp = new DataIntegralLotteryItem();
-			temp.Create(
+			DataIntegralLotteryItem item = new DataIntegralLotteryItem();
+			item.Create(
 				int.Parse(tempStrList[i * length]),
 				int.Parse(tempStrList[i * length + 1]),
 				int.Parse(tempStrList[i * length + 2]),
 				tempStrList[i * length + 3],
 				tempStrList[i * length + 4]);
-			list.Add(temp);
+			list.Add(item);
 		}
 		items = new DataIntegralLotteryItem[list.Count];
 		for (int i = 0; i < items.Length; i++) 
@@ -54,12 +54,12 @@ public class DataIntegralLottery
 		int len = tempStrList.Length / length;
 		for (int i = 0; i < len; i++) 
 		{
-			DataIntegralLotteryShowItem temp = new DataIntegralLotteryShowItem();
-			temp.Create(
+			DataIntegralLotteryShowItem showItem = new DataIntegralLotteryShowItem();
+			showItem.Create(
 				int.Parse(tempStrList[i * length]),
 				tempStrList[i * length + 1],
 				tempStrList[i * length + 2]);
-			list.Add(temp);
+			list.Add(showItem);
 		}
 		showItems = new DataIntegralLotteryShowItem[list.Count];
 		for (int i = 0; i < showItems.Length; i++) 
