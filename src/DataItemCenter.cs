@@ -72,8 +72,6 @@ public class DataItemCenter
     /// <param name="count">数目</param>
     public Item CloneItem(int itemId, int count)
     {
-        Item item = ItemManager.instance.GetItem(itemId);
-
         return ItemManager.instance.CloneItem(itemId, count);
     }
 
@@ -85,7 +83,6 @@ public class DataItemCenter
     /// <param name="count">数目</param>
     public Item CloneItem(int itemId, int level, int count)
     {
-        Item item = ItemManager.instance.GetItem(itemId);
         return ItemManager.instance.CloneItem(itemId, level, count);
     }
 
@@ -133,7 +130,6 @@ public class DataItemCenter
 
     public static int GetItemLevel(int itemId)
     {
-        ItemManager im = ItemManager.instance;
         Item item = ItemManager.instance.GetItem(itemId);
 		return item.Level;
     }
@@ -188,7 +184,7 @@ public class DataItemCenter
     /// </summary>
     public static int GetAutoSelectTab()
     {
-        return ServerData.GetIntParam("autoSelectTab", 70);
+        return ServerData.GetIntParam(ServerDataKey.autoSelectTab, ServerDataKey.autoSelectDef);
     }
 
     /// <summary>
@@ -196,7 +192,7 @@ public class DataItemCenter
     /// </summary>
     public static int GetAutoSelectPlayer()
     {
-        return ServerData.GetIntParam("autoSelectPlayer", 70);
+        return ServerData.GetIntParam(ServerDataKey.autoSelectPlayer, ServerDataKey.autoSelectDef);
     }
 
     /// <summary>
@@ -274,7 +270,7 @@ public class DataItemCenter
     /// <param name="levelId">关卡Id</param>
     public static void SetFirstLevelView(int levelId)
     {
-        SetInt("FirstLevelView" + levelId, (int)(1));
+        SetInt("FirstLevelView" + levelId, 1);
     }
 
     /// <summary>
@@ -288,7 +284,7 @@ public class DataItemCenter
     //设置解锁对应奖杯
     public static void SetCupOpen(int levelInd)
     {
-        SetInt("CupOpen" + levelInd, (int)(1));
+        SetInt("CupOpen" + levelInd, 1);
     }
     //获取解锁奖杯的对应状态
     public static bool GetCupLevelState(int cupLevelId)
@@ -298,7 +294,7 @@ public class DataItemCenter
     //设置解锁奖杯的对应状态
     public static void SetCupLevelState(int cupLevelId)
     {
-        SetInt("CupLevelState" + cupLevelId, (int)(1));
+        SetInt("CupLevelState" + cupLevelId, 1);
     }
     /// <summary>
     /// 除妖师昵称
@@ -324,7 +320,7 @@ public class DataItemCenter
     //设置挑战的关卡
     public static void SetRivalLevel(int levelInd)
     {
-        SetInt("RivalLevel", (int)(levelInd));
+        SetInt("RivalLevel", levelInd);
     }
     /// <summary>
     /// 第一次小礼包领取状态
@@ -337,7 +333,7 @@ public class DataItemCenter
     //设置第一次小礼包领取状态
     public static void SetFirstLittleGiftAward(int levelId)
     {
-        SetInt("FirstLittleGiftAward" + levelId, (int)(1));
+        SetInt("FirstLittleGiftAward" + levelId, 1);
     }
     /// <summary>
     /// 首次进入游戏
@@ -349,7 +345,7 @@ public class DataItemCenter
     //设置首次进入游戏
     public static void SetFirstGame(int val)
     {
-        SetInt("FirstGame", (int)(val));
+        SetInt("FirstGame", val);
     }
     //设置限时礼包倒计时时间
     public static void SetTempTime(string tempTime)
@@ -404,12 +400,12 @@ public class DataItemCenter
     //获得游戏音量
     public static int GetGameVolume()
     {
-        return (int)GetInt("GameVolume", 1);
+        return GetInt("GameVolume", 1);
     }
     //设置游戏音量
     public static void SetGameVolume(int volume)
     {
-        SetInt("GameVolume", (int)(volume));
+        SetInt("GameVolume", volume);
     }
     /// <summary>
     /// The gift item id string is used directly as the prefs key, so it must not clash with the
@@ -467,9 +463,9 @@ public class DataItemCenter
     {
         // Grants 100 of item 240 only once, guarded by the FirstGame flag. Items 100 and 960 are
         // topped up to 1 whenever their count is 0.
-        if (GetFirstGame() == 0) { AddItemCount(240, 100); SetFirstGame(1); }
-        if (GetItemCount(100) == 0) AddItemCount(100, 1);
-        if (GetItemCount(960) == 0) AddItemCount(960, 1);
+        if (GetFirstGame() == 0) { AddItemCount(DataItemID.physical, 100); SetFirstGame(1); }
+        if (GetItemCount(DataItemID.avatar_1_JiChu) == 0) AddItemCount(DataItemID.avatar_1_JiChu, 1);
+        if (GetItemCount(DataItemID.snowboard_1) == 0) AddItemCount(DataItemID.snowboard_1, 1);
     }
     //设置记录上次时间
     public static void SetLastTimeRecord(string _time)
@@ -564,17 +560,17 @@ public class DataItemCenter
     /// <summary>
     /// 获取PVPIsShow
     /// </summary>
-    public static int GetPvPIsShow(int _name = 0)
+    public static int GetPvPIsShow(int _isShow = 0)
     {
-        return GetInt("PvPIsShow", _name);
+        return GetInt("PvPIsShow", _isShow);
     }
 
     /// <summary>
     /// 设置PVPIsShow
     /// </summary>
-    public static void SetPvPIsShow(int _name)
+    public static void SetPvPIsShow(int _isShow)
     {
-        SetInt("PvPIsShow", _name);
+        SetInt("PvPIsShow", _isShow);
     }
 
     /// <summary>
