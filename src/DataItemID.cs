@@ -432,7 +432,7 @@ public class DataItemID
     public const int littleGift1 = 3008;
     /// <summary>
     /// The small resource gifts run 3008 to 3012 as littleGift1 to littleGift5, which gives 3007 +
-    /// n; they are separate from littleGift at 2008.
+    /// n; they are separate from littleGift at 2007.
     /// </summary>
     public const int littleGift2 = 3009;
     /// <summary>
