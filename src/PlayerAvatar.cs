@@ -132,7 +132,7 @@ public class PlayerAvatar : Avatar
 		// The item level (1 to 5) picks one of the five per-level ids; it is clamped, so a level of
 		// 7 uses level5Id and a level below 1 uses level1Id.
 		int dataId = DataItemCenter.GetItemLevel(avatarId) - 1;
-		int[] data = new int[]
+		int[] levelIds = new int[]
 		{
 			dataRoleVO.level1Id,
 			dataRoleVO.level2Id,
@@ -140,8 +140,8 @@ public class PlayerAvatar : Avatar
 			dataRoleVO.level4Id,
 			dataRoleVO.level5Id,
 		};
-		dataId = Mathf.Clamp(dataId, 0, data.Length - 1);
-		dataId = data[dataId];
+		dataId = Mathf.Clamp(dataId, 0, levelIds.Length - 1);
+		dataId = levelIds[dataId];
 		DataRoleLevelVO dataRoleLevelVO = DataCenter.GetDataRoleLevel(dataId);
 
 		attributes.SpeedVersusStartAdd += dataRoleLevelVO.SpeedVersusStartAdd;
@@ -153,36 +153,36 @@ public class PlayerAvatar : Avatar
 	void CopySnowboard()
 	{
 		int snowboardId = GameDataManager.getVali(G_DataType.FT_DATA_SNOWBOARD);
-		DataSnowboardVO dataRoleVO = DataCenter.GetDataSnowboard(snowboardId);
+		DataSnowboardVO dataSnowboardVO = DataCenter.GetDataSnowboard(snowboardId);
 		int dataId = DataItemCenter.GetItemLevel(snowboardId) - 1;
-		int[] data = new int[]
+		int[] levelIds = new int[]
 		{
-			dataRoleVO.level1Id,
-			dataRoleVO.level2Id,
-			dataRoleVO.level3Id,
-			dataRoleVO.level4Id,
-			dataRoleVO.level5Id,
+			dataSnowboardVO.level1Id,
+			dataSnowboardVO.level2Id,
+			dataSnowboardVO.level3Id,
+			dataSnowboardVO.level4Id,
+			dataSnowboardVO.level5Id,
 		};
-		dataId = Mathf.Clamp(dataId, 0, data.Length - 1);
-		dataId = data[dataId];
-		DataSnowboardLevelVO dataRoleLevelVO = DataCenter.GetDataSnowboardLevel(dataId);
+		dataId = Mathf.Clamp(dataId, 0, levelIds.Length - 1);
+		dataId = levelIds[dataId];
+		DataSnowboardLevelVO dataSnowboardLevelVO = DataCenter.GetDataSnowboardLevel(dataId);
 
 		// Speed and acceleration multipliers combine by multiplication (1.2 times 1.1 gives 1.32);
 		// the other board stats are added.
-		attributes.engineSpeedMul *= dataRoleLevelVO.engineSpeedMul;
-		attributes.engineAccMul *= dataRoleLevelVO.engineAccMul;
-		attributes.Acceleration += dataRoleLevelVO.Acceleration;
-		attributes.avatarSpeedMax += dataRoleLevelVO.avatarSpeedMax;
-		attributes.avatarSpeedMin += dataRoleLevelVO.avatarSpeedMin;
-		attributes.viewSpeedMax += dataRoleLevelVO.viewSpeedMax;
+		attributes.engineSpeedMul *= dataSnowboardLevelVO.engineSpeedMul;
+		attributes.engineAccMul *= dataSnowboardLevelVO.engineAccMul;
+		attributes.Acceleration += dataSnowboardLevelVO.Acceleration;
+		attributes.avatarSpeedMax += dataSnowboardLevelVO.avatarSpeedMax;
+		attributes.avatarSpeedMin += dataSnowboardLevelVO.avatarSpeedMin;
+		attributes.viewSpeedMax += dataSnowboardLevelVO.viewSpeedMax;
 		
-		attributes.InputRotationSpeed += dataRoleLevelVO.InputRotationSpeed;
-		attributes.AvatarRotationSpeed += dataRoleLevelVO.AvatarRotationSpeed;
-		attributes.InputAvatarRotationSpeed += dataRoleLevelVO.InputAvatarRotationSpeed;
-		attributes.MaxAvatarFloorRotation += dataRoleLevelVO.MaxAvatarFloorRotation;
-		attributes.RoadRotationSpeed0 += dataRoleLevelVO.RoadRotationSpeed0;
-		attributes.RoadRotationSpeed1 += dataRoleLevelVO.RoadRotationSpeed1;
-		attributes.colliderDistance += dataRoleLevelVO.colliderDistance;
+		attributes.InputRotationSpeed += dataSnowboardLevelVO.InputRotationSpeed;
+		attributes.AvatarRotationSpeed += dataSnowboardLevelVO.AvatarRotationSpeed;
+		attributes.InputAvatarRotationSpeed += dataSnowboardLevelVO.InputAvatarRotationSpeed;
+		attributes.MaxAvatarFloorRotation += dataSnowboardLevelVO.MaxAvatarFloorRotation;
+		attributes.RoadRotationSpeed0 += dataSnowboardLevelVO.RoadRotationSpeed0;
+		attributes.RoadRotationSpeed1 += dataSnowboardLevelVO.RoadRotationSpeed1;
+		attributes.colliderDistance += dataSnowboardLevelVO.colliderDistance;
 	}
 
 	/// <summary>
@@ -197,8 +197,8 @@ public class PlayerAvatar : Avatar
 			return;
 		}
 		
-		int dataId = DataItemCenter.GetItemLevel(weaponId);	
-		DataWeaponLevelVO dataWeaponLevelVO = DataCenter.GetDataWeaponLevel(weaponId,dataId);
+		int weaponLevel = DataItemCenter.GetItemLevel(weaponId);	
+		DataWeaponLevelVO dataWeaponLevelVO = DataCenter.GetDataWeaponLevel(weaponId,weaponLevel);
 			
 		attributes.attackForce += dataWeaponLevelVO.attack;
 		attributes.attackWidth += dataWeaponLevelVO.rangeW;	
