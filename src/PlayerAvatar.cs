@@ -776,7 +776,7 @@ public class PlayerAvatar : Avatar
 	{
 		int weaponId = GameDataManager.getVali(G_DataType.FT_DATA_WEAPON);
 		// Weapons 1112 and 1113 use the shield attack; every other weapon uses the stick.
-		if(weaponId == 1112 || weaponId == 1113)
+		if(weaponId == DataItemID.weapon_DunPai_1 || weaponId == DataItemID.weapon_DunPai_2)
 		{
 			return AttackType.AttackShield;
 		}
