@@ -539,20 +539,20 @@ public class PlayerAvatar : Avatar
 	{
 		if(physics.lastChunkBelowHitInfo.chunk != null)
 		{
-			Vector3 hitPo = physics.lastChunkBelowHitInfo.hitPoint;
+			Vector3 hitPoint = physics.lastChunkBelowHitInfo.hitPoint;
 			// Records a new road direction only when the hit point is more than 8 units from
 			// lastRoadHit, shifting the four-entry history so index 0 is the newest.
-			if(Vector2.Distance(lastRoadHit,new Vector2(hitPo.x,hitPo.z)) > 8)
+			if(Vector2.Distance(lastRoadHit,new Vector2(hitPoint.x,hitPoint.z)) > 8)
 			{
-				var road = physics.lastChunkBelowHitInfo.hitForward;
+				var roadForward = physics.lastChunkBelowHitInfo.hitForward;
 				//平滑
 				for(int i=1; i < oldRoadForwardArr.Length; i++)
 				{
 					oldRoadForwardArr[i].x = oldRoadForwardArr[i-1].x;
 					oldRoadForwardArr[i].y = oldRoadForwardArr[i-1].y;
 				}
-				oldRoadForwardArr[0].x = road.x;
-				oldRoadForwardArr[0].y = road.z;
+				oldRoadForwardArr[0].x = roadForward.x;
+				oldRoadForwardArr[0].y = roadForward.z;
 			}
 		}
 	}
@@ -657,12 +657,12 @@ public class PlayerAvatar : Avatar
 		}
 
 		//再次检查任务陷阱
-		PlebsManager npcArrayManager = PlebsManager.instance;
-		List<ItemTrapPlebsBase> activePlebsList = npcArrayManager.GetTrapPlebsList();
-		count = activePlebsList.Count;
+		PlebsManager plebsManager = PlebsManager.instance;
+		List<ItemTrapPlebsBase> trapPlebsList = plebsManager.GetTrapPlebsList();
+		count = trapPlebsList.Count;
 		for(forI = 0; forI < count; forI++)
 		{
-			ItemTrapPlebsBase trapNpc = activePlebsList[forI];
+			ItemTrapPlebsBase trapNpc = trapPlebsList[forI];
 			if(trapNpc.gameObj.activeSelf && CheckAttackRect(hitInfo.hitForward, trapNpc.model.position - trans.position, true))
 			{
 				if(flags.isTeach && !flags.teachAllowGhostLock)
