@@ -173,22 +173,22 @@ public class PlayerAvatarAnimationBase : AvatarAnimation
 	void UpdateTrackRotation()
 	{
 		// Rounds to 0.1 steps. E.g. 0.34 becomes 3, then 0.3.
-		var mayBeRotation = MathUtils.RoundToInt(GetInputHorizontalRotation()*ROTATION_SMOOTH_PRECISION)/ROTATION_SMOOTH_PRECISION;
+		var roundedRotation = MathUtils.RoundToInt(GetInputHorizontalRotation()*ROTATION_SMOOTH_PRECISION)/ROTATION_SMOOTH_PRECISION;
 		
 		// The index keeps growing; the modulo wraps it into the buffer.
-		smoothedValues[(smoothedValuesIndex++)%smoothedValues.Length] = mayBeRotation;
+		smoothedValues[(smoothedValuesIndex++)%smoothedValues.Length] = roundedRotation;
 		
 		if(avatar.physics.lastChunkBelowHitInfo.chunk != null && avatarOnFloor){
 			//目标 roatation
-			var mayBeTargetRotation = 0.0f;
-			for (var mayBeIndex = smoothedValues.Length - 1; mayBeIndex >= 0; --mayBeIndex)
-				mayBeTargetRotation += smoothedValues[mayBeIndex];
-			mayBeTargetRotation /= smoothedValues.Length;
+			var targetRotation = 0.0f;
+			for (var i = smoothedValues.Length - 1; i >= 0; --i)
+				targetRotation += smoothedValues[i];
+			targetRotation /= smoothedValues.Length;
 			
 			//限定板子倾斜角度
 			var newTrackRotation = 0.0f;
 			// Average times 45 gives degrees. E.g. 0.5 gives 22.5, capped at ±45.
-			newTrackRotation = MathUtils.Clamp(newTrackRotation+mayBeTargetRotation*45, -45, 45);
+			newTrackRotation = MathUtils.Clamp(newTrackRotation+targetRotation*45, -45, 45);
 		
 			// At 180 deg/s a full sweep from -45 to 45 takes 0.5 s.
 			lastTrackRotation = MathUtils.MoveTowards(lastTrackRotation, newTrackRotation, TRACK_ROTATION_SPEED * Time.deltaTime);
