@@ -48,10 +48,10 @@ public class PlayerAvatarAdrenaline : MonoBehaviour {
 		{
 			sprintIncreaseTimeout -= Time.deltaTime;
 
-			BaseItem tempBaseItem;
+			BaseItem nearMissItem;
 			string nearMissTag;
 
-			if(NearMiss(out tempBaseItem,out nearMissTag))
+			if(NearMiss(out nearMissItem,out nearMissTag))
 			{
 				ModifyAdrenaline(0);
 
