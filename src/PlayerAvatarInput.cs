@@ -134,14 +134,14 @@ public class PlayerAvatarInput : AvatarInput
         var horTarget = 0;
         if (Input.touches.Length > 0)
         {
-            Touch tch = Input.touches[0];
-            if (tch.position.y < Screen.height * dirHeightScale)
+            Touch touch = Input.touches[0];
+            if (touch.position.y < Screen.height * dirHeightScale)
             {
-                if (tch.position.x < Screen.width * dirWidthScale)
+                if (touch.position.x < Screen.width * dirWidthScale)
                 {
                     horTarget = -1;
                 }
-                else if (tch.position.x > Screen.width * (1 - dirWidthScale))
+                else if (touch.position.x > Screen.width * (1 - dirWidthScale))
                 {
                     horTarget = 1;
                 }
