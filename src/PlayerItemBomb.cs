@@ -77,9 +77,9 @@ public class PlayerItemBomb : MonoBehaviour {
             // becomes true.
             float timeWeight = Mathf.Min(timeCurr / timeTotal, 1);
             // Nested lerps evaluate the quadratic Bezier at timeWeight.
-            Vector3 vec = Vector3.Lerp(Vector3.Lerp(startVec, centerVec, timeWeight),
+            Vector3 bombPosition = Vector3.Lerp(Vector3.Lerp(startVec, centerVec, timeWeight),
                 Vector3.Lerp(centerVec, endVec, timeWeight), timeWeight);
-            transform.position = vec;
+            transform.position = bombPosition;
 
             if (timeWeight == 1)
             {
@@ -89,12 +89,12 @@ public class PlayerItemBomb : MonoBehaviour {
                 List<NpcAvatar> npcList = NpcManager.Instance.activeNpcs;
                 for (int i = 0; i < npcList.Count; i++)
                 {
-                    NpcAvatar item = npcList[i];
-                    if(item.Alive)
+                    NpcAvatar npc = npcList[i];
+                    if(npc.Alive)
                     {
-                        if(Vector3.Distance(item.transform.position, vec) < bombDistance)
+                        if(Vector3.Distance(npc.transform.position, bombPosition) < bombDistance)
                         {
-                            OnHitPlayer(item);
+                            OnHitPlayer(npc);
                         }
                     }
                 }
