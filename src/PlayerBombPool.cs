@@ -148,21 +148,21 @@ public class PlayerBombPool : MonoBehaviour
 	
 	public PlayerItemBomb CreatBomb()
 	{
-		GameObject tempObj=null;	
+		GameObject bombObj=null;	
 		if(bombBackupList.Count>0)
 		{				
 			// Taking from the end means RemoveAt shifts nothing.
-			tempObj=bombBackupList[bombBackupList.Count-1];
+			bombObj=bombBackupList[bombBackupList.Count-1];
 			bombBackupList.RemoveAt(bombBackupList.Count-1);
-			tempObj.SetActive(true);
+			bombObj.SetActive(true);
 		}
 		else
 		{
 			//newly made
-			tempObj = Instantiate(prefabObj) as GameObject;		
+			bombObj = Instantiate(prefabObj) as GameObject;		
 		}
 		
-		PlayerItemBomb item = tempObj.GetComponent<PlayerItemBomb>();
+		PlayerItemBomb item = bombObj.GetComponent<PlayerItemBomb>();
 		bombActiveList.Add(item);
 		
 
