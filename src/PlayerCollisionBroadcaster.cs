@@ -49,28 +49,28 @@ public class PlayerCollisionBroadcaster : MonoBehaviour
     /// While Update is iterating, changes are queued so the lists are not modified mid-loop. A
     /// pending removal and a new add cancel each other.
     /// </summary>
-    public void Register(PlayerCollisionReceiver emitter)
+    public void Register(PlayerCollisionReceiver receiver)
     {
         if (!updating)
         {
-            receivers[(int)emitter.collisionLayer].Add(emitter);
+            receivers[(int)receiver.collisionLayer].Add(receiver);
         }
         else
         {
-            if (receiversToRemove.Contains(emitter))
-                receiversToRemove.Remove(emitter);
+            if (receiversToRemove.Contains(receiver))
+                receiversToRemove.Remove(receiver);
             else
-                receiversToAdd.Add(emitter);
+                receiversToAdd.Add(receiver);
         }
     }
 
 
-    public void Unregister(PlayerCollisionReceiver emitter)
+    public void Unregister(PlayerCollisionReceiver receiver)
     {
         if (!updating)
         {
-            var list = receivers[(int)emitter.collisionLayer];
-            int ind = list.IndexOf(emitter);
+            var list = receivers[(int)receiver.collisionLayer];
+            int ind = list.IndexOf(receiver);
             if (ind >= 0)
             {
                 // Swap-with-last removal: constant time but list order is not kept.
@@ -80,10 +80,10 @@ public class PlayerCollisionBroadcaster : MonoBehaviour
         }
         else
         {
-            if (receiversToAdd.Contains(emitter))
-                receiversToAdd.Remove(emitter);
+            if (receiversToAdd.Contains(receiver))
+                receiversToAdd.Remove(receiver);
             else
-                receiversToRemove.Add(emitter);
+                receiversToRemove.Add(receiver);
         }
     }
 
@@ -133,7 +133,7 @@ public class PlayerCollisionBroadcaster : MonoBehaviour
     /// </summary>
     public void TestCollision(PlayerCollisionLayer layer, float layerRadius, string tagFilter)
     {
-        Vector3 tpos = trans.TransformPoint(offset);
+        Vector3 center = trans.TransformPoint(offset);
         var recList = receivers[(int)layer];
         for (int i = recList.Count - 1; i >= 0; i--)
         {
@@ -144,7 +144,7 @@ public class PlayerCollisionBroadcaster : MonoBehaviour
             {
                 // Spheres overlap when squared distance is below the squared sum of radii, e.g.
                 // radii 1 and 1 hit under a distance of 2.
-                if ((rec.position - tpos).sqrMagnitude < (layerRadius + rec.radius) * (layerRadius + rec.radius))
+                if ((rec.position - center).sqrMagnitude < (layerRadius + rec.radius) * (layerRadius + rec.radius))
                 {
                     BaseItem item;
                     Avatar npc;
