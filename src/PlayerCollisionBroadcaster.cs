@@ -36,8 +36,8 @@ public class PlayerCollisionBroadcaster : MonoBehaviour
     {
         trans = transform;
         this.player = player;
-        receivers = new List<PlayerCollisionReceiver>[3];
-        for (int i = 0; i < 3; i++)
+        receivers = new List<PlayerCollisionReceiver>[(int)PlayerCollisionLayer.Count];
+        for (int i = 0; i < (int)PlayerCollisionLayer.Count; i++)
             receivers[i] = new List<PlayerCollisionReceiver>(STARTING_QUEUE_SIZE);
     }
 
@@ -97,7 +97,7 @@ public class PlayerCollisionBroadcaster : MonoBehaviour
         if (!player.physics.IsCharControllerEnabled()) return;
 
         updating = true;
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < (int)PlayerCollisionLayer.Count; i++)
         {
             var layer = (PlayerCollisionLayer)i;
             float layerRadius = 0;
