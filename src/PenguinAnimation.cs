@@ -108,7 +108,7 @@ public class PenguinAnimation : MonoBehaviour {
 			jumpHeight = Random.Range(0,1.25f);
 			// minIdleTime should exceed 0.35 s plus the event length, or the range inverts; for
 			// example, 1.5 s with a jump gives a start between 0.35 and 1.1.
-			nextEventStart = Random.Range(0.35f, minIdleTime-((int)action==0?JUMP_LENGTH:TURN_LENGTH));
+			nextEventStart = Random.Range(0.35f, minIdleTime-(action==PenguinAction.JUMP?JUMP_LENGTH:TURN_LENGTH));
 		}
 	}
 }
