@@ -89,7 +89,7 @@ public class ItemsBundle : MonoBehaviour
     public void OnDrawGizmosSelected()
     {
         // A radius of zero or less hides the spawner check sphere.
-        if ((double)this.spanwerCheckRadius > 0.0)
+        if (this.spanwerCheckRadius > 0f)
         {
             Gizmos.color = Color.cyan;
             Gizmos.DrawWireSphere(base.transform.position + this.spanwerCheckOffset, this.spanwerCheckRadius);
