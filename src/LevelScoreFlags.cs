@@ -126,7 +126,7 @@ public class LevelScoreFlags
 
     public void AddJump()
     {
-        float speed = (float)jumpScoreSpeed;
+        float speed = jumpScoreSpeed;
         speed *= Time.deltaTime;
         // Rounding up gives at least one point on every airborne frame, for example ceil(1000 ×
         // 0.016) = 16.
