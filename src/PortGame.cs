@@ -307,8 +307,7 @@ public class PortGame : MonoBehaviour, IPortGame {
     AutoSelectEquipUtil.instance.SelectWeapon(_chooseEquipOrNot);
   }
   public Vector3 CameraFollowPlayer_Instance_GetUIPoint(float _gap) {
-    Vector3 vec3 = CameraFollowPlayer.Instance.GetUIPoint(CharHelper.GetAvatar().trans, _gap);
-    return vec3;
+    return CameraFollowPlayer.Instance.GetUIPoint(CharHelper.GetAvatar().trans, _gap);
   }
   public void CameraVersusStartSetSkip() {
     if (CameraVersusStartMovie.instance) {
@@ -367,7 +366,7 @@ public class PortGame : MonoBehaviour, IPortGame {
         player.flags.energy = Mathf.Min(player.flags.energy + val, player.attributes.energyMax);
         SoundManager.Instance.PlayFx<SndIdInGame>(SndIdInGame.EnergyCollect);
         tipPos = CameraFollowPlayer.Instance.GetUIPoint(CharHelper.GetAvatar().trans, 1.6f);
-        PortMgr.portUI.GameViewRepeatTip(ItemRepeatType.Energy, Mathf.RoundToInt(val), tipPos);
+        PortMgr.portUI.GameViewRepeatTip(ItemRepeatType.Energy, val, tipPos);
         break;
       case ItemRepeatType.Snowman:
         break;
