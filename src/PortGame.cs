@@ -295,7 +295,7 @@ public class PortGame : MonoBehaviour, IPortGame {
   private ItemRepeatType rewardType;
   private float vecY;
   // When the fruit collect sound last played; it plays at most once a tenth of a second.
-  private float acc_CurrTime = 0f;
+  private float lastFruitSoundTime = 0f;
 
   public void SelectPlayer(bool _chooseEquipOrNot) {
     AutoSelectEquipUtil.instance.SelectPlayer(_chooseEquipOrNot);
@@ -344,8 +344,8 @@ public class PortGame : MonoBehaviour, IPortGame {
   }
   public void ShowKillNpcRewardSprite() {
     PlayerAvatar player = CharHelper.GetAvatar();
-    int val = 20;
-    var acc_DelayTime = 0.1f;
+    int energyBonus = 20;
+    var fruitSoundInterval = 0.1f;
 
 
     Vector3 tipPos;
@@ -354,8 +354,8 @@ public class PortGame : MonoBehaviour, IPortGame {
         //检测音符和动画效果
         LevelMgr.instance.starFlags.bananaCount += 1;
         LevelMgr.instance.comboFlags.AddFruit();
-        if ((acc_CurrTime + acc_DelayTime) < Time.time) {
-          acc_CurrTime = Time.time;
+        if ((lastFruitSoundTime + fruitSoundInterval) < Time.time) {
+          lastFruitSoundTime = Time.time;
           SoundManager.Instance.PlayFx<SndIdInGame>(SndIdInGame.collectfruit);//爆炸-碰撞音
         }
         tipPos = CameraFollowPlayer.Instance.GetUIPoint(CharHelper.GetAvatar().trans, 1.6f);
@@ -363,10 +363,10 @@ public class PortGame : MonoBehaviour, IPortGame {
         break;
       case ItemRepeatType.Energy:
         //检测能量加成显示效果
-        player.flags.energy = Mathf.Min(player.flags.energy + val, player.attributes.energyMax);
+        player.flags.energy = Mathf.Min(player.flags.energy + energyBonus, player.attributes.energyMax);
         SoundManager.Instance.PlayFx<SndIdInGame>(SndIdInGame.EnergyCollect);
         tipPos = CameraFollowPlayer.Instance.GetUIPoint(CharHelper.GetAvatar().trans, 1.6f);
-        PortMgr.portUI.GameViewRepeatTip(ItemRepeatType.Energy, val, tipPos);
+        PortMgr.portUI.GameViewRepeatTip(ItemRepeatType.Energy, energyBonus, tipPos);
         break;
       case ItemRepeatType.Snowman:
         break;
@@ -374,8 +374,8 @@ public class PortGame : MonoBehaviour, IPortGame {
         //检测音符和动画效果
         LevelMgr.instance.starFlags.pineappleCount += 1;
         LevelMgr.instance.comboFlags.AddFruit();
-        if ((acc_CurrTime + acc_DelayTime) < Time.time) {
-          acc_CurrTime = Time.time;
+        if ((lastFruitSoundTime + fruitSoundInterval) < Time.time) {
+          lastFruitSoundTime = Time.time;
           SoundManager.Instance.PlayFx<SndIdInGame>(SndIdInGame.collectfruit);//爆炸-碰撞音
         }
         tipPos = CameraFollowPlayer.Instance.GetUIPoint(CharHelper.GetAvatar().trans, 1.6f);
@@ -385,8 +385,8 @@ public class PortGame : MonoBehaviour, IPortGame {
         //检测音符和动画效果
         LevelMgr.instance.starFlags.strawberryCount += 1;
         LevelMgr.instance.comboFlags.AddFruit();
-        if ((acc_CurrTime + acc_DelayTime) < Time.time) {
-          acc_CurrTime = Time.time;
+        if ((lastFruitSoundTime + fruitSoundInterval) < Time.time) {
+          lastFruitSoundTime = Time.time;
           SoundManager.Instance.PlayFx<SndIdInGame>(SndIdInGame.collectfruit);//爆炸-碰撞音
         }
         tipPos = CameraFollowPlayer.Instance.GetUIPoint(CharHelper.GetAvatar().trans, 1.6f);
