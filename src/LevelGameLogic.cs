@@ -99,61 +99,61 @@ public class LevelGameLogic
 		LevelStarType starType = levelVO.starType;
 		// Each entry of the star value array is the goal for one star index, and CheckStar uses
 		// that index as a slot in starComplete.
-		int[] arr = levelVO.StarValue();
-		int v;
-		for (int i = 0; i < arr.Length; i++)
+		int[] starValues = levelVO.StarValue();
+		int starValue;
+		for (int i = 0; i < starValues.Length; i++)
 		{
-			v = arr[i];
+			starValue = starValues[i];
 			switch (starType)
 			{
 				case LevelStarType.Gold:
-					CheckStar(i, starFlags.goldCount >= v );
-					AddItemPro(starType,starFlags.goldCount,v,StarCoverType.BigCover);
+					CheckStar(i, starFlags.goldCount >= starValue );
+					AddItemPro(starType,starFlags.goldCount,starValue,StarCoverType.BigCover);
 					break;
 				case LevelStarType.Star:
 					break;
 				case LevelStarType.Time:
 					// Survival time goals are only granted at the end, because gameTimeCurr rises
 					// throughout the run.
-					CheckStar(i, isEnd && levelFlags.gameTimeCurr >= v);
-					AddItemPro(starType, Mathf.FloorToInt(levelFlags.gameTimeCurr), v, StarCoverType.SmallCover);
+					CheckStar(i, isEnd && levelFlags.gameTimeCurr >= starValue);
+					AddItemPro(starType, Mathf.FloorToInt(levelFlags.gameTimeCurr), starValue, StarCoverType.SmallCover);
 					break;
 				case LevelStarType.TimeLess:
 					// Beat-the-clock goals need the end as well, otherwise a run would pass at its
 					// start with a time near zero.
-					CheckStar(i, isEnd && levelFlags.gameTimeCurr < v);
-					AddItemPro(starType, Mathf.FloorToInt(levelFlags.gameTimeCurr), v, StarCoverType.BigCover);
+					CheckStar(i, isEnd && levelFlags.gameTimeCurr < starValue);
+					AddItemPro(starType, Mathf.FloorToInt(levelFlags.gameTimeCurr), starValue, StarCoverType.BigCover);
 					break;
 				case LevelStarType.FruitBanana:
-					CheckStar(i, starFlags.bananaCount >= v);
-					AddItemPro(starType, starFlags.bananaCount, v, StarCoverType.BigCover);
+					CheckStar(i, starFlags.bananaCount >= starValue);
+					AddItemPro(starType, starFlags.bananaCount, starValue, StarCoverType.BigCover);
 					break;
 				case LevelStarType.FruitPineapple:
-					CheckStar(i, starFlags.pineappleCount >= v);
-					AddItemPro(starType, starFlags.pineappleCount, v, StarCoverType.BigCover);
+					CheckStar(i, starFlags.pineappleCount >= starValue);
+					AddItemPro(starType, starFlags.pineappleCount, starValue, StarCoverType.BigCover);
 					break;
 				case LevelStarType.FruitStrawberry:
-					CheckStar(i, starFlags.strawberryCount >= v);
-					AddItemPro(starType, starFlags.strawberryCount, v, StarCoverType.BigCover);
+					CheckStar(i, starFlags.strawberryCount >= starValue);
+					AddItemPro(starType, starFlags.strawberryCount, starValue, StarCoverType.BigCover);
 					break;
 				case LevelStarType.FruitPingMin:
-					CheckStar(i, starFlags.pingMinCount >= v);
-					AddItemPro(starType, starFlags.pingMinCount, v, StarCoverType.BigCover);
+					CheckStar(i, starFlags.pingMinCount >= starValue);
+					AddItemPro(starType, starFlags.pingMinCount, starValue, StarCoverType.BigCover);
 					break;
 				case LevelStarType.Ranking:
 					int rank = CharHelper.GetAvatarFlags().rankingCurr;
 					// A rank of zero is treated as no rank yet, so it never counts as finishing
 					// within the goal.
-					CheckStar(i, isEnd && rank > 0 && rank <= v);
-					AddItemPro(starType, rank, v, StarCoverType.BigCover);
+					CheckStar(i, isEnd && rank > 0 && rank <= starValue);
+					AddItemPro(starType, rank, starValue, StarCoverType.BigCover);
 					break;
 				case LevelStarType.Distance:
-					CheckStar(i, CharHelper.GetAvatarFlags().travelledDistance >= v);
-					AddItemPro(starType, Mathf.FloorToInt( CharHelper.GetAvatarFlags().travelledDistance), v, StarCoverType.BigCover);
+					CheckStar(i, CharHelper.GetAvatarFlags().travelledDistance >= starValue);
+					AddItemPro(starType, Mathf.FloorToInt( CharHelper.GetAvatarFlags().travelledDistance), starValue, StarCoverType.BigCover);
 					break;
             case LevelStarType.PhonePower:
                 // PhonePower only feeds the progress display and never completes a star.
-                AddItemPro(starType, CharHelper.GetAvatarFlags().phoneCost, v,StarCoverType.BigCover);
+                AddItemPro(starType, CharHelper.GetAvatarFlags().phoneCost, starValue,StarCoverType.BigCover);
                     break;
 
 				default:
@@ -462,22 +462,22 @@ public class LevelGameLogic
 		// counts and the lowest for Time.
 		for (int i = 0; i < itemProList.Count; i++)
 		{
-			LevelCollectVO ic = itemProList[i];
-			if (ic.type == starType )
+			LevelCollectVO collectVO = itemProList[i];
+			if (collectVO.type == starType )
 			{
-				ic.curr = currVal;
+				collectVO.curr = currVal;
 				if (starCoverType == StarCoverType.BigCover)
 				{
-					if (starVal > ic.total)
+					if (starVal > collectVO.total)
 					{
-						ic.total = starVal;
+						collectVO.total = starVal;
 					}
 				}
 				else if (starCoverType == StarCoverType.SmallCover)
 				{
-					if (starVal < ic.total)
+					if (starVal < collectVO.total)
 					{
-						ic.total = starVal;
+						collectVO.total = starVal;
 					}
 				}
 
