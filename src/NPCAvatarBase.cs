@@ -87,17 +87,17 @@ public class NPCAvatarBase : Avatar {
 	{
 		HowinLog.Log ("---SetRoadSpeedList", str);
 
-		string[] strArr1 = str.Split (';');
-		if (strArr1.Length == 1) {
-			SetRoadSpeed(strArr1[0].Split (','), 0);
+		string[] groups = str.Split (';');
+		if (groups.Length == 1) {
+			SetRoadSpeed(groups[0].Split (','), 0);
 		} else {
 			int randVal = Random.Range(0, 100);
-			int curr = 0;
-			for (int i = 0; i < strArr1.Length; i++) {
-				string[] arr = strArr1[i].Split (',');
-				curr += int.Parse(arr [arr.Length-1]);
-				if(randVal <= curr || i == strArr1.Length - 1){
-					SetRoadSpeed (arr, -1);
+			int weightSum = 0;
+			for (int i = 0; i < groups.Length; i++) {
+				string[] group = groups[i].Split (',');
+				weightSum += int.Parse(group [group.Length-1]);
+				if(randVal <= weightSum || i == groups.Length - 1){
+					SetRoadSpeed (group, -1);
 					break;
 				}
 			}
@@ -135,7 +135,7 @@ public class NPCAvatarBase : Avatar {
 	{
 		var playerAvatar = CharHelper.GetAvatar();
 		// Positive when this rival is ahead of the player; without a player the gap is not read.
-		var travelledDistance = playerAvatar ? flags.travelledDistance - playerAvatar.flags.travelledDistance : 0f;
+		var distanceAhead = playerAvatar ? flags.travelledDistance - playerAvatar.flags.travelledDistance : 0f;
 
 		if (flags.hitType == AvatarHitType.Hurt || flags.hitType == AvatarHitType.Trip)
 		{
@@ -173,7 +173,7 @@ public class NPCAvatarBase : Avatar {
 			// Uses the first band whose distance exceeds the gap, else the last band, so speedArr
 			// needs at least one entry. E.g. bands -20 (1.3), 20 (1.0): 30 m behind gives 1.3.
 			for(int i=0; i<speedArr.Length; i++){
-				if(travelledDistance < speedArr[i].distance){
+				if(distanceAhead < speedArr[i].distance){
 					flags.ghostSpeedMultiplier = speedArr[i].speedMul;
 					hasSpeed = true;
 					break;
