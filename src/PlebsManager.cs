@@ -98,12 +98,12 @@ public class PlebsManager : MonoBehaviour
                 idArr[i, 0] = int.Parse(keyValue[0]);
                 idArr[i, 1] = int.Parse(keyValue[1]);
             }
-            int max = 0;
+            int weightSum = 0;
             int rand = Random.Range(0, 100);
             for (int i = 0; i < arrLen; i++)
             {
-                max += idArr[i, 1];
-                if (rand <= max)
+                weightSum += idArr[i, 1];
+                if (rand <= weightSum)
                 {
                     id = idArr[i, 0];
                     break;
