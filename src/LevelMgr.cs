@@ -25,12 +25,12 @@ public class LevelMgr : MonoBehaviour
         DontDestroyOnLoad(gameObject);
     }
 
-    public void SetCurrLevel(LevelGameType levelGameTypeVal, int ind)
+    public void SetCurrLevel(LevelGameType levelGameTypeVal, int levelIdVal)
     {
         levelGameType = levelGameTypeVal;
-        levelId = ind;
-        GameDataManager.setVal(G_DataType.LEVEL_NUM, ind);
-        GameDataManager.setVal(G_DataType.Game_Level, ind);
+        levelId = levelIdVal;
+        GameDataManager.setVal(G_DataType.LEVEL_NUM, levelIdVal);
+        GameDataManager.setVal(G_DataType.Game_Level, levelIdVal);
     }
 
     public LevelGameType GetLevelGameType()
