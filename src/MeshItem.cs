@@ -19,9 +19,9 @@ public class MeshItem : MonoBehaviour {
     ++count;
     this.meshFilter = this.GetComponent<MeshFilter>();
     this.render = this.GetComponent<MeshRenderer>();
-    var _tmpMesh = new Mesh();
-    _tmpMesh.name = "MeshItem_" + count;
-    this.mesh = meshFilter.mesh = _tmpMesh;
+    var newMesh = new Mesh();
+    newMesh.name = "MeshItem_" + count;
+    this.mesh = meshFilter.mesh = newMesh;
   }
 
   /// <summary>
@@ -38,10 +38,10 @@ public class MeshItem : MonoBehaviour {
   /// Geometry is only queued here. Nothing changes on screen until CombineMeshes runs.
   /// </summary>
   public void AddMesh(Mesh itemMesh, Matrix4x4 mat44) {
-    var _combine = new CombineInstance();
-    _combine.mesh = itemMesh;
-    _combine.transform = mat44;
-    meshList.Add(_combine);
+    var combine = new CombineInstance();
+    combine.mesh = itemMesh;
+    combine.transform = mat44;
+    meshList.Add(combine);
   }
   public void AddMaterial(Material[] itemMaterialList) {
     this.render.sharedMaterials = itemMaterialList;

@@ -56,26 +56,26 @@ public class MeshItemPool : MonoBehaviour, IHowinPoolCreat<MeshItem> {
   }
 
   private void SetCurrDict(int trackCount) {
-    string _name = trackCount.ToString();
+    string dictName = trackCount.ToString();
     // Only changes currDict when the name differs. currDictName is never assigned here, so the
     // lookup runs on every call.
-    if (currDictName != _name) {
-      if (!meshData.TryGetValue(_name, out currDict)) {
+    if (currDictName != dictName) {
+      if (!meshData.TryGetValue(dictName, out currDict)) {
         currDict = new Dictionary<string, MeshItem>();
-        meshData.Add(_name, currDict);
+        meshData.Add(dictName, currDict);
       }
     }
   }
   private void SetCurrItem(MeshItemVO itemModel) {
-    string _name = itemModel.materialName;
+    string materialName = itemModel.materialName;
     // Items that share a material name share one MeshItem. The material list of the first item
     // seen with that name is the one kept.
-    if (currItemName != _name) {
-      if (!currDict.TryGetValue(_name, out currItem)) {
+    if (currItemName != materialName) {
+      if (!currDict.TryGetValue(materialName, out currItem)) {
         // Items come from the pool, so an item may already hold a mesh from an earlier track.
         currItem = meshItemPool.ShowItem();
         currItem.AddMaterial(itemModel.materialList);
-        currDict.Add(_name, currItem);
+        currDict.Add(materialName, currItem);
       }
     }
   }
