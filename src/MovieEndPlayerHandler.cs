@@ -58,17 +58,17 @@ public class MovieEndPlayerHandler : MovieEndHandler {
     // Movement is stopped before the transform is set, so the fixed stop pose is not moved again.
     MainMenuPlayerMove.instance.StopMove();
 
-    var p = this.transform;
-    p.localPosition = playerStopPos;
-    p.localRotation = Quaternion.Euler(playerStopRot);
+    var playerTrans = this.transform;
+    playerTrans.localPosition = playerStopPos;
+    playerTrans.localRotation = Quaternion.Euler(playerStopRot);
 
     MainMenuPlayer.instance.MovieStop();
     MainMenuPlayer.instance.PlayeDown();
 
-    var sn = MainMenuPlayer.instance.snowboard;
-    sn.localPosition = snowboardStopPos;
-    sn.localRotation = Quaternion.Euler(snowboardStopRot);
-    sn.localScale = snowboardStopScale;
+    var snowboard = MainMenuPlayer.instance.snowboard;
+    snowboard.localPosition = snowboardStopPos;
+    snowboard.localRotation = Quaternion.Euler(snowboardStopRot);
+    snowboard.localScale = snowboardStopScale;
     MainMenuPlayer.instance.GotoStop();
 
     // Disabled so a countdown armed earlier cannot call PlayeDown a second time.
