@@ -45,8 +45,8 @@ public class SpearController : MonoBehaviour {
 				// The miss radius grows as precision drops: at 70% it is up to 6 × 0.3 = 1.8
 				// units, plus one unit up or down.
 				Vector2 inCircle = UnityEngine.Random.insideUnitCircle*6*(1-trapShootPrecision);
-                float random = UnityEngine.Random.value > 0.5f ? 1 : -1;//意向反向
-                targetPoint += new Vector3(inCircle.x, random, inCircle.y);
+                float offsetY = UnityEngine.Random.value > 0.5f ? 1 : -1;//意向反向
+                targetPoint += new Vector3(inCircle.x, offsetY, inCircle.y);
             }
 			// Unparented so the spear flies in world space; ResetSpearPosition reattaches it.
 			spear.transform.parent=null;
