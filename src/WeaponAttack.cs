@@ -34,8 +34,8 @@ public class WeaponAttack : MonoBehaviour
 		PlayAnim(animStop);
 	}
 	
-	private void PlayAnim(string str)
+	private void PlayAnim(string stateName)
 	{
-		anim.Play(str);
+		anim.Play(stateName);
 	}
 }
