@@ -57,12 +57,12 @@ public class ItemsBundle : MonoBehaviour
 
     public void AddItemReferenceProxy(ItemBundleReferenceData itemReference)
     {
-        GameObject gameObject = new GameObject();
-        gameObject.transform.parent = base.transform;
-        gameObject.transform.localPosition = itemReference.position;
-        gameObject.transform.localScale = itemReference.scale;
-        gameObject.transform.localRotation = itemReference.rotation;
-        ItemBundleReference itemBundleReference = gameObject.AddComponent<ItemBundleReference>();
+        GameObject proxy = new GameObject();
+        proxy.transform.parent = base.transform;
+        proxy.transform.localPosition = itemReference.position;
+        proxy.transform.localScale = itemReference.scale;
+        proxy.transform.localRotation = itemReference.rotation;
+        ItemBundleReference itemBundleReference = proxy.AddComponent<ItemBundleReference>();
         itemBundleReference.itemId = itemReference.itemId;
         itemBundleReference.snapToFloor = itemReference.snapToFloor;
         itemBundleReference.optional = itemReference.optional;
@@ -71,13 +71,13 @@ public class ItemsBundle : MonoBehaviour
 
     public void AddPointBelowFloorProxy(Vector3 position)
     {
-        GameObject gameObject = new GameObject();
-        gameObject.name = "PointBelowFloor";
-        gameObject.transform.parent = base.transform;
-        gameObject.transform.localScale = Vector3.one;
-        gameObject.transform.localRotation = Quaternion.identity;
-        gameObject.transform.localPosition = position;
-        gameObject.AddComponent<ItemBundleCheckPointBelowFloor>();
+        GameObject proxy = new GameObject();
+        proxy.name = "PointBelowFloor";
+        proxy.transform.parent = base.transform;
+        proxy.transform.localScale = Vector3.one;
+        proxy.transform.localRotation = Quaternion.identity;
+        proxy.transform.localPosition = position;
+        proxy.AddComponent<ItemBundleCheckPointBelowFloor>();
     }
 
     public void UpdateAndRemoveProxies()
@@ -113,23 +113,23 @@ public class ItemsBundle : MonoBehaviour
 
     private void UpdateItemBundleReferences(bool removeAfter)
     {
-        ItemBundleReference[] componentsInChildren = base.GetComponentsInChildren<ItemBundleReference>();
+        ItemBundleReference[] references = base.GetComponentsInChildren<ItemBundleReference>();
         // The array is rebuilt from the current children, so with no proxies it becomes empty and
         // the stored items are lost.
-        this.items = new ItemBundleReferenceData[componentsInChildren.Length];
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        this.items = new ItemBundleReferenceData[references.Length];
+        for (int i = 0; i < references.Length; i++)
         {
             this.items[i] = new ItemBundleReferenceData();
-            this.items[i].itemId = componentsInChildren[i].itemId;
-            this.items[i].optional = componentsInChildren[i].optional;
-            this.items[i].snapToFloor = componentsInChildren[i].snapToFloor;
-            this.items[i].position = componentsInChildren[i].transform.localPosition;
-            this.items[i].rotation = componentsInChildren[i].transform.localRotation;
-            this.items[i].scale = componentsInChildren[i].transform.localScale;
+            this.items[i].itemId = references[i].itemId;
+            this.items[i].optional = references[i].optional;
+            this.items[i].snapToFloor = references[i].snapToFloor;
+            this.items[i].position = references[i].transform.localPosition;
+            this.items[i].rotation = references[i].transform.localRotation;
+            this.items[i].scale = references[i].transform.localScale;
         }
         if (removeAfter)
         {
-            foreach (ItemBundleReference itemBundleReference in componentsInChildren)
+            foreach (ItemBundleReference itemBundleReference in references)
             {
                 UnityEngine.Object.DestroyImmediate(itemBundleReference.gameObject);
             }
@@ -138,16 +138,16 @@ public class ItemsBundle : MonoBehaviour
 
     private void UpdateCheckPointsBelowFloor(bool removeAfter)
     {
-        ItemBundleCheckPointBelowFloor[] componentsInChildren = base.GetComponentsInChildren<ItemBundleCheckPointBelowFloor>();
+        ItemBundleCheckPointBelowFloor[] checkPoints = base.GetComponentsInChildren<ItemBundleCheckPointBelowFloor>();
         // Same rule as items: no floor proxies clears every stored point.
-        this.checkPointsBelowFloor = new Vector3[componentsInChildren.Length];
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        this.checkPointsBelowFloor = new Vector3[checkPoints.Length];
+        for (int i = 0; i < checkPoints.Length; i++)
         {
-            this.checkPointsBelowFloor[i] = componentsInChildren[i].transform.localPosition;
+            this.checkPointsBelowFloor[i] = checkPoints[i].transform.localPosition;
         }
         if (removeAfter)
         {
-            foreach (ItemBundleCheckPointBelowFloor itemBundleCheckPointBelowFloor in componentsInChildren)
+            foreach (ItemBundleCheckPointBelowFloor itemBundleCheckPointBelowFloor in checkPoints)
             {
                 UnityEngine.Object.DestroyImmediate(itemBundleCheckPointBelowFloor.gameObject);
             }
