@@ -61,7 +61,7 @@ public class NPCAvatarBase : Avatar {
 	
 	float speedTimeCurr = 0;
 	int speedIndex = 0;
-	int speedGroupInd = 0;
+	int speedIndexListInd = 0;
 	RoadGhostSpeedItem[] speedGroup;
 	RoadOtherBuildVO roadGhostBuildVO;
 	public void InitRoadGhostBuildVO(RoadOtherBuildVO roadGhostBuildVOVal){
@@ -127,7 +127,7 @@ public class NPCAvatarBase : Avatar {
 			// A sequential list needs at least two entries. E.g. "2,3,1,4,-2" gives speed 2 for 3
 			// s, then speed 1 for 4 s.
 			speedTimeCurr = speedIndexList [1];
-			speedGroupInd = 0;
+			speedIndexListInd = 0;
 		}
 	}
 
@@ -151,13 +151,13 @@ public class NPCAvatarBase : Avatar {
 					if(npcSpeedType == NPCAvatarSpeedType.顺序){
 						// Past the end of the list the index stops moving, so the last speed is
 						// kept.
-						if(speedGroupInd < speedIndexList.Length){
-							speedGroupInd += 2;
-							if(speedGroupInd < speedIndexList.Length){
-								speedIndex = speedIndexList[speedGroupInd];
+						if(speedIndexListInd < speedIndexList.Length){
+							speedIndexListInd += 2;
+							if(speedIndexListInd < speedIndexList.Length){
+								speedIndex = speedIndexList[speedIndexListInd];
 							}
-							if((speedGroupInd+1) < speedIndexList.Length){
-								speedTimeCurr = speedIndexList[speedGroupInd+1];
+							if((speedIndexListInd+1) < speedIndexList.Length){
+								speedTimeCurr = speedIndexList[speedIndexListInd+1];
 							}
 						}
 					}else{
