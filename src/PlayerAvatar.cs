@@ -132,7 +132,7 @@ public class PlayerAvatar : Avatar
 		// The item level (1 to 5) picks one of the five per-level ids; it is clamped, so a level of
 		// 7 uses level5Id and a level below 1 uses level1Id.
 		int dataId = DataItemCenter.GetItemLevel(avatarId) - 1;
-		int[] data = new int[]
+		int[] levelIds = new int[]
 		{
 			dataRoleVO.level1Id,
 			dataRoleVO.level2Id,
@@ -140,8 +140,8 @@ public class PlayerAvatar : Avatar
 			dataRoleVO.level4Id,
 			dataRoleVO.level5Id,
 		};
-		dataId = Mathf.Clamp(dataId, 0, data.Length - 1);
-		dataId = data[dataId];
+		dataId = Mathf.Clamp(dataId, 0, levelIds.Length - 1);
+		dataId = levelIds[dataId];
 		DataRoleLevelVO dataRoleLevelVO = DataCenter.GetDataRoleLevel(dataId);
 
 		attributes.SpeedVersusStartAdd += dataRoleLevelVO.SpeedVersusStartAdd;
@@ -153,36 +153,36 @@ public class PlayerAvatar : Avatar
 	void CopySnowboard()
 	{
 		int snowboardId = GameDataManager.getVali(G_DataType.FT_DATA_SNOWBOARD);
-		DataSnowboardVO dataRoleVO = DataCenter.GetDataSnowboard(snowboardId);
+		DataSnowboardVO dataSnowboardVO = DataCenter.GetDataSnowboard(snowboardId);
 		int dataId = DataItemCenter.GetItemLevel(snowboardId) - 1;
-		int[] data = new int[]
+		int[] levelIds = new int[]
 		{
-			dataRoleVO.level1Id,
-			dataRoleVO.level2Id,
-			dataRoleVO.level3Id,
-			dataRoleVO.level4Id,
-			dataRoleVO.level5Id,
+			dataSnowboardVO.level1Id,
+			dataSnowboardVO.level2Id,
+			dataSnowboardVO.level3Id,
+			dataSnowboardVO.level4Id,
+			dataSnowboardVO.level5Id,
 		};
-		dataId = Mathf.Clamp(dataId, 0, data.Length - 1);
-		dataId = data[dataId];
-		DataSnowboardLevelVO dataRoleLevelVO = DataCenter.GetDataSnowboardLevel(dataId);
+		dataId = Mathf.Clamp(dataId, 0, levelIds.Length - 1);
+		dataId = levelIds[dataId];
+		DataSnowboardLevelVO dataSnowboardLevelVO = DataCenter.GetDataSnowboardLevel(dataId);
 
 		// Speed and acceleration multipliers combine by multiplication (1.2 times 1.1 gives 1.32);
 		// the other board stats are added.
-		attributes.engineSpeedMul *= dataRoleLevelVO.engineSpeedMul;
-		attributes.engineAccMul *= dataRoleLevelVO.engineAccMul;
-		attributes.Acceleration += dataRoleLevelVO.Acceleration;
-		attributes.avatarSpeedMax += dataRoleLevelVO.avatarSpeedMax;
-		attributes.avatarSpeedMin += dataRoleLevelVO.avatarSpeedMin;
-		attributes.viewSpeedMax += dataRoleLevelVO.viewSpeedMax;
+		attributes.engineSpeedMul *= dataSnowboardLevelVO.engineSpeedMul;
+		attributes.engineAccMul *= dataSnowboardLevelVO.engineAccMul;
+		attributes.Acceleration += dataSnowboardLevelVO.Acceleration;
+		attributes.avatarSpeedMax += dataSnowboardLevelVO.avatarSpeedMax;
+		attributes.avatarSpeedMin += dataSnowboardLevelVO.avatarSpeedMin;
+		attributes.viewSpeedMax += dataSnowboardLevelVO.viewSpeedMax;
 		
-		attributes.InputRotationSpeed += dataRoleLevelVO.InputRotationSpeed;
-		attributes.AvatarRotationSpeed += dataRoleLevelVO.AvatarRotationSpeed;
-		attributes.InputAvatarRotationSpeed += dataRoleLevelVO.InputAvatarRotationSpeed;
-		attributes.MaxAvatarFloorRotation += dataRoleLevelVO.MaxAvatarFloorRotation;
-		attributes.RoadRotationSpeed0 += dataRoleLevelVO.RoadRotationSpeed0;
-		attributes.RoadRotationSpeed1 += dataRoleLevelVO.RoadRotationSpeed1;
-		attributes.colliderDistance += dataRoleLevelVO.colliderDistance;
+		attributes.InputRotationSpeed += dataSnowboardLevelVO.InputRotationSpeed;
+		attributes.AvatarRotationSpeed += dataSnowboardLevelVO.AvatarRotationSpeed;
+		attributes.InputAvatarRotationSpeed += dataSnowboardLevelVO.InputAvatarRotationSpeed;
+		attributes.MaxAvatarFloorRotation += dataSnowboardLevelVO.MaxAvatarFloorRotation;
+		attributes.RoadRotationSpeed0 += dataSnowboardLevelVO.RoadRotationSpeed0;
+		attributes.RoadRotationSpeed1 += dataSnowboardLevelVO.RoadRotationSpeed1;
+		attributes.colliderDistance += dataSnowboardLevelVO.colliderDistance;
 	}
 
 	/// <summary>
@@ -197,8 +197,8 @@ public class PlayerAvatar : Avatar
 			return;
 		}
 		
-		int dataId = DataItemCenter.GetItemLevel(weaponId);	
-		DataWeaponLevelVO dataWeaponLevelVO = DataCenter.GetDataWeaponLevel(weaponId,dataId);
+		int weaponLevel = DataItemCenter.GetItemLevel(weaponId);	
+		DataWeaponLevelVO dataWeaponLevelVO = DataCenter.GetDataWeaponLevel(weaponId,weaponLevel);
 			
 		attributes.attackForce += dataWeaponLevelVO.attack;
 		attributes.attackWidth += dataWeaponLevelVO.rangeW;	
@@ -539,20 +539,20 @@ public class PlayerAvatar : Avatar
 	{
 		if(physics.lastChunkBelowHitInfo.chunk != null)
 		{
-			Vector3 hitPo = physics.lastChunkBelowHitInfo.hitPoint;
+			Vector3 hitPoint = physics.lastChunkBelowHitInfo.hitPoint;
 			// Records a new road direction only when the hit point is more than 8 units from
 			// lastRoadHit, shifting the four-entry history so index 0 is the newest.
-			if(Vector2.Distance(lastRoadHit,new Vector2(hitPo.x,hitPo.z)) > 8)
+			if(Vector2.Distance(lastRoadHit,new Vector2(hitPoint.x,hitPoint.z)) > 8)
 			{
-				var road = physics.lastChunkBelowHitInfo.hitForward;
+				var roadForward = physics.lastChunkBelowHitInfo.hitForward;
 				//平滑
 				for(int i=1; i < oldRoadForwardArr.Length; i++)
 				{
 					oldRoadForwardArr[i].x = oldRoadForwardArr[i-1].x;
 					oldRoadForwardArr[i].y = oldRoadForwardArr[i-1].y;
 				}
-				oldRoadForwardArr[0].x = road.x;
-				oldRoadForwardArr[0].y = road.z;
+				oldRoadForwardArr[0].x = roadForward.x;
+				oldRoadForwardArr[0].y = roadForward.z;
 			}
 		}
 	}
@@ -657,12 +657,12 @@ public class PlayerAvatar : Avatar
 		}
 
 		//再次检查任务陷阱
-		PlebsManager npcArrayManager = PlebsManager.instance;
-		List<ItemTrapPlebsBase> activePlebsList = npcArrayManager.GetTrapPlebsList();
-		count = activePlebsList.Count;
+		PlebsManager plebsManager = PlebsManager.instance;
+		List<ItemTrapPlebsBase> trapPlebsList = plebsManager.GetTrapPlebsList();
+		count = trapPlebsList.Count;
 		for(forI = 0; forI < count; forI++)
 		{
-			ItemTrapPlebsBase trapNpc = activePlebsList[forI];
+			ItemTrapPlebsBase trapNpc = trapPlebsList[forI];
 			if(trapNpc.gameObj.activeSelf && CheckAttackRect(hitInfo.hitForward, trapNpc.model.position - trans.position, true))
 			{
 				if(flags.isTeach && !flags.teachAllowGhostLock)
@@ -776,7 +776,7 @@ public class PlayerAvatar : Avatar
 	{
 		int weaponId = GameDataManager.getVali(G_DataType.FT_DATA_WEAPON);
 		// Weapons 1112 and 1113 use the shield attack; every other weapon uses the stick.
-		if(weaponId == 1112 || weaponId == 1113)
+		if(weaponId == DataItemID.weapon_DunPai_1 || weaponId == DataItemID.weapon_DunPai_2)
 		{
 			return AttackType.AttackShield;
 		}
