@@ -122,7 +122,7 @@ public class Avatar : MonoBehaviour
     /////
     private float controlDefHeight = 2.0f;
     private float controlDefRadius = 0.5f;
-    private Vector3 controlDefVenter = Vector3.zero;
+    private Vector3 controlDefCenter = Vector3.zero;
     private float collisionDefRadius = 1.0f;
     private Vector3 collisionDefOffset = Vector3.zero;
     private float lastDamageTime;
@@ -365,7 +365,7 @@ public class Avatar : MonoBehaviour
         charController = GetComponent<CharacterController>();
         controlDefHeight = charController.height;
         controlDefRadius = charController.radius;
-        controlDefVenter = charController.center;
+        controlDefCenter = charController.center;
         physics.avatar = this;
         physics.flags = flags;
         physics.attributes = attributes;
@@ -784,7 +784,7 @@ public class Avatar : MonoBehaviour
     {
         charController.height = controlDefHeight;
         charController.radius = controlDefRadius;
-        charController.center = controlDefVenter;
+        charController.center = controlDefCenter;
 
         if (collisionBroadcaster)
         {
@@ -1366,12 +1366,12 @@ public class Avatar : MonoBehaviour
     /// <param name="other">触发器</param>
     public float GetSmackDirection(Transform other)
     {
-        Vector3 up = trans.position;
-        Vector3 down = other.position;
+        Vector3 avatarPosition = trans.position;
+        Vector3 otherPosition = other.position;
         // The sign of the distance from the other transform to the plane through this avatar along
         // the waypoint tangent gives the side. A distance of exactly 0 returns -1.
-        float amount = MathUtils.PointPlaneDistance(down, physics.lastChunkBelowHitInfo.waypoint.tangent, up);
-        if (amount > 0)
+        float distance = MathUtils.PointPlaneDistance(otherPosition, physics.lastChunkBelowHitInfo.waypoint.tangent, avatarPosition);
+        if (distance > 0)
             return 1;
         return -1;
     }
@@ -1565,13 +1565,13 @@ public class Avatar : MonoBehaviour
         // The flat length is kept before normalizing so that only the direction is rotated. The
         // distance is then restored. For example, an offset of (3, 0, 4) keeps a length of 5 after
         // rotation.
-        float fInt = ghostVec.magnitude;
+        float flatLength = ghostVec.magnitude;
         ghostVec.Normalize();
         // This rotates the offset into the attacker's frame, where forward is +z. After it, x is
         // the sideways offset and z is the distance ahead. A zero forwardVec gives no usable
         // rotation here.
         ghostVec = Quaternion.FromToRotation(forwardVec, Vector3.forward) * ghostVec;
-        ghostVec = ghostVec.normalized * fInt;
+        ghostVec = ghostVec.normalized * flatLength;
 
 
         // attackWidth is a full width, so half of it is allowed on each side. For example, a width
