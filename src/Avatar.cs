@@ -1442,7 +1442,7 @@ public class Avatar : MonoBehaviour
         // A trap crowd figure, index 200 and up, is swapped for a shown crowd avatar on the first
         // attack. hitAvatarIndex is then rewritten to that avatar's index so that GetHitAvatar can
         // resolve it.
-        if (flags.hitAvatarIndex >= 200)
+        if (flags.hitAvatarIndex >= ItemTrapPlebsBase.AVATAR_IND_BASE)
         {
             ItemTrapPlebsBase plebs = PlebsManager.instance.GetTrapPlebsByAvatarId(flags.hitAvatarIndex);
             PlebsAvatar plebsAvatar = PlebsManager.instance.Show(plebs.model, plebs.plebsIds, true, plebs.GetAttributeInd());
@@ -1637,12 +1637,12 @@ public class Avatar : MonoBehaviour
         {
             return CharHelper.GetAvatar();
         }
-        else if (flags.hitAvatarIndex >= 200)
+        else if (flags.hitAvatarIndex >= ItemTrapPlebsBase.AVATAR_IND_BASE)
         {
             HowinLog.Error("程序出错了！不能返回平民障碍物");
             return null;
         }
-        else if (flags.hitAvatarIndex >= 100)
+        else if (flags.hitAvatarIndex >= PlebsAvatar.AVATAR_IND_BASE)
         {
             return PlebsManager.instance.GetAvatarByAvatarId(flags.hitAvatarIndex);
         }
