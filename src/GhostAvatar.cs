@@ -13,10 +13,10 @@ public class GhostAvatar : NPCAvatarBase{
 	/// </summary>
 	protected override void OnDeadReset ()
 	{
-		TrackChunk waypoint = TrackManager.Instance.CurrentPath.GetChunk (flags.lastChunkCount);
-		if(waypoint == null) return;
-		Vector3 pos = waypoint.position + waypoint.waypoints [0].forward * 0.4f;
-		Quaternion q = waypoint.rotation;
+		TrackChunk chunk = TrackManager.Instance.CurrentPath.GetChunk (flags.lastChunkCount);
+		if(chunk == null) return;
+		Vector3 pos = chunk.position + chunk.waypoints [0].forward * 0.4f;
+		Quaternion q = chunk.rotation;
 		
 		ResetTruckPosition (pos, q);
 		Reset(false, false);

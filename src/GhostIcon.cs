@@ -12,13 +12,13 @@ public class GhostIcon : MonoBehaviour {
 	Vector3 localVec = Vector3.one;
 	AvatarFlags avatarFlags;
 	NPCAvatarBase ghostAvatar;
-	Transform player;
+	Transform cameraTransform;
 	
 	void Update()
 	{
 		// The first frame only grabs the camera; LookAt starts on the next frame.
-		if(player) transform.LookAt(player);
-		else player = CameraFollowPlayer.Instance.transform;
+		if(cameraTransform) transform.LookAt(cameraTransform);
+		else cameraTransform = CameraFollowPlayer.Instance.transform;
 		
 		if(VersusMgr.instance && VersusMgr.instance.GetState() == VersusState.end){
 			gameObject.SetActive(false);
@@ -33,8 +33,8 @@ public class GhostIcon : MonoBehaviour {
 						iconRenderer.sprite = ghostIconVO.waitSprite;
 					}
 				}else{
-					AvatarFlags pfalg = (AvatarFlags)CharHelper.GetAvatarFlags();
-					if(pfalg.hitType == AvatarHitType.Allow && pfalg.hitAvatarIndex == ghostAvatar.avatarInd){
+					AvatarFlags playerFlags = (AvatarFlags)CharHelper.GetAvatarFlags();
+					if(playerFlags.hitType == AvatarHitType.Allow && playerFlags.hitAvatarIndex == ghostAvatar.avatarInd){
 						// Zero timeGap plus rankCurr -1 make the rank sprite refresh on the first
 						// frame after the highlight ends.
 						timeGap = 0;
@@ -62,8 +62,8 @@ public class GhostIcon : MonoBehaviour {
 						}
 					}
 				}
-				if(player){
-					float distance = Vector3.Distance(transform.position, player.position);
+				if(cameraTransform){
+					float distance = Vector3.Distance(transform.position, cameraTransform.position);
 					// Scale follows distance linearly and clamps outside min–max. E.g. halfway
 					// between them gives halfway scale.
 					distance = Mathf.InverseLerp(ghostIconVO.distanceMin, ghostIconVO.distanceMax, distance);

@@ -66,14 +66,14 @@ public class GhostManager : MonoBehaviour {
 	private void BuildGhost()
 	{
 		CharHelper charHelper = CharHelper.Instance;
-		int avatarIdTravler = GameDataManager.getVali (G_DataType.ROLE, false);
+		int playerRoleId = GameDataManager.getVali (G_DataType.ROLE, false);
 		int ghostCount = LevelRoad.instance.GetGhostCount ();
 		ghostAvatarData = new GhostAvatar[ghostCount];
 		for(int i=0; i<ghostCount; i++){
 			RoadGhostBuildVO roadGhostVO = LevelRoad.instance.GetGhostBuildData(i);
 			// Uses avatarId2 when the player's role equals avatarId1, so the rival never shares
 			// it.
-			int roleId = (avatarIdTravler == roadGhostVO.avatarId1 ? roadGhostVO.avatarId2 : roadGhostVO.avatarId1);
+			int roleId = (playerRoleId == roadGhostVO.avatarId1 ? roadGhostVO.avatarId2 : roadGhostVO.avatarId1);
 			GhostAvatar ghostAvatar = CharBuilder.Instance.BuildGhost (roadGhostVO, LevelRoad.instance.ghostSpeed, roleId, roadGhostVO.snowboardId, roadGhostVO.weaponId);
 			ghostAvatar.avatarInd = i;
 			ghostAvatar.name = " Ghost_" + i;
