@@ -30,7 +30,7 @@ public class CombineMeshes : MonoBehaviour {
       Destroy(mr[i]);
     }
 
-    MeshFilter mFilter = (MeshFilter)GetComponent<MeshFilter>();
+    MeshFilter mFilter = GetComponent<MeshFilter>();
     mFilter.mesh = new Mesh();
     mFilter.mesh.CombineMeshes(combine, true, true);
 

@@ -33,7 +33,7 @@ public class GhostIcon : MonoBehaviour {
 						iconRenderer.sprite = ghostIconVO.waitSprite;
 					}
 				}else{
-					AvatarFlags playerFlags = (AvatarFlags)CharHelper.GetAvatarFlags();
+					AvatarFlags playerFlags = CharHelper.GetAvatarFlags();
 					if(playerFlags.hitType == AvatarHitType.Allow && playerFlags.hitAvatarIndex == ghostAvatar.avatarInd){
 						// Zero timeGap plus rankCurr -1 make the rank sprite refresh on the first
 						// frame after the highlight ends.
