@@ -80,9 +80,9 @@ public class IAttack
 	}
 
 	//设置攻击时间列表
-	protected void SetAttackTimeList(float[] attackTimeListtVal)
+	protected void SetAttackTimeList(float[] attackTimeListVal)
 	{
-		attackTimeList=attackTimeListtVal;
+		attackTimeList=attackTimeListVal;
 	}
 
 	//开始执行攻击动作

@@ -80,11 +80,11 @@ public class ItemRepeat : BaseItem {
 		}
 	}
 	
-	void SetHideTr(bool activeBal)
+	void SetHideTr(bool isActive)
 	{
 		for (int i = 0; i < hideTrList.Length; i++)
 		{
-			hideTrList[i].gameObject.SetActive(activeBal);
+			hideTrList[i].gameObject.SetActive(isActive);
 		}
 	}
 	

@@ -21,7 +21,7 @@ public class ItemSpawner : ItemPickup {
 
 	private bool spawning;
 	private float spawningTime;
-	private int spawningItemsCouns;
+	private int spawningItemsCount;
 	private float spawningOscilationAngle;
 	private float spawningOscilationDeltaAngle;
 	private float spawningPositionY;
@@ -67,7 +67,7 @@ public class ItemSpawner : ItemPickup {
 			if (spawningHitInfo.chunk != null) {
 				spawning = true;
 				firstSpawn = true;
-				spawningItemsCouns = itemsToSpawn;
+				spawningItemsCount = itemsToSpawn;
 				// One full sine cycle per item count over the wave, e.g. 10 items at frequency 1
 				// step about 0.628 rad each; zero items would divide by zero.
 				spawningOscilationDeltaAngle = 2 * Mathf.PI * oscilationFrequency / itemsToSpawn;
@@ -116,7 +116,7 @@ public class ItemSpawner : ItemPickup {
 				if (spawnedItemId != "") {
 					// Sway grows linearly across the wave, e.g. the 6th of 10 items with length 2
 					// sways up to 1.
-					float oscilationDistance = oscilationLength * (itemsToSpawn - spawningItemsCouns) / itemsToSpawn;
+					float oscilationDistance = oscilationLength * (itemsToSpawn - spawningItemsCount) / itemsToSpawn;
 					Vector3 position = spawningHitInfo.waypoint.position + spawningPositionOffset + spawningDirectionForward * oscilationDistance * Mathf.Sin(spawningOscilationAngle);
 					position.y = spawningPositionY;
 					BaseItem item = ItemFactory.Instance.CreateItem(spawnedItemId, position, Quaternion.identity, Vector3.one, false);
@@ -134,8 +134,8 @@ public class ItemSpawner : ItemPickup {
 				// the same.
 				spawningOscilationAngle += spawningOscilationDeltaAngle;
 				
-				spawningItemsCouns--;
-				if (!(spawningItemsCouns > 0))
+				spawningItemsCount--;
+				if (!(spawningItemsCount > 0))
 					spawning = false;
 			}
 			else {

@@ -26,15 +26,15 @@ public class ItemTrapPlebsJump : ItemTrapPlebsBase
 
         timeCurr += dt;
         // The ratio is capped at 1 so the final frame lands exactly on the end point.
-        float radio = timeCurr / timeTotal;
-        if (radio >= 1f)
+        float ratio = timeCurr / timeTotal;
+        if (ratio >= 1f)
         {
             isMove = false;
-            radio = 1f;
+            ratio = 1f;
 
             StopAndStand();
         }
-        model.localPosition = endPoint.localPosition * radio;
+        model.localPosition = endPoint.localPosition * ratio;
     }
 
     //平民停止运动立正
