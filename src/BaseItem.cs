@@ -300,16 +300,16 @@ public class BaseItem : MonoBehaviour, IDataSerializable
 	protected  virtual void SetLife (Avatar avatar)
 	{
 		//item在编辑器中调节的生命值变化+更新版加的附加值
-		int life = hurtLife + hurtLifeAddScene;
+		int lifeChange = hurtLife + hurtLifeAddScene;
 		
 		// Damage (negative) is skipped while invulnerable, healing always applies, and zero does
 		// nothing. For example, hurtLife -1 plus an add of -1 removes 2.
-		if((life < 0 && avatar.flags.damageInvulnerabilityTime <= 0) || life > 0)
+		if((lifeChange < 0 && avatar.flags.damageInvulnerabilityTime <= 0) || lifeChange > 0)
 		{
-			avatar.flags.AddLife(life,LifeAddType.Remove_Item);
+			avatar.flags.AddLife(lifeChange,LifeAddType.Remove_Item);
 			if(avatar.IsPlayer )
 			{
-			    PortMgr.portUI.GameViewPlayerAddLife(life);
+			    PortMgr.portUI.GameViewPlayerAddLife(lifeChange);
 			}
 		}
 	}

@@ -161,13 +161,13 @@ public class EskimoDoubleWithSpear : MonoBehaviour
 	/// </summary>
 	public void OnDrawGizmosSelected() {
 		if (player) {
-			Vector3 playerVec = player.trans.position;
+			Vector3 playerPosition = player.trans.position;
 			Vector3 playerSpeed = player.physics.lastChunkBelowHitInfo.waypoint.forward * player.physics.GetEngineSpeed();
 			
 			Vector3 eskimoPlace = transform.position;
 			
 			Vector2 crossPoint;
-			if (MathUtils.CalculateIntersection(new Vector2(eskimoPlace.x, eskimoPlace.z), new Vector2(playerVec.x, playerVec.z), new Vector2(playerSpeed.x, playerSpeed.z), spearSpeed, out crossPoint)) {
+			if (MathUtils.CalculateIntersection(new Vector2(eskimoPlace.x, eskimoPlace.z), new Vector2(playerPosition.x, playerPosition.z), new Vector2(playerSpeed.x, playerSpeed.z), spearSpeed, out crossPoint)) {
 				Gizmos.color = Color.red;
 				Gizmos.DrawSphere(transform.position, 1);
 				
