@@ -119,12 +119,10 @@ public class GhostManager : MonoBehaviour {
 
 	void UpdateAvatarRank ()
 	{
-		int maxInt = 0;
 		// Allocated once, sized from the rival count on first use; slot 0 is the player.
 		if (rankArr == null) {
 			rankArr = new int[GetGhostCount () + 1];
 		}
-		maxInt = rankArr.Length;
 		for(int i=0; i<rankArr.Length; i++){
 			rankArr[i] = -1;
 		}
