@@ -654,10 +654,10 @@ public class Avatar : MonoBehaviour
     /// <summary>
     /// 重置平民的偏移信息
     /// </summary>
-    public void ResetTruckPosition(Vector3 vecVal, Quaternion quaVal)
+    public void ResetTruckPosition(Vector3 position, Quaternion rotation)
     {
-        transform.position = vecVal;
-        transform.rotation = quaVal;
+        transform.position = position;
+        transform.rotation = rotation;
         PositionWasResetted();
     }
 

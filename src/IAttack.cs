@@ -185,13 +185,13 @@ public class IAttack
 		}
 	}
 
-	public void SetHitAction(string val)
+	public void SetHitAction(string hitActionVal)
 	{
-		hitAction=val;
+		hitAction=hitActionVal;
 	}
 
-	private void PlayAnim(string str)
+	private void PlayAnim(string animName)
 	{
-		avatar.avatarAnimation.avatarAnimator.Play(str);
+		avatar.avatarAnimation.avatarAnimator.Play(animName);
 	}
 }
