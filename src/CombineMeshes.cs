@@ -11,23 +11,23 @@ public class CombineMeshes : MonoBehaviour {
     Quaternion currentRotation = transform.rotation;
     transform.position = transform.TransformPoint(Vector3.zero);
 
-    var m = GetComponentsInChildren<MeshFilter>();
-    var mr = GetComponentsInChildren<MeshRenderer>();
+    var meshFilters = GetComponentsInChildren<MeshFilter>();
+    var meshRenderers = GetComponentsInChildren<MeshRenderer>();
 
-    // The length is one less than m.Length because of that skipped self entry.
-    var combine = new CombineInstance[m.Length - 1];
-    var savePos = new Vector3[m.Length - 1];
+    // The length is one less than meshFilters.Length because of that skipped self entry.
+    var combine = new CombineInstance[meshFilters.Length - 1];
+    var savePos = new Vector3[meshFilters.Length - 1];
     int i = 0;
-    for (i = 1; i < m.Length; ++i) {
-      combine[i - 1].mesh = m[i].sharedMesh;
+    for (i = 1; i < meshFilters.Length; ++i) {
+      combine[i - 1].mesh = meshFilters[i].sharedMesh;
       // World matrices are used, so the combined vertices come out in world space.
-      combine[i - 1].transform = m[i].transform.localToWorldMatrix;
-      savePos[i - 1] = m[i].transform.position;
+      combine[i - 1].transform = meshFilters[i].transform.localToWorldMatrix;
+      savePos[i - 1] = meshFilters[i].transform.position;
       // Child filters and renderers are destroyed so the geometry is not drawn twice. Destroy
-      // takes effect at the end of the frame, so m[i].transform can still be used below.
-      Destroy(m[i]);
+      // takes effect at the end of the frame, so meshFilters[i].transform can still be used below.
+      Destroy(meshFilters[i]);
       // This assumes the renderer order matches the filter order index by index.
-      Destroy(mr[i]);
+      Destroy(meshRenderers[i]);
     }
 
     MeshFilter mFilter = GetComponent<MeshFilter>();
@@ -37,10 +37,10 @@ public class CombineMeshes : MonoBehaviour {
     transform.position = transform.InverseTransformPoint(transform.position);
 
     transform.rotation = currentRotation * Quaternion.Inverse(transform.rotation);
-    for (i = 1; i < m.Length; ++i) {
+    for (i = 1; i < meshFilters.Length; ++i) {
       // Child positions are put back to the world positions saved before the parent transform was
       // changed.
-      m[i].transform.position = savePos[i - 1];
+      meshFilters[i].transform.position = savePos[i - 1];
     }
   }
 
