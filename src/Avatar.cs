@@ -122,7 +122,7 @@ public class Avatar : MonoBehaviour
     /////
     private float controlDefHeight = 2.0f;
     private float controlDefRadius = 0.5f;
-    private Vector3 controlDefVenter = Vector3.zero;
+    private Vector3 controlDefCenter = Vector3.zero;
     private float collisionDefRadius = 1.0f;
     private Vector3 collisionDefOffset = Vector3.zero;
     private float lastDamageTime;
@@ -365,7 +365,7 @@ public class Avatar : MonoBehaviour
         charController = GetComponent<CharacterController>();
         controlDefHeight = charController.height;
         controlDefRadius = charController.radius;
-        controlDefVenter = charController.center;
+        controlDefCenter = charController.center;
         physics.avatar = this;
         physics.flags = flags;
         physics.attributes = attributes;
@@ -654,10 +654,10 @@ public class Avatar : MonoBehaviour
     /// <summary>
     /// 重置平民的偏移信息
     /// </summary>
-    public void ResetTruckPosition(Vector3 vecVal, Quaternion quaVal)
+    public void ResetTruckPosition(Vector3 position, Quaternion rotation)
     {
-        transform.position = vecVal;
-        transform.rotation = quaVal;
+        transform.position = position;
+        transform.rotation = rotation;
         PositionWasResetted();
     }
 
@@ -784,7 +784,7 @@ public class Avatar : MonoBehaviour
     {
         charController.height = controlDefHeight;
         charController.radius = controlDefRadius;
-        charController.center = controlDefVenter;
+        charController.center = controlDefCenter;
 
         if (collisionBroadcaster)
         {
@@ -1366,12 +1366,12 @@ public class Avatar : MonoBehaviour
     /// <param name="other">触发器</param>
     public float GetSmackDirection(Transform other)
     {
-        Vector3 up = trans.position;
-        Vector3 down = other.position;
+        Vector3 avatarPosition = trans.position;
+        Vector3 otherPosition = other.position;
         // The sign of the distance from the other transform to the plane through this avatar along
         // the waypoint tangent gives the side. A distance of exactly 0 returns -1.
-        float amount = MathUtils.PointPlaneDistance(down, physics.lastChunkBelowHitInfo.waypoint.tangent, up);
-        if (amount > 0)
+        float distance = MathUtils.PointPlaneDistance(otherPosition, physics.lastChunkBelowHitInfo.waypoint.tangent, avatarPosition);
+        if (distance > 0)
             return 1;
         return -1;
     }
@@ -1442,7 +1442,7 @@ public class Avatar : MonoBehaviour
         // A trap crowd figure, index 200 and up, is swapped for a shown crowd avatar on the first
         // attack. hitAvatarIndex is then rewritten to that avatar's index so that GetHitAvatar can
         // resolve it.
-        if (flags.hitAvatarIndex >= 200)
+        if (flags.hitAvatarIndex >= ItemTrapPlebsBase.AVATAR_IND_BASE)
         {
             ItemTrapPlebsBase plebs = PlebsManager.instance.GetTrapPlebsByAvatarId(flags.hitAvatarIndex);
             PlebsAvatar plebsAvatar = PlebsManager.instance.Show(plebs.model, plebs.plebsIds, true, plebs.GetAttributeInd());
@@ -1565,13 +1565,13 @@ public class Avatar : MonoBehaviour
         // The flat length is kept before normalizing so that only the direction is rotated. The
         // distance is then restored. For example, an offset of (3, 0, 4) keeps a length of 5 after
         // rotation.
-        float fInt = ghostVec.magnitude;
+        float flatLength = ghostVec.magnitude;
         ghostVec.Normalize();
         // This rotates the offset into the attacker's frame, where forward is +z. After it, x is
         // the sideways offset and z is the distance ahead. A zero forwardVec gives no usable
         // rotation here.
         ghostVec = Quaternion.FromToRotation(forwardVec, Vector3.forward) * ghostVec;
-        ghostVec = ghostVec.normalized * fInt;
+        ghostVec = ghostVec.normalized * flatLength;
 
 
         // attackWidth is a full width, so half of it is allowed on each side. For example, a width
@@ -1637,12 +1637,12 @@ public class Avatar : MonoBehaviour
         {
             return CharHelper.GetAvatar();
         }
-        else if (flags.hitAvatarIndex >= 200)
+        else if (flags.hitAvatarIndex >= ItemTrapPlebsBase.AVATAR_IND_BASE)
         {
             HowinLog.Error("程序出错了！不能返回平民障碍物");
             return null;
         }
-        else if (flags.hitAvatarIndex >= 100)
+        else if (flags.hitAvatarIndex >= PlebsAvatar.AVATAR_IND_BASE)
         {
             return PlebsManager.instance.GetAvatarByAvatarId(flags.hitAvatarIndex);
         }

@@ -80,9 +80,9 @@ public class IAttack
 	}
 
 	//设置攻击时间列表
-	protected void SetAttackTimeList(float[] attackTimeListtVal)
+	protected void SetAttackTimeList(float[] attackTimeListVal)
 	{
-		attackTimeList=attackTimeListtVal;
+		attackTimeList=attackTimeListVal;
 	}
 
 	//开始执行攻击动作
@@ -185,13 +185,13 @@ public class IAttack
 		}
 	}
 
-	public void SetHitAction(string val)
+	public void SetHitAction(string hitActionVal)
 	{
-		hitAction=val;
+		hitAction=hitActionVal;
 	}
 
-	private void PlayAnim(string str)
+	private void PlayAnim(string animName)
 	{
-		avatar.avatarAnimation.avatarAnimator.Play(str);
+		avatar.avatarAnimation.avatarAnimator.Play(animName);
 	}
 }
