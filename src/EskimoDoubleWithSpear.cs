@@ -192,7 +192,7 @@ public class EskimoDoubleWithSpear : MonoBehaviour
 			trans.parent = null;
 			EnableRagdoll();
 			
-			npcRigidBody.velocity = npc.physics.GetSpeedVec() * 1.5f +  Vector3.up * 10f;
+			npcRigidBody.velocity = npc.physics.GetSpeedVec() * 1.5f +  Vector3.up * THROWING_DISTANCE_NOISE;
 			npcRigidBody.angularVelocity = npc.physics.GetSpeedVec();
 			
 			if ((player).collider.enabled && player.gameObject.activeInHierarchy) Physics.IgnoreCollision(player.collider, npcCollider);
