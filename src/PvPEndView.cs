@@ -326,32 +326,32 @@ public class PvPEndViewItem : MonoBehaviour
             this.nameLable.text = DataItemCenter.GetPvPName("None");
 
             // The player's slots are filled as character, board, weapon, as the NPC slots are.
-            int id = GameDataManager.getVali(G_DataType.ROLE_ID, false);
-            int level = DataItemCenter.GetItemLevel(id);
-            int id1 = GameDataManager.getVali(G_DataType.SNOWBOARD_ID, false);
-            int level1 = DataItemCenter.GetItemLevel(id1);
+            int roleId = GameDataManager.getVali(G_DataType.ROLE_ID, false);
+            int roleLevel = DataItemCenter.GetItemLevel(roleId);
+            int boardId = GameDataManager.getVali(G_DataType.SNOWBOARD_ID, false);
+            int boardLevel = DataItemCenter.GetItemLevel(boardId);
 
-            this.itemSpriteList[0].spriteName = DataItemCenter.GetItem(id).spriteName;
+            this.itemSpriteList[0].spriteName = DataItemCenter.GetItem(roleId).spriteName;
             // Levels are 1-based, so level 1 uses entry 0 of itemLevelList; a level of 0 would
             // index -1.
-            this.itemLevelList[0].spriteName = PvPEndView.instance.itemLevelSpriteNameList[level - 1];
+            this.itemLevelList[0].spriteName = PvPEndView.instance.itemLevelSpriteNameList[roleLevel - 1];
 
-            this.itemSpriteList[1].spriteName = DataItemCenter.GetItem(id1).spriteName;
-            this.itemLevelList[1].spriteName = PvPEndView.instance.itemLevelSpriteNameList[level1 - 1];
+            this.itemSpriteList[1].spriteName = DataItemCenter.GetItem(boardId).spriteName;
+            this.itemLevelList[1].spriteName = PvPEndView.instance.itemLevelSpriteNameList[boardLevel - 1];
 
-            int id2 = GameDataManager.getVali(G_DataType.WEAPON_ID, false);
+            int weaponId = GameDataManager.getVali(G_DataType.WEAPON_ID, false);
             // A weapon id of 0 means no weapon is equipped, so the third slot is hidden instead of
             // being filled.
-            if (id2 == 0)
+            if (weaponId == 0)
             {
                 this.itemSpriteList[2].gameObject.SetActive(false);
                 this.itemLevelList[2].gameObject.SetActive(false);
             }
             else
             {
-                int level2 = DataItemCenter.GetItemLevel(id2);
-                this.itemSpriteList[2].spriteName = DataItemCenter.GetItem(id2).spriteName;
-                this.itemLevelList[2].spriteName = PvPEndView.instance.itemLevelSpriteNameList[level2 - 1]; 
+                int weaponLevel = DataItemCenter.GetItemLevel(weaponId);
+                this.itemSpriteList[2].spriteName = DataItemCenter.GetItem(weaponId).spriteName;
+                this.itemLevelList[2].spriteName = PvPEndView.instance.itemLevelSpriteNameList[weaponLevel - 1]; 
             }
         }
         else
