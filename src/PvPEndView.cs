@@ -42,7 +42,7 @@ public class PvPEndView : BaseTweenView
     /// Index into UILocalData.pvpNpcList of the first-placed NPC. It stays -1 when no NPC took
     /// first place; in that case the player won and the buy button is hidden before it is read.
     /// </summary>
-    int npcEquipNum = -1; //用来记录在所有npc中，有无装备全部一样的npc
+    int winnerNpcIndex = -1; //用来记录在所有npc中，有无装备全部一样的npc
 
     // 想要按钮动态控制
     public GameObject wantToBuyButton; 
@@ -76,11 +76,11 @@ public class PvPEndView : BaseTweenView
         {
             // Zero-based rank, used as the index for both the rows and the reward arrays; 0 means
             // first place.
-            int id = UILocalData.playerRank[i, 1] - 1;
+            int rank = UILocalData.playerRank[i, 1] - 1;
             if (UILocalData.playerRank[i, 0] == -1)
             {
                 // 玩家设置
-                if (id == 0)
+                if (rank == 0)
                 {
                     wantToBuyButton.SetActive(false);
                 }
@@ -93,52 +93,52 @@ public class PvPEndView : BaseTweenView
                 // uses the diamond tables. Both also add points to item 831.
                 if (UILocalData.gameType == 0)
                 {
-                    this.items[id].SetItemInfo(
-                        this.coinIntegral[id],
-                        this.getCoin[id],
+                    this.items[rank].SetItemInfo(
+                        this.coinIntegral[rank],
+                        this.getCoin[rank],
                         2,
                         true);
-                    DataItemCenter.AddItemCount(2, this.getCoin[id]);
-                    DataItemCenter.AddItemCount(831, this.coinIntegral[id]);
+                    DataItemCenter.AddItemCount(2, this.getCoin[rank]);
+                    DataItemCenter.AddItemCount(831, this.coinIntegral[rank]);
                 }
                 else
                 {
-                    this.items[id].SetItemInfo(
-                       this.diamondIntegral[id],
-                        this.getDiamond[id],
+                    this.items[rank].SetItemInfo(
+                       this.diamondIntegral[rank],
+                        this.getDiamond[rank],
                         1,
                         true);
-                    DataItemCenter.AddItemCount(1, this.getDiamond[id]);
-                    DataItemCenter.AddItemCount(831, this.diamondIntegral[id]);
+                    DataItemCenter.AddItemCount(1, this.getDiamond[rank]);
+                    DataItemCenter.AddItemCount(831, this.diamondIntegral[rank]);
 					
 					//支线任务统计-PVP获得钻石的数量
-					DataItemCenter.SetEveryDayPvPReward(DataItemCenter.GetEveryDayPvPReward(0) + this.getDiamond[id]);
+					DataItemCenter.SetEveryDayPvPReward(DataItemCenter.GetEveryDayPvPReward(0) + this.getDiamond[rank]);
 				}
                 // The player's row has no NPC data, so it skips the NPC branch below.
                 continue;
             }
 
             // 不是玩家则设置npc
-            if (id == 0)
+            if (rank == 0)
             {
                 // NPC rows map to pvpNpcList at row minus one, so the list is expected to hold
                 // NPCs in row order, with the player's row ahead of them.
-                npcEquipNum = i - 1;
+                winnerNpcIndex = i - 1;
             }
             if (UILocalData.gameType == 0)
             {
-                this.items[id].SetItemInfo(
-                    this.coinIntegral[id],
-                    this.getCoin[id],
+                this.items[rank].SetItemInfo(
+                    this.coinIntegral[rank],
+                    this.getCoin[rank],
                     2,
                     false,
                     UILocalData.pvpNpcList[i - 1]);
             }
             else
             {
-                this.items[id].SetItemInfo(
-                    this.diamondIntegral[id],
-                    this.getDiamond[id],
+                this.items[rank].SetItemInfo(
+                    this.diamondIntegral[rank],
+                    this.getDiamond[rank],
                     1,
                     false,
                     UILocalData.pvpNpcList[i - 1]);
@@ -147,28 +147,28 @@ public class PvPEndView : BaseTweenView
         // 如果按钮开启着则进行检测
         if (wantToBuyButton.gameObject.activeSelf)
         {
-            PvPNpcAttVO tempNpc = UILocalData.pvpNpcList[npcEquipNum];
-            if (!(DataItemCenter.GetItemCount(tempNpc.roleId) > 0))
+            PvPNpcAttVO winnerNpc = UILocalData.pvpNpcList[winnerNpcIndex];
+            if (!(DataItemCenter.GetItemCount(winnerNpc.roleId) > 0))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemCount(tempNpc.snowboardId) > 0))
+            if (!(DataItemCenter.GetItemCount(winnerNpc.snowboardId) > 0))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemCount(tempNpc.weaponId) > 0))
+            if (!(DataItemCenter.GetItemCount(winnerNpc.weaponId) > 0))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.roleId) >= tempNpc.roleLevel))
+            if (!(DataItemCenter.GetItemLevel(winnerNpc.roleId) >= winnerNpc.roleLevel))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.snowboardId) >= tempNpc.snowboardLevel))
+            if (!(DataItemCenter.GetItemLevel(winnerNpc.snowboardId) >= winnerNpc.snowboardLevel))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.weaponId) >= tempNpc.weaponLevel))
+            if (!(DataItemCenter.GetItemLevel(winnerNpc.weaponId) >= winnerNpc.weaponLevel))
             {
                 return;
             }
@@ -209,41 +209,41 @@ public class PvPEndView : BaseTweenView
     private void CheckWantToBuy()
     {
         
-        PvPNpcAttVO tempNpc = UILocalData.pvpNpcList[npcEquipNum];
-        if (!(DataItemCenter.GetItemCount(tempNpc.roleId) > 0))
+        PvPNpcAttVO winnerNpc = UILocalData.pvpNpcList[winnerNpcIndex];
+        if (!(DataItemCenter.GetItemCount(winnerNpc.roleId) > 0))
         {
-            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataRole(tempNpc.roleId)).UIAniDefault, tempNpc.roleId);
+            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataRole(winnerNpc.roleId)).UIAniDefault, winnerNpc.roleId);
             return;
         }
-        if (!(DataItemCenter.GetItemCount(tempNpc.snowboardId) > 0))
+        if (!(DataItemCenter.GetItemCount(winnerNpc.snowboardId) > 0))
         {
-            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataSnowboard(tempNpc.snowboardId)).UIAniDefault, tempNpc.snowboardId);
+            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataSnowboard(winnerNpc.snowboardId)).UIAniDefault, winnerNpc.snowboardId);
             return;
         }
-        if (!(DataItemCenter.GetItemCount(tempNpc.weaponId) > 0))
+        if (!(DataItemCenter.GetItemCount(winnerNpc.weaponId) > 0))
         {
-            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataWeapon(tempNpc.weaponId)).UIAniDefault, tempNpc.weaponId);
+            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataWeapon(winnerNpc.weaponId)).UIAniDefault, winnerNpc.weaponId);
             return;
         }
         // An equal level counts as enough, here as in SetItems and CheckWantToBuyBtn.
-        if (DataItemCenter.GetItemLevel(tempNpc.roleId) < tempNpc.roleLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.roleId) < winnerNpc.roleLevel)
         {
             UIManager.OpenView("OneKeyView", "PvPEndView");
-            OneKeyView.instance.initView(tempNpc.roleId, false);
+            OneKeyView.instance.initView(winnerNpc.roleId, false);
             OneKeyView.instance.ShowBlackGround();
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.snowboardId) < tempNpc.snowboardLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.snowboardId) < winnerNpc.snowboardLevel)
         {
             UIManager.OpenView("OneKeyView", "PvPEndView");
-            OneKeyView.instance.initView(tempNpc.snowboardId, false);
+            OneKeyView.instance.initView(winnerNpc.snowboardId, false);
             OneKeyView.instance.ShowBlackGround();
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.weaponId) < tempNpc.weaponLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.weaponId) < winnerNpc.weaponLevel)
         {
             UIManager.OpenView("OneKeyView", "PvPEndView");
-            OneKeyView.instance.initView(tempNpc.weaponId, false);
+            OneKeyView.instance.initView(winnerNpc.weaponId, false);
             OneKeyView.instance.ShowBlackGround();
             return;
         }
@@ -257,28 +257,28 @@ public class PvPEndView : BaseTweenView
     //=========== 检测我要买按钮是否隐藏
     private void CheckWantToBuyBtn()
     {
-        PvPNpcAttVO tempNpc = UILocalData.pvpNpcList[npcEquipNum];
-        if (!(DataItemCenter.GetItemCount(tempNpc.roleId) > 0))
+        PvPNpcAttVO winnerNpc = UILocalData.pvpNpcList[winnerNpcIndex];
+        if (!(DataItemCenter.GetItemCount(winnerNpc.roleId) > 0))
         {
             return;
         }
-        if (!(DataItemCenter.GetItemCount(tempNpc.snowboardId) > 0))
+        if (!(DataItemCenter.GetItemCount(winnerNpc.snowboardId) > 0))
         {
             return;
         }
-        if (!(DataItemCenter.GetItemCount(tempNpc.weaponId) > 0))
+        if (!(DataItemCenter.GetItemCount(winnerNpc.weaponId) > 0))
         {
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.roleId) < tempNpc.roleLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.roleId) < winnerNpc.roleLevel)
         {
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.snowboardId) < tempNpc.snowboardLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.snowboardId) < winnerNpc.snowboardLevel)
         {
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.weaponId) < tempNpc.weaponLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.weaponId) < winnerNpc.weaponLevel)
         {
             return;
         }
