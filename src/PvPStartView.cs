@@ -116,14 +116,14 @@ public class PvPStartView : BaseTweenView
     private void ShowRanking()
     {
         // The player's score takes the first row whose stored value it reaches or beats. Because
-        // flag is set, it only takes one row; the NPC that would have been in that row is dropped.
+        // playerShown is set, it only takes one row; the NPC that would have been in that row is dropped.
         // If the score is lower than every row, the player does not appear at all.
-        bool flag = false;
+        bool playerShown = false;
         for (int index = 0; index < this.diamondNumArr.Length; ++index)
         {
-            if (this.diamondNumArr[index] <= this.GetMyScore() && !flag)
+            if (this.diamondNumArr[index] <= this.GetMyScore() && !playerShown)
             {
-                flag = true;
+                playerShown = true;
                 this.nameLableList[index].text = DataItemCenter.GetPvPName("None");
                 this.diamondLableList[index].SetValue(this.GetMyScore());
             }
@@ -260,13 +260,13 @@ public class PvPStartView : BaseTweenView
         }
         // DateTime.Parse reads the text written by DateTime.Now.ToString(), so both the write and
         // the read depend on the current culture.
-        DateTime dateTime2 = DateTime.Parse(DataItemCenter.GetLastPvPDate(""));
-        double totalSeconds1 = (DateTime.Now - dateTime2).TotalSeconds;
-        double totalSeconds2 = (DateTime.Now - new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0)).TotalSeconds;
-        double num = totalSeconds2 + 86400.0;
-        if (totalSeconds1 > totalSeconds2 && totalSeconds1 <= num)
+        DateTime lastDate = DateTime.Parse(DataItemCenter.GetLastPvPDate(""));
+        double secondsSinceLast = (DateTime.Now - lastDate).TotalSeconds;
+        double secondsSinceMidnight = (DateTime.Now - new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, 0, 0, 0)).TotalSeconds;
+        double secondsSinceYesterdayMidnight = secondsSinceMidnight + 86400.0;
+        if (secondsSinceLast > secondsSinceMidnight && secondsSinceLast <= secondsSinceYesterdayMidnight)
             return 0;
-        return totalSeconds1 <= totalSeconds2 ? 1 : -1;
+        return secondsSinceLast <= secondsSinceMidnight ? 1 : -1;
     }
 
     private void ResetEveryDayGet()
@@ -280,18 +280,18 @@ public class PvPStartView : BaseTweenView
             // The ranking is stored as "first_second_score" entries joined by commas. Splitting on
             // both characters gives three fields per entry; for example, five entries give 15
             // fields, which makes length 5.
-            string[] strArray = DataItemCenter.GetLastDayPvPRanking("").Split('_', ',');
-            int num1 = 3;
-            int length = strArray.Length / num1;
+            string[] fields = DataItemCenter.GetLastDayPvPRanking("").Split('_', ',');
+            int fieldsPerEntry = 3;
+            int length = fields.Length / fieldsPerEntry;
             this.nameVO = new DataNameVO[length];
             for (int index = 0; index < this.nameVO.Length; ++index)
                 this.nameVO[index] = new DataNameVO();
             this.diamondNumArr = new int[length];
             for (int index = 0; index < length; ++index)
             {
-                this.nameVO[index].firstName = strArray[index * num1];
-                this.nameVO[index].secondName = strArray[index * num1 + 1];
-                this.diamondNumArr[index] = int.Parse(strArray[index * num1 + 2]);
+                this.nameVO[index].firstName = fields[index * fieldsPerEntry];
+                this.nameVO[index].secondName = fields[index * fieldsPerEntry + 1];
+                this.diamondNumArr[index] = int.Parse(fields[index * fieldsPerEntry + 2]);
             }
         }
         else
@@ -305,12 +305,12 @@ public class PvPStartView : BaseTweenView
             this.GetDiamondList();
             // This serialization has to match the parse above. A name part that contains '_' or
             // ',' would move the fields on the next load.
-            string str1 = this.nameVO[0].firstName + "_" + this.nameVO[0].secondName + "_" + (object) this.diamondNumArr[0];
+            string ranking = this.nameVO[0].firstName + "_" + this.nameVO[0].secondName + "_" + (object) this.diamondNumArr[0];
             for (int index = 1; index < this.nameVO.Length; ++index)
             {
-                str1 = str1 + "," + this.nameVO[index].firstName + "_" + this.nameVO[index].secondName + "_" + (object) this.diamondNumArr[index];
+                ranking = ranking + "," + this.nameVO[index].firstName + "_" + this.nameVO[index].secondName + "_" + (object) this.diamondNumArr[index];
             }
-            DataItemCenter.SetLastDayPvPRanking(str1);
+            DataItemCenter.SetLastDayPvPRanking(ranking);
             this.everyDayGetDiamondNum = 0;
         }
     }
@@ -327,29 +327,29 @@ public class PvPStartView : BaseTweenView
     /// </summary>
     private int[] GetRandomInt(int _needCount, int _maxInt, int _minInt = 0)
     {
-        int[] numArray = new int[_needCount];
+        int[] result = new int[_needCount];
         List<int> intList = new List<int>();
         for (int index = _minInt; index <= _maxInt; ++index)
             intList.Add(index);
-        int num = 0;
-        int index1 = 0;
-        while (num < _needCount)
+        int drawn = 0;
+        int slot = 0;
+        while (drawn < _needCount)
         {
-            int index2 = UnityEngine.Random.Range(0, intList.Count);
+            int pick = UnityEngine.Random.Range(0, intList.Count);
             try
             {
-                numArray[index1] = intList[index2];
-                ++num;
+                result[slot] = intList[pick];
+                ++drawn;
             }
             catch (Exception)
             {
                 Debug.LogError((object) "输入的数据过少");
                 break;
             }
-            intList.RemoveAt(index2);
-            ++index1;
+            intList.RemoveAt(pick);
+            ++slot;
         }
-        return numArray;
+        return result;
     }
 
     public void OnClickOpenShop()
