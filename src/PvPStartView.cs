@@ -53,7 +53,7 @@ public class PvPStartView : BaseTweenView
         this.ResetEveryDayGet();
         this.ShowRanking();
         this.ShowEveryDayGetDiamond();
-        this.SetCurData((object) null, (GameEvent) null);
+        this.SetCurData(null, null);
     }
 
     public void GetName()
@@ -305,10 +305,10 @@ public class PvPStartView : BaseTweenView
             this.GetDiamondList();
             // This serialization has to match the parse above. A name part that contains '_' or
             // ',' would move the fields on the next load.
-            string ranking = this.nameVO[0].firstName + "_" + this.nameVO[0].secondName + "_" + (object) this.diamondNumArr[0];
+            string ranking = this.nameVO[0].firstName + "_" + this.nameVO[0].secondName + "_" + this.diamondNumArr[0];
             for (int index = 1; index < this.nameVO.Length; ++index)
             {
-                ranking = ranking + "," + this.nameVO[index].firstName + "_" + this.nameVO[index].secondName + "_" + (object) this.diamondNumArr[index];
+                ranking = ranking + "," + this.nameVO[index].firstName + "_" + this.nameVO[index].secondName + "_" + this.diamondNumArr[index];
             }
             DataItemCenter.SetLastDayPvPRanking(ranking);
             this.everyDayGetDiamondNum = 0;
@@ -317,7 +317,7 @@ public class PvPStartView : BaseTweenView
 
     private void ShowEveryDayGetDiamond()
     {
-        this.everyDayGetDiamondLable.text = string.Format(this.everyDayGetDiamondTxt, (object) this.everyDayGetDiamondNum);
+        this.everyDayGetDiamondLable.text = string.Format(this.everyDayGetDiamondTxt, this.everyDayGetDiamondNum);
     }
 
     /// <summary>
@@ -343,7 +343,7 @@ public class PvPStartView : BaseTweenView
             }
             catch (Exception)
             {
-                Debug.LogError((object) "输入的数据过少");
+                Debug.LogError("输入的数据过少");
                 break;
             }
             intList.RemoveAt(pick);

@@ -20,9 +20,9 @@ public class RepeatTipItem : MonoBehaviour
     {
         // Movement stops while deltaTime is zero, such as when the game is paused, so the flight
         // freezes and does not jump ahead.
-        if (!this.allowMove || (double) Time.deltaTime == 0.0)
+        if (!this.allowMove || Time.deltaTime == 0f)
             return;
-        if ((double) this.timeCurr >= (double) this.timeTotal)
+        if (this.timeCurr >= this.timeTotal)
         {
             this.allowMove = false;
             this.view.ReturnRepeatTip(this);
@@ -41,7 +41,7 @@ public class RepeatTipItem : MonoBehaviour
     {
         // The first call fixes the settings for good. Later calls on a pooled item are ignored
         // while timeTotal is non-zero.
-        if ((double) this.timeTotal != 0.0)
+        if (this.timeTotal != 0f)
             return;
         this.timeTotal = timeTotalVal;
         this.repeatCurve = repeatCurveVal;
@@ -51,7 +51,7 @@ public class RepeatTipItem : MonoBehaviour
     public void StartMove(Vector3 startPosval, Vector3 endPosVal, Vector2 sizeVal, string sprName, UIAtlas _uiAtlas = null)
     {
         this.icon.spriteName = sprName;
-        if ((Object) _uiAtlas == (Object) null)
+        if (_uiAtlas == null)
             this.icon.atlas = this.inGameAtlas;
         else
             this.icon.atlas = _uiAtlas;

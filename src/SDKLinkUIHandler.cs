@@ -8,7 +8,7 @@ public class SDKLinkUIHandler : MonoBehaviour
     public void LoginQHSuccess()
     {
         UILocalData.login360 = true;
-        if (!((Object) MenuView.instance != (Object) null))
+        if (MenuView.instance == null)
             return;
         MenuView.instance.Hide360Login();
     }

@@ -38,8 +38,8 @@ public class SecondSure : MonoBehaviour
         this.CancelButtonEvent -= this._cancelButton;
         // Nulling the events removes every subscriber, including any added directly through the
         // events.
-        this.SureButtonEvent = (SecondSure.SureButtonHandle) null;
-        this.CancelButtonEvent = (SecondSure.CancelButtonHandle) null;
+        this.SureButtonEvent = null;
+        this.CancelButtonEvent = null;
         this.msg = "";
         this.kindOfSecondPanel = -1;
     }

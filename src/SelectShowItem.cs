@@ -39,8 +39,8 @@ public class SelectShowItem : MonoBehaviour
         else
             this.cornerSprite.gameObject.SetActive(false);
         this.TweenReset(this.name.gameObject);
-        this.label00.text = (string) levelVo.viewAtt1Name;
-        this.label01.text = (string) levelVo.viewAtt2Name;
+        this.label00.text = levelVo.viewAtt1Name;
+        this.label01.text = levelVo.viewAtt2Name;
         this.label02.text = "技能";
         for (int index = 0; index < this.starList.Count; ++index)
             this.starList[index].SetActive(levelFirst.viewAtt1CountShort > index);
@@ -56,10 +56,10 @@ public class SelectShowItem : MonoBehaviour
             this.skillNo.gameObject.SetActive(false);
             this.skillIcon.gameObject.SetActive(true);
             this.skillIcon.spriteName = levelVo.viewSkillIcon;
-            this.skillName.text = (string) levelVo.viewSkillName;
+            this.skillName.text = levelVo.viewSkillName;
             // The skill level sprite name is the prefix plus the star count; for example, 3 stars
             // gives "level_2_3".
-            this.skillLevel.spriteName = this.skillLevelFirstName + (object) levelVo.starCount;
+            this.skillLevel.spriteName = this.skillLevelFirstName + levelVo.starCount;
         }
         else
         {
@@ -85,8 +85,8 @@ public class SelectShowItem : MonoBehaviour
         else
             this.cornerSprite.gameObject.SetActive(false);
         this.TweenReset(this.name.gameObject);
-        this.label00.text = (string) levelVo.viewAtt1Name;
-        this.label01.text = (string) levelVo.viewAtt2Name;
+        this.label00.text = levelVo.viewAtt1Name;
+        this.label01.text = levelVo.viewAtt2Name;
         this.label02.text = "技能";
         for (int index = 0; index < this.starList.Count; ++index)
             this.starList[index].SetActive(levelFirst.viewAtt1CountShort > index);
@@ -103,7 +103,7 @@ public class SelectShowItem : MonoBehaviour
             this.skillIcon.gameObject.SetActive(true);
             this.skillIcon.spriteName = levelVo.viewSkillIcon;
             this.skillName.text = "威力增强";
-            this.skillLevel.spriteName = this.skillLevelFirstName + (object) levelVo.starCount;
+            this.skillLevel.spriteName = this.skillLevelFirstName + levelVo.starCount;
         }
         else
         {
@@ -129,8 +129,8 @@ public class SelectShowItem : MonoBehaviour
         else
             this.cornerSprite.gameObject.SetActive(false);
         this.TweenReset(this.name.gameObject);
-        this.label00.text = (string) levelVo.viewAtt1Name;
-        this.label01.text = (string) levelVo.viewAtt2Name;
+        this.label00.text = levelVo.viewAtt1Name;
+        this.label01.text = levelVo.viewAtt2Name;
         this.label02.text = "技能";
         for (int index = 0; index < this.starList.Count; ++index)
             this.starList[index].SetActive(levelFirst.viewAtt1CountShort > index);
@@ -146,8 +146,8 @@ public class SelectShowItem : MonoBehaviour
             this.skillNo.gameObject.SetActive(false);
             this.skillIcon.gameObject.SetActive(false);
             this.skillIcon.spriteName = levelVo.viewSkillIcon;
-            this.skillName.text = (string) levelVo.viewSkillName;
-            this.skillLevel.spriteName = this.skillLevelFirstName + (object) levelVo.starCount;
+            this.skillName.text = levelVo.viewSkillName;
+            this.skillLevel.spriteName = this.skillLevelFirstName + levelVo.starCount;
         }
         else
         {
