@@ -74,10 +74,10 @@ public class PvPChooseNpcView : BaseTweenView
     /// </summary>
     void RollNpcLevelOrder()
     {
-        int[] tmp = MathUtils.RandomArrayInRange(0, npcLevelOrder.Length);
-        for (int i = 0; i < tmp.Length; i++)
+        int[] order = MathUtils.RandomArrayInRange(0, npcLevelOrder.Length);
+        for (int i = 0; i < order.Length; i++)
         {
-            npcLevelOrder[i] = tmp[i];
+            npcLevelOrder[i] = order[i];
         }
     }
     /// <summary>
@@ -91,16 +91,16 @@ public class PvPChooseNpcView : BaseTweenView
         int level = DataItemCenter.GetItemLevel(itemId);
         float playerSpeedAvatar = DataCenter.GetDataSnowboardLevel(itemId, level).avatarSpeedMax;
         List<DataPvpNpcInfo> list = DataCenter.dataPvpNpcInfoList;
-        int reId = 0;
+        int intervalId = 0;
         for (int i = 0; i < list.Count; i++)
         {
             if (Mathf.Abs(list[i].averageSpeed - playerSpeedAvatar) <= Mathf.Abs(PvPChooseNpcView.instance.speedInterval))
             {
-                reId = i;
+                intervalId = i;
                 break;
             }
         }
-        playerSpeedIntervalId = reId;
+        playerSpeedIntervalId = intervalId;
     }
     /// <summary>
     /// Fight value is board + role + weapon + an advance bonus from item 803's count (1→500, 2→750,
@@ -255,14 +255,14 @@ public class PvPChooseNpcView : BaseTweenView
         List<PvPNpcAttVO> npcAtt = UILocalData.pvpNpcList;
         // One row per speed step: column 0 is distance from the player and column 1 is the speed
         // multiplier.
-        float[][,] tmp = new float[npcAtt.Count][,];
-        for (int i = 0; i < tmp.Length; i++)
+        float[][,] speedLists = new float[npcAtt.Count][,];
+        for (int i = 0; i < speedLists.Length; i++)
         {
-            tmp[i] = new float[npcAtt[i].speedList.Length, 2];
+            speedLists[i] = new float[npcAtt[i].speedList.Length, 2];
             for (int j = 0; j < npcAtt[i].speedList.Length; j++)
             {
-                tmp[i][j, 0] = npcAtt[i].speedList[j].distanceFromPlayer;
-                tmp[i][j, 1] = npcAtt[i].speedList[j].speedTimes;
+                speedLists[i][j, 0] = npcAtt[i].speedList[j].distanceFromPlayer;
+                speedLists[i][j, 1] = npcAtt[i].speedList[j].speedTimes;
             }
         }
 
@@ -270,7 +270,7 @@ public class PvPChooseNpcView : BaseTweenView
             new int[3] { npcAtt[0].roleId, npcAtt[1].roleId, npcAtt[2].roleId},
             new int[3] { npcAtt[0].snowboardId, npcAtt[1].snowboardId, npcAtt[2].snowboardId},
             new int[3] { npcAtt[0].weaponId, npcAtt[1].weaponId, npcAtt[2].weaponId},
-            tmp,
+            speedLists,
             new int[3] { npcAtt[0].speedMax, npcAtt[1].speedMax, npcAtt[2].speedMax},
             new int[3] { npcAtt[0].acceleration, npcAtt[1].acceleration, npcAtt[2].acceleration},
             new int[3] { npcAtt[0].maxLife, npcAtt[1].maxLife, npcAtt[2].maxLife},

@@ -84,43 +84,43 @@ public class PvPChooseNpcViewItem : MonoBehaviour
     void GetNpcEquipData()
     {
         int id = PvPChooseNpcView.instance.playerSpeedIntervalId;
-        PvPNpcAttVO tmpAtt = null;
+        PvPNpcAttVO npcAtt = null;
         switch (PvPChooseNpcView.instance.npcLevelOrder[viewItemId])
         {
             case 0:
                 if (id - 1 < 0)
                 {
-                    tmpAtt = GetNpc(id);
+                    npcAtt = GetNpc(id);
                 }
                 else
                 {
-                    tmpAtt = GetNpc(id - 1);
+                    npcAtt = GetNpc(id - 1);
                 }
                 break;
             case 1:
-                tmpAtt = GetNpc(id);
+                npcAtt = GetNpc(id);
                 break;
             case 2:
                 if (id + 1 >= DataCenter.dataPvpNpcInfoList.Count)
                 {
-                    tmpAtt = GetNpc(id);
+                    npcAtt = GetNpc(id);
                 }
                 else
                 {
-                    tmpAtt = GetNpc(id + 1);
+                    npcAtt = GetNpc(id + 1);
                 }
                 break;
         }
-        UILocalData.pvpNpcList.Add(tmpAtt);
+        UILocalData.pvpNpcList.Add(npcAtt);
 
         itemEquipId = new int[3];
-        itemEquipId[0] = tmpAtt.roleId;
-        itemEquipId[1] = tmpAtt.snowboardId;
-        itemEquipId[2] = tmpAtt.weaponId;
+        itemEquipId[0] = npcAtt.roleId;
+        itemEquipId[1] = npcAtt.snowboardId;
+        itemEquipId[2] = npcAtt.weaponId;
         itemEquipLevel = new int[3];
-        itemEquipLevel[0] = tmpAtt.roleLevel;
-        itemEquipLevel[1] = tmpAtt.snowboardLevel;
-        itemEquipLevel[2] = tmpAtt.weaponLevel;
+        itemEquipLevel[0] = npcAtt.roleLevel;
+        itemEquipLevel[1] = npcAtt.snowboardLevel;
+        itemEquipLevel[2] = npcAtt.weaponLevel;
     }
     /// <summary>
     /// Picks a random equip/attribute pair from the entry. It reuses the head and name already
@@ -129,10 +129,10 @@ public class PvPChooseNpcViewItem : MonoBehaviour
     PvPNpcAttVO GetNpc(int _id)
     {
         DataPvpNpcInfo npcInfo = DataCenter.GetPvpNpcInfoItem(_id);
-        int tmpNpcItemId = UnityEngine.Random.Range(0, npcInfo.GetNpcItem().Length);
+        int npcItemIndex = UnityEngine.Random.Range(0, npcInfo.GetNpcItem().Length);
         PvPNpcAttVO result = GenNpc(
-            DataCenter.GetPvpNpcEquipItem(npcInfo.GetNpcItem()[tmpNpcItemId].euqipId),
-            DataCenter.GetPvpNpcAttributeItem(npcInfo.GetNpcItem()[tmpNpcItemId].attributeId),
+            DataCenter.GetPvpNpcEquipItem(npcInfo.GetNpcItem()[npcItemIndex].euqipId),
+            DataCenter.GetPvpNpcAttributeItem(npcInfo.GetNpcItem()[npcItemIndex].attributeId),
             this.headIconSprite.spriteName,
             this.playerNameLable.text);
         return result;
@@ -307,32 +307,32 @@ public class PvPChooseNpcViewItem : MonoBehaviour
     /// </summary>
     int[] GetRandomInt(int _needCount, int _maxInt, int _minInt = 0)
     {
-        int[] reId = new int[_needCount];
+        int[] result = new int[_needCount];
         int tmpLenth = _maxInt - _minInt + 1;
         List<int> list = new List<int>();
         for (int i = _minInt; i <= _maxInt; i++)
         {
             list.Add(i);
         }
-        int needId = 0;
+        int drawn = 0;
         int extractTimes = 0;
-        while (needId < _needCount)
+        while (drawn < _needCount)
         {
-            int randomTime = UnityEngine.Random.Range(0, list.Count);
+            int pick = UnityEngine.Random.Range(0, list.Count);
             try
             {
-                reId[extractTimes] = list[randomTime];
-                needId++;
+                result[extractTimes] = list[pick];
+                drawn++;
             }
             catch
             {
                 Debug.LogError("输入的数据过少");
                 break;
             }
-            list.RemoveAt(randomTime);
+            list.RemoveAt(pick);
             extractTimes++;
         }
-        return reId;
+        return result;
     }
     public void GameConnected(bool _isPlayer)
     {
