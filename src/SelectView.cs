@@ -1919,18 +1919,18 @@ public class SelectView : BaseTweenView
         {
             case 1:
                 DataRoleVO roleVo = DataCenter.GetDataRole(m_indexID);
-                int id = DataItemCenter.GetItemLevel(m_indexID);
-                DataRoleLevelVO roleLevelVo = UpgradeView.GetRoleLevel(m_indexID, id);
-                DataRoleLevelVO roleNextLevel = UpgradeView.GetRoleLevel(m_indexID, 1);
-                selectShowItem.RoleRefresh(roleVo, roleLevelVo, roleNextLevel);
+                int roleLevel = DataItemCenter.GetItemLevel(m_indexID);
+                DataRoleLevelVO roleLevelVo = UpgradeView.GetRoleLevel(m_indexID, roleLevel);
+                DataRoleLevelVO roleFirstLevelVo = UpgradeView.GetRoleLevel(m_indexID, 1);
+                selectShowItem.RoleRefresh(roleVo, roleLevelVo, roleFirstLevelVo);
 
                 break;
             case 2:
                 DataSnowboardVO snowVo = DataCenter.GetDataSnowboard(m_indexID);
-                int id2 = DataItemCenter.GetItemLevel(m_indexID);
-                DataSnowboardLevelVO snowLevelVo = UpgradeView.GetSnowLevel(m_indexID, id2);
-                DataSnowboardLevelVO snowNextLevelVo = UpgradeView.GetSnowLevel(m_indexID, 1);
-                selectShowItem.boardRefresh(snowVo, snowLevelVo, snowNextLevelVo);
+                int snowLevel = DataItemCenter.GetItemLevel(m_indexID);
+                DataSnowboardLevelVO snowLevelVo = UpgradeView.GetSnowLevel(m_indexID, snowLevel);
+                DataSnowboardLevelVO snowFirstLevelVo = UpgradeView.GetSnowLevel(m_indexID, 1);
+                selectShowItem.boardRefresh(snowVo, snowLevelVo, snowFirstLevelVo);
                 break;
             case 3:
                 DataWeaponVO weaponVo;
@@ -1938,10 +1938,10 @@ public class SelectView : BaseTweenView
                     weaponVo = DataCenter.GetDataWeapon(m_indexID);
                 else
                     weaponVo = DataCenter.GetDataWeapon(m_indexID = 1100);
-                int id3 = DataItemCenter.GetItemLevel(m_indexID);
-                DataWeaponLevelVO weaponLevelVo = UpgradeView.GetWeaponLevel(m_indexID, id3);
-                DataWeaponLevelVO weaponNextLevelVo = UpgradeView.GetWeaponLevel(m_indexID, 1);
-                selectShowItem.weaponRefresh(weaponVo, weaponLevelVo, weaponNextLevelVo);
+                int weaponLevel = DataItemCenter.GetItemLevel(m_indexID);
+                DataWeaponLevelVO weaponLevelVo = UpgradeView.GetWeaponLevel(m_indexID, weaponLevel);
+                DataWeaponLevelVO weaponFirstLevelVo = UpgradeView.GetWeaponLevel(m_indexID, 1);
+                selectShowItem.weaponRefresh(weaponVo, weaponLevelVo, weaponFirstLevelVo);
                 break;
         }
     }
