@@ -1197,13 +1197,13 @@ public class SelectView : BaseTweenView
             // Cell names must be the item's order as an integer, which the ShowLite methods set.
             int order = int.Parse(itemList[i].name) - num + showNum / 2;
             float ad = 0;
-            int a = int.Parse(itemList[i].name ?? "") - num;
+            int offset = int.Parse(itemList[i].name ?? "") - num;
             // Direct neighbours of the centred item are pushed outward by adustCoefficient, so
             // they clear its larger scale. Example: the cell named "2" moves to 1 * 110 - 10 =
             // 100.
-            if (a == -1)
+            if (offset == -1)
                 ad = -adustCoefficient;
-            else if (a == 1)
+            else if (offset == 1)
                 ad = adustCoefficient;
             TweenPosition.Begin(itemList[i], duration, new Vector3(order * itemWidth + ad, 0, 0));
 
@@ -1228,12 +1228,12 @@ public class SelectView : BaseTweenView
     {
         for (int i = 1; i < UpgradeItemMgr.instance.separateCount; i++)
         {
-            Transform s = ((GameObject)GameObject.Instantiate(separateLinePrefab, Vector3.zero, Quaternion.identity)).transform;
+            Transform line = ((GameObject)GameObject.Instantiate(separateLinePrefab, Vector3.zero, Quaternion.identity)).transform;
 
-            s.parent = parentTrans;
-            s.localPosition = Vector3.zero + new Vector3(barMaxLength / UpgradeItemMgr.instance.separateCount, 0, 0) * i;
-            s.localScale = Vector3.one;
-            separateLineList.Add(s.gameObject);
+            line.parent = parentTrans;
+            line.localPosition = Vector3.zero + new Vector3(barMaxLength / UpgradeItemMgr.instance.separateCount, 0, 0) * i;
+            line.localScale = Vector3.one;
+            separateLineList.Add(line.gameObject);
         }
     }
 
@@ -1771,12 +1771,12 @@ public class SelectView : BaseTweenView
             // Each copy is first parented to the original so that the zeroed local position is the
             // original's spot. It is then moved under allKeyInstantiateParent, and Unity keeps its
             // world position, so it starts its flight from there.
-            GameObject tempObj = (GameObject)GameObject.Instantiate(oneKeyActiveSprite[i].transform.parent.gameObject);
-            tempObj.transform.parent = oneKeyActiveSprite[i].transform.parent;
-            tempObj.transform.localScale = Vector3.one;
-            tempObj.transform.localPosition = Vector3.zero;
-            allKeyObj.Add(tempObj);
-            tempObj.transform.parent = allKeyInstantiateParent;
+            GameObject copy = (GameObject)GameObject.Instantiate(oneKeyActiveSprite[i].transform.parent.gameObject);
+            copy.transform.parent = oneKeyActiveSprite[i].transform.parent;
+            copy.transform.localScale = Vector3.one;
+            copy.transform.localPosition = Vector3.zero;
+            allKeyObj.Add(copy);
+            copy.transform.parent = allKeyInstantiateParent;
         }
 
         //给复制的两个图片赋动画
