@@ -115,30 +115,30 @@ public class PvPShopView : BaseTweenView
         {
             showData[i] = new GameObject();
 
-            DataIntegralLotteryShowItem tempShowItemData = new DataIntegralLotteryShowItem();
-            tempShowItemData = data.GetShowItem()[i];
+            DataIntegralLotteryShowItem showItemData = new DataIntegralLotteryShowItem();
+            showItemData = data.GetShowItem()[i];
 
             //克隆item给下面赋值
-            GameObject tempShowItem = (GameObject)Instantiate(showItemPrefab);
+            GameObject showItem = (GameObject)Instantiate(showItemPrefab);
             //Icon改变
-            GetItemSpriteName(tempShowItem.GetComponent<UISprite>(), tempShowItemData.spriteName, tempShowItemData.atlas);
+            GetItemSpriteName(showItem.GetComponent<UISprite>(), showItemData.spriteName, showItemData.atlas);
             // 替换前先销毁占位的空物体
             Destroy(showData[i]);
-            showData[i] = tempShowItem;
+            showData[i] = showItem;
 
-            tempShowItem.transform.parent = showItemParent;
+            showItem.transform.parent = showItemParent;
             //设置尺寸
-            tempShowItem.transform.localScale = Vector3.one;
-            tempShowItem.SetActive(true);
+            showItem.transform.localScale = Vector3.one;
+            showItem.SetActive(true);
             if (i == 0)
             {
-                tempShowItem.transform.position = transOriginalForShowItem.position;
+                showItem.transform.position = transOriginalForShowItem.position;
             }
             else
             {
                 // Each later icon sits one gap above the previous one; with a gap of 40, icon 3
                 // ends up 120 above icon 0.
-                tempShowItem.transform.localPosition = showData[i - 1].transform.localPosition + Vector3.up * showItemGap;
+                showItem.transform.localPosition = showData[i - 1].transform.localPosition + Vector3.up * showItemGap;
             }
         }
         isMoveShowItem = true;
@@ -160,15 +160,15 @@ public class PvPShopView : BaseTweenView
             if (showData[i].transform.position.y <= transFinalForShowItem.transform.position.y)
             {
                 //main
-                GameObject temp = showData[0];
+                GameObject passedItem = showData[0];
                 //移动所有的数据向前
                 for (int j = 1; j < showData.Length; j++)
                 {
                     showData[j - 1] = showData[j];
                 }
                 //移动到最后，并做下一个集合
-                temp.transform.localPosition = showData[showData.Length - 1].transform.localPosition + Vector3.up * showItemGap;
-                showData[(showData.Length - 1)] = temp;
+                passedItem.transform.localPosition = showData[showData.Length - 1].transform.localPosition + Vector3.up * showItemGap;
+                showData[(showData.Length - 1)] = passedItem;
                 // After the rotation, the same slot holds a new icon, so it is checked again.
                 i--;
             }
@@ -185,28 +185,28 @@ public class PvPShopView : BaseTweenView
         if (UILocalData.isFirstIntegralLottery == -1)
         {
             //记录返回
-            int id = 0;
+            int bestIndex = 0;
             //测试所有数据的概率直接判断是否全出现哪一项
-            int num = 0;
+            int bestScore = 0;
             //更改数据状态
             for (int i = 0; i < _data.GetItems().Length; i++)
             {
                 if (isFirstPick)
                 {
                     isFirstPick = false;
-                    num = GetLotteryId(_data.GetItems()[0].probability);
-                    id = i; continue;
+                    bestScore = GetLotteryId(_data.GetItems()[0].probability);
+                    bestIndex = i; continue;
                 }
-                int temp = GetLotteryId(_data.GetItems()[i].probability);
+                int score = GetLotteryId(_data.GetItems()[i].probability);
                 //大于记录值
-                if (temp > num)
+                if (score > bestScore)
                 {
-                    num = temp;
-                    id = i;
+                    bestScore = score;
+                    bestIndex = i;
                 }
             }
             // Stored in UILocalData so that later draws continue the cycle from this index.
-            UILocalData.isFirstIntegralLottery = id;
+            UILocalData.isFirstIntegralLottery = bestIndex;
 
             return UILocalData.isFirstIntegralLottery;
         }
@@ -232,8 +232,8 @@ public class PvPShopView : BaseTweenView
     /// </summary>
     private int GetLotteryId(int _probability)
     {
-        int a = UnityEngine.Random.Range(1, 100);
-        int t = _probability * a;
+        int roll = UnityEngine.Random.Range(1, 100);
+        int t = _probability * roll;
         return t;
     }
     #endregion
@@ -291,11 +291,11 @@ public class PvPShopView : BaseTweenView
         string countText = '×' + count.ToString();
         DataItemCenter.AddItemCount(id, count);
         //打开对话框(显示抽中的奖励)
-        GameObject temp = UIManager.OpenView("PvPRewardView", "PvPShopView");
-        PvPRewardView tempScript = temp.GetComponent<PvPRewardView>();
-        tempScript.rewardCountLable.text = countText;
+        GameObject rewardViewObj = UIManager.OpenView("PvPRewardView", "PvPShopView");
+        PvPRewardView rewardView = rewardViewObj.GetComponent<PvPRewardView>();
+        rewardView.rewardCountLable.text = countText;
         //设置更换Icon
-        GetItemSpriteName(tempScript.rewardSprite, data.GetItems()[lotteryResult].spriteName, data.GetItems()[lotteryResult].atlas);
+        GetItemSpriteName(rewardView.rewardSprite, data.GetItems()[lotteryResult].spriteName, data.GetItems()[lotteryResult].atlas);
     }
 
     protected override void OnBack()
@@ -625,11 +625,11 @@ public class PvPShopViewItem : MonoBehaviour
 
     public void SetInfoOfItem()
     {
-        Item tempItem = DataItemCenter.GetItem(itemId);
+        Item item = DataItemCenter.GetItem(itemId);
 
-        nameLable.text = tempItem.name;
+        nameLable.text = item.name;
         //品质对应
-        switch (tempItem.quality)
+        switch (item.quality)
         {
             case 1: 
                 levelSprite.spriteName = "sj-C"; 

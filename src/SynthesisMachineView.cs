@@ -538,31 +538,31 @@ public class SynthesisMachineView : BaseTweenView
             go.transform.parent = rollParent;
             go.transform.localScale = Vector3.one;
             go.transform.localPosition = new Vector3(halfOfCircleLine * Mathf.Cos(eachAngle * (i + 1) * Mathf.Deg2Rad), halfOfCircleLine * Mathf.Sin(eachAngle * (i + 1) * Mathf.Deg2Rad), 0);
-            SynthesisMachineViewItem curSMVI = go.GetComponent<SynthesisMachineViewItem>();
-            GetItemSpriteName(curSMVI.itemSprite, synthesisItem[i].spriteName, synthesisItem[i].atlas);
+            SynthesisMachineViewItem ringItem = go.GetComponent<SynthesisMachineViewItem>();
+            GetItemSpriteName(ringItem.itemSprite, synthesisItem[i].spriteName, synthesisItem[i].atlas);
             // Owned fragments show their count; missing ones use up finalTempFragments in ring
             // order to show a universal fragment instead; any left without cover show 0/1 and a
             // find button.
             if (DataItemCenter.GetItemCount(synthesisItem[i].itemId) > 0)
             {
-                curSMVI.itemCountLable.text = DataItemCenter.GetItemCount(synthesisItem[i].itemId) + "/" + 1;
-                curSMVI.ShowButton(false);
+                ringItem.itemCountLable.text = DataItemCenter.GetItemCount(synthesisItem[i].itemId) + "/" + 1;
+                ringItem.ShowButton(false);
             }
             else if (finalTempFragments > 0)
             {
-                curSMVI.itemSprite.spriteName = DataItemCenter.GetItem(1090).spriteName;
-                curSMVI.itemCountLable.text = "[00FF00]" + DataItemCenter.GetItemCount(1090) + "[-]/" + 1;
+                ringItem.itemSprite.spriteName = DataItemCenter.GetItem(1090).spriteName;
+                ringItem.itemCountLable.text = "[00FF00]" + DataItemCenter.GetItemCount(1090) + "[-]/" + 1;
                 finalTempFragments--;
                 isCanShowLuckyValue = true;
-                curSMVI.ShowButton(false);
+                ringItem.ShowButton(false);
             }
             else
             {
-                curSMVI.itemCountLable.text = 0 + "/" + 1;
+                ringItem.itemCountLable.text = 0 + "/" + 1;
                 isCanShowLuckyValue = true;
-                curSMVI.ShowButton(true);
+                ringItem.ShowButton(true);
             }
-            curSMVI.item = synthesisItem[i];
+            ringItem.item = synthesisItem[i];
             synthesisItemList.Add(go);
             go.SetActive(true);
 
@@ -793,7 +793,7 @@ public class SynthesisMachineView : BaseTweenView
     /// </summary>
     private int GetReward()
     {
-        int maxProbability = 0;
+        int bestScore = 0;
         int index = 0;
         bool isFirstSearch = true;
         for (int i = 0; i < dataSVO.GetFinishItems().Length; i++)
@@ -803,14 +803,14 @@ public class SynthesisMachineView : BaseTweenView
             else if (isFirstSearch)
             {
                 isFirstSearch = false;
-                maxProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                bestScore = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
                 index = i;
                 continue;
             }
-            int curProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
-            if (curProbability > maxProbability)
+            int score = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+            if (score > bestScore)
             {
-                maxProbability = curProbability;
+                bestScore = score;
                 index = i;
             }
         }
@@ -826,14 +826,14 @@ public class SynthesisMachineView : BaseTweenView
                 else if (isFirstSearch)
                 {
                     isFirstSearch = false;
-                    maxProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                    bestScore = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
                     index = i;
                     continue;
                 }
-                int curProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
-                if (curProbability > maxProbability)
+                int score = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                if (score > bestScore)
                 {
-                    maxProbability = curProbability;
+                    bestScore = score;
                     index = i;
                 }
             }
@@ -857,7 +857,7 @@ public class SynthesisMachineView : BaseTweenView
         int[,] itemsHave = new int[100, 2];
         for (int j = 0; j < 100; j++)
         {
-            int maxProbability = 0;
+            int bestScore = 0;
             int finishIndex = 0;
             bool isFirstSearch = true;
             for (int i = 0; i < dataSVO.GetFinishItems().Length; i++)
@@ -867,23 +867,23 @@ public class SynthesisMachineView : BaseTweenView
                 else if (isFirstSearch)
                 {
                     isFirstSearch = false;
-                    maxProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                    bestScore = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
                     if (dataSVO.GetFinishItems()[i].itemId == 2)
                     {
-                        Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + maxProbability + "____" + dataSVO.GetFinishItems()[i].probability+"____" + maxProbability / dataSVO.GetFinishItems()[i].probability);
+                        Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + bestScore + "____" + dataSVO.GetFinishItems()[i].probability+"____" + bestScore / dataSVO.GetFinishItems()[i].probability);
                     }
                     finishIndex = i;
                     continue;
                 }
-                int curProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                int score = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
                 if (dataSVO.GetFinishItems()[i].itemId == 2)
                 {
-                    Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + curProbability + "____" + dataSVO.GetFinishItems()[i].probability+"____" + curProbability / dataSVO.GetFinishItems()[i].probability);
+                    Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + score + "____" + dataSVO.GetFinishItems()[i].probability+"____" + score / dataSVO.GetFinishItems()[i].probability);
                 }
-                if(curProbability > maxProbability)
+                if(score > bestScore)
                 {
                     finishIndex = i;
-                    maxProbability = curProbability;
+                    bestScore = score;
                 }
             }
 
@@ -896,23 +896,23 @@ public class SynthesisMachineView : BaseTweenView
                     else if (isFirstSearch)
                     {
                         isFirstSearch = false;
-                        maxProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                        bestScore = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
                         if (dataSVO.GetFinishItems()[i].itemId == 2)
                         {
-                            Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + maxProbability + "____" + dataSVO.GetFinishItems()[i].probability + "____" + maxProbability / dataSVO.GetFinishItems()[i].probability);
+                            Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + bestScore + "____" + dataSVO.GetFinishItems()[i].probability + "____" + bestScore / dataSVO.GetFinishItems()[i].probability);
                         }
                         finishIndex = i;
                         continue;
                     }
-                    int curProbability = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
+                    int score = GetLotteryId(dataSVO.GetFinishItems()[i].probability);
                     if (dataSVO.GetFinishItems()[i].itemId == 2)
                     {
-                        Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + curProbability + "____" + dataSVO.GetFinishItems()[i].probability + "____" + curProbability / dataSVO.GetFinishItems()[i].probability);
+                        Debug.LogWarning(dataSVO.GetFinishItems()[i].count + "____" + score + "____" + dataSVO.GetFinishItems()[i].probability + "____" + score / dataSVO.GetFinishItems()[i].probability);
                     }
-                    if (curProbability > maxProbability)
+                    if (score > bestScore)
                     {
                         finishIndex = i;
-                        maxProbability = curProbability;
+                        bestScore = score;
                     }
                 }
             }
@@ -926,25 +926,25 @@ public class SynthesisMachineView : BaseTweenView
         {
             result[i] = "" + itemsHave[i, 0] + "_" + itemsHave[i, 1];
         }
-        Dictionary<string, int> dit = new Dictionary<string, int>();
+        Dictionary<string, int> drawCounts = new Dictionary<string, int>();
         for (int i = 0; i < result.Length; i++)
         {
-            if (dit.ContainsKey(result[i]))
+            if (drawCounts.ContainsKey(result[i]))
             {
-                dit[result[i]]++;
+                drawCounts[result[i]]++;
             }
             else
             {
-                dit.Add(result[i], 1);
+                drawCounts.Add(result[i], 1);
             }
         }
 
-        foreach(string key in dit.Keys)
+        foreach(string key in drawCounts.Keys)
         {
-            string[] esay = key.Split(new char[] {'_' });
-            int itemId = int.Parse(esay[0]);
-            int count = int.Parse(esay[1]);
-            Debug.LogWarning(DataItemCenter.GetItem(itemId).name + "___" + count + "          " + dit[key]);
+            string[] parts = key.Split(new char[] {'_' });
+            int itemId = int.Parse(parts[0]);
+            int count = int.Parse(parts[1]);
+            Debug.LogWarning(DataItemCenter.GetItem(itemId).name + "___" + count + "          " + drawCounts[key]);
         }
     }
     #endregion
@@ -1050,10 +1050,10 @@ public class SynthesisMachineView : BaseTweenView
         int curNeedCount = 0;
         for (int i = 0; curNeedCount < _needCount; i++)
         {
-            int seed = UnityEngine.Random.Range(0, remainNumber.Count);
+            int pick = UnityEngine.Random.Range(0, remainNumber.Count);
             try
             {
-                resultArray[i] = remainNumber[seed];
+                resultArray[i] = remainNumber[pick];
                 curNeedCount++;
             }
             catch (Exception)
@@ -1061,7 +1061,7 @@ public class SynthesisMachineView : BaseTweenView
                 Debug.LogError("输入的数据过少");
                 break;
             }
-            remainNumber.RemoveAt(seed);
+            remainNumber.RemoveAt(pick);
         }
         return resultArray;
     }
@@ -1069,8 +1069,8 @@ public class SynthesisMachineView : BaseTweenView
     private int GetLotteryId(int _probability)//控制所获得物品的概率
     {
         // Random.Range for ints excludes the max, so the result is 1..99.
-        int curProbability = UnityEngine.Random.Range(1, 100);
-        int finalProbability = _probability * curProbability;
+        int roll = UnityEngine.Random.Range(1, 100);
+        int finalProbability = _probability * roll;
         return finalProbability;
     }
 
