@@ -219,8 +219,7 @@ public class PushPanel : BaseTweenView {
 	{
 		// The prefab is loaded from a path under "UI/" in Resources; a missing name makes
 		// Resources.Load return null and Instantiate fail.
-		GameObject model = (GameObject)Instantiate(Resources.Load("UI/"+_prefabName));
-		return model;
+		return (GameObject)Instantiate(Resources.Load("UI/"+_prefabName));
 	}
 	
 	//设置模型位置等

@@ -130,12 +130,11 @@ public class PvPChooseNpcViewItem : MonoBehaviour
     {
         DataPvpNpcInfo npcInfo = DataCenter.GetPvpNpcInfoItem(_id);
         int npcItemIndex = UnityEngine.Random.Range(0, npcInfo.GetNpcItem().Length);
-        PvPNpcAttVO result = GenNpc(
+        return GenNpc(
             DataCenter.GetPvpNpcEquipItem(npcInfo.GetNpcItem()[npcItemIndex].euqipId),
             DataCenter.GetPvpNpcAttributeItem(npcInfo.GetNpcItem()[npcItemIndex].attributeId),
             this.headIconSprite.spriteName,
             this.playerNameLable.text);
-        return result;
     }
     PvPNpcAttVO GenNpc(DataPvpNpcEquip _npcEqu, DataPvpNpcAttribute _npcAtt, string _headIconSpriteName, string _name)
     {
@@ -298,8 +297,7 @@ public class PvPChooseNpcViewItem : MonoBehaviour
     {
         List<DataNameVO> list = DataCenter.dataNameList;
         // First and second names are drawn from independent rows, so they can combine freely.
-        string name = list[UnityEngine.Random.Range(0, list.Count)].firstName + list[UnityEngine.Random.Range(0, list.Count)].secondName;
-        return name;
+        return list[UnityEngine.Random.Range(0, list.Count)].firstName + list[UnityEngine.Random.Range(0, list.Count)].secondName;
     }
     /// <summary>
     /// Returns distinct values from the range. If more are asked for than the range holds, it logs

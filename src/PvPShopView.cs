@@ -233,8 +233,7 @@ public class PvPShopView : BaseTweenView
     private int GetLotteryId(int _probability)
     {
         int roll = UnityEngine.Random.Range(1, 100);
-        int t = _probability * roll;
-        return t;
+        return _probability * roll;
     }
     #endregion
     //--------------end
@@ -531,8 +530,7 @@ public class PvPShopViewItem : MonoBehaviour
     {
         // Prefabs are loaded from Resources under "UI/". A missing prefab makes Instantiate fail.
         GameObject DataModel = (GameObject)Resources.Load("UI/" + _prefabName);
-        GameObject IconModel = (GameObject)GameObject.Instantiate(DataModel);
-        return IconModel;
+        return (GameObject)GameObject.Instantiate(DataModel);
     }
 
     /// <summary>

@@ -30,8 +30,7 @@ public class SelectPush : MonoBehaviour
     int GetLevelMax()
     {
         // The highest level is read as the count of item 1150.
-        int level = DataItemCenter.GetItemCount(1150);
-        return level;
+        return DataItemCenter.GetItemCount(1150);
     }
 
 
@@ -85,8 +84,7 @@ public class SelectPush : MonoBehaviour
     /// </summary>
     private Vector3 GetGameStartButtonPos()
     {
-        Vector3 pos = startGameButton.transform.position;
-        return pos;
+        return startGameButton.transform.position;
     }
 
 

@@ -1070,8 +1070,7 @@ public class SynthesisMachineView : BaseTweenView
     {
         // Random.Range for ints excludes the max, so the result is 1..99.
         int roll = UnityEngine.Random.Range(1, 100);
-        int finalProbability = _probability * roll;
-        return finalProbability;
+        return _probability * roll;
     }
 
     /// <summary>
@@ -1079,8 +1078,7 @@ public class SynthesisMachineView : BaseTweenView
     /// </summary>
     private UIAtlas GetAtlas(string _atlasName)
     {
-        string picNameAtlas = _atlasName;
-        switch (picNameAtlas)
+        switch (_atlasName)
         {
             case "MenuCommon":
                 return menuCommonAtlas;

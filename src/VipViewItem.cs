@@ -126,8 +126,7 @@ public class VipViewItem : MonoBehaviour {
 	
 	GameObject CreatIconModel(string _prefabName){
 		// The prefab must be under Resources/UI; a missing one makes Instantiate fail.
-		GameObject _model = (GameObject) GameObject.Instantiate(Resources.Load("UI/" + _prefabName));
-		return _model;
+		return (GameObject) GameObject.Instantiate(Resources.Load("UI/" + _prefabName));
 	}
 
 	Transform SetIconModelTrans(GameObject _model, bool isWeapon = false){
