@@ -155,9 +155,9 @@ public class OilView : BaseTweenView{
 	}
 	
 	private void GetOilCount () {
-		greenOilCount = DataItemCenter.GetItemCount (820);
-		blueOilCount = DataItemCenter.GetItemCount (821);
-		redOilCount = DataItemCenter.GetItemCount (822);
+		greenOilCount = DataItemCenter.GetItemCount (DataItemID.oilGreen);
+		blueOilCount = DataItemCenter.GetItemCount (DataItemID.oilBlue);
+		redOilCount = DataItemCenter.GetItemCount (DataItemID.oilRed);
 	}
 	
 	
@@ -196,23 +196,23 @@ public class OilView : BaseTweenView{
 			break;
 		case 0:
 			greenOilCount -= _useCount;
-			DataItemCenter.UseItem (820, _useCount);
+			DataItemCenter.UseItem (DataItemID.oilGreen, _useCount);
             // Continues the level, passing a value read from item data for that fuel.
-            PortMgr.portGame.LevelEndBuy(true, DataCenter.GetDataItemInt(820));
+            PortMgr.portGame.LevelEndBuy(true, DataCenter.GetDataItemInt(DataItemID.oilGreen));
 			PublicSetViewMovie ("nengliang1");
 			UIManager.CloseView("OilView");
 			break;
 		case 2:
 			redOilCount -= _useCount;
-			DataItemCenter.UseItem (822, _useCount);
-            PortMgr.portGame.LevelEndBuy(true, DataCenter.GetDataItemInt(822));
+			DataItemCenter.UseItem (DataItemID.oilRed, _useCount);
+            PortMgr.portGame.LevelEndBuy(true, DataCenter.GetDataItemInt(DataItemID.oilRed));
 			PublicSetViewMovie ("nengliang2");
 			UIManager.CloseView("OilView");
 			break;
 		case 1:
 			blueOilCount -= _useCount;
-			DataItemCenter.UseItem (821, _useCount);
-            PortMgr.portGame.LevelEndBuy(true, DataCenter.GetDataItemInt(821));
+			DataItemCenter.UseItem (DataItemID.oilBlue, _useCount);
+            PortMgr.portGame.LevelEndBuy(true, DataCenter.GetDataItemInt(DataItemID.oilBlue));
 			PublicSetViewMovie("nengliang3");
 			UIManager.CloseView("OilView");
 			break;

@@ -185,7 +185,7 @@ public class PortUI : MonoBehaviour, IPortUI {
         {
             // Counts as the first attempt only when the recorded level is exactly one past the
             // progress stored in item 1150. Every other case is reported as a repeat.
-            int enterTimes = DataItemCenter.GetItemCount(1150) + 1 == UILocalData.preGuanQia ? 1 : 0;//当前闯关进度
+            int enterTimes = DataItemCenter.GetItemCount(DataItemID.level_Max) + 1 == UILocalData.preGuanQia ? 1 : 0;//当前闯关进度
             DataPushPlayTimesType t = DataPushPlayTimesType.No_Times;
             switch (enterTimes)
             {
@@ -220,7 +220,7 @@ public class PortUI : MonoBehaviour, IPortUI {
     {
         // Collected coins get the bonus from GetCoinAdd added before being stored in item 2. The
         // sum is truncated toward zero to an int.
-        DataItemCenter.AddItemCount(2,(int)(count + BackBomUIInterface.instance.GetCoinAdd()));
+        DataItemCenter.AddItemCount(DataItemID.coin,(int)(count + BackBomUIInterface.instance.GetCoinAdd()));
     }
 
     public void StartPush(int levelId)

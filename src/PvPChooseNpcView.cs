@@ -288,9 +288,9 @@ public class PvPChooseNpcView : BaseTweenView
     }
     void SetCurData(object sender = null, GameEvent evt = null)
     {
-        coinNum.SetValue(DataItemCenter.GetItemCount(2));
-        diamondNum.SetValue(DataItemCenter.GetItemCount(1));
-        integralNum.SetValue(DataItemCenter.GetItemCount(831));
+        coinNum.SetValue(DataItemCenter.GetItemCount(DataItemID.coin));
+        diamondNum.SetValue(DataItemCenter.GetItemCount(DataItemID.diamond));
+        integralNum.SetValue(DataItemCenter.GetItemCount(DataItemID.integral));
     }
     /// <summary>
     /// The hint hand flips sprites every changeHandTime seconds. The timer is reset through the ref

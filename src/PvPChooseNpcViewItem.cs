@@ -348,11 +348,11 @@ public class PvPChooseNpcViewItem : MonoBehaviour
         SetFightValue();
         if (UILocalData.gameType == 0)
         {
-            DataItemCenter.UseItem(816, 1);
+            DataItemCenter.UseItem(DataItemID.coinGameTicket, 1);
         }
         else
         {
-            DataItemCenter.UseItem(817, 1);
+            DataItemCenter.UseItem(DataItemID.diamondGameTicket, 1);
         }
     }
     /// <summary>

@@ -96,20 +96,20 @@ public class PvPEndView : BaseTweenView
                     this.items[rank].SetItemInfo(
                         this.coinIntegral[rank],
                         this.getCoin[rank],
-                        2,
+                        DataItemID.coin,
                         true);
-                    DataItemCenter.AddItemCount(2, this.getCoin[rank]);
-                    DataItemCenter.AddItemCount(831, this.coinIntegral[rank]);
+                    DataItemCenter.AddItemCount(DataItemID.coin, this.getCoin[rank]);
+                    DataItemCenter.AddItemCount(DataItemID.integral, this.coinIntegral[rank]);
                 }
                 else
                 {
                     this.items[rank].SetItemInfo(
                        this.diamondIntegral[rank],
                         this.getDiamond[rank],
-                        1,
+                        DataItemID.diamond,
                         true);
-                    DataItemCenter.AddItemCount(1, this.getDiamond[rank]);
-                    DataItemCenter.AddItemCount(831, this.diamondIntegral[rank]);
+                    DataItemCenter.AddItemCount(DataItemID.diamond, this.getDiamond[rank]);
+                    DataItemCenter.AddItemCount(DataItemID.integral, this.diamondIntegral[rank]);
 					
 					//支线任务统计-PVP获得钻石的数量
 					DataItemCenter.SetEveryDayPvPReward(DataItemCenter.GetEveryDayPvPReward(0) + this.getDiamond[rank]);
@@ -130,7 +130,7 @@ public class PvPEndView : BaseTweenView
                 this.items[rank].SetItemInfo(
                     this.coinIntegral[rank],
                     this.getCoin[rank],
-                    2,
+                    DataItemID.coin,
                     false,
                     UILocalData.pvpNpcList[i - 1]);
             }
@@ -139,7 +139,7 @@ public class PvPEndView : BaseTweenView
                 this.items[rank].SetItemInfo(
                     this.diamondIntegral[rank],
                     this.getDiamond[rank],
-                    1,
+                    DataItemID.diamond,
                     false,
                     UILocalData.pvpNpcList[i - 1]);
             }

@@ -270,7 +270,7 @@ public class PvPShopView : BaseTweenView
         isButtonCanClick = false;
 
         //检测是否可以抽取
-        if (DataItemCenter.GetItemCount(831) < lotteryNeedIntegralCount)
+        if (DataItemCenter.GetItemCount(DataItemID.integral) < lotteryNeedIntegralCount)
         {
             UIManager.instance.ShowAlertTip(notEnoughIntegral);
             isButtonCanClick = true;
@@ -282,7 +282,7 @@ public class PvPShopView : BaseTweenView
         if (data == null)
             data = DataCenter.GetIntegralLotteryItem(lotteryId);
         //数据处理
-        DataItemCenter.UseItem(831, lotteryNeedIntegralCount);
+        DataItemCenter.UseItem(DataItemID.integral, lotteryNeedIntegralCount);
         int lotteryResult = LotteryFunc(data);
         int id = data.GetItems()[lotteryResult].itemId;
         int count = data.GetItems()[lotteryResult].count;
@@ -322,7 +322,7 @@ public class PvPShopView : BaseTweenView
     {
         // Editor-only helper, reachable from the component's context menu, that adds 100000 to
         // item 831.
-        DataItemCenter.AddItemCount(831, 100000);
+        DataItemCenter.AddItemCount(DataItemID.integral, 100000);
     }
 
     //----------------设置图标
@@ -445,9 +445,9 @@ public class PvPShopView : BaseTweenView
     //刷新当前物品界面，监视的事件
     private void SetCurData(object sender = null, GameEvent evt = null)
     {
-        coinNum.SetValue(DataItemCenter.GetItemCount(2));
-        diamondNum.SetValue(DataItemCenter.GetItemCount(1));
-        integralNum.SetValue(DataItemCenter.GetItemCount(831));
+        coinNum.SetValue(DataItemCenter.GetItemCount(DataItemID.coin));
+        diamondNum.SetValue(DataItemCenter.GetItemCount(DataItemID.diamond));
+        integralNum.SetValue(DataItemCenter.GetItemCount(DataItemID.integral));
     }
 }
 
@@ -655,7 +655,7 @@ public class PvPShopViewItem : MonoBehaviour
             return;
         }
         PvPShopView.instance.isButtonCanClick = false;
-        if (DataItemCenter.GetItemCount(831) < intergralCount)
+        if (DataItemCenter.GetItemCount(DataItemID.integral) < intergralCount)
         {
             UIManager.instance.ShowAlertTip(intergralIsNotEnough);
             PvPShopView.instance.isButtonCanClick = true;
@@ -666,7 +666,7 @@ public class PvPShopViewItem : MonoBehaviour
             // The item is granted before the points are deducted; RefreshButton then disables the
             // button because the item is now owned.
             DataItemCenter.AddItemCount(itemId, 1);
-            DataItemCenter.UseItem(831, intergralCount);
+            DataItemCenter.UseItem(DataItemID.integral, intergralCount);
             string tempString = string.Format(intergralIsEnough, DataItemCenter.GetItem(itemId).name);
             UIManager.instance.ShowAlertTip(tempString);
 

@@ -363,8 +363,8 @@ public class PvPStartView : BaseTweenView
     private void SetCurData(object sender = null, GameEvent evt = null)
     {
         // The displayed item ids are 2 for coins, 1 for diamonds, and 831 for points.
-        this.coinNum.SetValue(DataItemCenter.GetItemCount(2));
-        this.diamondNum.SetValue(DataItemCenter.GetItemCount(1));
-        this.integralNum.SetValue(DataItemCenter.GetItemCount(831));
+        this.coinNum.SetValue(DataItemCenter.GetItemCount(DataItemID.coin));
+        this.diamondNum.SetValue(DataItemCenter.GetItemCount(DataItemID.diamond));
+        this.integralNum.SetValue(DataItemCenter.GetItemCount(DataItemID.integral));
     }
 }

@@ -30,7 +30,7 @@ public class SelectPush : MonoBehaviour
     int GetLevelMax()
     {
         // The highest level is read as the count of item 1150.
-        return DataItemCenter.GetItemCount(1150);
+        return DataItemCenter.GetItemCount(DataItemID.level_Max);
     }
 
 

@@ -306,8 +306,8 @@ public class SelectView : BaseTweenView
 
     public void sync_coinAndDiamond(object sender = null, GameEvent evt = null)
     {
-        money.SetValue(DataItemCenter.GetItemCount(2));
-        diamond.SetValue(DataItemCenter.GetItemCount(1));
+        money.SetValue(DataItemCenter.GetItemCount(DataItemID.coin));
+        diamond.SetValue(DataItemCenter.GetItemCount(DataItemID.diamond));
     }
 
 
@@ -1953,7 +1953,7 @@ public class SelectView : BaseTweenView
     {
         // The button appears only once the count of item 1150 reaches showAllPeopleButtonLevel (3
         // by default).
-        if (DataItemCenter.GetItemCount(1150) < showAllPeopleButtonLevel)
+        if (DataItemCenter.GetItemCount(DataItemID.level_Max) < showAllPeopleButtonLevel)
             allPeoplePlayButton.gameObject.SetActive(false);
         else
             allPeoplePlayButton.gameObject.SetActive(true);

@@ -63,9 +63,9 @@ public class ShopView : BaseTweenView
     protected void sync_data()
     {
         // Slots 0 to 2 show the counts of items 240, 2 and 1.
-        m_numList[0].SetValue(DataItemCenter.GetItemCount(240));
-        m_numList[1].SetValue(DataItemCenter.GetItemCount(2));
-        m_numList[2].SetValue(DataItemCenter.GetItemCount(1));
+        m_numList[0].SetValue(DataItemCenter.GetItemCount(DataItemID.physical));
+        m_numList[1].SetValue(DataItemCenter.GetItemCount(DataItemID.coin));
+        m_numList[2].SetValue(DataItemCenter.GetItemCount(DataItemID.diamond));
     }
 	
 	/// <summary>

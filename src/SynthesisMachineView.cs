@@ -550,8 +550,8 @@ public class SynthesisMachineView : BaseTweenView
             }
             else if (finalTempFragments > 0)
             {
-                ringItem.itemSprite.spriteName = DataItemCenter.GetItem(1090).spriteName;
-                ringItem.itemCountLable.text = "[00FF00]" + DataItemCenter.GetItemCount(1090) + "[-]/" + 1;
+                ringItem.itemSprite.spriteName = DataItemCenter.GetItem(DataItemID.fragmentSpecial).spriteName;
+                ringItem.itemCountLable.text = "[00FF00]" + DataItemCenter.GetItemCount(DataItemID.fragmentSpecial) + "[-]/" + 1;
                 finalTempFragments--;
                 isCanShowLuckyValue = true;
                 ringItem.ShowButton(false);
@@ -677,12 +677,12 @@ public class SynthesisMachineView : BaseTweenView
 
     public void SetTempFragments()
     {
-        finalTempFragments = DataItemCenter.GetItemCount(1090);
+        finalTempFragments = DataItemCenter.GetItemCount(DataItemID.fragmentSpecial);
     }
 
     public void SetCurSpecialCountOnCorner()
     {
-        specialFragmentNumber.SetValue(DataItemCenter.GetItemCount(1090));
+        specialFragmentNumber.SetValue(DataItemCenter.GetItemCount(DataItemID.fragmentSpecial));
     }
 
     /// <summary>
@@ -701,7 +701,7 @@ public class SynthesisMachineView : BaseTweenView
         luckyValueBar.numberOfSteps = synthesisItem.Length + 1;
         // Number of universal fragments this ring would use, e.g. 5 owned and 2 left after
         // covering gives 2.
-        int useCount = DataItemCenter.GetItemCount(1090) - finalTempFragments;
+        int useCount = DataItemCenter.GetItemCount(DataItemID.fragmentSpecial) - finalTempFragments;
         luckyValueBar.value = (float)useCount/(float)synthesisItem.Length;
         // Integer percent, e.g. 2 of 4 gives 50.
         specialFragmentsUseCountLable.text = string.Format(specialFragmentsUseCountTxt, useCount * 100 / synthesisItem.Length, 100);
@@ -767,14 +767,14 @@ public class SynthesisMachineView : BaseTweenView
             }
             return true;
         }
-        else if(DataItemCenter.GetItemCount(1090) >= lackItemCount)
+        else if(DataItemCenter.GetItemCount(DataItemID.fragmentSpecial) >= lackItemCount)
         {
             for (int i = 0; i < synthesisItem.Length; i++)
             {
                 if(DataItemCenter.GetItemCount(synthesisItem[i].itemId) > 0)
                 DataItemCenter.UseItem(synthesisItem[i].itemId, 1);
             }
-            DataItemCenter.UseItem(1090, lackItemCount);
+            DataItemCenter.UseItem(DataItemID.fragmentSpecial, lackItemCount);
             return true;
         }
         else
