@@ -236,8 +236,8 @@ public class OilView : BaseTweenView{
 	public void StartTouch(GameObject _obj)
 	{
 		SetHandFollowGameObject (_obj);
-		Vector3 addVec = _obj.transform.position;
-		SetHandLocalPosition (addVec);
+		Vector3 followPos = _obj.transform.position;
+		SetHandLocalPosition (followPos);
 		hand.transform.position = handLocalPosition;
 		ShowHand ();
 		OpenHandTouch ();

@@ -186,18 +186,18 @@ public class PortUI : MonoBehaviour, IPortUI {
             // Counts as the first attempt only when the recorded level is exactly one past the
             // progress stored in item 1150. Every other case is reported as a repeat.
             int enterTimes = DataItemCenter.GetItemCount(DataItemID.level_Max) + 1 == UILocalData.preGuanQia ? 1 : 0;//当前闯关进度
-            DataPushPlayTimesType t = DataPushPlayTimesType.No_Times;
+            DataPushPlayTimesType playTimesType = DataPushPlayTimesType.No_Times;
             switch (enterTimes)
             {
                 case 1:
-                    t = DataPushPlayTimesType.Once_Times;
+                    playTimesType = DataPushPlayTimesType.Once_Times;
                     break;
                 default:
-                    t = DataPushPlayTimesType.Twice_Times;
+                    playTimesType = DataPushPlayTimesType.Twice_Times;
                     break;
             }
-            UnityEngine.Debug.Log("DataPushPlayTimesType = " + t);
-            PushManager.StartPush(UILocalData.preGuanQia, DataPushGameSite.Customs_list, t);
+            UnityEngine.Debug.Log("DataPushPlayTimesType = " + playTimesType);
+            PushManager.StartPush(UILocalData.preGuanQia, DataPushGameSite.Customs_list, playTimesType);
         }
         else
         {

@@ -74,21 +74,21 @@ public class UIManager : MonoBehaviour,UIInf,IHowinPoolCreat<AlertItem> {
 		for(int i=0;i<viewList.Length;i++) {
 			
 			if(viewList[i].name.Equals(nameStr)) {
-				GameObject tmpObj = (GameObject)GameObject.Instantiate(viewList[i]);
+				GameObject viewObj = (GameObject)GameObject.Instantiate(viewList[i]);
 				// The clone is renamed so later lookups by name match the prefab name instead of
 				// "(Clone)".
-				tmpObj.name = nameStr;
-				tmpObj.transform.parent = transform;
-				tmpObj.transform.localPosition = Vector3.zero;
-				tmpObj.transform.localRotation = Quaternion.identity;
-				tmpObj.transform.localScale = Vector3.one;
+				viewObj.name = nameStr;
+				viewObj.transform.parent = transform;
+				viewObj.transform.localPosition = Vector3.zero;
+				viewObj.transform.localRotation = Quaternion.identity;
+				viewObj.transform.localScale = Vector3.one;
 				int depth = 0;
 				// Each new view sits 100 above the current top; e.g. a top panel at depth 100
 				// gives 200 here.
 				if(openList.Count > 0) {
 					depth = openList[openList.Count - 1].GetComponent<UIPanel>().depth + 100;
 				}
-				BaseTweenView tweenView = tmpObj.GetComponent<BaseTweenView>();
+				BaseTweenView tweenView = viewObj.GetComponent<BaseTweenView>();
 				if(tweenView) {
 					tweenView.SetTweenViewInit(depth,fromView);
 				}
@@ -96,8 +96,8 @@ public class UIManager : MonoBehaviour,UIInf,IHowinPoolCreat<AlertItem> {
 					// Alerts stay 100 above the newest view so tips draw over it.
 					alertPanel.depth = depth + 100;
 				}
-				openList.Add(tmpObj);
-				return tmpObj;
+				openList.Add(viewObj);
+				return viewObj;
 			}
 		}
 		Debug.Log("OpenView  " + nameStr + " , At 'viewList' Not Find");
@@ -161,10 +161,10 @@ public class UIManager : MonoBehaviour,UIInf,IHowinPoolCreat<AlertItem> {
 	/// Pool callback: each new tip is parented to the alert panel so it shares the panel's depth.
 	/// </summary>
 	public AlertItem CreatItem() {
-		Transform obj = ((GameObject)Instantiate(alertObj)).transform;
-		obj.parent = alertPanel.transform;
-		obj.localScale = Vector3.one;
-		return obj.GetComponent<AlertItem>();
+		Transform tip = ((GameObject)Instantiate(alertObj)).transform;
+		tip.parent = alertPanel.transform;
+		tip.localScale = Vector3.one;
+		return tip.GetComponent<AlertItem>();
 	}
 	public void HideAlert(AlertItem item) {
 		alertPool.HideItem(item );

@@ -19,9 +19,9 @@ public class UINum : MonoBehaviour {
 		list = new List<UISprite>();
 		// Only the first child is read; it serves as the template and gives the font prefix and
 		// width.
-		foreach(Transform sprITE in transform)
+		foreach(Transform child in transform)
 		{
-			UISprite sprite = sprITE.GetComponent<UISprite>();
+			UISprite sprite = child.GetComponent<UISprite>();
 			
 			fontTag = sprite.spriteName;
 			// Drops the last character of the template's sprite name; e.g. "num_0" gives the
@@ -51,20 +51,20 @@ public class UINum : MonoBehaviour {
 		SetValue(num);
 
 	}
-	public void SetValue(string strFornt, int num,string str)
+	public void SetValue(string prefix, int num,string suffix)
 	{
 		// Only num is compared, so a change in the prefix or suffix text alone is not drawn.
 		if(value == num) {
 			return;
 		}
 		value = num;
-		SetString(strFornt + num.ToString() + str);
+		SetString(prefix + num.ToString() + suffix);
 		
 	}
-	public void SetValue(string fontTagVal,string strFornt, int num,string str)
+	public void SetValue(string fontTagVal,string prefix, int num,string suffix)
 	{
 		fontTag = fontTagVal;
-		SetValue(strFornt,num,str);
+		SetValue(prefix,num,suffix);
 		
 	}
 
