@@ -1483,10 +1483,10 @@ public class SelectView : BaseTweenView
         switch (_type)
         {
             case personalId.WEAPON:
-                int roleId = GameDataManager.getVali(G_DataType.P_WEAPON_ID, false);
-                if (roleId == 0)
-                    roleId = 1100;
-                int roleId1 = DataCenter.GetDataWeapon(roleId).role;
+                int weaponId = GameDataManager.getVali(G_DataType.P_WEAPON_ID, false);
+                if (weaponId == 0)
+                    weaponId = 1100;
+                int roleId1 = DataCenter.GetDataWeapon(weaponId).role;
                 return roleId1;
             case personalId.SNOWBOARD:
                 int roleId2 = DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).role;
