@@ -1440,14 +1440,12 @@ public class SelectView : BaseTweenView
         switch (_type)
         {
             case personalId.ROLE:
-                int snowBoardId = DataCenter.GetDataRole(GameDataManager.getVali(G_DataType.P_PLAYER_ID, false)).snowboard;
-                return snowBoardId;
+                return DataCenter.GetDataRole(GameDataManager.getVali(G_DataType.P_PLAYER_ID, false)).snowboard;
             case personalId.WEAPON:
                 int weaponId = GameDataManager.getVali(G_DataType.P_WEAPON_ID, false);
                 if (weaponId == 0)
                     weaponId = 1100;
-                int snowBoardId1 = DataCenter.GetDataWeapon(weaponId).snowboard;
-                return snowBoardId1;
+                return DataCenter.GetDataWeapon(weaponId).snowboard;
             default:
                 return -1;
         }
@@ -1463,11 +1461,9 @@ public class SelectView : BaseTweenView
         switch (_type)
         {
             case personalId.ROLE:
-                int weaponId = DataCenter.GetDataRole(GameDataManager.getVali(G_DataType.P_PLAYER_ID, false)).weapon;
-                return weaponId;
+                return DataCenter.GetDataRole(GameDataManager.getVali(G_DataType.P_PLAYER_ID, false)).weapon;
             case personalId.SNOWBOARD:
-                int weaponId1 = DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).weapon;
-                return weaponId1;
+                return DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).weapon;
             default:
                 return -1;
         }
@@ -1486,11 +1482,9 @@ public class SelectView : BaseTweenView
                 int weaponId = GameDataManager.getVali(G_DataType.P_WEAPON_ID, false);
                 if (weaponId == 0)
                     weaponId = 1100;
-                int roleId1 = DataCenter.GetDataWeapon(weaponId).role;
-                return roleId1;
+                return DataCenter.GetDataWeapon(weaponId).role;
             case personalId.SNOWBOARD:
-                int roleId2 = DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).role;
-                return roleId2;
+                return DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).role;
             default:
                 return -1;
         }
