@@ -67,14 +67,14 @@ public class PhysicalSystem : MonoBehaviour, IHowinTimeCountdownEnergy {
 		if (GetPhysicalEverFull())
 			return true;
 			
-		bool usePhsical = DataItemCenter.UseItem((int)ItemID.ITEM_LIFE,value);
+		bool used = DataItemCenter.UseItem((int)ItemID.ITEM_LIFE,value);
 		
-		if (usePhsical)
+		if (used)
 		{
 			// The timer is reduced only after the stored item is actually consumed, which keeps
 			// both counts consistent.
 			howinTime.RemoveEnergy(value);
 		}
-		return usePhsical;
+		return used;
 	}
 }

@@ -43,13 +43,13 @@ public class VipViewItem : MonoBehaviour {
 			vipGainSprite[i].spriteName = _gainItem[i].spriteName;
 			vipGainLable[i].text = string.Format(_str, _gainItem[i].count);
 		}
-		int lable = _infoStr.Length;
-		for (int i = 0; i < lable; i++) {
+		int infoCount = _infoStr.Length;
+		for (int i = 0; i < infoCount; i++) {
 			vipLables[i].transform.parent.transform.gameObject.gameObject.SetActive(true);
 			vipLables [i].text = _infoStr [i];
 		}
 		// Hides the label rows from the info count up to the gift count.
-		for (int i = lable; i < _gainItem.Length; i++) {
+		for (int i = infoCount; i < _gainItem.Length; i++) {
 			vipLables[i].transform.parent.transform.gameObject.gameObject.SetActive(false);
 		}
 		
