@@ -792,10 +792,10 @@ public class SelectView : BaseTweenView
         //补充不够的数组icon
         while (m_choosePointBackgoundList.Count < _count)
         {
-            GameObject obj = GameObject.Instantiate(m_choosePointBackgoundList[0]) as GameObject;
-            obj.transform.parent = m_choosePointBackgoundList[0].transform.parent;
-            obj.transform.localScale = Vector3.one;
-            m_choosePointBackgoundList.Add(obj);
+            GameObject dot = GameObject.Instantiate(m_choosePointBackgoundList[0]) as GameObject;
+            dot.transform.parent = m_choosePointBackgoundList[0].transform.parent;
+            dot.transform.localScale = Vector3.one;
+            m_choosePointBackgoundList.Add(dot);
         }
         //按给定的_spaceCount使icon列队整齐
         for (int i = 0; i < _count; i++)
