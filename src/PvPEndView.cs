@@ -42,7 +42,7 @@ public class PvPEndView : BaseTweenView
     /// Index into UILocalData.pvpNpcList of the first-placed NPC. It stays -1 when no NPC took
     /// first place; in that case the player won and the buy button is hidden before it is read.
     /// </summary>
-    int npcEquipNum = -1; //用来记录在所有npc中，有无装备全部一样的npc
+    int winnerNpcIndex = -1; //用来记录在所有npc中，有无装备全部一样的npc
 
     // 想要按钮动态控制
     public GameObject wantToBuyButton; 
@@ -76,11 +76,11 @@ public class PvPEndView : BaseTweenView
         {
             // Zero-based rank, used as the index for both the rows and the reward arrays; 0 means
             // first place.
-            int id = UILocalData.playerRank[i, 1] - 1;
+            int rank = UILocalData.playerRank[i, 1] - 1;
             if (UILocalData.playerRank[i, 0] == -1)
             {
                 // 玩家设置
-                if (id == 0)
+                if (rank == 0)
                 {
                     wantToBuyButton.SetActive(false);
                 }
@@ -93,53 +93,53 @@ public class PvPEndView : BaseTweenView
                 // uses the diamond tables. Both also add points to item 831.
                 if (UILocalData.gameType == 0)
                 {
-                    this.items[id].SetItemInfo(
-                        this.coinIntegral[id],
-                        this.getCoin[id],
-                        2,
+                    this.items[rank].SetItemInfo(
+                        this.coinIntegral[rank],
+                        this.getCoin[rank],
+                        DataItemID.coin,
                         true);
-                    DataItemCenter.AddItemCount(2, this.getCoin[id]);
-                    DataItemCenter.AddItemCount(831, this.coinIntegral[id]);
+                    DataItemCenter.AddItemCount(DataItemID.coin, this.getCoin[rank]);
+                    DataItemCenter.AddItemCount(DataItemID.integral, this.coinIntegral[rank]);
                 }
                 else
                 {
-                    this.items[id].SetItemInfo(
-                       this.diamondIntegral[id],
-                        this.getDiamond[id],
-                        1,
+                    this.items[rank].SetItemInfo(
+                       this.diamondIntegral[rank],
+                        this.getDiamond[rank],
+                        DataItemID.diamond,
                         true);
-                    DataItemCenter.AddItemCount(1, this.getDiamond[id]);
-                    DataItemCenter.AddItemCount(831, this.diamondIntegral[id]);
+                    DataItemCenter.AddItemCount(DataItemID.diamond, this.getDiamond[rank]);
+                    DataItemCenter.AddItemCount(DataItemID.integral, this.diamondIntegral[rank]);
 					
 					//支线任务统计-PVP获得钻石的数量
-					DataItemCenter.SetEveryDayPvPReward(DataItemCenter.GetEveryDayPvPReward(0) + this.getDiamond[id]);
+					DataItemCenter.SetEveryDayPvPReward(DataItemCenter.GetEveryDayPvPReward(0) + this.getDiamond[rank]);
 				}
                 // The player's row has no NPC data, so it skips the NPC branch below.
                 continue;
             }
 
             // 不是玩家则设置npc
-            if (id == 0)
+            if (rank == 0)
             {
                 // NPC rows map to pvpNpcList at row minus one, so the list is expected to hold
                 // NPCs in row order, with the player's row ahead of them.
-                npcEquipNum = i - 1;
+                winnerNpcIndex = i - 1;
             }
             if (UILocalData.gameType == 0)
             {
-                this.items[id].SetItemInfo(
-                    this.coinIntegral[id],
-                    this.getCoin[id],
-                    2,
+                this.items[rank].SetItemInfo(
+                    this.coinIntegral[rank],
+                    this.getCoin[rank],
+                    DataItemID.coin,
                     false,
                     UILocalData.pvpNpcList[i - 1]);
             }
             else
             {
-                this.items[id].SetItemInfo(
-                    this.diamondIntegral[id],
-                    this.getDiamond[id],
-                    1,
+                this.items[rank].SetItemInfo(
+                    this.diamondIntegral[rank],
+                    this.getDiamond[rank],
+                    DataItemID.diamond,
                     false,
                     UILocalData.pvpNpcList[i - 1]);
             }
@@ -147,28 +147,28 @@ public class PvPEndView : BaseTweenView
         // 如果按钮开启着则进行检测
         if (wantToBuyButton.gameObject.activeSelf)
         {
-            PvPNpcAttVO tempNpc = UILocalData.pvpNpcList[npcEquipNum];
-            if (!(DataItemCenter.GetItemCount(tempNpc.roleId) > 0))
+            PvPNpcAttVO winnerNpc = UILocalData.pvpNpcList[winnerNpcIndex];
+            if (!(DataItemCenter.GetItemCount(winnerNpc.roleId) > 0))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemCount(tempNpc.snowboardId) > 0))
+            if (!(DataItemCenter.GetItemCount(winnerNpc.snowboardId) > 0))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemCount(tempNpc.weaponId) > 0))
+            if (!(DataItemCenter.GetItemCount(winnerNpc.weaponId) > 0))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.roleId) >= tempNpc.roleLevel))
+            if (!(DataItemCenter.GetItemLevel(winnerNpc.roleId) >= winnerNpc.roleLevel))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.snowboardId) >= tempNpc.snowboardLevel))
+            if (!(DataItemCenter.GetItemLevel(winnerNpc.snowboardId) >= winnerNpc.snowboardLevel))
             {
                 return;
             }
-            if (!(DataItemCenter.GetItemLevel(tempNpc.weaponId) >= tempNpc.weaponLevel))
+            if (!(DataItemCenter.GetItemLevel(winnerNpc.weaponId) >= winnerNpc.weaponLevel))
             {
                 return;
             }
@@ -209,41 +209,41 @@ public class PvPEndView : BaseTweenView
     private void CheckWantToBuy()
     {
         
-        PvPNpcAttVO tempNpc = UILocalData.pvpNpcList[npcEquipNum];
-        if (!(DataItemCenter.GetItemCount(tempNpc.roleId) > 0))
+        PvPNpcAttVO winnerNpc = UILocalData.pvpNpcList[winnerNpcIndex];
+        if (!(DataItemCenter.GetItemCount(winnerNpc.roleId) > 0))
         {
-            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataRole(tempNpc.roleId)).UIAniDefault, tempNpc.roleId);
+            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataRole(winnerNpc.roleId)).UIAniDefault, winnerNpc.roleId);
             return;
         }
-        if (!(DataItemCenter.GetItemCount(tempNpc.snowboardId) > 0))
+        if (!(DataItemCenter.GetItemCount(winnerNpc.snowboardId) > 0))
         {
-            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataSnowboard(tempNpc.snowboardId)).UIAniDefault, tempNpc.snowboardId);
+            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataSnowboard(winnerNpc.snowboardId)).UIAniDefault, winnerNpc.snowboardId);
             return;
         }
-        if (!(DataItemCenter.GetItemCount(tempNpc.weaponId) > 0))
+        if (!(DataItemCenter.GetItemCount(winnerNpc.weaponId) > 0))
         {
-            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataWeapon(tempNpc.weaponId)).UIAniDefault, tempNpc.weaponId);
+            PushSystem.instance.OpenItemBuyViewSpecial(this.pushIconSpriteName, this.pushTitle, ((DataEquipVO)DataCenter.GetDataWeapon(winnerNpc.weaponId)).UIAniDefault, winnerNpc.weaponId);
             return;
         }
         // An equal level counts as enough, here as in SetItems and CheckWantToBuyBtn.
-        if (DataItemCenter.GetItemLevel(tempNpc.roleId) < tempNpc.roleLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.roleId) < winnerNpc.roleLevel)
         {
             UIManager.OpenView("OneKeyView", "PvPEndView");
-            OneKeyView.instance.initView(tempNpc.roleId, false);
+            OneKeyView.instance.initView(winnerNpc.roleId, false);
             OneKeyView.instance.ShowBlackGround();
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.snowboardId) < tempNpc.snowboardLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.snowboardId) < winnerNpc.snowboardLevel)
         {
             UIManager.OpenView("OneKeyView", "PvPEndView");
-            OneKeyView.instance.initView(tempNpc.snowboardId, false);
+            OneKeyView.instance.initView(winnerNpc.snowboardId, false);
             OneKeyView.instance.ShowBlackGround();
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.weaponId) < tempNpc.weaponLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.weaponId) < winnerNpc.weaponLevel)
         {
             UIManager.OpenView("OneKeyView", "PvPEndView");
-            OneKeyView.instance.initView(tempNpc.weaponId, false);
+            OneKeyView.instance.initView(winnerNpc.weaponId, false);
             OneKeyView.instance.ShowBlackGround();
             return;
         }
@@ -257,28 +257,28 @@ public class PvPEndView : BaseTweenView
     //=========== 检测我要买按钮是否隐藏
     private void CheckWantToBuyBtn()
     {
-        PvPNpcAttVO tempNpc = UILocalData.pvpNpcList[npcEquipNum];
-        if (!(DataItemCenter.GetItemCount(tempNpc.roleId) > 0))
+        PvPNpcAttVO winnerNpc = UILocalData.pvpNpcList[winnerNpcIndex];
+        if (!(DataItemCenter.GetItemCount(winnerNpc.roleId) > 0))
         {
             return;
         }
-        if (!(DataItemCenter.GetItemCount(tempNpc.snowboardId) > 0))
+        if (!(DataItemCenter.GetItemCount(winnerNpc.snowboardId) > 0))
         {
             return;
         }
-        if (!(DataItemCenter.GetItemCount(tempNpc.weaponId) > 0))
+        if (!(DataItemCenter.GetItemCount(winnerNpc.weaponId) > 0))
         {
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.roleId) < tempNpc.roleLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.roleId) < winnerNpc.roleLevel)
         {
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.snowboardId) < tempNpc.snowboardLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.snowboardId) < winnerNpc.snowboardLevel)
         {
             return;
         }
-        if (DataItemCenter.GetItemLevel(tempNpc.weaponId) < tempNpc.weaponLevel)
+        if (DataItemCenter.GetItemLevel(winnerNpc.weaponId) < winnerNpc.weaponLevel)
         {
             return;
         }
@@ -326,32 +326,32 @@ public class PvPEndViewItem : MonoBehaviour
             this.nameLable.text = DataItemCenter.GetPvPName("None");
 
             // The player's slots are filled as character, board, weapon, as the NPC slots are.
-            int id = GameDataManager.getVali(G_DataType.ROLE_ID, false);
-            int level = DataItemCenter.GetItemLevel(id);
-            int id1 = GameDataManager.getVali(G_DataType.SNOWBOARD_ID, false);
-            int level1 = DataItemCenter.GetItemLevel(id1);
+            int roleId = GameDataManager.getVali(G_DataType.ROLE_ID, false);
+            int roleLevel = DataItemCenter.GetItemLevel(roleId);
+            int boardId = GameDataManager.getVali(G_DataType.SNOWBOARD_ID, false);
+            int boardLevel = DataItemCenter.GetItemLevel(boardId);
 
-            this.itemSpriteList[0].spriteName = DataItemCenter.GetItem(id).spriteName;
+            this.itemSpriteList[0].spriteName = DataItemCenter.GetItem(roleId).spriteName;
             // Levels are 1-based, so level 1 uses entry 0 of itemLevelList; a level of 0 would
             // index -1.
-            this.itemLevelList[0].spriteName = PvPEndView.instance.itemLevelSpriteNameList[level - 1];
+            this.itemLevelList[0].spriteName = PvPEndView.instance.itemLevelSpriteNameList[roleLevel - 1];
 
-            this.itemSpriteList[1].spriteName = DataItemCenter.GetItem(id1).spriteName;
-            this.itemLevelList[1].spriteName = PvPEndView.instance.itemLevelSpriteNameList[level1 - 1];
+            this.itemSpriteList[1].spriteName = DataItemCenter.GetItem(boardId).spriteName;
+            this.itemLevelList[1].spriteName = PvPEndView.instance.itemLevelSpriteNameList[boardLevel - 1];
 
-            int id2 = GameDataManager.getVali(G_DataType.WEAPON_ID, false);
+            int weaponId = GameDataManager.getVali(G_DataType.WEAPON_ID, false);
             // A weapon id of 0 means no weapon is equipped, so the third slot is hidden instead of
             // being filled.
-            if (id2 == 0)
+            if (weaponId == 0)
             {
                 this.itemSpriteList[2].gameObject.SetActive(false);
                 this.itemLevelList[2].gameObject.SetActive(false);
             }
             else
             {
-                int level2 = DataItemCenter.GetItemLevel(id2);
-                this.itemSpriteList[2].spriteName = DataItemCenter.GetItem(id2).spriteName;
-                this.itemLevelList[2].spriteName = PvPEndView.instance.itemLevelSpriteNameList[level2 - 1]; 
+                int weaponLevel = DataItemCenter.GetItemLevel(weaponId);
+                this.itemSpriteList[2].spriteName = DataItemCenter.GetItem(weaponId).spriteName;
+                this.itemLevelList[2].spriteName = PvPEndView.instance.itemLevelSpriteNameList[weaponLevel - 1]; 
             }
         }
         else

@@ -306,8 +306,8 @@ public class SelectView : BaseTweenView
 
     public void sync_coinAndDiamond(object sender = null, GameEvent evt = null)
     {
-        money.SetValue(DataItemCenter.GetItemCount(2));
-        diamond.SetValue(DataItemCenter.GetItemCount(1));
+        money.SetValue(DataItemCenter.GetItemCount(DataItemID.coin));
+        diamond.SetValue(DataItemCenter.GetItemCount(DataItemID.diamond));
     }
 
 
@@ -792,10 +792,10 @@ public class SelectView : BaseTweenView
         //补充不够的数组icon
         while (m_choosePointBackgoundList.Count < _count)
         {
-            GameObject obj = GameObject.Instantiate(m_choosePointBackgoundList[0]) as GameObject;
-            obj.transform.parent = m_choosePointBackgoundList[0].transform.parent;
-            obj.transform.localScale = Vector3.one;
-            m_choosePointBackgoundList.Add(obj);
+            GameObject dot = GameObject.Instantiate(m_choosePointBackgoundList[0]) as GameObject;
+            dot.transform.parent = m_choosePointBackgoundList[0].transform.parent;
+            dot.transform.localScale = Vector3.one;
+            m_choosePointBackgoundList.Add(dot);
         }
         //按给定的_spaceCount使icon列队整齐
         for (int i = 0; i < _count; i++)
@@ -1197,13 +1197,13 @@ public class SelectView : BaseTweenView
             // Cell names must be the item's order as an integer, which the ShowLite methods set.
             int order = int.Parse(itemList[i].name) - num + showNum / 2;
             float ad = 0;
-            int a = int.Parse(itemList[i].name ?? "") - num;
+            int offset = int.Parse(itemList[i].name ?? "") - num;
             // Direct neighbours of the centred item are pushed outward by adustCoefficient, so
             // they clear its larger scale. Example: the cell named "2" moves to 1 * 110 - 10 =
             // 100.
-            if (a == -1)
+            if (offset == -1)
                 ad = -adustCoefficient;
-            else if (a == 1)
+            else if (offset == 1)
                 ad = adustCoefficient;
             TweenPosition.Begin(itemList[i], duration, new Vector3(order * itemWidth + ad, 0, 0));
 
@@ -1228,12 +1228,12 @@ public class SelectView : BaseTweenView
     {
         for (int i = 1; i < UpgradeItemMgr.instance.separateCount; i++)
         {
-            Transform s = ((GameObject)GameObject.Instantiate(separateLinePrefab, Vector3.zero, Quaternion.identity)).transform;
+            Transform line = ((GameObject)GameObject.Instantiate(separateLinePrefab, Vector3.zero, Quaternion.identity)).transform;
 
-            s.parent = parentTrans;
-            s.localPosition = Vector3.zero + new Vector3(barMaxLength / UpgradeItemMgr.instance.separateCount, 0, 0) * i;
-            s.localScale = Vector3.one;
-            separateLineList.Add(s.gameObject);
+            line.parent = parentTrans;
+            line.localPosition = Vector3.zero + new Vector3(barMaxLength / UpgradeItemMgr.instance.separateCount, 0, 0) * i;
+            line.localScale = Vector3.one;
+            separateLineList.Add(line.gameObject);
         }
     }
 
@@ -1440,14 +1440,12 @@ public class SelectView : BaseTweenView
         switch (_type)
         {
             case personalId.ROLE:
-                int snowBoardId = DataCenter.GetDataRole(GameDataManager.getVali(G_DataType.P_PLAYER_ID, false)).snowboard;
-                return snowBoardId;
+                return DataCenter.GetDataRole(GameDataManager.getVali(G_DataType.P_PLAYER_ID, false)).snowboard;
             case personalId.WEAPON:
                 int weaponId = GameDataManager.getVali(G_DataType.P_WEAPON_ID, false);
                 if (weaponId == 0)
                     weaponId = 1100;
-                int snowBoardId1 = DataCenter.GetDataWeapon(weaponId).snowboard;
-                return snowBoardId1;
+                return DataCenter.GetDataWeapon(weaponId).snowboard;
             default:
                 return -1;
         }
@@ -1463,11 +1461,9 @@ public class SelectView : BaseTweenView
         switch (_type)
         {
             case personalId.ROLE:
-                int weaponId = DataCenter.GetDataRole(GameDataManager.getVali(G_DataType.P_PLAYER_ID, false)).weapon;
-                return weaponId;
+                return DataCenter.GetDataRole(GameDataManager.getVali(G_DataType.P_PLAYER_ID, false)).weapon;
             case personalId.SNOWBOARD:
-                int weaponId1 = DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).weapon;
-                return weaponId1;
+                return DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).weapon;
             default:
                 return -1;
         }
@@ -1483,14 +1479,12 @@ public class SelectView : BaseTweenView
         switch (_type)
         {
             case personalId.WEAPON:
-                int roleId = GameDataManager.getVali(G_DataType.P_WEAPON_ID, false);
-                if (roleId == 0)
-                    roleId = 1100;
-                int roleId1 = DataCenter.GetDataWeapon(roleId).role;
-                return roleId1;
+                int weaponId = GameDataManager.getVali(G_DataType.P_WEAPON_ID, false);
+                if (weaponId == 0)
+                    weaponId = 1100;
+                return DataCenter.GetDataWeapon(weaponId).role;
             case personalId.SNOWBOARD:
-                int roleId2 = DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).role;
-                return roleId2;
+                return DataCenter.GetDataSnowboard(GameDataManager.getVali(G_DataType.P_BOARD_ID, false)).role;
             default:
                 return -1;
         }
@@ -1771,12 +1765,12 @@ public class SelectView : BaseTweenView
             // Each copy is first parented to the original so that the zeroed local position is the
             // original's spot. It is then moved under allKeyInstantiateParent, and Unity keeps its
             // world position, so it starts its flight from there.
-            GameObject tempObj = (GameObject)GameObject.Instantiate(oneKeyActiveSprite[i].transform.parent.gameObject);
-            tempObj.transform.parent = oneKeyActiveSprite[i].transform.parent;
-            tempObj.transform.localScale = Vector3.one;
-            tempObj.transform.localPosition = Vector3.zero;
-            allKeyObj.Add(tempObj);
-            tempObj.transform.parent = allKeyInstantiateParent;
+            GameObject copy = (GameObject)GameObject.Instantiate(oneKeyActiveSprite[i].transform.parent.gameObject);
+            copy.transform.parent = oneKeyActiveSprite[i].transform.parent;
+            copy.transform.localScale = Vector3.one;
+            copy.transform.localPosition = Vector3.zero;
+            allKeyObj.Add(copy);
+            copy.transform.parent = allKeyInstantiateParent;
         }
 
         //给复制的两个图片赋动画
@@ -1919,18 +1913,18 @@ public class SelectView : BaseTweenView
         {
             case 1:
                 DataRoleVO roleVo = DataCenter.GetDataRole(m_indexID);
-                int id = DataItemCenter.GetItemLevel(m_indexID);
-                DataRoleLevelVO roleLevelVo = UpgradeView.GetRoleLevel(m_indexID, id);
-                DataRoleLevelVO roleNextLevel = UpgradeView.GetRoleLevel(m_indexID, 1);
-                selectShowItem.RoleRefresh(roleVo, roleLevelVo, roleNextLevel);
+                int roleLevel = DataItemCenter.GetItemLevel(m_indexID);
+                DataRoleLevelVO roleLevelVo = UpgradeView.GetRoleLevel(m_indexID, roleLevel);
+                DataRoleLevelVO roleFirstLevelVo = UpgradeView.GetRoleLevel(m_indexID, 1);
+                selectShowItem.RoleRefresh(roleVo, roleLevelVo, roleFirstLevelVo);
 
                 break;
             case 2:
                 DataSnowboardVO snowVo = DataCenter.GetDataSnowboard(m_indexID);
-                int id2 = DataItemCenter.GetItemLevel(m_indexID);
-                DataSnowboardLevelVO snowLevelVo = UpgradeView.GetSnowLevel(m_indexID, id2);
-                DataSnowboardLevelVO snowNextLevelVo = UpgradeView.GetSnowLevel(m_indexID, 1);
-                selectShowItem.boardRefresh(snowVo, snowLevelVo, snowNextLevelVo);
+                int snowLevel = DataItemCenter.GetItemLevel(m_indexID);
+                DataSnowboardLevelVO snowLevelVo = UpgradeView.GetSnowLevel(m_indexID, snowLevel);
+                DataSnowboardLevelVO snowFirstLevelVo = UpgradeView.GetSnowLevel(m_indexID, 1);
+                selectShowItem.boardRefresh(snowVo, snowLevelVo, snowFirstLevelVo);
                 break;
             case 3:
                 DataWeaponVO weaponVo;
@@ -1938,10 +1932,10 @@ public class SelectView : BaseTweenView
                     weaponVo = DataCenter.GetDataWeapon(m_indexID);
                 else
                     weaponVo = DataCenter.GetDataWeapon(m_indexID = 1100);
-                int id3 = DataItemCenter.GetItemLevel(m_indexID);
-                DataWeaponLevelVO weaponLevelVo = UpgradeView.GetWeaponLevel(m_indexID, id3);
-                DataWeaponLevelVO weaponNextLevelVo = UpgradeView.GetWeaponLevel(m_indexID, 1);
-                selectShowItem.weaponRefresh(weaponVo, weaponLevelVo, weaponNextLevelVo);
+                int weaponLevel = DataItemCenter.GetItemLevel(m_indexID);
+                DataWeaponLevelVO weaponLevelVo = UpgradeView.GetWeaponLevel(m_indexID, weaponLevel);
+                DataWeaponLevelVO weaponFirstLevelVo = UpgradeView.GetWeaponLevel(m_indexID, 1);
+                selectShowItem.weaponRefresh(weaponVo, weaponLevelVo, weaponFirstLevelVo);
                 break;
         }
     }
@@ -1953,7 +1947,7 @@ public class SelectView : BaseTweenView
     {
         // The button appears only once the count of item 1150 reaches showAllPeopleButtonLevel (3
         // by default).
-        if (DataItemCenter.GetItemCount(1150) < showAllPeopleButtonLevel)
+        if (DataItemCenter.GetItemCount(DataItemID.level_Max) < showAllPeopleButtonLevel)
             allPeoplePlayButton.gameObject.SetActive(false);
         else
             allPeoplePlayButton.gameObject.SetActive(true);
