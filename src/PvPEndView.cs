@@ -42,7 +42,7 @@ public class PvPEndView : BaseTweenView
     /// Index into UILocalData.pvpNpcList of the first-placed NPC. It stays -1 when no NPC took
     /// first place; in that case the player won and the buy button is hidden before it is read.
     /// </summary>
-    int winnerNpcIndex = -1; //用来记录在所有npc中，有无装备全部一样的npc
+    int winnerNpcIndex = -1; //第一名npc在pvpNpcList中的下标
 
     // 想要按钮动态控制
     public GameObject wantToBuyButton; 
