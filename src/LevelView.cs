@@ -195,9 +195,9 @@ public class LevelView: BaseTweenView
 	// 展示货币
 	private void ShowCurrency()
 	{
-		diamond.SetValue(DataItemCenter.GetItemCount(1));
-		money.SetValue(DataItemCenter.GetItemCount(2));
-		star.SetValue(DataItemCenter.GetItemCount(804));
+		diamond.SetValue(DataItemCenter.GetItemCount(DataItemID.diamond));
+		money.SetValue(DataItemCenter.GetItemCount(DataItemID.coin));
+		star.SetValue(DataItemCenter.GetItemCount(DataItemID.level_Star));
 	}
 
 	private void Awake()
@@ -230,7 +230,7 @@ public class LevelView: BaseTweenView
 	private void Start ()
 	{
 		ClickType = LevelViewClickType.Push;
-		levelMax = DataItemCenter.GetItemCount(1150);
+		levelMax = DataItemCenter.GetItemCount(DataItemID.level_Max);
 		InitPassCup (); // 初始化之前已经开启的杯赛
 		// 镜头相关
 		SetupSpline ();
@@ -1010,7 +1010,7 @@ public class LevelView: BaseTweenView
 		if (IsNoneClick(LevelViewClickType.Push))
 			return;
 		UIManager.OpenView (PhysicPackageView.PhysicalView, "ShopView");
-		PhysicPackageView.instance.Refresh(240, PushType.physicPush); // 体力礼包数据
+		PhysicPackageView.instance.Refresh(DataItemID.physical, PushType.physicPush); // 体力礼包数据
 	}
 
 	public void ShowDontOpenPanel()
@@ -1286,8 +1286,8 @@ public class LevelView: BaseTweenView
 	{
 		// Badge count is gold divided by 2000 plus diamonds divided by 140, each rounded down;
 		// 5000 gold and 300 diamonds give 2 + 2 = 4.
-		int sumScoreCount = DataItemCenter.GetItemCount (2) / 2000;
-		int sumDiamondCount = DataItemCenter.GetItemCount (1) / 140;
+		int sumScoreCount = DataItemCenter.GetItemCount (DataItemID.coin) / 2000;
+		int sumDiamondCount = DataItemCenter.GetItemCount (DataItemID.diamond) / 140;
 
 		int sumLotteryCount = sumScoreCount + sumDiamondCount;
 		lotteryCount = sumLotteryCount;
