@@ -576,8 +576,7 @@ public class LevelView: BaseTweenView
 	// 获取当前当前的skr关卡位置
 	public int GetRivalLevel( int _defLevelId )
 	{
-		int _levelId = DataItemCenter.GetRivalLevel (_defLevelId);
-		return _levelId;
+		return DataItemCenter.GetRivalLevel (_defLevelId);
 	}
 	// 检测skr关卡点击关卡是否一致
 	private bool CheckLevelRival( int _level )
@@ -1289,8 +1288,7 @@ public class LevelView: BaseTweenView
 		int sumScoreCount = DataItemCenter.GetItemCount (DataItemID.coin) / 2000;
 		int sumDiamondCount = DataItemCenter.GetItemCount (DataItemID.diamond) / 140;
 
-		int sumLotteryCount = sumScoreCount + sumDiamondCount;
-		lotteryCount = sumLotteryCount;
+		lotteryCount = sumScoreCount + sumDiamondCount;
 	}
 
 	public UILabel numLable;
