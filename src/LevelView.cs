@@ -407,11 +407,11 @@ public class LevelView: BaseTweenView
 	}
 	// 展示关卡界面方法
 	public void ShowLevelViewInfo() {
-		LevelInfoView _LI = UIManager.OpenView ("LevelInfoView", "LevelView").GetComponent<LevelInfoView>();
-		infoViewGameObject = _LI.gameObject; // 信息存储GameObject
-		_LI.InitInfo(UILocalData.preGuanQia);
+		LevelInfoView levelInfoView = UIManager.OpenView ("LevelInfoView", "LevelView").GetComponent<LevelInfoView>();
+		infoViewGameObject = levelInfoView.gameObject; // 信息存储GameObject
+		levelInfoView.InitInfo(UILocalData.preGuanQia);
 		// The info view is activated right after InitInfo through ShowInfoView.
-		_LI.gameObject.SetActive (false);
+		levelInfoView.gameObject.SetActive (false);
 		levelMaxParticle.SetActive(false);
 		ShowInfoView (); // 展示界面内容
 	}
@@ -424,9 +424,9 @@ public class LevelView: BaseTweenView
 	}
 	#endregion
 
-	private void SetScrollBox (bool bln)
+	private void SetScrollBox (bool active)
 	{
-		scrollBoxObj.SetActive (bln);
+		scrollBoxObj.SetActive (active);
 	}
 	// map数据初始化
 	private void InitSiteList()
@@ -715,22 +715,22 @@ public class LevelView: BaseTweenView
 	// 界面初始化自动移动至当前关卡
 	public void ShowInMiddle()
 	{
-		int temp = 0;
+		int middleLevel = 0;
 		// -999 in preGuanQia means no level was picked before, so the view centres on the furthest
 		// reached level instead.
 		if (UILocalData.preGuanQia == -999)
-			temp = levelMax;
+			middleLevel = levelMax;
 		else
-			temp = UILocalData.preGuanQia;
+			middleLevel = UILocalData.preGuanQia;
 		// Only steps back one index, so a value two or more past the end would still overflow.
-		if (temp >= itemSiteList.Length)
+		if (middleLevel >= itemSiteList.Length)
 		{
-			temp -= 1;
+			middleLevel -= 1;
 		}
 		// Same clamp math as MoveList, but without strength and without waiting for the move to
 		// end.
 		minMove = (listSiteRight.localPosition.x - listSiteLeft.localPosition.x + listSiteRight.localPosition.x + 400) * -1f;
-		float x = showPoint.localPosition.x - (itemSiteList[temp].point.x + levelList.localPosition.x);
+		float x = showPoint.localPosition.x - (itemSiteList[middleLevel].point.x + levelList.localPosition.x);
 		Vector3 _pos = levelList.localPosition + new Vector3(x, 0, 0);
 		_pos = new Vector3(Mathf.Clamp(_pos.x, minMove, maxMove), _pos.y, _pos.z);
 		levelList.GetComponent<SpringPanel>().target = _pos;
@@ -1285,10 +1285,10 @@ public class LevelView: BaseTweenView
 	{
 		// Badge count is gold divided by 2000 plus diamonds divided by 140, each rounded down;
 		// 5000 gold and 300 diamonds give 2 + 2 = 4.
-		int sumScoreCount = DataItemCenter.GetItemCount (DataItemID.coin) / 2000;
+		int sumCoinCount = DataItemCenter.GetItemCount (DataItemID.coin) / 2000;
 		int sumDiamondCount = DataItemCenter.GetItemCount (DataItemID.diamond) / 140;
 
-		lotteryCount = sumScoreCount + sumDiamondCount;
+		lotteryCount = sumCoinCount + sumDiamondCount;
 	}
 
 	public UILabel numLable;
