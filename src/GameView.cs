@@ -1230,13 +1230,13 @@ public class GameView : BaseTweenView {
 		} else {
 			ItemRepeatType _repeatType = ItemRepeatType.STAR;
 			// Weapon ids are mapped in pairs to a projectile sprite type. Any other id uses STAR.
-			if (_id == 1109 || _id == 1110) {
+			if (_id == DataItemID.weapon_PingDiGuo_1 || _id == DataItemID.weapon_PingDiGuo_2) {
 				_repeatType = ItemRepeatType.ICE;
-			} else if (_id == 1106 || _id == 1107) {
+			} else if (_id == DataItemID.weapon_LangYaBang_1 || _id == DataItemID.weapon_LangYaBang_2) {
 				_repeatType = ItemRepeatType.BIUU;
-			} else if (_id == 1112 || _id == 1113) {
+			} else if (_id == DataItemID.weapon_DunPai_1 || _id == DataItemID.weapon_DunPai_2) {
 				_repeatType = ItemRepeatType.FIRE;
-			} else if (_id == 1103 || _id == 1104) {
+			} else if (_id == DataItemID.weapon_ChuiZi_1 || _id == DataItemID.weapon_ChuiZi_2) {
 				_repeatType = ItemRepeatType.FIRECRACKERS;
 			}
 			attackWeaponIcon.spriteName = repeatSprintList[ Mathf.Min( (int)_repeatType - 1 , repeatSprintList.Length - 1 ) ];
@@ -1542,13 +1542,13 @@ public class GameView : BaseTweenView {
 		if (isCheck) {
 			// The speed-up button hides at start when the count of item 1150, plus one, is below
 			// speedupOpenLevel.
-			if(DataItemCenter.GetItemCount(1150) + 1 < speedupOpenLevel) {
+			if(DataItemCenter.GetItemCount(DataItemID.level_Max) + 1 < speedupOpenLevel) {
 				speedupItemObj.SetActive(false);
 			}
 		}
 	}
 	public void UpdateSpeedupItem() {
-		speedupItemLab.text = "×" + DataItemCenter.GetItemCount(811);
+		speedupItemLab.text = "×" + DataItemCenter.GetItemCount(DataItemID.speedupItem);
 	}
 	/// <summary>
 	/// 加速按钮可点击
@@ -1586,9 +1586,9 @@ public class GameView : BaseTweenView {
 		if (speedupClickPushId > 0) {
 			PushManager.StartPush(speedupClickPushId);
 		}
-		if (DataItemCenter.GetItemCount (811) > 0) {
+		if (DataItemCenter.GetItemCount (DataItemID.speedupItem) > 0) {
 			PortMgr.portGame.CharHelperFlagsSpeedupItem ();
-			DataItemCenter.AddItemCount (811, -1);
+			DataItemCenter.AddItemCount (DataItemID.speedupItem, -1);
 			UpdateSpeedupItem ();
 			//开始CD
 			StartSpeedCdCount ();
