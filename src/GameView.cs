@@ -507,7 +507,7 @@ public class GameView : BaseTweenView {
 		}
 			// Shows the whole seconds left before the first star threshold. This goes negative
 			// once that threshold has passed.
-			m_timeglassUI.SetValue((int)(dataLevel.StarValue()[0] - Mathf.FloorToInt( _currVal)));
+			m_timeglassUI.SetValue(dataLevel.StarValue()[0] - Mathf.FloorToInt( _currVal));
 	}
 
 	private void sync_rank(){
@@ -552,8 +552,7 @@ public class GameView : BaseTweenView {
 		if (huaFeiCountTxt == "") {
 			huaFeiCountTxt = "0";
 		}
-		int curr = int.Parse(huaFeiCountTxt);
-		return curr;
+		return int.Parse(huaFeiCountTxt);
 	}
 
 	public void SetCollect(LevelCollectVO[] collectList) {
@@ -1201,7 +1200,6 @@ public class GameView : BaseTweenView {
 			repeatTipSrc.transform.localRotation = Quaternion.identity;
 		}
 		GameObject tmpObj = null;
-		RepeatTipItem repeatTip = null;
 		// Takes from the end of the pool. Clones are created only when the pool is empty, parented
 		// beside the source.
 		if ( repeatTipPool.Count > 0 ) {
@@ -1215,8 +1213,7 @@ public class GameView : BaseTweenView {
 			tmpObj.transform.localRotation = Quaternion.identity;
 		}
 		tmpObj.SetActive( true );
-		repeatTip = tmpObj.GetComponent< RepeatTipItem >();
-		return repeatTip;
+		return tmpObj.GetComponent< RepeatTipItem >();
 	}
 
 	public void UpdateWeaponIcon(int _weaponId = 0) {
