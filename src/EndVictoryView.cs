@@ -567,7 +567,7 @@ public class EndVictoryView : BaseTweenView
     {
 #region 金币
         int num = PortMgr.portGame.LevelGetGold();
-		DataItemCenter.AddItemCount(2,(int)(num * goldMulAdd));
+		DataItemCenter.AddItemCount(DataItemID.coin,(int)(num * goldMulAdd));
 #endregion
 
         // unlockOrNot is computed but not read below.

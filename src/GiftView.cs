@@ -128,19 +128,19 @@ public class GiftView : BaseTweenView {
 	/// </summary>
 	public string GetItemSpriteName (int _itemId) {
 		switch (_itemId) {
-		case 820:
+		case DataItemID.oilGreen:
 			return OilView.instance.greenOilSpriteName;
-		case 821:
+		case DataItemID.oilBlue:
 			return OilView.instance.blueOilSpriteName;
-		case 822:
+		case DataItemID.oilRed:
 			return OilView.instance.redOilSpriteName;
-		case 808:
+		case DataItemID.time:
 			return TimeView.instance.timeSpriteName;
-		case 809:
+		case DataItemID.time1:
 			return TimeView.instance.time1SpriteName;
-		case 810:
+		case DataItemID.time2:
 			return TimeView.instance.time2SpriteName;
-		case 811:
+		case DataItemID.speedupItem:
 			return GameView.instance.speedItemSpriteName;
 		}
 		return "";

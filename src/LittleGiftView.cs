@@ -236,7 +236,7 @@ public class LittleGiftView : BaseTweenView {
 			// The integer Random.Range excludes its upper bound, so with the defaults the gold is
 			// between 100 and 299.
 			int gold = UnityEngine.Random.Range(awardGoldMin, awardGoldMax);
-			DataItemCenter.AddItemCount(2, gold);
+			DataItemCenter.AddItemCount(DataItemID.coin, gold);
 			DataItemCenter.SetFirstLittleGiftAward(awardTime);
 			UIManager.ShowAlert(string.Format(awardGoldTip, gold));
 		}	
