@@ -1117,8 +1117,7 @@ public class EndVictoryView : BaseTweenView
     {
         HowinLog.Log(new object[] { "CreatIconModel", _prefabName });
         // The prefab is loaded from Resources/UI. A missing name makes Instantiate fail.
-        GameObject _model = (GameObject)Instantiate(Resources.Load("UI/" + _prefabName));
-        return _model;
+        return (GameObject)Instantiate(Resources.Load("UI/" + _prefabName));
     }
 
     Transform SetIconModelTrans(GameObject _model,bool isWeapon = false)

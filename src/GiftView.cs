@@ -264,8 +264,7 @@ public class GiftView : BaseTweenView {
 	}
 
 	private string GetPriceTxt () {
-		string txt = priceTxt;
-		return txt;
+		return priceTxt;
 	}
 
 	/// <summary>

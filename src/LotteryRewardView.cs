@@ -209,8 +209,7 @@ public class LotteryRewardView : BaseTweenView {
 	//创建新模型
 	private GameObject CreatIconModel(string _prefabName){
 		// The prefab is loaded from Resources under "UI/", so a missing name fails at Instantiate.
-		GameObject _model = (GameObject) GameObject.Instantiate( Resources.Load("UI/" + _prefabName));
-		return _model;
+		return (GameObject) GameObject.Instantiate( Resources.Load("UI/" + _prefabName));
 	}
 	
 	//模型缩放和位置设置
