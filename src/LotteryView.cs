@@ -279,7 +279,7 @@ public class LotteryView : BaseTweenView
     }
 
     /// <summary>
-    /// Each comma-separated entry has the form id_min_max_text_sprite. UnityEngine.Random.Range
+    /// Each comma-separated entry has the form id_min_max_sprite_atlas. UnityEngine.Random.Range
     /// with ints excludes the max, so "7_1_5_x_y" gives a count from 1 to 4. A malformed entry
     /// makes int.Parse throw.
     /// </summary>
@@ -293,20 +293,20 @@ public class LotteryView : BaseTweenView
             Debug.LogError("infs.Length is wrong is " + contents.Length);
         }
 
-        List<ItemUI> contentli = new List<ItemUI>();
+        List<ItemUI> items = new List<ItemUI>();
         for (int i = 0; i < contents.Length; i++)
         {
             string content = contents[i];
-            string[] contentlist = content.Split('_');
-            int id = int.Parse(contentlist[0]);
-            int countmin = int.Parse(contentlist[1]);
-            int countmax = int.Parse(contentlist[2]);
-            string text = contentlist[3];
-            string sprite = contentlist[4];
-            ItemUI item = new ItemUI(id, UnityEngine.Random.Range(countmin, countmax), text, sprite);
-            contentli.Add(item);
+            string[] fields = content.Split('_');
+            int id = int.Parse(fields[0]);
+            int countmin = int.Parse(fields[1]);
+            int countmax = int.Parse(fields[2]);
+            string spriteName = fields[3];
+            string atlasName = fields[4];
+            ItemUI item = new ItemUI(id, UnityEngine.Random.Range(countmin, countmax), spriteName, atlasName);
+            items.Add(item);
         }
-        return contentli;
+        return items;
     }
 
     /// <summary>
