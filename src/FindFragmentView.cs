@@ -97,11 +97,11 @@ public class FindFragmentView : BaseTweenView
             findP.transform.position = _pos[_pos.Length - 1].position;
             FindFragmentButton findFragmentButton = findP.GetComponent<FindFragmentButton>();
             findFragmentButton.levelId = -1;//跳转特殊界面id是-1
-            SynthesisMachineView.instance.GetItemSpriteName(findFragmentButton.itemSprite, DataItemCenter.GetItem(1090).spriteName, specialFragmentAtlasName); //图片
-            findFragmentButton.itemCountLable.text = "" + DataItemCenter.GetItemCount(1090);
+            SynthesisMachineView.instance.GetItemSpriteName(findFragmentButton.itemSprite, DataItemCenter.GetItem(DataItemID.fragmentSpecial).spriteName, specialFragmentAtlasName); //图片
+            findFragmentButton.itemCountLable.text = "" + DataItemCenter.GetItemCount(DataItemID.fragmentSpecial);
             UIButton uibutton = findP.GetComponent<UIButton>();
             uibutton.normalSprite = findFragmentButton.itemSprite.spriteName;
-            findFragmentButton.itemNameLable.text = DataItemCenter.GetItem(1090).name; //碎片之神碎片
+            findFragmentButton.itemNameLable.text = DataItemCenter.GetItem(DataItemID.fragmentSpecial).name; //碎片之神碎片
             findP.SetActive(true);
 
             //默认选中
