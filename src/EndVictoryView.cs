@@ -566,8 +566,8 @@ public class EndVictoryView : BaseTweenView
     public void AddReward()
     {
 #region 金币
-        int num = PortMgr.portGame.LevelGetGold();
-		DataItemCenter.AddItemCount(DataItemID.coin,(int)(num * goldMulAdd));
+        int gold = PortMgr.portGame.LevelGetGold();
+		DataItemCenter.AddItemCount(DataItemID.coin,(int)(gold * goldMulAdd));
 #endregion
 
         // unlockOrNot is computed but not read below.
@@ -817,9 +817,9 @@ public class EndVictoryView : BaseTweenView
                     btnSprite.MakePixelPerfect();
                     levelNumObj.SetActive(true);
                     // Shows the levels left until 5. A push target at level 3 shows 2.
-                    int _Level = 5 - ItemManager.instance.GetItem(pushId).Level;
-                    Debug.LogError("_itemid = " + pushId + " Level = " + _Level);
-                    levelNumCount = _Level;
+                    int levelsLeft = 5 - ItemManager.instance.GetItem(pushId).Level;
+                    Debug.LogError("_itemid = " + pushId + " Level = " + levelsLeft);
+                    levelNumCount = levelsLeft;
                     yellowEvoParticle.SetActive(false);
                 }
                 else
@@ -1087,30 +1087,30 @@ public class EndVictoryView : BaseTweenView
 
     void CheckModelIcon(int _itemId)
     {
-        Transform tempTransformParent = null;
+        Transform modelTransform = null;
         if (DataItemCenter.CheckItemTag(_itemId, "avatar"))
         {
             DataRoleVO tempRoleVO = DataCenter.GetDataRole(_itemId);
             modelAniName = tempRoleVO.UIAniDefault;
-            tempTransformParent = SetIconModelTrans(CreatIconModel(tempRoleVO.prefab));
-            ModelPlayAni(tempTransformParent.gameObject);
+            modelTransform = SetIconModelTrans(CreatIconModel(tempRoleVO.prefab));
+            ModelPlayAni(modelTransform.gameObject);
         }
         else if (DataItemCenter.CheckItemTag(_itemId, "snowboard"))
         {
             DataSnowboardVO tempSkateVO = DataCenter.GetDataSnowboard(_itemId);
             modelAniName = tempSkateVO.UIAniDefault;
-            tempTransformParent = SetIconModelTrans(CreatIconModel(tempSkateVO.prefab));
-            ModelPlayAni(tempTransformParent.gameObject);
+            modelTransform = SetIconModelTrans(CreatIconModel(tempSkateVO.prefab));
+            ModelPlayAni(modelTransform.gameObject);
         }
         else if (DataItemCenter.CheckItemTag(_itemId, "weapon"))
         {
             DataWeaponVO tempWeaponVO = DataCenter.GetDataWeapon(_itemId);
             modelAniName = tempWeaponVO.UIAniDefault;
-            tempTransformParent = SetIconModelTrans(CreatIconModel(tempWeaponVO.prefab), true);
+            modelTransform = SetIconModelTrans(CreatIconModel(tempWeaponVO.prefab), true);
 
-            ModelPlayAni(tempTransformParent.gameObject);
+            ModelPlayAni(modelTransform.gameObject);
         }
-        if (tempTransformParent != null) showModel = tempTransformParent.gameObject;
+        if (modelTransform != null) showModel = modelTransform.gameObject;
     }
 
     GameObject CreatIconModel(string _prefabName)

@@ -89,23 +89,23 @@ public class FindFragmentView : BaseTweenView
         }
         
         #region 碎片购买
-            GameObject findP = (GameObject)Instantiate(findButtonPrefab.gameObject);
-            findP.transform.parent = buttonParent;
-            findP.transform.localScale = Vector3.one;
+            GameObject specialObj = (GameObject)Instantiate(findButtonPrefab.gameObject);
+            specialObj.transform.parent = buttonParent;
+            specialObj.transform.localScale = Vector3.one;
             // The special button always takes the last slot of the chosen layout and starts
             // selected.
-            findP.transform.position = _pos[_pos.Length - 1].position;
-            FindFragmentButton findFragmentButton = findP.GetComponent<FindFragmentButton>();
+            specialObj.transform.position = _pos[_pos.Length - 1].position;
+            FindFragmentButton findFragmentButton = specialObj.GetComponent<FindFragmentButton>();
             findFragmentButton.levelId = -1;//跳转特殊界面id是-1
             SynthesisMachineView.instance.GetItemSpriteName(findFragmentButton.itemSprite, DataItemCenter.GetItem(DataItemID.fragmentSpecial).spriteName, specialFragmentAtlasName); //图片
             findFragmentButton.itemCountLable.text = "" + DataItemCenter.GetItemCount(DataItemID.fragmentSpecial);
-            UIButton uibutton = findP.GetComponent<UIButton>();
+            UIButton uibutton = specialObj.GetComponent<UIButton>();
             uibutton.normalSprite = findFragmentButton.itemSprite.spriteName;
             findFragmentButton.itemNameLable.text = DataItemCenter.GetItem(DataItemID.fragmentSpecial).name; //碎片之神碎片
-            findP.SetActive(true);
+            specialObj.SetActive(true);
 
             //默认选中
-            CheckCurItem(findP.transform, -1);
+            CheckCurItem(specialObj.transform, -1);
         #endregion
     }
 

@@ -79,17 +79,17 @@ public class GiftView : BaseTweenView {
 			if(i >= giftTrans.Length){
 				break;
 			}
-			GameObject tempSelf = Instantiate(giftItem.giftSelf) as GameObject;
-			tempSelf.transform.parent = giftTrans[i];
-			tempSelf.transform.localScale = Vector3.one;
-			tempSelf.transform.localPosition = Vector3.zero;
-			GiftViewItem temp = tempSelf.GetComponent<GiftViewItem>();
+			GameObject itemObj = Instantiate(giftItem.giftSelf) as GameObject;
+			itemObj.transform.parent = giftTrans[i];
+			itemObj.transform.localScale = Vector3.one;
+			itemObj.transform.localPosition = Vector3.zero;
+			GiftViewItem item = itemObj.GetComponent<GiftViewItem>();
 
-			temp.SetGiftItem(giftVO.getGiftItem[i].spriteName, giftVO.getGiftItem[i].atlasName, giftVO.getGiftItem[i].count);
+			item.SetGiftItem(giftVO.getGiftItem[i].spriteName, giftVO.getGiftItem[i].atlasName, giftVO.getGiftItem[i].count);
 			// The free version hides each item's "bg" child, searching the item's hierarchy to any
 			// depth.
 			if(isFreeGift){
-				Transform zhezhao = FindChildName(tempSelf.transform, "bg");
+				Transform zhezhao = FindChildName(itemObj.transform, "bg");
 				if(zhezhao != null)
 					zhezhao.gameObject.SetActive(false);
 			}

@@ -5,7 +5,7 @@ using UnityEngine;
 public class LittleGiftView : BaseTweenView {
 	public UnityEngine.Transform[] itemPos;
 	public LittleGiftItem giftItem;
-	private DataGiftVO itemList;
+	private DataGiftVO giftVO;
 	public UILabel priceLable;
 	public UILabel buyRmbLable;
 	
@@ -60,9 +60,9 @@ public class LittleGiftView : BaseTweenView {
 	}
 
 	//这个方法是基本需要调用的方法
-	public void ShowGift(DataGiftVO _itemList, bool _isLittle = false) {
+	public void ShowGift(DataGiftVO _giftVO, bool _isLittle = false) {
 		ChangeGetButtonLableSprite();
-		itemList = _itemList;
+		giftVO = _giftVO;
 		isLittleGift = _isLittle;
 		if(_isLittle){
 			nowPriceSprite.spriteName = nowFreeSpriteName;
@@ -77,21 +77,21 @@ public class LittleGiftView : BaseTweenView {
 			buttonPirceSprite.spriteName = fullButtonSpriteName;
 		}
 
-		for (int i = 0; i < _itemList.getGiftItem.Length; i++ )
+		for (int i = 0; i < _giftVO.getGiftItem.Length; i++ )
 		{
 			if(i >= itemPos.Length)
 			{
 				break;
 			}
-			GameObject temp = (GameObject)GameObject.Instantiate(giftItem.gameObject);
-			temp.transform.parent = itemPos[i];
-			temp.transform.localPosition = Vector3.zero;
-			temp.transform.localScale = Vector3.one;
+			GameObject itemObj = (GameObject)GameObject.Instantiate(giftItem.gameObject);
+			itemObj.transform.parent = itemPos[i];
+			itemObj.transform.localPosition = Vector3.zero;
+			itemObj.transform.localScale = Vector3.one;
 
-			temp.GetComponent<LittleGiftItem>().SetGiftItem(_itemList.getGiftItem[i].count);
-			GetItemSpriteName(temp.GetComponent<LittleGiftItem>().itemSprite , _itemList.getGiftItem[i].spriteName , _itemList.getGiftItem[i].atlasName);
+			itemObj.GetComponent<LittleGiftItem>().SetGiftItem(_giftVO.getGiftItem[i].count);
+			GetItemSpriteName(itemObj.GetComponent<LittleGiftItem>().itemSprite , _giftVO.getGiftItem[i].spriteName , _giftVO.getGiftItem[i].atlasName);
 		}
-		priceLable.text = _itemList.priceTxt;
+		priceLable.text = _giftVO.priceTxt;
 		//label冒险模式加的
 	
 		UILocalData.SetButtonAdvanceTxt(buyRmbLable, PaymentManager.instance.getChargeItem(26).money, "购买只要{0}元", true);
@@ -178,14 +178,14 @@ public class LittleGiftView : BaseTweenView {
 			string tiptxt = "";
 			tiptxt = "恭喜你获得: \n";
 			// Fragments are flagged as new before their count is added.
-			for (int i = 0; i < itemList.getGiftItem.Length; i++) {
+			for (int i = 0; i < giftVO.getGiftItem.Length; i++) {
 				
-				if(DataItemCenter.CheckItemTag(itemList.getGiftItem[i].itemId,"fragment")){
-					UILocalData.SetNewFragment(itemList.getGiftItem[i].itemId,itemList.getGiftItem[i].count);
+				if(DataItemCenter.CheckItemTag(giftVO.getGiftItem[i].itemId,"fragment")){
+					UILocalData.SetNewFragment(giftVO.getGiftItem[i].itemId,giftVO.getGiftItem[i].count);
 				}
-				DataItemCenter.AddItemCount(itemList.getGiftItem[i].itemId, itemList.getGiftItem[i].count);
+				DataItemCenter.AddItemCount(giftVO.getGiftItem[i].itemId, giftVO.getGiftItem[i].count);
 				
-				tiptxt += DataItemCenter.GetItem(itemList.getGiftItem[i].itemId).name + "×" + itemList.getGiftItem[i].count + "\n";
+				tiptxt += DataItemCenter.GetItem(giftVO.getGiftItem[i].itemId).name + "×" + giftVO.getGiftItem[i].count + "\n";
 			}
 			UIManager.instance.ShowAlertTip(tiptxt);
 			UIManager.CloseView("LittleGiftView");
@@ -220,8 +220,8 @@ public class LittleGiftView : BaseTweenView {
 		int leftMin = (int)(curTime / 60);
 		int leftSecond = (int)(curTime - leftMin * 60);
 		// The sub-second value is in milliseconds, as the label says, so 2.5s left shows 2 and 500.
-		int centiSecond = (int)((curTime - leftMin * 60 - leftSecond) * 1000);
-		timeLable.text = string.Format (timeTxt, leftMin, leftSecond, centiSecond);
+		int milliSecond = (int)((curTime - leftMin * 60 - leftSecond) * 1000);
+		timeLable.text = string.Format (timeTxt, leftMin, leftSecond, milliSecond);
 	}
 
 	/**

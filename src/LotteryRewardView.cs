@@ -102,13 +102,13 @@ public class LotteryRewardView : BaseTweenView {
 	private void ShowReward(){
 
 		if(!isSuper) {
-			GameObject temp = Instantiate(itemPrefab,rewardParent.position,Quaternion.identity) as GameObject;
-			temp.transform.parent = rewardParent;
-			temp.transform.localPosition = normalRewardShowPos;
-			temp.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);	
-			temp.name = "reward";
+			GameObject rewardObj = Instantiate(itemPrefab,rewardParent.position,Quaternion.identity) as GameObject;
+			rewardObj.transform.parent = rewardParent;
+			rewardObj.transform.localPosition = normalRewardShowPos;
+			rewardObj.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);	
+			rewardObj.name = "reward";
 
-			LotteryItem rewardItem = temp.GetComponent<LotteryItem> ();
+			LotteryItem rewardItem = rewardObj.GetComponent<LotteryItem> ();
 
 			rewardContainer.Add (rewardItem);
 
@@ -172,9 +172,9 @@ public class LotteryRewardView : BaseTweenView {
 		// Entries are removed from the end; ones whose object is already gone are simply dropped.
 		while(rewardContainer.Count > 0) {
 			if(rewardContainer[rewardContainer.Count - 1].gameObject != null) {
-				GameObject temp = rewardContainer[rewardContainer.Count - 1].gameObject;
+				GameObject rewardObj = rewardContainer[rewardContainer.Count - 1].gameObject;
 				rewardContainer.RemoveAt(rewardContainer.Count - 1);
-				Destroy(temp);
+				Destroy(rewardObj);
 			}
 			else {
 				rewardContainer.RemoveAt(rewardContainer.Count - 1);
@@ -183,25 +183,25 @@ public class LotteryRewardView : BaseTweenView {
 	}
 	//显示模块
 	private void CheckModelIcon(int _itemId){
-		Transform temp;
+		Transform model;
 		
 		if(DataItemCenter.CheckItemTag(_itemId,"avatar")){
-			DataRoleVO tempVO = DataCenter.GetDataRole( _itemId);
-			modelAniName = tempVO.UIAniDefault;
-			temp = SetIconModelTrans( CreatIconModel( tempVO.prefab ) );
-			ModelPlayAni(temp.gameObject);
+			DataRoleVO roleVO = DataCenter.GetDataRole( _itemId);
+			modelAniName = roleVO.UIAniDefault;
+			model = SetIconModelTrans( CreatIconModel( roleVO.prefab ) );
+			ModelPlayAni(model.gameObject);
 		}
 		else if(DataItemCenter.CheckItemTag(_itemId,"snowboard")){
-			DataSnowboardVO tempVO = DataCenter.GetDataSnowboard(_itemId);
-			modelAniName = tempVO.UIAniDefault;
-			temp =SetIconModelTrans( CreatIconModel( tempVO.prefab ) );
-			ModelPlayAni(temp.gameObject);
+			DataSnowboardVO snowboardVO = DataCenter.GetDataSnowboard(_itemId);
+			modelAniName = snowboardVO.UIAniDefault;
+			model =SetIconModelTrans( CreatIconModel( snowboardVO.prefab ) );
+			ModelPlayAni(model.gameObject);
 		}
 		else if(DataItemCenter.CheckItemTag(_itemId ,"weapon")){
-			DataWeaponVO tempVO = DataCenter.GetDataWeapon(_itemId);
-			modelAniName = tempVO.UIAniDefault;
-			temp = SetIconModelTrans(CreatIconModel( tempVO.prefab) , true);
-			ModelPlayAni(temp.gameObject);
+			DataWeaponVO weaponVO = DataCenter.GetDataWeapon(_itemId);
+			modelAniName = weaponVO.UIAniDefault;
+			model = SetIconModelTrans(CreatIconModel( weaponVO.prefab) , true);
+			ModelPlayAni(model.gameObject);
 		}
 	} 
 
@@ -214,19 +214,19 @@ public class LotteryRewardView : BaseTweenView {
 	
 	//模型缩放和位置设置
 	private Transform SetIconModelTrans(GameObject _model ,bool isWeapon = false){
-		Transform temp = _model.transform;
+		Transform trans = _model.transform;
 
 		if(!isWeapon){
-			temp.parent = modelTrans;
-			temp.localScale = Vector3.one * modelScaleSize;
+			trans.parent = modelTrans;
+			trans.localScale = Vector3.one * modelScaleSize;
 		}
 		else{
-			temp.parent = weaponModelTrans;
-			temp.localScale = Vector3.one * weaponModelScale;
+			trans.parent = weaponModelTrans;
+			trans.localScale = Vector3.one * weaponModelScale;
 		}
-		temp.localPosition = Vector3.zero + Vector3.forward * modelForwardDistance;		
+		trans.localPosition = Vector3.zero + Vector3.forward * modelForwardDistance;		
 		
-		return temp;
+		return trans;
 	}
 
 	//播放动画
@@ -248,12 +248,12 @@ public class LotteryRewardView : BaseTweenView {
 			itemPosition =  Vector3.zero;
 			itemScale = new Vector3(2, 2, 2);
 		}
-		GameObject temp = Instantiate(itemPrefab,rewardParent.position,Quaternion.identity) as GameObject;
-		temp.transform.parent = rewardParent;
-		temp.transform.localPosition = itemPosition;
-		temp.name = "reward";
+		GameObject rewardObj = Instantiate(itemPrefab,rewardParent.position,Quaternion.identity) as GameObject;
+		rewardObj.transform.parent = rewardParent;
+		rewardObj.transform.localPosition = itemPosition;
+		rewardObj.name = "reward";
 		
-		LotteryItem rewardItem = temp.GetComponent<LotteryItem> ();
+		LotteryItem rewardItem = rewardObj.GetComponent<LotteryItem> ();
 		
 		rewardContainer.Add (rewardItem);
 		
