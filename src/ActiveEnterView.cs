@@ -139,18 +139,18 @@ public class ActiveEnterView : BaseTweenView
         }
         else
         {
-            string str = "";
+            string pageName = "";
             // Any other mFrom value leaves the log page name empty.
             switch (mFrom)
             {
                 case ActiveFrom.关卡选择界面:
-                    str = "关卡选择界面";
+                    pageName = "关卡选择界面";
                     break;
                 case ActiveFrom.选人界面:
-                    str = "选人界面";
+                    pageName = "选人界面";
                     break;
             }
-            JoymengManager.instance.logSender.SendPageLog(false, str, "PVP按钮", "");
+            JoymengManager.instance.logSender.SendPageLog(false, pageName, "PVP按钮", "");
 
             HideView();
             UIManager.OpenView("PvPStartView", "GetPhoneMoneyStartView");

@@ -15,7 +15,7 @@ public class CoinClickView : BaseTweenView {
     bool isBarRun = false;
     public GameObject coinPrefab;//飞溅金币预制件
     public GameObject finger;//触摸提示手指
-    float boxbegnTime;//点击时记录的时间
+    float boxClickTime;//点击时记录的时间
     public UITweener boxRota;//宝箱转动
     public float boxRotateTime;//宝箱转动持续时间
     public GameObject coinReward;//金币奖励界面
@@ -36,7 +36,7 @@ public class CoinClickView : BaseTweenView {
                 StartCoroutine("ShowCoinAni");
             }
         }
-        if (Time.time - boxbegnTime > boxRotateTime)//转动结束关闭转动
+        if (Time.time - boxClickTime > boxRotateTime)//转动结束关闭转动
         {
             boxRota.enabled = false;
         }
@@ -71,9 +71,9 @@ public class CoinClickView : BaseTweenView {
         boxRota.gameObject.SetActive(false);
         finger.SetActive(false);
         //生成奖励界面
-        var ob = (GameObject)Instantiate(coinReward, boxRota.transform.position, Quaternion.identity);
-        ob.transform.parent = transform;
-        ob.transform.localScale = Vector3.one;
+        var rewardObj = (GameObject)Instantiate(coinReward, boxRota.transform.position, Quaternion.identity);
+        rewardObj.transform.parent = transform;
+        rewardObj.transform.localScale = Vector3.one;
         yield return new WaitForSeconds(coinAniTime);
 
         //在奖励界面之后进行的动作
@@ -91,11 +91,11 @@ public class CoinClickView : BaseTweenView {
             finger.SetActive(false);
         }
         //生成金币
-        var ob = (GameObject)Instantiate(coinPrefab, transform.position, Quaternion.identity);
-        ob.transform.parent = transform;
-        ob.transform.localScale = Vector3.one;
+        var coinsObj = (GameObject)Instantiate(coinPrefab, transform.position, Quaternion.identity);
+        coinsObj.transform.parent = transform;
+        coinsObj.transform.localScale = Vector3.one;
         boxRota.enabled = true;//旋转宝箱
-        boxbegnTime = Time.time;//记录点击时间
+        boxClickTime = Time.time;//记录点击时间
         clickCount++;//计算点击次数
     }
 }

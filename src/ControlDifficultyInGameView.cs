@@ -40,7 +40,7 @@ public class ControlDifficultyInGameView : BaseTweenView {
         if (!isButtonCanPress) return;
 
         // Switches to the other mode, stores it and applies it to the running race.
-        if (GetRoadRotation())//当前是FREE
+        if (IsRoadRotationFree())//当前是FREE
         {
             SetRoadRotationAuto();
         }
@@ -53,7 +53,7 @@ public class ControlDifficultyInGameView : BaseTweenView {
         UIManager.CloseView("ControlDifficultyInGameView");
     }
 
-    private bool GetRoadRotation()
+    private bool IsRoadRotationFree()
     {
         // 0自由，1自动, as ControlDifficultyView and AvatarFlags read it.
         return DataItemCenter.GetRoadRotationSpeedIndex() == 0;
@@ -74,7 +74,7 @@ public class ControlDifficultyInGameView : BaseTweenView {
 
     void Start()
     {
-        if (GetRoadRotation())//当前是FREE
+        if (IsRoadRotationFree())//当前是FREE
         {
             SetFreeUI();
         }

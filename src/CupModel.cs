@@ -54,7 +54,7 @@ public class CupModel : MonoBehaviour
     /// <summary>
     /// 开始动画
     /// </summary>
-    public void StarPlayAnim(bool bln)
+    public void StarPlayAnim(bool play)
     {
         //默认开启的Clip
         anim.enabled = true;
@@ -62,7 +62,7 @@ public class CupModel : MonoBehaviour
         cupTr.localRotation = Quaternion.Euler(localRot);
         cupTr.localScale = localScale;
 
-        if (bln)
+        if (play)
         {
             anim.Play("Move1");
         }

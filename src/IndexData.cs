@@ -66,9 +66,9 @@ public class IndexData:MonoBehaviour {
     public void OpenFragment( int _type ) {
         int num = 0;
         // Any type other than 0, 1 or 2 gives null here, and the loop below then throws.
-        int[] typeId = GetTypeSum( _type );
-        for (int i = 0; i < typeId.Length; i++) {
-            num += UILocalData.GetNewFragment( typeId[i] );
+        int[] fragmentIds = GetFragmentIds( _type );
+        for (int i = 0; i < fragmentIds.Length; i++) {
+            num += UILocalData.GetNewFragment( fragmentIds[i] );
         }
         if (num <= 0) {
             return;
@@ -78,33 +78,33 @@ public class IndexData:MonoBehaviour {
         SetCurShow();
         ShowFragmentObj( true );
     }
-    private int[] GetTypeSum( int _type ) {
-        List<int> temp = new List<int>();
+    private int[] GetFragmentIds( int _type ) {
+        List<int> fragmentIds = new List<int>();
         switch (_type) {
             case 0:
                 for (int i = 0; i < DataCenter.dataRoleList.Count; i++) {
                     for (int j = 0; j < DataCenter.dataRoleList[i].GetFragments().Length; j++) {
-                        temp.Add( DataCenter.dataRoleList[i].GetFragments()[j] );
+                        fragmentIds.Add( DataCenter.dataRoleList[i].GetFragments()[j] );
                     }
                 }
-                return temp.ToArray();
+                return fragmentIds.ToArray();
             case 1:
                 for (int i = 0; i < DataCenter.dataSnowboardList.Count; i++) {
                     for (int j = 0; j < DataCenter.dataSnowboardList[i].GetFragments().Length; j++) {
-                        temp.Add( DataCenter.dataSnowboardList[i].GetFragments()[j] );
+                        fragmentIds.Add( DataCenter.dataSnowboardList[i].GetFragments()[j] );
                     }
                 }
-                return temp.ToArray();
+                return fragmentIds.ToArray();
             case 2:
                 // Weapons are first reduced to one entry per weaponBase, so only the kept entries'
                 // shards are counted.
                 List<DataWeaponVO> newWeaponList = SequenceWeapon( DataCenter.dataWeaponList );
                 for (int i = 0; i < newWeaponList.Count; i++) {
                     for (int j = 0; j < newWeaponList[i].GetFragments().Length; j++) {
-                        temp.Add( newWeaponList[i].GetFragments()[j] );
+                        fragmentIds.Add( newWeaponList[i].GetFragments()[j] );
                     }
                 }
-                return temp.ToArray();
+                return fragmentIds.ToArray();
             default: return null;
         }
     }

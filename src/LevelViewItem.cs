@@ -84,8 +84,8 @@ public class LevelViewItem : MonoBehaviour {
 		}
 	}
 
-	public void SetIconRotate(bool ind, Quaternion qua) {
-		if(ind) {
+	public void SetIconRotate(bool rotate, Quaternion qua) {
+		if(rotate) {
 			rotIconList[listInd].transform.localRotation = qua;
 		}
 		else {
@@ -107,10 +107,10 @@ public class LevelViewItem : MonoBehaviour {
 		for (int i = 0; i < starList.Length; i++) {
 			tweenList [i] =  starList [i].GetComponent<TweenScale> ();
 		}
-		int tempStar = DataItemCenter.GetLevelStar(levelInd);
+		int levelStar = DataItemCenter.GetLevelStar(levelInd);
 		// The animation plays only when stars went up since UILocalData.preStars; otherwise the
 		// stars stay as SetStar left them.
-		if (tempStar <= UILocalData.preStars)
+		if (levelStar <= UILocalData.preStars)
 			return;
 		for (int i = 0; i < starList.Length; i++) {
 			starList [i].SetActive (false);
@@ -118,8 +118,8 @@ public class LevelViewItem : MonoBehaviour {
 			// value.
 			tweenList [i].SetStartToCurrentValue ();
 		}
-		if( tempStar  >   UILocalData.preStars ) {
-			curStar = tempStar;
+		if( levelStar  >   UILocalData.preStars ) {
+			curStar = levelStar;
 			Invoke("ShowNewStars", LevelView.instance.showStarDelay);
 		}
 		

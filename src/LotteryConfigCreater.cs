@@ -8,11 +8,11 @@ public class LotteryConfigCreater : MonoBehaviour {
     /// </summary>
     [ContextMenu( "生成默认夺宝配置文件" )]
     public void CreateLotteryConfig() {
-        SuperLotteryConfig[] superLec = new SuperLotteryConfig[7];
-        for (int i = 0; i < superLec.Length; i++) {
-            superLec[i] = LotteryView.instance.superLotteryConfig[i];
+        SuperLotteryConfig[] configs = new SuperLotteryConfig[7];
+        for (int i = 0; i < configs.Length; i++) {
+            configs[i] = LotteryView.instance.superLotteryConfig[i];
         }
-        FileUtil.writeConfigToFile<SuperLotteryConfig[]>( "LotteryConcig",superLec, false );
+        FileUtil.writeConfigToFile<SuperLotteryConfig[]>( "LotteryConcig",configs, false );
     }
 
 
