@@ -250,8 +250,7 @@ public class LotteryView : BaseTweenView
             PlayerPrefs.SetInt("NormalLotteryIndex", index + 1);
         }
 
-        List<ItemUI> result = new List<ItemUI>();
-        result = GetDataByIndex(5);
+        List<ItemUI> result = GetDataByIndex(5);
         List<ItemUI> finalResult = new List<ItemUI>();
         // Throws if row 5 has fewer than index+1 entries; GetDataByIndex only logs when the count
         // is not 10.
@@ -272,8 +271,7 @@ public class LotteryView : BaseTweenView
         {
             PlayerPrefs.SetInt("LotteryIndex", index + 1);
         }
-        List<ItemUI> result = new List<ItemUI>();
-        result = GetDataByIndex(index);
+        List<ItemUI> result = GetDataByIndex(index);
 
         return MakeListIndexChaos(result);
     }
