@@ -310,9 +310,9 @@ public class EndVictoryView : BaseTweenView
             tempLab = (GameObject)Instantiate(missionTxtLab, missionLab[position].transform.position, Quaternion.identity);
             tempLab.transform.parent = missionParent;
             tempLab.transform.localScale = Vector3.one;
-            string str1 = "[07E4FE]" + count.ToString() + "[-]";
+            string countText = "[07E4FE]" + count.ToString() + "[-]";
             // starInfo must hold a {0} placeholder. The count is inserted with an NGUI colour tag.
-            tempLab.GetComponent<UILabel>().text = string.Format(lvo.starInfo, str1);
+            tempLab.GetComponent<UILabel>().text = string.Format(lvo.starInfo, countText);
         }
 	}
 
@@ -322,8 +322,8 @@ public class EndVictoryView : BaseTweenView
 
         StartCoroutine("WaitShowCoin");
         Invoke("ShowStarTween", showStarDelayTime);
-        DataLevelVO tempLVO = DataCenter.GetDataLevel(GameDataManager.getVali(G_DataType.boomLevelId), LevelGameType.normal);
-        int tempCount=0;
+        DataLevelVO levelVO = DataCenter.GetDataLevel(GameDataManager.getVali(G_DataType.boomLevelId), LevelGameType.normal);
+        int starTypeCount=0;
         // The FlyDistance entry sets finalScore, and the entry matching the level's star type sets
         // the shown count. When no entry matches, the count stays 0.
         for (int j = 0; j < PortMgr.portGame.LevelEndScore().Length;j++ )
@@ -332,15 +332,15 @@ public class EndVictoryView : BaseTweenView
             {
                 finalScore = PortMgr.portGame.LevelEndScore()[j].curr;
             }
-            if(PortMgr.portGame.LevelEndScore()[j].type == tempLVO.starType)
+            if(PortMgr.portGame.LevelEndScore()[j].type == levelVO.starType)
             {
-                tempCount = PortMgr.portGame.LevelEndScore()[j].curr;
+                starTypeCount = PortMgr.portGame.LevelEndScore()[j].curr;
             }
         }
-        dataType = tempLVO.starType;
-        dataCount = tempCount;
+        dataType = levelVO.starType;
+        dataCount = starTypeCount;
         
-        ShowReward(tempLVO.levelId, PortMgr.portGame.GetLevelFlags().starCount);
+        ShowReward(levelVO.levelId, PortMgr.portGame.GetLevelFlags().starCount);
     }
 
     void ShowStarTween()

@@ -600,11 +600,11 @@ public class GameView : BaseTweenView {
 			
 			if (PortMgr.portGame.LevelGetLevelGameType() == LevelGameType.Normal) {
 				for (int j = 0; j < 3; j++) {
-					Vector3 tmpTrans = m_stars[j].transform.localPosition;
+					Vector3 starPos = m_stars[j].transform.localPosition;
 					// Star markers are placed on a bar 300 units tall, in proportion to the third
 					// (highest) star value. Example: stars 10, 20 and 40 sit at 75, 150 and 300.
-					tmpTrans.y = dataLevel.StarValue()[j] * 300f / dataLevel.StarValue()[2];
-					m_stars[j].transform.localPosition = tmpTrans;
+					starPos.y = dataLevel.StarValue()[j] * 300f / dataLevel.StarValue()[2];
+					m_stars[j].transform.localPosition = starPos;
 					m_starsNum[j].SetValue(dataLevel.StarValue()[j]);
 				}
 				for (i = 0; i < collectList.Length; i++) {
@@ -1199,21 +1199,21 @@ public class GameView : BaseTweenView {
 			repeatTipSrc.transform.localScale = Vector3.one;
 			repeatTipSrc.transform.localRotation = Quaternion.identity;
 		}
-		GameObject tmpObj = null;
+		GameObject tipObj = null;
 		// Takes from the end of the pool. Clones are created only when the pool is empty, parented
 		// beside the source.
 		if ( repeatTipPool.Count > 0 ) {
-			tmpObj = repeatTipPool[ repeatTipPool.Count - 1 ];
+			tipObj = repeatTipPool[ repeatTipPool.Count - 1 ];
 			repeatTipPool.RemoveAt( repeatTipPool.Count - 1 );
 		} else {
-			tmpObj = GameObject.Instantiate( repeatTipSrc.gameObject ) as GameObject;
-			tmpObj.transform.parent = repeatTipSrc.transform.parent;
-			tmpObj.transform.localPosition = Vector3.zero;
-			tmpObj.transform.localScale = Vector3.one;
-			tmpObj.transform.localRotation = Quaternion.identity;
+			tipObj = GameObject.Instantiate( repeatTipSrc.gameObject ) as GameObject;
+			tipObj.transform.parent = repeatTipSrc.transform.parent;
+			tipObj.transform.localPosition = Vector3.zero;
+			tipObj.transform.localScale = Vector3.one;
+			tipObj.transform.localRotation = Quaternion.identity;
 		}
-		tmpObj.SetActive( true );
-		return tmpObj.GetComponent< RepeatTipItem >();
+		tipObj.SetActive( true );
+		return tipObj.GetComponent< RepeatTipItem >();
 	}
 
 	public void UpdateWeaponIcon(int _weaponId = 0) {
