@@ -310,9 +310,9 @@ public class EndVictoryView : BaseTweenView
             tempLab = (GameObject)Instantiate(missionTxtLab, missionLab[position].transform.position, Quaternion.identity);
             tempLab.transform.parent = missionParent;
             tempLab.transform.localScale = Vector3.one;
-            string str1 = "[07E4FE]" + count.ToString() + "[-]";
+            string countText = "[07E4FE]" + count.ToString() + "[-]";
             // starInfo must hold a {0} placeholder. The count is inserted with an NGUI colour tag.
-            tempLab.GetComponent<UILabel>().text = string.Format(lvo.starInfo, str1);
+            tempLab.GetComponent<UILabel>().text = string.Format(lvo.starInfo, countText);
         }
 	}
 
@@ -322,8 +322,8 @@ public class EndVictoryView : BaseTweenView
 
         StartCoroutine("WaitShowCoin");
         Invoke("ShowStarTween", showStarDelayTime);
-        DataLevelVO tempLVO = DataCenter.GetDataLevel(GameDataManager.getVali(G_DataType.boomLevelId), LevelGameType.normal);
-        int tempCount=0;
+        DataLevelVO levelVO = DataCenter.GetDataLevel(GameDataManager.getVali(G_DataType.boomLevelId), LevelGameType.normal);
+        int starTypeCount=0;
         // The FlyDistance entry sets finalScore, and the entry matching the level's star type sets
         // the shown count. When no entry matches, the count stays 0.
         for (int j = 0; j < PortMgr.portGame.LevelEndScore().Length;j++ )
@@ -332,15 +332,15 @@ public class EndVictoryView : BaseTweenView
             {
                 finalScore = PortMgr.portGame.LevelEndScore()[j].curr;
             }
-            if(PortMgr.portGame.LevelEndScore()[j].type == tempLVO.starType)
+            if(PortMgr.portGame.LevelEndScore()[j].type == levelVO.starType)
             {
-                tempCount = PortMgr.portGame.LevelEndScore()[j].curr;
+                starTypeCount = PortMgr.portGame.LevelEndScore()[j].curr;
             }
         }
-        dataType = tempLVO.starType;
-        dataCount = tempCount;
+        dataType = levelVO.starType;
+        dataCount = starTypeCount;
         
-        ShowReward(tempLVO.levelId, PortMgr.portGame.GetLevelFlags().starCount);
+        ShowReward(levelVO.levelId, PortMgr.portGame.GetLevelFlags().starCount);
     }
 
     void ShowStarTween()
@@ -566,8 +566,8 @@ public class EndVictoryView : BaseTweenView
     public void AddReward()
     {
 #region 金币
-        int num = PortMgr.portGame.LevelGetGold();
-		DataItemCenter.AddItemCount(2,(int)(num * goldMulAdd));
+        int gold = PortMgr.portGame.LevelGetGold();
+		DataItemCenter.AddItemCount(DataItemID.coin,(int)(gold * goldMulAdd));
 #endregion
 
         // unlockOrNot is computed but not read below.
@@ -817,9 +817,9 @@ public class EndVictoryView : BaseTweenView
                     btnSprite.MakePixelPerfect();
                     levelNumObj.SetActive(true);
                     // Shows the levels left until 5. A push target at level 3 shows 2.
-                    int _Level = 5 - ItemManager.instance.GetItem(pushId).Level;
-                    Debug.LogError("_itemid = " + pushId + " Level = " + _Level);
-                    levelNumCount = _Level;
+                    int levelsLeft = 5 - ItemManager.instance.GetItem(pushId).Level;
+                    Debug.LogError("_itemid = " + pushId + " Level = " + levelsLeft);
+                    levelNumCount = levelsLeft;
                     yellowEvoParticle.SetActive(false);
                 }
                 else
@@ -1087,38 +1087,37 @@ public class EndVictoryView : BaseTweenView
 
     void CheckModelIcon(int _itemId)
     {
-        Transform tempTransformParent = null;
+        Transform modelTransform = null;
         if (DataItemCenter.CheckItemTag(_itemId, "avatar"))
         {
             DataRoleVO tempRoleVO = DataCenter.GetDataRole(_itemId);
             modelAniName = tempRoleVO.UIAniDefault;
-            tempTransformParent = SetIconModelTrans(CreatIconModel(tempRoleVO.prefab));
-            ModelPlayAni(tempTransformParent.gameObject);
+            modelTransform = SetIconModelTrans(CreatIconModel(tempRoleVO.prefab));
+            ModelPlayAni(modelTransform.gameObject);
         }
         else if (DataItemCenter.CheckItemTag(_itemId, "snowboard"))
         {
             DataSnowboardVO tempSkateVO = DataCenter.GetDataSnowboard(_itemId);
             modelAniName = tempSkateVO.UIAniDefault;
-            tempTransformParent = SetIconModelTrans(CreatIconModel(tempSkateVO.prefab));
-            ModelPlayAni(tempTransformParent.gameObject);
+            modelTransform = SetIconModelTrans(CreatIconModel(tempSkateVO.prefab));
+            ModelPlayAni(modelTransform.gameObject);
         }
         else if (DataItemCenter.CheckItemTag(_itemId, "weapon"))
         {
             DataWeaponVO tempWeaponVO = DataCenter.GetDataWeapon(_itemId);
             modelAniName = tempWeaponVO.UIAniDefault;
-            tempTransformParent = SetIconModelTrans(CreatIconModel(tempWeaponVO.prefab), true);
+            modelTransform = SetIconModelTrans(CreatIconModel(tempWeaponVO.prefab), true);
 
-            ModelPlayAni(tempTransformParent.gameObject);
+            ModelPlayAni(modelTransform.gameObject);
         }
-        if (tempTransformParent != null) showModel = tempTransformParent.gameObject;
+        if (modelTransform != null) showModel = modelTransform.gameObject;
     }
 
     GameObject CreatIconModel(string _prefabName)
     {
         HowinLog.Log(new object[] { "CreatIconModel", _prefabName });
         // The prefab is loaded from Resources/UI. A missing name makes Instantiate fail.
-        GameObject _model = (GameObject)Instantiate(Resources.Load("UI/" + _prefabName));
-        return _model;
+        return (GameObject)Instantiate(Resources.Load("UI/" + _prefabName));
     }
 
     Transform SetIconModelTrans(GameObject _model,bool isWeapon = false)

@@ -507,7 +507,7 @@ public class GameView : BaseTweenView {
 		}
 			// Shows the whole seconds left before the first star threshold. This goes negative
 			// once that threshold has passed.
-			m_timeglassUI.SetValue((int)(dataLevel.StarValue()[0] - Mathf.FloorToInt( _currVal)));
+			m_timeglassUI.SetValue(dataLevel.StarValue()[0] - Mathf.FloorToInt( _currVal));
 	}
 
 	private void sync_rank(){
@@ -552,8 +552,7 @@ public class GameView : BaseTweenView {
 		if (huaFeiCountTxt == "") {
 			huaFeiCountTxt = "0";
 		}
-		int curr = int.Parse(huaFeiCountTxt);
-		return curr;
+		return int.Parse(huaFeiCountTxt);
 	}
 
 	public void SetCollect(LevelCollectVO[] collectList) {
@@ -601,11 +600,11 @@ public class GameView : BaseTweenView {
 			
 			if (PortMgr.portGame.LevelGetLevelGameType() == LevelGameType.Normal) {
 				for (int j = 0; j < 3; j++) {
-					Vector3 tmpTrans = m_stars[j].transform.localPosition;
+					Vector3 starPos = m_stars[j].transform.localPosition;
 					// Star markers are placed on a bar 300 units tall, in proportion to the third
 					// (highest) star value. Example: stars 10, 20 and 40 sit at 75, 150 and 300.
-					tmpTrans.y = dataLevel.StarValue()[j] * 300f / dataLevel.StarValue()[2];
-					m_stars[j].transform.localPosition = tmpTrans;
+					starPos.y = dataLevel.StarValue()[j] * 300f / dataLevel.StarValue()[2];
+					m_stars[j].transform.localPosition = starPos;
 					m_starsNum[j].SetValue(dataLevel.StarValue()[j]);
 				}
 				for (i = 0; i < collectList.Length; i++) {
@@ -1200,23 +1199,21 @@ public class GameView : BaseTweenView {
 			repeatTipSrc.transform.localScale = Vector3.one;
 			repeatTipSrc.transform.localRotation = Quaternion.identity;
 		}
-		GameObject tmpObj = null;
-		RepeatTipItem repeatTip = null;
+		GameObject tipObj = null;
 		// Takes from the end of the pool. Clones are created only when the pool is empty, parented
 		// beside the source.
 		if ( repeatTipPool.Count > 0 ) {
-			tmpObj = repeatTipPool[ repeatTipPool.Count - 1 ];
+			tipObj = repeatTipPool[ repeatTipPool.Count - 1 ];
 			repeatTipPool.RemoveAt( repeatTipPool.Count - 1 );
 		} else {
-			tmpObj = GameObject.Instantiate( repeatTipSrc.gameObject ) as GameObject;
-			tmpObj.transform.parent = repeatTipSrc.transform.parent;
-			tmpObj.transform.localPosition = Vector3.zero;
-			tmpObj.transform.localScale = Vector3.one;
-			tmpObj.transform.localRotation = Quaternion.identity;
+			tipObj = GameObject.Instantiate( repeatTipSrc.gameObject ) as GameObject;
+			tipObj.transform.parent = repeatTipSrc.transform.parent;
+			tipObj.transform.localPosition = Vector3.zero;
+			tipObj.transform.localScale = Vector3.one;
+			tipObj.transform.localRotation = Quaternion.identity;
 		}
-		tmpObj.SetActive( true );
-		repeatTip = tmpObj.GetComponent< RepeatTipItem >();
-		return repeatTip;
+		tipObj.SetActive( true );
+		return tipObj.GetComponent< RepeatTipItem >();
 	}
 
 	public void UpdateWeaponIcon(int _weaponId = 0) {
@@ -1230,13 +1227,13 @@ public class GameView : BaseTweenView {
 		} else {
 			ItemRepeatType _repeatType = ItemRepeatType.STAR;
 			// Weapon ids are mapped in pairs to a projectile sprite type. Any other id uses STAR.
-			if (_id == 1109 || _id == 1110) {
+			if (_id == DataItemID.weapon_PingDiGuo_1 || _id == DataItemID.weapon_PingDiGuo_2) {
 				_repeatType = ItemRepeatType.ICE;
-			} else if (_id == 1106 || _id == 1107) {
+			} else if (_id == DataItemID.weapon_LangYaBang_1 || _id == DataItemID.weapon_LangYaBang_2) {
 				_repeatType = ItemRepeatType.BIUU;
-			} else if (_id == 1112 || _id == 1113) {
+			} else if (_id == DataItemID.weapon_DunPai_1 || _id == DataItemID.weapon_DunPai_2) {
 				_repeatType = ItemRepeatType.FIRE;
-			} else if (_id == 1103 || _id == 1104) {
+			} else if (_id == DataItemID.weapon_ChuiZi_1 || _id == DataItemID.weapon_ChuiZi_2) {
 				_repeatType = ItemRepeatType.FIRECRACKERS;
 			}
 			attackWeaponIcon.spriteName = repeatSprintList[ Mathf.Min( (int)_repeatType - 1 , repeatSprintList.Length - 1 ) ];
@@ -1542,13 +1539,13 @@ public class GameView : BaseTweenView {
 		if (isCheck) {
 			// The speed-up button hides at start when the count of item 1150, plus one, is below
 			// speedupOpenLevel.
-			if(DataItemCenter.GetItemCount(1150) + 1 < speedupOpenLevel) {
+			if(DataItemCenter.GetItemCount(DataItemID.level_Max) + 1 < speedupOpenLevel) {
 				speedupItemObj.SetActive(false);
 			}
 		}
 	}
 	public void UpdateSpeedupItem() {
-		speedupItemLab.text = "×" + DataItemCenter.GetItemCount(811);
+		speedupItemLab.text = "×" + DataItemCenter.GetItemCount(DataItemID.speedupItem);
 	}
 	/// <summary>
 	/// 加速按钮可点击
@@ -1586,9 +1583,9 @@ public class GameView : BaseTweenView {
 		if (speedupClickPushId > 0) {
 			PushManager.StartPush(speedupClickPushId);
 		}
-		if (DataItemCenter.GetItemCount (811) > 0) {
+		if (DataItemCenter.GetItemCount (DataItemID.speedupItem) > 0) {
 			PortMgr.portGame.CharHelperFlagsSpeedupItem ();
-			DataItemCenter.AddItemCount (811, -1);
+			DataItemCenter.AddItemCount (DataItemID.speedupItem, -1);
 			UpdateSpeedupItem ();
 			//开始CD
 			StartSpeedCdCount ();

@@ -79,17 +79,17 @@ public class GiftView : BaseTweenView {
 			if(i >= giftTrans.Length){
 				break;
 			}
-			GameObject tempSelf = Instantiate(giftItem.giftSelf) as GameObject;
-			tempSelf.transform.parent = giftTrans[i];
-			tempSelf.transform.localScale = Vector3.one;
-			tempSelf.transform.localPosition = Vector3.zero;
-			GiftViewItem temp = tempSelf.GetComponent<GiftViewItem>();
+			GameObject itemObj = Instantiate(giftItem.giftSelf) as GameObject;
+			itemObj.transform.parent = giftTrans[i];
+			itemObj.transform.localScale = Vector3.one;
+			itemObj.transform.localPosition = Vector3.zero;
+			GiftViewItem item = itemObj.GetComponent<GiftViewItem>();
 
-			temp.SetGiftItem(giftVO.getGiftItem[i].spriteName, giftVO.getGiftItem[i].atlasName, giftVO.getGiftItem[i].count);
+			item.SetGiftItem(giftVO.getGiftItem[i].spriteName, giftVO.getGiftItem[i].atlasName, giftVO.getGiftItem[i].count);
 			// The free version hides each item's "bg" child, searching the item's hierarchy to any
 			// depth.
 			if(isFreeGift){
-				Transform zhezhao = FindChildName(tempSelf.transform, "bg");
+				Transform zhezhao = FindChildName(itemObj.transform, "bg");
 				if(zhezhao != null)
 					zhezhao.gameObject.SetActive(false);
 			}
@@ -128,19 +128,19 @@ public class GiftView : BaseTweenView {
 	/// </summary>
 	public string GetItemSpriteName (int _itemId) {
 		switch (_itemId) {
-		case 820:
+		case DataItemID.oilGreen:
 			return OilView.instance.greenOilSpriteName;
-		case 821:
+		case DataItemID.oilBlue:
 			return OilView.instance.blueOilSpriteName;
-		case 822:
+		case DataItemID.oilRed:
 			return OilView.instance.redOilSpriteName;
-		case 808:
+		case DataItemID.time:
 			return TimeView.instance.timeSpriteName;
-		case 809:
+		case DataItemID.time1:
 			return TimeView.instance.time1SpriteName;
-		case 810:
+		case DataItemID.time2:
 			return TimeView.instance.time2SpriteName;
-		case 811:
+		case DataItemID.speedupItem:
 			return GameView.instance.speedItemSpriteName;
 		}
 		return "";
@@ -264,8 +264,7 @@ public class GiftView : BaseTweenView {
 	}
 
 	private string GetPriceTxt () {
-		string txt = priceTxt;
-		return txt;
+		return priceTxt;
 	}
 
 	/// <summary>

@@ -195,9 +195,9 @@ public class LevelView: BaseTweenView
 	// 展示货币
 	private void ShowCurrency()
 	{
-		diamond.SetValue(DataItemCenter.GetItemCount(1));
-		money.SetValue(DataItemCenter.GetItemCount(2));
-		star.SetValue(DataItemCenter.GetItemCount(804));
+		diamond.SetValue(DataItemCenter.GetItemCount(DataItemID.diamond));
+		money.SetValue(DataItemCenter.GetItemCount(DataItemID.coin));
+		star.SetValue(DataItemCenter.GetItemCount(DataItemID.level_Star));
 	}
 
 	private void Awake()
@@ -230,7 +230,7 @@ public class LevelView: BaseTweenView
 	private void Start ()
 	{
 		ClickType = LevelViewClickType.Push;
-		levelMax = DataItemCenter.GetItemCount(1150);
+		levelMax = DataItemCenter.GetItemCount(DataItemID.level_Max);
 		InitPassCup (); // 初始化之前已经开启的杯赛
 		// 镜头相关
 		SetupSpline ();
@@ -407,11 +407,11 @@ public class LevelView: BaseTweenView
 	}
 	// 展示关卡界面方法
 	public void ShowLevelViewInfo() {
-		LevelInfoView _LI = UIManager.OpenView ("LevelInfoView", "LevelView").GetComponent<LevelInfoView>();
-		infoViewGameObject = _LI.gameObject; // 信息存储GameObject
-		_LI.InitInfo(UILocalData.preGuanQia);
+		LevelInfoView levelInfoView = UIManager.OpenView ("LevelInfoView", "LevelView").GetComponent<LevelInfoView>();
+		infoViewGameObject = levelInfoView.gameObject; // 信息存储GameObject
+		levelInfoView.InitInfo(UILocalData.preGuanQia);
 		// The info view is activated right after InitInfo through ShowInfoView.
-		_LI.gameObject.SetActive (false);
+		levelInfoView.gameObject.SetActive (false);
 		levelMaxParticle.SetActive(false);
 		ShowInfoView (); // 展示界面内容
 	}
@@ -424,9 +424,9 @@ public class LevelView: BaseTweenView
 	}
 	#endregion
 
-	private void SetScrollBox (bool bln)
+	private void SetScrollBox (bool active)
 	{
-		scrollBoxObj.SetActive (bln);
+		scrollBoxObj.SetActive (active);
 	}
 	// map数据初始化
 	private void InitSiteList()
@@ -576,8 +576,7 @@ public class LevelView: BaseTweenView
 	// 获取当前当前的skr关卡位置
 	public int GetRivalLevel( int _defLevelId )
 	{
-		int _levelId = DataItemCenter.GetRivalLevel (_defLevelId);
-		return _levelId;
+		return DataItemCenter.GetRivalLevel (_defLevelId);
 	}
 	// 检测skr关卡点击关卡是否一致
 	private bool CheckLevelRival( int _level )
@@ -716,22 +715,22 @@ public class LevelView: BaseTweenView
 	// 界面初始化自动移动至当前关卡
 	public void ShowInMiddle()
 	{
-		int temp = 0;
+		int middleLevel = 0;
 		// -999 in preGuanQia means no level was picked before, so the view centres on the furthest
 		// reached level instead.
 		if (UILocalData.preGuanQia == -999)
-			temp = levelMax;
+			middleLevel = levelMax;
 		else
-			temp = UILocalData.preGuanQia;
+			middleLevel = UILocalData.preGuanQia;
 		// Only steps back one index, so a value two or more past the end would still overflow.
-		if (temp >= itemSiteList.Length)
+		if (middleLevel >= itemSiteList.Length)
 		{
-			temp -= 1;
+			middleLevel -= 1;
 		}
 		// Same clamp math as MoveList, but without strength and without waiting for the move to
 		// end.
 		minMove = (listSiteRight.localPosition.x - listSiteLeft.localPosition.x + listSiteRight.localPosition.x + 400) * -1f;
-		float x = showPoint.localPosition.x - (itemSiteList[temp].point.x + levelList.localPosition.x);
+		float x = showPoint.localPosition.x - (itemSiteList[middleLevel].point.x + levelList.localPosition.x);
 		Vector3 _pos = levelList.localPosition + new Vector3(x, 0, 0);
 		_pos = new Vector3(Mathf.Clamp(_pos.x, minMove, maxMove), _pos.y, _pos.z);
 		levelList.GetComponent<SpringPanel>().target = _pos;
@@ -1010,7 +1009,7 @@ public class LevelView: BaseTweenView
 		if (IsNoneClick(LevelViewClickType.Push))
 			return;
 		UIManager.OpenView (PhysicPackageView.PhysicalView, "ShopView");
-		PhysicPackageView.instance.Refresh(240, PushType.physicPush); // 体力礼包数据
+		PhysicPackageView.instance.Refresh(DataItemID.physical, PushType.physicPush); // 体力礼包数据
 	}
 
 	public void ShowDontOpenPanel()
@@ -1286,11 +1285,10 @@ public class LevelView: BaseTweenView
 	{
 		// Badge count is gold divided by 2000 plus diamonds divided by 140, each rounded down;
 		// 5000 gold and 300 diamonds give 2 + 2 = 4.
-		int sumScoreCount = DataItemCenter.GetItemCount (2) / 2000;
-		int sumDiamondCount = DataItemCenter.GetItemCount (1) / 140;
+		int sumCoinCount = DataItemCenter.GetItemCount (DataItemID.coin) / 2000;
+		int sumDiamondCount = DataItemCenter.GetItemCount (DataItemID.diamond) / 140;
 
-		int sumLotteryCount = sumScoreCount + sumDiamondCount;
-		lotteryCount = sumLotteryCount;
+		lotteryCount = sumCoinCount + sumDiamondCount;
 	}
 
 	public UILabel numLable;
