@@ -224,7 +224,8 @@ public class PhysicPackageView : BaseTweenView {
     public void OnClickClose() {
         HideTween();
         if (currentType == PushType.physicPush) {
-            LevelView.instance.ClickType = LevelViewClickType.None;
+            if (LevelView.instance != null)
+                LevelView.instance.ClickType = LevelViewClickType.None;
             UIManager.CloseView(PhysicalView);
         } else {
             if (isStar)

@@ -74,6 +74,18 @@ public class ShopTests
         EngineHost.Frame();
         View<ShopView>("ShopView").OnClickPhysical();
         Assert.True(View<PhysicPackageView>(PhysicPackageView.PhysicalView).physicButton.activeSelf);
+
+        // From the selection screen's shop, with no level map open, Close gives the selection back.
+        TheGame.Menu();
+        View<MenuView>("MenuView").OnStartClick();
+        EngineHost.Frames(40);
+        View<SelectView>("SelectView").OnClickOpenShop();
+        EngineHost.Frame();
+        View<ShopView>("ShopView").OnClickPhysical();
+        EngineHost.Frames(40);
+        View<PhysicPackageView>(PhysicPackageView.PhysicalView).OnClickClose();
+        EngineHost.Frames(40);
+        Assert.Equal("SelectView", UIManager.GetFirstView().name);
     }
 
     [Fact]
